@@ -1,0 +1,91 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+[AddComponentMenu("CALMEVIO_FightingSystem/CameraSystem/Controls/Camera_Regist_Move")]
+public class Camera_Regist_Move : MonoBehaviour
+{
+	private float Speed;
+	
+	private Vector3[] Directions;
+	
+	private int ID;
+	
+	private Vector3 Direction;
+	
+	public Transform Target;
+	
+	public bool Bejin;
+	
+	public Transform MoveTarget;
+	
+	private float Distance;
+	
+	private float d;
+	
+	private float _d;
+
+	public NewEvent Closed;
+	
+	public Camera_Regist_Move()
+	{
+		Speed = 0.1f;
+		Directions = new Vector3[4];
+	}
+	
+	public virtual void Start ()
+	{
+		Directions[0] = transform.position + new Vector3(1, 1, 0);
+		Directions[1] = transform.position + new Vector3(-1, 1, 0);
+		Directions[2] = transform.position + new Vector3(1, -0.5f, 0);
+		Directions[3] = transform.position + new Vector3(-1, -0.5f, 0);
+		
+		d = transform.position.z - MoveTarget.position.z;
+		d = Mathf.Abs(d);
+	}
+	
+	public virtual void Update ()
+	{
+		if(!Bejin)
+		{
+			if(Time.frameCount % 300 == 0)
+				ID = UnityEngine.Random.Range(0, 4);
+	
+			Direction = Directions[ID] - transform.position;
+			Speed = 0.1f;
+		}
+		else
+		{
+			_d = transform.position.z - MoveTarget.position.z;
+			_d = Mathf.Abs(_d);
+			Distance = (MoveTarget.position - transform.position).magnitude;
+			Direction = Vector3.Lerp(new Vector3(-1.5f, 0, -0.3f), MoveTarget.position - transform.position, (d - _d) / d);
+			Speed = 2;
+
+			if(Speed == 2)
+				if((MoveTarget.position - transform.position).magnitude < 0.1f)
+			{
+				Speed = 0;
+				Closed.Invoke();
+			}
+		}
+		
+		
+		transform.Translate(Direction * Time.deltaTime * Speed, Space.World);
+		
+		transform.LookAt(Target);
+	}
+	
+	public virtual void OnDrawGizmos ()
+	{
+		for(int i = 0; i < Directions.Length; i ++)
+		   Gizmos.DrawWireSphere(Directions[i], 0.01f);
+	}
+	
+	public virtual void UI_BejinMove ()
+	{
+		Bejin = true;
+	}
+	
+	public virtual void Main (){}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+[System.Serializable]
+public class CarryPropOfGame  {
+	
+	public string name;
+	public int id;
+	public Image icon;
+	public Button button;
+	
+}

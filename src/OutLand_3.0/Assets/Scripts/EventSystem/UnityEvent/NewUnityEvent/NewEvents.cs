@@ -1,0 +1,6 @@
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+
+[Serializable]
+public class NewEvent:UnityEvent{}

@@ -1,0 +1,92 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+[AddComponentMenu("UI/CALMEVIO/Effects/UI_ColorTimer")]
+public class UI_ColorTimer : MonoBehaviour
+{
+    public bool PlayAutomatically;
+
+    private bool play;
+
+    public Image image;
+
+    public Text text;
+
+    [Header("淡入(默认为淡出)")]
+    public bool FadeIn;
+
+    public float Smooth;
+
+    private float time;
+
+    public UI_ColorTimer()
+    {
+        Smooth = 1f;
+    }
+
+    public virtual void Start()
+    {
+        if (PlayAutomatically)
+        {
+            Play();
+        }
+    }
+
+    public virtual void Update()
+    {
+        if (play)
+        {
+            if (FadeIn && !(time >= 1f))
+            {
+                time += Time.deltaTime * Smooth;
+                if (!(time < 1f))
+                {
+                    play = false;
+                }
+            }
+            if (!FadeIn && !(time <= 0f))
+            {
+                time -= Time.deltaTime * Smooth;
+                if (!(time > 0f))
+                {
+                    play = false;
+                }
+            }
+            time = Mathf.Clamp01(time);
+            if ((bool)image)
+            {
+                float num = time;
+                Color color = image.color;
+                float num2 = color.a = num;
+                Color color2 = image.color = color;
+            }
+            if ((bool)text)
+            {
+                float num3 = time;
+                Color color3 = text.color;
+                float num4 = color3.a = num3;
+                Color color4 = text.color = color3;
+            }
+        }
+    }
+
+    [ContextMenu("Play")]
+    public virtual void Play()
+    {
+        play = true;
+        UI_ColorTimer target = this;
+        int num;
+        if (FadeIn)
+        {
+            num = 0;
+        }
+        else
+        {
+            int num2 = 1;
+            num = num2;
+        }
+        float num3 = target.time = num;
+    }
+}
