@@ -50,6 +50,12 @@ public partial class AI_Attack : MonoBehaviour
 		ai = (_AI)gameObject.GetComponent(typeof(_AI));
 	}
 
+	//招式文本 Resources/AttackStatesInfo/流派："#出招间隔。-普通招式;...=冲刺招式;...%倒地招式;..." 返回open到end之间按close分开的各段
+	public virtual String[] GetAttackStatesInfoText (String school, String open, String close, String end) {
+		TextAsset info = Resources.Load("AttackStatesInfo/" + school, typeof(TextAsset)) as TextAsset;
+		return Underworld.GetTextInfos(info.text, open, end, 0).Split(new String[] { close }, StringSplitOptions.RemoveEmptyEntries);
+	}
+
 	public virtual void NormalAttackStay () {
 		AttackStates(AttackState);
 	}

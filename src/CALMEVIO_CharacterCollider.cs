@@ -51,7 +51,7 @@ public class CALMEVIO_CharacterCollider: MonoBehaviour {//URS脚本
 	public float GroundHeight; //地面高度
 	public float SkyHeight =2.5f; //角色高度，用于召唤技能物体,往天空发射拳头之类的
 
-	public GroundStates GroundState;
+	public GroundStates GroundState; //状态
 
 	float DownSpeed = 9.8f; //气垫运算数值
 	float _DownSpeed;
@@ -87,7 +87,7 @@ public class CALMEVIO_CharacterCollider: MonoBehaviour {//URS脚本
     public float decay;//撞击衰减
 
 	public bool FaceForce = true;
-	public FaceForceStates FaceForceState = FaceForceStates.V_Auto;
+	public FaceForceStates FaceForceState = FaceForceStates.V_Auto; //撞击角色的朝向
 
 	private bool _BounceLerp;
 
@@ -109,23 +109,6 @@ public class CALMEVIO_CharacterCollider: MonoBehaviour {//URS脚本
     Vector3 _point; //撞穿传来的point
 
     public CALMEVIO_Gravity[] CALMEVIO_Gravitys; //引力限制槽
-
-    public enum GroundStates{ //状态
-		grounded,
-		down,
-		up,
-		sky
-    }
-
-	public enum FaceForceStates{ //撞击角色的朝向
-		forward,
-		back,
-		left,
-		right,
-		H_Auto,
-		V_Auto,
-		Auto
-    }
 
 
 	public virtual void Reset(){

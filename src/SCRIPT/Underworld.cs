@@ -245,6 +245,27 @@ public static class Underworld
 
 	}
 	
+	//文本中标记出现的次数
+	public static int GetTextLength(string text,string mark)
+	{
+		int length = 0;
+		for(int i = text.IndexOf(mark,StringComparison.Ordinal); i >= 0; i = text.IndexOf(mark,i+mark.Length,StringComparison.Ordinal))length++;
+		return length;
+	}
+	//第index+1个开始标记之后到下一个结束标记之前的文本(结束标记为空或找不到时到文本末尾,开始标记不够时为空)
+	public static string GetTextInfos(string text,string open,string close,int index)
+	{
+		int start = -open.Length;
+		for(int i = 0; i <= index; i++)
+		{
+			start = text.IndexOf(open,start+open.Length,StringComparison.Ordinal);
+			if(start < 0)return string.Empty;
+		}
+		start += open.Length;
+		int end = close == string.Empty ? -1 : text.IndexOf(close,start,StringComparison.Ordinal);
+		return end < 0 ? text.Substring(start) : text.Substring(start,end-start);
+	}
+	
 	public static EasyTimer SetEasyTimer(string name , float s,UnityAction call)
 	{
 		

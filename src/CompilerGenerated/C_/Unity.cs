@@ -184,6 +184,7 @@ public enum CharacterMoveStates {
 	Sprint,
 	UpWall,
 	LockMove,
+	LockRun,
 }
 
 [Serializable]

@@ -66,6 +66,21 @@ public class CALMEVIO_M_M_B
 	public int state;            // 动画状态
 }
 
+// 动画状态值(CALMEVIO_M_M_B.state, CALMEVIOAnim.playing)：0=>未播放 1=>等待中/播放中 2=>播放完成
+public static class AnimationState
+{
+	public static class State
+	{
+		public const int Playing = 1;
+		public const int atPlayOver = 2;
+	}
+}
+
+public static class Anims
+{
+	public const int Ready = 1;
+}
+
 [System.Serializable]
 public class CALMEVIO_AnimCurveDate
 {

@@ -338,6 +338,15 @@ public partial class UIGameObject : MonoBehaviour {
 		return true;
 	}
 	
+	//路径文本："0/1/2"，从根物体到该物体每一层的LocalID(与path相同)
+	public int GetPathLength (string _path) {
+		return _path.Split('/').Length;
+	}
+	
+	public int GetPath (string _path, int i) {
+		return int.Parse(_path.Split('/')[i]);
+	}
+	
 	
 	[ContextMenu("CloseAll")]
 	public void CloseAll () {

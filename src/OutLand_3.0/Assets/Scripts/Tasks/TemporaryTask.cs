@@ -2,34 +2,6 @@ using UnityEngine;
 using UnityScript.Lang;
 
 [System.Serializable]
-public class mission_CharacterDatas
-{
-	public int characterID;
-	public int weaponID;
-	public string AI;
-}
-
-[System.Serializable]
-public class mission_Datas
-{
-	//地图
-	public string missionScene;
-	//任务名
-	public string missionName;
-	//任务简介
-	public string missionInfo;
-	//PvE 敌人对阵我方
-	public Vector2 missionPvE;
-	public mission_CharacterDatas Player_01;
-	public mission_CharacterDatas Player_02;
-	public mission_CharacterDatas Enemy_01;
-	public mission_CharacterDatas Enemy_02;
-	public mission_CharacterDatas Enemy_03;
-	public mission_CharacterDatas Enemy_04;
-	public mission_CharacterDatas Enemy_05;
-}
-
-[System.Serializable]
 public class TemporaryTask:MonoBehaviour{
 	private LoadScene loadScene;
 	private MainControl mainControl;

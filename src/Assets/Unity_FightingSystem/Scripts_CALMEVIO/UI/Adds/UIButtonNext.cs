@@ -1,13 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum UINextStates : int
-{
-	one = 0,
-	other = 1,
-	addOne = 2,
-	addOther = 3,
-}
 [System.Serializable]
 [AddComponentMenu ("UI/CALMEVIO/Adds/UIButtonNext")]
 public class UIButtonNext : MonoBehaviour {

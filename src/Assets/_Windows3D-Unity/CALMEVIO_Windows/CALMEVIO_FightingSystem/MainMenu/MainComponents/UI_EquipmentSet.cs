@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 using Boo.Lang.Runtime;
 
 [System.Serializable]

@@ -1,0 +1,18 @@
+// Stand-in for Unity's HostData: one room of MasterServer's in-memory list (the local server's or a host-played remote one).
+namespace UnityEngine
+{
+    public sealed class HostData
+    {
+        public string gameType;
+        public string gameName;
+        public string comment;
+        public string[] ip = new string[0];
+        public int port;
+        public int connectedPlayers;
+        public int playerLimit;
+        public bool useNat;
+
+        // A room the host plays the server of (one the local peer can join), not the local server's own.
+        internal bool remote;
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for Unity's UI Button: onClick, invoked when the host delivers a click (UnityHost.Click).
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Button : Selectable
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
+
+        // Unity's Button.Press: only an active, interactable button calls its listeners.
+        internal bool Press()
+        {
+            if (!TakesPointer()) return false;
+            m_OnClick.Invoke();
+            return true;
+        }
+    }
+}

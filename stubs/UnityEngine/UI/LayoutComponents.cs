@@ -1,0 +1,29 @@
+// Stand-in for Unity's GridLayoutGroup and ContentSizeFitter: layout settings kept as data; no layout pass runs.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class GridLayoutGroup : UIBehaviour
+    {
+        [SerializeField] Vector2 m_CellSize = new Vector2(100f, 100f);
+        [SerializeField] Vector2 m_Spacing = Vector2.zero;
+
+        public Vector2 cellSize
+        {
+            get { return m_CellSize; }
+            set { m_CellSize = value; }
+        }
+
+        public Vector2 spacing
+        {
+            get { return m_Spacing; }
+            set { m_Spacing = value; }
+        }
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class ContentSizeFitter : UIBehaviour
+    {
+    }
+}

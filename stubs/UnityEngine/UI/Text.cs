@@ -1,0 +1,21 @@
+// Stand-in for Unity's UI Text: the string it shows and its font size.
+namespace UnityEngine.UI
+{
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] string m_Text = "";
+        [SerializeField] int m_FontSize = 14;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+
+        public int fontSize
+        {
+            get { return m_FontSize; }
+            set { m_FontSize = value; }
+        }
+    }
+}
