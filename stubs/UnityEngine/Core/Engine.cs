@@ -242,7 +242,8 @@ namespace UnityEngine
             if (go != null)
             {
                 foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject, messages);
-                foreach (var c in go.components.ToList()) DestroyNow(c, messages);
+                foreach (var c in go.components.ToList()) if (!(c is Transform)) DestroyNow(c, messages);
+                go.transform.destroyed = true;
                 if (go.transform.parentTransform != null) go.transform.parentTransform.children.Remove(go.transform);
                 go.destroyed = true;
                 objects.Remove(go);

@@ -7,7 +7,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        internal static float unscaledDeltaTime { get; set; }
+        public static float unscaledDeltaTime { get; set; }
         internal static float unscaledTime { get; set; }
 
         internal static void ResetState()

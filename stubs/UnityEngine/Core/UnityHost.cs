@@ -69,6 +69,7 @@ namespace UnityEngine
                 Engine.Message("Update");
                 Engine.RunCoroutines();
                 Engine.EngineUpdates();
+                Network.FrameUpdate();
                 Engine.Message("LateUpdate");
                 Engine.Message("OnGUI");
                 AdvanceAsyncLoad();

@@ -1,5 +1,5 @@
 // Stand-in for Unity's AndroidJavaObject: no Java; calls are recorded, and "UnityPay" reaches a billing stand-in that
-// answers unpaid ("Fail") unless the host said it pays, by the SDK's message to the ResultUnity object's Result(string).
+// answers unpaid ("Fail") unless the host said it pays, by the SDK's message to the ResultUnity object's AndroidResult(string).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,7 @@ namespace UnityEngine
     public class AndroidJavaObject
     {
         internal const string ResultObject = "ResultUnity";
-        internal const string ResultMethod = "Result";
+        internal const string ResultMethod = "AndroidResult";
 
         internal static bool answersPaid;
         internal static readonly List<UnityHost.JavaCall> calls = new List<UnityHost.JavaCall>();
@@ -31,7 +31,7 @@ namespace UnityEngine
             if (methodName == "UnityPay") Answer(answersPaid ? "Success" : "Fail");
         }
 
-        // The payment SDK's answer, as UnitySendMessage("ResultUnity", "Result", code).
+        // The payment SDK's answer, as UnitySendMessage("ResultUnity", "AndroidResult", code).
         static void Answer(string code)
         {
             var target = GameObject.Find(ResultObject);

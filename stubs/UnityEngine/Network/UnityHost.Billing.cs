@@ -1,4 +1,4 @@
-// Host side of the billing stand-in (not Unity API): whether a payment is made, and the Java calls the game made.
+// Stand-in for Unity's Android billing, host side (not Unity API): whether a payment is made, and the Java calls the game made.
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,5 +1,5 @@
-// Host side of the legacy networking stand-in (not Unity API): the host plays the remote peers (clients joining the local
-// server, rooms to join, their RPCs) and keeps the RPCs the local peer sent. Nothing opens a socket.
+// Stand-in for Unity's legacy networking, host side (not Unity API): the host plays the remote peers (clients joining the
+// local server, rooms to join, their RPCs) and keeps the RPCs the local peer sent. Nothing opens a socket.
 using System;
 using System.Collections.Generic;
 using System.Linq;

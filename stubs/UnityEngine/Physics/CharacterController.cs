@@ -34,9 +34,10 @@ namespace UnityEngine
             transform.position = transform.position + motion;
             float length = motion.magnitude;
             var direction = length > 0f ? motion * (1f / length) : Vector3.zero;
-            var mine = WorldBounds();
+            var shape = WorldShape();
+            var mine = shape.box;
             var hits = FindObjectsOfType(typeof(Collider)).Cast<Collider>()
-                .Where(c => c != this && c.Live && !c.isTrigger && c.gameObject != gameObject && Overlap(this, c))
+                .Where(c => c != this && c.Live && !c.isTrigger && c.gameObject != gameObject && Overlap(shape, c.WorldShape()))
                 .ToList();
             foreach (var other in hits)
             {

@@ -45,15 +45,28 @@ namespace UnityEngine
             return b;
         }
 
-        internal static bool Overlap(Collider a, Collider b)
+        // The world shape used for overlap tests: the bounds, and for a sphere its real center and radius.
+        internal struct Shape
         {
-            Vector3 ca, cb;
-            float ra, rb;
-            bool sa = a.WorldSphere(out ca, out ra), sb = b.WorldSphere(out cb, out rb);
-            if (sa && sb) return (ca - cb).sqrMagnitude <= (ra + rb) * (ra + rb);
-            if (sa) return b.WorldBounds().SqrDistance(ca) <= ra * ra;
-            if (sb) return a.WorldBounds().SqrDistance(cb) <= rb * rb;
-            return a.WorldBounds().Intersects(b.WorldBounds());
+            internal Bounds box;
+            internal bool sphere;
+            internal Vector3 center;
+            internal float radius;
+        }
+
+        internal Shape WorldShape()
+        {
+            var s = new Shape { box = WorldBounds() };
+            s.sphere = WorldSphere(out s.center, out s.radius);
+            return s;
+        }
+
+        internal static bool Overlap(Shape a, Shape b)
+        {
+            if (a.sphere && b.sphere) return (a.center - b.center).sqrMagnitude <= (a.radius + b.radius) * (a.radius + b.radius);
+            if (a.sphere) return b.box.SqrDistance(a.center) <= a.radius * a.radius;
+            if (b.sphere) return a.box.SqrDistance(b.center) <= b.radius * b.radius;
+            return a.box.Intersects(b.box);
         }
     }
 }

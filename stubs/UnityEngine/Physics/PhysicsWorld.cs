@@ -32,6 +32,7 @@ namespace UnityEngine
         internal static void Step()
         {
             var live = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().Where(c => c.Live).ToList();
+            var shapes = live.Select(c => c.WorldShape()).ToList();
             var now = new HashSet<Pair>();
             var order = new List<Pair>();
             for (int i = 0; i < live.Count; i++)
@@ -40,7 +41,7 @@ namespace UnityEngine
                     Collider x = live[i], y = live[j];
                     if (!x.isTrigger && !y.isTrigger) continue;
                     if (x.gameObject == y.gameObject) continue;
-                    if (!Collider.Overlap(x, y)) continue;
+                    if (!Collider.Overlap(shapes[i], shapes[j])) continue;
                     var p = new Pair(x, y);
                     if (now.Add(p)) order.Add(p);
                 }

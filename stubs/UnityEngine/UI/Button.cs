@@ -16,13 +16,5 @@ namespace UnityEngine.UI
             get { return m_OnClick; }
             set { m_OnClick = value; }
         }
-
-        // Unity's Button.Press: only an active, interactable button calls its listeners.
-        internal bool Press()
-        {
-            if (!TakesPointer()) return false;
-            m_OnClick.Invoke();
-            return true;
-        }
     }
 }

@@ -39,14 +39,5 @@ namespace UnityEngine.UI
             get { return m_OnEndEdit; }
             set { m_OnEndEdit = value; }
         }
-
-        // The player types the whole text, then leaves the field: onValueChange, then onEndEdit with the text.
-        internal bool TypeIn(string value)
-        {
-            if (!TakesPointer()) return false;
-            text = value;
-            m_OnEndEdit.Invoke(m_Text);
-            return true;
-        }
     }
 }

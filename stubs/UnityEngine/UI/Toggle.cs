@@ -23,13 +23,5 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(m_IsOn);
             }
         }
-
-        // Unity's Toggle.InternalToggle: only an active, interactable toggle flips.
-        internal bool Press()
-        {
-            if (!TakesPointer()) return false;
-            isOn = !isOn;
-            return true;
-        }
     }
 }

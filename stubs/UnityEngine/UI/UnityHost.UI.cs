@@ -11,25 +11,26 @@ namespace UnityEngine
         // button is enabled and interactable. A listener's exception is logged as Unity's EventSystem does.
         public static bool Click(Button button)
         {
-            bool delivered = false;
-            Deliver("Button.onClick", () => delivered = button.Press());
-            return delivered;
+            if (button == null || !button.TakesPointer()) return false;
+            Deliver("Button.onClick", () => button.onClick.Invoke());
+            return true;
         }
 
         // A tap on the toggle: flips isOn (which fires onValueChanged), under the same conditions as a button.
         public static bool Click(Toggle toggle)
         {
-            bool delivered = false;
-            Deliver("Toggle.onValueChanged", () => delivered = toggle.Press());
-            return delivered;
+            if (toggle == null || !toggle.TakesPointer()) return false;
+            Deliver("Toggle.onValueChanged", () => toggle.isOn = !toggle.isOn);
+            return true;
         }
 
         // The player types the text into the field and leaves it: text is set (onValueChange), then onEndEdit.
         public static bool Type(InputField field, string text)
         {
-            bool delivered = false;
-            Deliver("InputField.onEndEdit", () => delivered = field.TypeIn(text));
-            return delivered;
+            if (field == null || !field.TakesPointer()) return false;
+            Deliver("InputField.onValueChange", () => field.text = text);
+            Deliver("InputField.onEndEdit", () => field.onEndEdit.Invoke(field.text));
+            return true;
         }
 
         // A drag from one object, released over another, as Unity's EventSystem sends it: OnBeginDrag and OnDrag to

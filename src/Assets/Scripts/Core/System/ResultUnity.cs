@@ -11,8 +11,7 @@ public class ResultUnity : MonoBehaviour
 	public virtual void Awake()
 	{
 		DontDestroyOnLoad(gameObject);
-		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		jaro = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		jaro = new AndroidJavaObject("com.unity3d.player.UnityPlayer");
 	}
 
 	//支付SDK返回的结果
