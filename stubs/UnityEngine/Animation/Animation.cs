@@ -94,7 +94,8 @@ namespace UnityEngine
                     if (s != null) Play(s.name);
                 }
             }
-            foreach (var s in states.ToList())
+            // States started by an event handler during this pass begin next frame.
+            foreach (var s in states.Where(x => x.playing).ToList())
                 if (s.playing && states.Contains(s)) Step(s, Time.deltaTime * s.speed);
         }
 
