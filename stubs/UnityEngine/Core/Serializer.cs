@@ -39,6 +39,7 @@ namespace UnityEngine
                 if (value != null)
                 {
                     if (IsSerializableClass(type) && !(target is Component && depth > 0)) FillNulls(value, depth + 1);
+                    else if (type.IsArray && IsSerializableClass(type.GetElementType())) FillItems((Array)value, depth + 1);
                     continue;
                 }
                 if (type == typeof(string)) f.SetValue(target, "");
@@ -50,6 +51,16 @@ namespace UnityEngine
                     FillNulls(inner, depth + 1);
                     f.SetValue(target, inner);
                 }
+            }
+        }
+
+        // Unity keeps no null items in an array of a [Serializable] class either.
+        static void FillItems(Array items, int depth)
+        {
+            for (int i = 0; i < items.Length; i++)
+            {
+                if (items.GetValue(i) == null) items.SetValue(Activator.CreateInstance(items.GetType().GetElementType(), true), i);
+                FillNulls(items.GetValue(i), depth);
             }
         }
 

@@ -29,10 +29,11 @@ namespace UnityEngine
             set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
         }
 
+        // Unity keeps a transform's rotation a unit quaternion.
         public Quaternion rotation
         {
             get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
-            set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+            set { value = Quaternion.Normalize(value); localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
         public Vector3 eulerAngles

@@ -181,10 +181,12 @@ namespace UnityEngine
             return go;
         }
 
-        // The editor's work on a designer's object: Reset() and [ContextMenu] methods, called by name.
+        // The editor's work on a designer's object: Reset() and [ContextMenu] methods, called by name; the editor then
+        // serializes the object, so its [Serializable] class fields hold no null.
         public static void CallEditorMethod(Component component, string method)
         {
             Engine.Call(component, method);
+            Serializer.FillNulls(component);
         }
 
         // Script messages the host sends (e.g. Unity's OnApplicationPause): to every active script.
