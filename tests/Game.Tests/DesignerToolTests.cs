@@ -45,4 +45,28 @@ public class DesignerToolTests : HostTest
 		Assert.True(bones[0, 2].position.x < 0.9f, bones[0, 2].position.ToString());
 		NoScriptErrors();
 	}
+
+	// J38: the trail strip gets its mesh; swinging while open spreads it, closed and still it collapses onto the blade.
+	[Fact]
+	public void WeaponTrailSpreadsWhileSwungAndCollapsesWhenClosed()
+	{
+		var trail = Make<CALMEVIO_WeaponTrail>("Blade");
+		UnityHost.Frame();
+		var mesh = trail.GetComponent<MeshFilter>().mesh;
+		Assert.Equal(72, mesh.vertices.Length);
+		Assert.Equal(70 * 3, mesh.triangles.Length);
+
+		for (int f = 1; f <= 10; f++)
+		{
+			trail.transform.position = new Vector3(0, f * 0.1f, 0);
+			UnityHost.Frame();
+		}
+		var spread = mesh.vertices;
+		Assert.True(spread[0].y < -0.5f, string.Join(" ", spread));
+
+		trail.Open = false;
+		UnityHost.Frame(120);
+		foreach (var v in mesh.vertices) Assert.Equal(1f, Mathf.Abs(v.x) + Mathf.Abs(v.y), 3);
+		NoScriptErrors();
+	}
 }
