@@ -69,4 +69,89 @@ public class DesignerToolTests : HostTest
 		foreach (var v in mesh.vertices) Assert.Equal(1f, Mathf.Abs(v.x) + Mathf.Abs(v.y), 3);
 		NoScriptErrors();
 	}
+
+	// J39: the pool places its objects in turn; the children's meshes are combined; the camera gets the cull distances;
+	// CharacterLogic follows visibility; each renderer gets its own material.
+	[Fact]
+	public void OptimisationToolsPoolCombineCullAndCopyMaterials()
+	{
+		PrefabPoolExample spawner = null;
+		GameObject[] pooled = null;
+		CombineMeshesSample combined = null;
+		Camera cam = null;
+		RenderAutoSet autoSet = null;
+		CharacterLogic fighter = null;
+		MeshRenderer plain = null, fancy = null;
+		var wood = new Material(Shader.Find("Diffuse")) { name = "Wood", mainTexture = (Texture)Resources.Load("钻石", typeof(Texture2D)) };
+		UnityHost.Build(() =>
+		{
+			var pool = Make<PrefabPool>("Pool");
+			pooled = new[] { Make("Hit0"), Make("Hit1") };
+			pool.Prefabs = new[] { new PrefabsValue { Prefabs_Temp = new[] { pooled[0] } }, new PrefabsValue { Prefabs_Temp = new[] { pooled[1] } } };
+			spawner = Make<PrefabPoolExample>("Spawner");
+			spawner.prefabPool = pool;
+
+			combined = Make<MeshRenderer>("Rocks").gameObject.AddComponent<CombineMeshesSample>();
+			combined.transform.position = new Vector3(5, 0, 0);
+			var rock = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right }, triangles = new[] { 0, 1, 2 } };
+			for (int i = 0; i < 2; i++)
+			{
+				var child = Make<MeshFilter>("Rock" + i, combined.transform);
+				child.sharedMesh = rock;
+				child.gameObject.AddComponent<MeshRenderer>().sharedMaterial = wood;
+				child.transform.localPosition = new Vector3(0, 0, i + 1);
+			}
+			UnityHost.CallEditorMethod(combined, "Reset");
+
+			cam = Make<Camera>("Camera");
+			var cull = cam.gameObject.AddComponent<LayerCullForCamera>();
+			cull.Cameras = new[] { cam };
+			cull.LayerMaskDate = new[] { new layerDates { LayerID = 8, LayerDis = 30 }, new layerDates { LayerID = 9 } };
+
+			autoSet = Make<MeshRenderer>("Body").gameObject.AddComponent<RenderAutoSet>();
+			var fighterObj = Make("Fighter");
+			fighterObj.SetActive(false);
+			fighter = fighterObj.AddComponent<CharacterLogic>();
+			autoSet.Objs = new[] { fighter };
+			Make<ClearRubbish>("Cleaner").time = 2;
+
+			plain = Make<MeshRenderer>("Wall");
+			plain.sharedMaterial = wood;
+			var temp = plain.gameObject.AddComponent<TempMaterial>();
+			UnityHost.CallEditorMethod(temp, "Reset");
+			fancy = Make<MeshRenderer>("Door");
+			fancy.sharedMaterial = wood;
+			fancy.gameObject.AddComponent<ChangeMaterial>();
+		});
+		UnityHost.Frame(2);
+
+		spawner.transform.position = Vector3.up;
+		UnityHost.CallEditorMethod(spawner, "CreatePre");
+		spawner.transform.position = Vector3.left;
+		UnityHost.CallEditorMethod(spawner, "CreatePre");
+		Assert.Equal(Vector3.up, pooled[0].transform.position);
+		Assert.Equal(Vector3.left, pooled[1].transform.position);
+		Assert.Equal(pooled[1], spawner.PrefabObj);
+
+		var mesh = combined.GetComponent<MeshFilter>().mesh;
+		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, mesh.triangles);
+		Assert.Equal(new Vector3(5, 1, 2), mesh.vertices[4]);
+		Assert.Equal(wood, combined.GetComponent<MeshRenderer>().sharedMaterial);
+		Assert.Null(combined.transform.GetChild(0).GetComponent<MeshFilter>());
+
+		Assert.Equal(30f, cam.layerCullDistances[8]);
+		Assert.Equal(50f, cam.layerCullDistances[9]);
+
+		UnityHost.SetVisible(autoSet.renderer, false);
+		Assert.False(fighter.enabled);
+		UnityHost.SetVisible(autoSet.renderer, true);
+		Assert.True(fighter.enabled);
+
+		Assert.Equal("Wood_Temp", plain.sharedMaterial.name);
+		Assert.Equal(wood.mainTexture, plain.sharedMaterial.mainTexture);
+		Assert.Equal("Wood_Temp", fancy.sharedMaterial.name);
+		Assert.Equal(wood.mainTexture, fancy.sharedMaterial.mainTexture);
+		Assert.Equal("Wood", wood.name);
+		NoScriptErrors();
+	}
 }

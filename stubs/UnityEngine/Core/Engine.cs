@@ -319,6 +319,7 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
+            if (original is Material) return new Material((Material)original) { name = original.name + "(Clone)" };
             var go = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(new ReferenceComparer());
             GameObject copy = null;
