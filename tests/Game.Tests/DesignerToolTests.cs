@@ -154,4 +154,40 @@ public class DesignerToolTests : HostTest
 		Assert.Equal("Wood", wood.name);
 		NoScriptErrors();
 	}
+
+	// J40: Glow blurs into its own 256 texture and blends with its material; the shadow plane is sized and follows its target.
+	[Fact]
+	public void GlowBlitsThroughItsMaterialAndShadowFollowsItsTarget()
+	{
+		Camera cam = null, shadowCam = null;
+		CALMEVIO_Shadow shadow = null;
+		Transform fighter = null;
+		UnityHost.Build(() =>
+		{
+			cam = Make<Camera>("Main Camera");
+			UnityHost.CallEditorMethod(cam.gameObject.AddComponent<Glow>(), "Reset");
+			fighter = Make("Fighter").transform;
+			shadow = Make<MeshRenderer>("Shadow").gameObject.AddComponent<CALMEVIO_Shadow>();
+			shadow.transform.position = new Vector3(0, 0.01f, 0);
+			shadow.Target = fighter;
+			shadow.ShadowPlane = shadow.transform;
+			shadow.ShadowCamera = shadowCam = Make<Camera>("ShadowCamera");
+			shadowCam.orthographicSize = 2;
+		});
+		UnityHost.Frame();
+		var screen = new RenderTexture(800, 480, 24);
+		UnityHost.RenderCamera(cam, screen);
+		Assert.Equal(2, UnityHost.Blits.Count);
+		var blur = UnityHost.Blits[0];
+		Assert.Equal((256, FilterMode.Bilinear, 2), (blur.dest.width, blur.dest.filterMode, blur.pass));
+		Assert.Equal((screen, blur.material, 0), UnityHost.Blits[1]);
+
+		Assert.Equal(new Vector3(4 / Mathf.Cos(0.017453292f * 30), 4, 1), shadow.transform.localScale);
+		Assert.Equal(Color.gray, shadow.renderer.material.color);
+		Assert.Equal(256, shadowCam.targetTexture.width);
+		fighter.position = new Vector3(3, 1, -2);
+		UnityHost.Frame();
+		Assert.Equal(new Vector3(3, 0.01f, -2), shadow.transform.position);
+		NoScriptErrors();
+	}
 }

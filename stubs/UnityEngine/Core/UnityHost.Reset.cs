@@ -11,6 +11,7 @@ namespace UnityEngine
             Network.ResetState();
             MasterServer.ResetState();
             AndroidJavaObject.ResetState();
+            blits.Clear();
         }
     }
 }
