@@ -190,4 +190,38 @@ public class DesignerToolTests : HostTest
 		Assert.Equal(new Vector3(3, 0.01f, -2), shadow.transform.position);
 		NoScriptErrors();
 	}
+
+	// J41: the start button spins the three reels; they stop in turn; three equal icons win the prize, others lose.
+	[Fact]
+	public void SlotMachineSpinsStopsInTurnAndShowsTheResult()
+	{
+		PullThePA pa = null;
+		UnityHost.Build(() =>
+		{
+			pa = Make<PullThePA>("PullThePA", Make("Canvas").transform);
+			for (int i = 0; i < 3; i++) pa.windows[i] = Make<Image>("Window" + i, pa.transform);
+			pa.Bejin = Make<Button>("Start", pa.transform);
+			pa.result_Text = Make<Text>("Result", pa.transform);
+			pa.result_Icon = Make<Image>("Prize", pa.transform);
+		});
+		UnityHost.Frame();
+		Assert.Equal("2_金币", pa.windows[1].sprite.name);
+
+		Assert.True(UnityHost.Click(pa.Bejin));
+		UnityHost.Seconds(4.5f);
+		Assert.Equal("游戏正在进行，请等待游戏结束", pa.result_Text.text);
+		Assert.Equal("1_钻石", pa.windows[0].sprite.name);
+		Assert.True(pa.Open);
+		UnityHost.Seconds(2);
+		Assert.Equal("你运气真棒,恭喜你获得了", pa.result_Text.text);
+		Assert.Equal(("1_钻石", 1f), (pa.result_Icon.sprite.name, pa.result_Icon.color.a));
+
+		pa.SetIDs = new[] { 2, 2, 1 };
+		Assert.True(UnityHost.Click(pa.Bejin));
+		UnityHost.Seconds(6.5f);
+		Assert.Equal("很抱歉,你没有获得礼品,下次再来吧！", pa.result_Text.text);
+		Assert.Equal(new[] { "3_礼包", "3_礼包", "2_金币" }, System.Array.ConvertAll(pa.windows, w => w.sprite.name));
+		Assert.Equal(0f, pa.result_Icon.color.a);
+		NoScriptErrors();
+	}
 }
