@@ -224,4 +224,27 @@ public class DesignerToolTests : HostTest
 		Assert.Equal(0f, pa.result_Icon.color.a);
 		NoScriptErrors();
 	}
+
+	// J42: Sample_GetC reads Sample_C's fields by name, writes its Note and calls its methods by name.
+	[Fact]
+	public void ReflectionHelperReadsWritesAndCallsAnotherScript()
+	{
+		Sample_GetC reader = null;
+		Sample_C target = null;
+		UnityHost.Build(() =>
+		{
+			target = Make<Sample_C>("C");
+			target.Int = 7;
+			target.Bool = true;
+			target.GObj = Make("Prop");
+			reader = Make<Sample_GetC>("Reader");
+			reader.C = target.gameObject;
+		});
+		UnityHost.Frame();
+		Assert.Equal((7, true, 10.05f, "获取JS成功"), (reader.Int, reader.Bool, reader.Float, reader.Note));
+		Assert.Equal(target.GObj, reader.GObj);
+		Assert.Equal("OK!", target.Note);
+		Assert.Equal(new[] { "RunC ok!", "RunC2 ok!5很不错", "获取JS成功" }, UnityHost.Log);
+		NoScriptErrors();
+	}
 }
