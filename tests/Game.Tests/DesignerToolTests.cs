@@ -247,4 +247,25 @@ public class DesignerToolTests : HostTest
 		Assert.Equal(new[] { "RunC ok!", "RunC2 ok!5很不错", "获取JS成功" }, UnityHost.Log);
 		NoScriptErrors();
 	}
+
+	// J43: a touch inside a bound is reported at the bound's middle; the stick offset follows the finger, past a dead zone.
+	[Fact]
+	public void TouchInsideABoundIsReportedAndTheStickFollowsTheFinger()
+	{
+		var pad = new Rect(0, 0, 200, 200);
+		UnityHost.SetTouches(new Vector2(500, 300));
+		UnityHost.Frame();
+		Assert.Equal(new Vector4(100, 100, 0, 0), CALMEVIOTouch.TouchBound(pad, CALMEVIOTouch.TouchFig(new Vector3[1]), 0, false));
+
+		UnityHost.SetTouches(new Vector2(500, 300), new Vector2(150, 100));
+		UnityHost.Frame();
+		var fingers = CALMEVIOTouch.TouchFig(new Vector3[2]);
+		Assert.Equal(new Vector4(100, 100, 0, 1), CALMEVIOTouch.TouchBound(pad, fingers, 0, false));
+		var stick = CALMEVIOTouch.TouchBound(pad, fingers, 0, false, new Vector2(100, 100), 10);
+		Assert.Equal((0f, 0.8f, 1f, 1f), (stick.x, (float)System.Math.Round(stick.y, 4), stick.z, stick.w));
+
+		UnityHost.SetTouches(new Vector2(500, 300), new Vector2(95, 160));
+		UnityHost.Frame();
+		Assert.Equal(new Vector4(1, 0, 1, 1), CALMEVIOTouch.TouchBound(pad, CALMEVIOTouch.TouchFig(new Vector3[2]), 0, false, new Vector2(100, 100), 10));
+	}
 }
