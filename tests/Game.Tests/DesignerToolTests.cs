@@ -268,4 +268,68 @@ public class DesignerToolTests : HostTest
 		UnityHost.Frame();
 		Assert.Equal(new Vector4(1, 0, 1, 1), CALMEVIOTouch.TouchBound(pad, CALMEVIOTouch.TouchFig(new Vector3[2]), 0, false, new Vector2(100, 100), 10));
 	}
+
+	// J44: the UI tweens: a filling icon, fades, a ping-pong, typed-in text, a text that pops when it changes, a rising debug line.
+	[Fact]
+	public void UiTweensFillFadeTypeAndPop()
+	{
+		UI_Motor motor = null;
+		UI_Fade fade = null;
+		Image fadeIcon = null, fading = null, pulsing = null;
+		Text typed = null, gold = null, debug = null;
+		int filled = 0, typedOver = 0;
+		UnityHost.Build(() =>
+		{
+			var canvas = Make("Canvas").transform;
+			motor = Make<UI_Motor>("Power", canvas);
+			motor.IfImage = true;
+			motor.image = motor.gameObject.AddComponent<Image>();
+			motor.ImageOver.AddListener(() => filled++);
+			fade = Make<UI_Fade>("Panel", canvas);
+			fadeIcon = Make<Image>("Icon", fade.transform);
+			fadeIcon.color = new Color(1, 1, 1, 0.8f);
+			var timer = Make<UI_ColorTimer>("Tip", canvas);
+			timer.PlayAutomatically = true;
+			timer.image = fading = timer.gameObject.AddComponent<Image>();
+			pulsing = Make<Image>("Arrow", canvas);
+			var pingpong = pulsing.gameObject.AddComponent<UI_ColorPingpong>();
+			pingpong.Fade = true;
+			UnityHost.CallEditorMethod(pingpong, "Reset");
+			typed = Make<Text>("Story", canvas);
+			typed.text = "出拳!";
+			var lerp = typed.gameObject.AddComponent<UI_TextLerp>();
+			lerp.PlayAutomatically = true;
+			lerp.Over.AddListener(() => typedOver++);
+			gold = Make<Text>("Gold", canvas);
+			gold.text = "100";
+			gold.gameObject.AddComponent<UI_TextValueChange>();
+			debug = Make<RectTransform>("Debug", canvas).gameObject.AddComponent<Text>();
+			var line = debug.gameObject.AddComponent<UI_Debug>();
+			line.text = debug;
+			line.Timer = 2;
+		});
+		UnityHost.Frame(2);
+		fade.colorFade = 0.5f;
+		gold.text = "120";
+		UnityHost.Frame();
+		Assert.Equal(0.4f, fadeIcon.color.a, 3);
+		Assert.Equal(2f - 7f / 60, gold.transform.localScale.x, 3);
+
+		UnityHost.Seconds(0.45f);
+		Assert.Equal((1f, 1), (motor.image.fillAmount, filled));
+		Assert.Equal(("出拳!", 1), (typed.text, typedOver));
+		Assert.Equal(Vector3.one, gold.transform.localScale);
+		Assert.Equal(0.5f, fading.color.a, 1);
+
+		UnityHost.Seconds(0.5f);
+		Assert.Equal(0f, fading.color.a + pulsing.color.a, 3);
+		Assert.Equal(50f, ((RectTransform)debug.transform).anchoredPosition.y, 0);
+		Assert.Equal(1f, debug.color.a);
+		UnityHost.Seconds(0.5f);
+		Assert.Equal(0.5f, pulsing.color.a, 1);
+		Assert.Equal(0.5f, debug.color.a, 1);
+		UnityHost.Seconds(0.6f);
+		Assert.False(debug);
+		NoScriptErrors();
+	}
 }
