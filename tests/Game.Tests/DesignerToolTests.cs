@@ -332,4 +332,103 @@ public class DesignerToolTests : HostTest
 		Assert.False(debug);
 		NoScriptErrors();
 	}
+
+	// J44: the UI widgets: a hold-to-fire button, a disabled button's greyed label, label tabs, a line between two points,
+	// a grid cell fitted to its panel, and tags that know each other.
+	[Fact]
+	public void UiWidgetsTimeGreyTabsDrawAndFit()
+	{
+		Button fire = null, buy = null;
+		Image fill = null;
+		UI_ButtonActive buyActive = null;
+		Toggle[] tabs = new Toggle[3];
+		RectTransform line = null, end = null;
+		GridLayoutGroup grid = null;
+		SelectTag[] tags = new SelectTag[2];
+		int fired = 0;
+		UnityHost.Build(() =>
+		{
+			var canvas = Make("Canvas").transform;
+			fire = Make<Button>("Fire", canvas);
+			var timer = fire.gameObject.AddComponent<UI_ButtonTimer>();
+			timer.image = fill = Make<Image>("Fill", fire.transform);
+			timer.delay = 0.2f;
+			timer.OnClick.AddListener(() => fired++);
+			buy = Make<Button>("Buy", canvas);
+			Make<Text>("Label", buy.transform);
+			buyActive = buy.gameObject.AddComponent<UI_ButtonActive>();
+			var bar = Make<UI_LabelButton>("Tabs", canvas);
+			bar.IfText = true;
+			for (int i = 0; i < 3; i++) Make<Text>("Text", (tabs[i] = Make<Toggle>("Tab" + i, bar.transform)).transform);
+			var start = Make<RectTransform>("Start", canvas);
+			end = Make<RectTransform>("End", canvas);
+			end.anchoredPosition = new Vector2(30, 40);
+			var drawLine = (line = Make<RectTransform>("Line", canvas)).gameObject.AddComponent<UI_DrawLine>();
+			drawLine.startPoint = start;
+			drawLine.endPoint = end;
+			grid = Make<RectTransform>("Grid", canvas).gameObject.AddComponent<GridLayoutGroup>();
+			((RectTransform)grid.transform).sizeDelta = new Vector2(300, 80);
+			UnityHost.CallEditorMethod(grid.gameObject.AddComponent<UI_GridFitScreen>(), "Set");
+			for (int i = 0; i < 2; i++) tags[i] = Make<SelectTag>("Tag" + i);
+			UnityHost.CallEditorMethod(tags[1], "Reset");
+		});
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(fire));
+		UnityHost.Seconds(0.5f);
+		Assert.Equal(0.5f, fill.fillAmount, 1);
+		UnityHost.Seconds(0.75f);
+		Assert.Equal((1, 0f), (fired, fill.fillAmount));
+
+		buyActive.SetActive(false);
+		Assert.False(UnityHost.Click(buy));
+		Assert.Equal(buy.colors.disabledColor, buy.GetComponentInChildren<Text>().color);
+
+		Assert.Equal(2, tabs[0].transform.GetSiblingIndex());
+		Assert.True(UnityHost.Click(tabs[1]));
+		Assert.Equal(new[] { 0, 2, 1 }, System.Array.ConvertAll(tabs, t => t.transform.GetSiblingIndex()));
+		Assert.Equal(Color.yellow, tabs[1].GetComponentInChildren<Text>().color);
+		Assert.Equal(Color.white, tabs[0].GetComponentInChildren<Text>().color);
+
+		Assert.Equal(new Vector2(50, 2), line.sizeDelta);
+		Assert.Equal(new Vector2(300, 100), grid.cellSize);
+		Assert.Equal(new[] { tags[0].gameObject.GetInstanceID(), tags[1].gameObject.GetInstanceID() }, tags[0].instanceIDs);
+		NoScriptErrors();
+	}
+
+	// J44: a dragged item highlights the slot it passes over; the drop copies its sprite, fires HasGet and greys the item,
+	// which can't be dragged again until the slot is cleared.
+	[Fact]
+	public void DraggedItemDropsIntoItsSlotOnce()
+	{
+		UI_DragUp item = null;
+		UI_DropDown slot = null;
+		int got = 0;
+		UnityHost.Build(() =>
+		{
+			var canvas = Make<Canvas>("Canvas").transform;
+			item = Make<Image>("Sword", canvas).gameObject.AddComponent<UI_DragUp>();
+			item.GetComponent<Image>().sprite = (Sprite)Resources.Load("UI_MallProps/太刀", typeof(Sprite));
+			slot = Make<UI_DropDown>("Slot", canvas);
+			slot.containerImage = slot.gameObject.AddComponent<Image>();
+			slot.receivingImage = Make<Image>("Weapon", slot.transform);
+			slot.HasGet.AddListener(() => got++);
+		});
+		UnityHost.Frame();
+		UnityHost.PointerEnter(slot.gameObject, item.gameObject);
+		Assert.Equal(Color.yellow, slot.containerImage.color);
+
+		Assert.True(UnityHost.Drag(item.gameObject, slot.gameObject));
+		UnityHost.Frame();
+		Assert.Equal(("太刀", 1, item), (slot.receivingImage.sprite.name, got, slot.Target));
+		Assert.Equal((Color.gray, Color.white), (item.GetComponent<Image>().color, slot.containerImage.color));
+		Assert.Null(GameObject.Find("icon"));
+		Assert.False(UnityHost.Drag(item.gameObject, slot.gameObject));
+
+		UnityHost.CallEditorMethod(slot, "Clear");
+		Assert.Null(slot.receivingImage.sprite);
+		Assert.Equal(Color.white, item.GetComponent<Image>().color);
+		Assert.True(UnityHost.Drag(item.gameObject, slot.gameObject));
+		Assert.Equal(2, got);
+		NoScriptErrors();
+	}
 }
