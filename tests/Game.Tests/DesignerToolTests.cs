@@ -431,4 +431,42 @@ public class DesignerToolTests : HostTest
 		Assert.Equal(2, got);
 		NoScriptErrors();
 	}
+
+	// J45: the fan turns while seen; the train comes down, waits and leaves, then comes again; the shop door opens within 7 m.
+	[Fact]
+	public void SceneryMotorsTurnArriveLeaveAndOpen()
+	{
+		SampleMotor fan = null;
+		Train_Motor train = null;
+		MainMenu_ShopDoor door = null;
+		UnityHost.Build(() =>
+		{
+			fan = Make<MeshRenderer>("Fan").gameObject.AddComponent<SampleMotor>();
+			train = Make<Train_Motor>("Train");
+			door = Make<MainMenu_ShopDoor>("ShopDoor");
+			door.OpenHeight = 3;
+			door.Target = Make("Player").transform;
+			door.Target.position = new Vector3(10, 1, 0);
+		});
+		UnityHost.Seconds(1);
+		Assert.Equal(50f, fan.transform.localEulerAngles.z, 0);
+		UnityHost.SetVisible(fan.renderer, false);
+		UnityHost.Seconds(1);
+		Assert.Equal(50f, fan.transform.localEulerAngles.z, 0);
+		Assert.Equal((false, 0f), (door.DoorState, door.transform.position.z));
+
+		door.Target.position = new Vector3(5, 1, 4);
+		UnityHost.Seconds(6.5f);
+		Assert.Equal((true, 3f), (door.DoorState, (float)System.Math.Round(door.transform.position.z, 2)));
+		Assert.True(train.Arrived);
+		Assert.True(train.transform.position.y < 0.1f);
+		UnityHost.Seconds(8);
+		Assert.True(train.transform.position.y >= 0);
+		UnityHost.Seconds(4);
+		Assert.True(train.transform.position.y < -10, train.transform.position.y.ToString());
+		UnityHost.Seconds(20);
+		Assert.False(train.Arrived);
+		Assert.True(train.transform.position.y > 1, train.transform.position.y.ToString());
+		NoScriptErrors();
+	}
 }
