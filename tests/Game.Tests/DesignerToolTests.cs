@@ -469,4 +469,54 @@ public class DesignerToolTests : HostTest
 		Assert.True(train.transform.position.y > 1, train.transform.position.y.ToString());
 		NoScriptErrors();
 	}
+
+	// J46: number keys play the list's clips; the second example plays the list by itself; the viewer and info find their
+	// clip; the avatar puts its bones back to their lengths after the animation moved them.
+	[Fact]
+	public void AnimationExamplesPlayTheListAndTheAvatarKeepsBoneLengths()
+	{
+		Animation fighter = null, dummy = null;
+		AnimationList list = null;
+		CALMEVIO_AnimInfo info = null;
+		Transform spine = null;
+		var names = new[] { "站立", "出拳", "踢腿" };
+		UnityHost.Build(() =>
+		{
+			fighter = Make<Animation>("李龙");
+			dummy = Make<Animation>("沙袋");
+			foreach (var root in new[] { fighter, dummy })
+			{
+				list = Make<AnimationList>("AnimList", root.transform);
+				list.AllCALMEVIO_Anims = System.Array.ConvertAll(names, n => new CALMEVIO_Anims { Name = n, Anim = UnityHost.RegisterPrefab("Anims/" + n, go =>
+					go.AddComponent<CALMEVIO_Anim>().Anim = new CALMEVIOAnim { name = n, clip = UnityHost.MakeClip(n, 0.5f) }).GetComponent<CALMEVIO_Anim>() });
+			}
+			Make<PlayCALMEVIOAnimExample2>("Example2", dummy.transform).AnimList = list;
+			Make<PlayCALMEVIOAnimExample>("Example", fighter.transform).AnimList = fighter.GetComponentInChildren<AnimationList>();
+
+			var pelvis = Make("Bip001 Pelvis", fighter.transform).transform;
+			spine = Make("Bip001 Spine", pelvis).transform;
+			spine.localPosition = new Vector3(0, 0.2f, 0);
+			UnityHost.CallEditorMethod(fighter.gameObject.AddComponent<_Avatar>(), "Reset");
+			var punch = Make<CALMEVIO_Anim>("出拳", fighter.transform);
+			punch.Anim.name = "出拳";
+			info = punch.gameObject.AddComponent<CALMEVIO_AnimInfo>();
+			UnityHost.CallEditorMethod(punch.GetComponent<AnimationViewer>(), "Reset");
+			UnityHost.CallEditorMethod(info, "Reset");
+		});
+		UnityHost.Frame();
+		Assert.True(dummy.IsPlaying("站立") && !fighter.isPlaying);
+		UnityHost.TapKey(KeyCode.Alpha2);
+		Assert.True(fighter.IsPlaying("出拳"));
+		UnityHost.TapKey(KeyCode.Alpha3);
+		Assert.True(fighter.IsPlaying("踢腿") && !fighter.IsPlaying("出拳"));
+		Assert.Equal("踢腿", fighter.GetComponentInChildren<AnimationList>().PlayingAnim.Anim.name);
+
+		Assert.Equal("出拳", info.AnimName);
+		Assert.Equal(info.GetComponent<CALMEVIO_Anim>(), info.GetComponent<AnimationViewer>().Anim);
+
+		spine.localPosition = new Vector3(0, 0.5f, 0.1f);
+		UnityHost.Frame();
+		Assert.Equal(new Vector3(0, 0.2f, 0), spine.localPosition);
+		NoScriptErrors();
+	}
 }
