@@ -14,7 +14,6 @@ public class DesignerToolTests : HostTest
 		UnityHost.Build(() =>
 		{
 			cloth = Make<RealTimeCloth>("Cape");
-			cloth.RootBones = new Transform[2];
 			for (int i = 0; i < 2; i++)
 				for (int v = 0; v < 3; v++)
 				{
