@@ -39,6 +39,15 @@ namespace UnityEngine
                 if (value != null)
                 {
                     if (IsSerializableClass(type) && !(target is Component && depth > 0)) FillNulls(value, depth + 1);
+                    // An array of serializable classes holds no nulls: each element is an instance.
+                    if (type.IsArray && type.GetArrayRank() == 1 && IsSerializableClass(type.GetElementType()))
+                        for (int i = 0; i < ((Array)value).Length; i++)
+                            if (((Array)value).GetValue(i) == null)
+                            {
+                                var element = Activator.CreateInstance(type.GetElementType(), true);
+                                FillNulls(element, depth + 1);
+                                ((Array)value).SetValue(element, i);
+                            }
                     continue;
                 }
                 if (type == typeof(string)) f.SetValue(target, "");

@@ -422,7 +422,7 @@ public class UI_Server : MonoBehaviour
     public void StartGame()
     {
 
-        _networkView.RPC("ClientStartGame", RPCMode.Others);
+        _networkView.RPC("ClientStartGame", RPCMode.All);
     }
     [RPC]
     //网络类型默认是RPC.Server
