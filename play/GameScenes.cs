@@ -1,0 +1,209 @@
+// Engine data that is not part of the scripts: what the scenes "Register" (the first), "Loading" and "MainMenu"
+// and the prefabs they load hold, wired as the designer did in the inspector; play/ and the tests register them.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class GameScenes
+{
+	public static readonly string[] Fighters = { "李龙", "赵虎", "王凤", "陈雪" };
+
+	public static void Register()
+	{
+		UnityHost.RegisterScene("Register", RegisterScene);
+		UnityHost.RegisterScene("Loading", LoadingScene);
+		UnityHost.RegisterScene("MainMenu", MainMenuScene);
+		for (int i = 0; i < Fighters.Length; i++)
+		{
+			string name = Fighters[i];
+			UnityHost.RegisterPrefab("UI_Characters/" + (i + 1) + "_" + name, go => go.AddComponent<CharacterSummary>().Name = name);
+		}
+		UnityHost.RegisterPrefab("DebugText", go =>
+		{
+			go.AddComponent<RectTransform>();
+			go.AddComponent<UI_Debug>().text = go.AddComponent<Text>();
+		});
+		UnityHost.RegisterPrefab("DebugIfSure", go =>
+		{
+			go.AddComponent<RectTransform>();
+			go.AddComponent<UI_MotorCurve>();
+			var sure = go.AddComponent<UI_IfSure>();
+			sure.Info = Add<Text>("Info", go);
+			sure.Enter = Add<Button>("Enter", go);
+			sure.Cancel = Add<Button>("Cancel", go);
+		});
+	}
+
+	// The player signs up: 注册, types the account and the password twice, confirms, waits for the connection.
+	public static void SignUp(RegisterGame game, string account, string password)
+	{
+		UnityHost.Click(game.Button_Register.button);
+		UnityHost.Frame();
+		UnityHost.Type(game.Register_Account, account);
+		UnityHost.Type(game.Register_Password, password);
+		UnityHost.Type(game.Register_Password2, password);
+		UnityHost.Click(game.Register_Button.button);
+		UnityHost.Seconds(2.1f);
+	}
+
+	// The player picks a fighter's icon, types a name and starts the game.
+	public static void CreatePlayer(RegisterGame game, int icon, string name)
+	{
+		UnityHost.Click(game.playerButtons[icon].button);
+		UnityHost.Frame();
+		UnityHost.Type(game.playerName, name);
+		UnityHost.Click(game.StartGameButtons[0].button);
+		UnityHost.Frame();
+	}
+
+	static void RegisterScene()
+	{
+		new GameObject("UnderworldData").AddComponent<UnderworldData>();
+		new GameObject("LoadScene").AddComponent<LoadScene>();
+		new GameObject("GameMainControl").AddComponent<GameMainControl>();
+		new GameObject("MainCharacterControl").AddComponent<MainCharacterControl>();
+		new GameObject("MainPropControl").AddComponent<MainPropControl>();
+		new GameObject("DataStatistics").AddComponent<DataStatistics>();
+		var canvas = Add<Canvas>("Canvas", null).gameObject;
+		var game = Add<RegisterGame>("RegisterGame", canvas);
+		game.Filtword = Resources.Load("Filtword", typeof(TextAsset)) as TextAsset;
+		GameObject ready = Ui("开始", canvas), reg = Ui("注册", canvas), land = Ui("登陆", canvas), wait = Ui("联网中", canvas),
+			player = Ui("设置玩家", canvas), sure = Ui("确认玩家", canvas);
+		// the panels' UIGameObject tree: 开始 > (注册 > 联网中 > 设置玩家, 登陆 > 联网中 > 确认玩家)
+		var tree = Ui("UI", canvas);
+		game.ReadyLand = game.QuickGameData = Node(tree, ready);
+		var regForm = Node(game.ReadyLand.gameObject, reg);
+		game.RegisterUI = Node(regForm.gameObject, wait);
+		game.SetPlayerData = Node(game.RegisterUI.gameObject, player);
+		var landForm = Node(game.ReadyLand.gameObject, land);
+		game.LandUI = Node(landForm.gameObject, wait);
+		game.SurePlayerData = Node(game.LandUI.gameObject, sure);
+
+		game.Button_Register = Wire<UI_Button>(Add<Button>("注册", ready), game.ReadyLand, 0);
+		game.Button_Land = Wire<UI_Button>(Add<Button>("登陆", ready), game.ReadyLand, 1);
+		game.quickGame = Wire<UI_Button>(Add<Button>("快速游戏", ready), null, 0);
+		game.Register_Account = Add<InputField>("账号", reg);
+		game.Register_Account_Debug = Add<Text>("账号提示", reg);
+		game.Register_Password = Add<InputField>("密码", reg);
+		game.Register_Password_Debug = Add<Text>("密码提示", reg);
+		game.Register_Password2 = Add<InputField>("确认密码", reg);
+		game.Register_Password2_Debug = Add<Text>("确认密码提示", reg);
+		game.Register_Button = Wire<UI_ButtonActive>(Add<Button>("确定", reg), regForm, -1);
+		game.Land_Account = Add<InputField>("账号", land);
+		game.Land_Password = Add<InputField>("密码", land);
+		game.Button_LandActive = Wire<UI_ButtonActive>(Add<Button>("确定", land), landForm, -1);
+		game.LoadingObj = wait;
+		game.loading = Ui("转圈", wait).transform as RectTransform;
+		game.loadinfo = Add<Text>("连接中", wait);
+		game.playerIcon = Add<Image>("头像", player);
+		var icon = Add<Button>("Icon", player);
+		icon.gameObject.AddComponent<UI_Data>().UI_Image = new[] { icon.gameObject.AddComponent<Image>() };
+		game.playerIcon_Temp = Wire<UI_Button>(icon, null, 0).gameObject;
+		game.playerName = Add<InputField>("名字", player);
+		var start = Add<Button>("开始游戏", player);
+		game.StartGameActive = Wire<UI_ButtonActive>(start, null, 0);
+		game.SavedPlayerIcon = Add<Image>("头像", sure);
+		game.SavedPlayerName = Add<Text>("名字", sure);
+		game.SavedPlayerLv = Add<Text>("等级", sure);
+		game.StartGameButtons = new[] { Wire<UI_Button>(start, null, 0), Wire<UI_Button>(Add<Button>("开始游戏", sure), null, 0) };
+		UnityHost.CallEditorMethod(game.ReadyLand, "Refresh");
+		foreach (var panel in new[] { reg, land, wait, player, sure }) panel.SetActive(false);
+	}
+
+	static void LoadingScene()
+	{
+		var loading = Add<Loading>("Loading", Add<Canvas>("Canvas", null).gameObject);
+		loading.gameObject.AddComponent<UI_MotorCurve>();
+		loading.Map = Add<Image>("地图", loading.gameObject);
+		loading.PS = Add<Text>("提示", loading.gameObject);
+		loading.loadTimes = Ui("进度条", loading.gameObject).transform as RectTransform;
+		loading.loadTimes.sizeDelta = new Vector2(600, 20);
+		loading.loadLabel = Add<Text>("进度", loading.gameObject);
+	}
+
+	static void MainMenuScene()
+	{
+		Add<AudioSource>("背景音乐", null).gameObject.AddComponent<MusicSetting>();
+		Add<AudioSource>("按钮音效", null).gameObject.AddComponent<AudioSetting>();
+		var canvas = Add<Canvas>("Canvas", null).gameObject;
+		var card = Add<UI_Card>("UI_Card", canvas);
+		card.cardDataSample = Data("名片", card.gameObject, 5, 1);
+		card.cardData = Data("玩家信息", card.gameObject, 9, 2);
+		card.cardData.GameObjects = new[] { Wire<UI_Button>(Add<Button>("体力补满", card.cardData.gameObject), null, 0).gameObject };
+
+		GameObject menu = Ui("主菜单", canvas), panel = Ui("设置", canvas);
+		var root = Node(Ui("UI", canvas), menu);
+		Node(root.gameObject, panel);
+		var open = Wire<Button_DataStatistics>(Add<Button>("Button_设置", menu), null, 0).gameObject.AddComponent<UIButtonOpen>();
+		UnityHost.CallEditorMethod(open, "Reset");
+		open.uiGameObject = root;
+		open.UIOpenState = UIOpenStates.name;
+		open.OpenInfo = "设置";
+
+		var set = panel.AddComponent<UI_Setting>();
+		set.musicButton = Add<Toggle>("音乐", panel);
+		set.audioButton = Add<Toggle>("音效", panel);
+		set.musicButton.isOn = set.audioButton.isOn = true;
+		set.musicButton.onValueChanged.AddListener(_ => set.UI_MusicSet());
+		set.audioButton.onValueChanged.AddListener(_ => set.UI_AudioSet());
+		set.HelpInfo_Text = Add<Text>("操作说明", panel);
+		for (int i = 0; i < 5; i++)
+		{
+			int id = i;
+			Add<Button>("说明" + i, panel).onClick.AddListener(() => set.ControlInfo_Set(id));
+		}
+		set.PlayerForum_Text = Add<Text>("玩家论坛", panel);
+		Add<Button>("进入论坛", panel).onClick.AddListener(set.PlayerForum_Input);
+		set.Developers_Text = Add<Text>("开发人员", panel);
+		set.GameInfo = Add<Text>("游戏说明", panel);
+		GameObject missions = Ui("关卡统计", panel), buttons = Ui("按钮统计", panel);
+		set.dataStatisticsLists = new[] { missions, buttons };
+		set.dataStatistics_Obj = Data("关卡", missions, 2, 0).gameObject;
+		set.buttonStatistics_Obj = Data("按钮", buttons, 2, 1).gameObject;
+		UnityHost.CallEditorMethod(root, "Refresh");
+		panel.SetActive(false);
+	}
+
+	static GameObject Ui(string name, GameObject parent)
+	{
+		var go = new GameObject(name);
+		go.AddComponent<RectTransform>();
+		if (parent) go.transform.SetParent(parent.transform);
+		return go;
+	}
+
+	static T Add<T>(string name, GameObject parent) where T : Component
+	{
+		return Ui(name, parent).AddComponent<T>();
+	}
+
+	static UIGameObject Node(GameObject parent, GameObject panel)
+	{
+		var node = Add<UIGameObject>(panel.name, parent);
+		node.UIObj = panel;
+		return node;
+	}
+
+	// A script on the button, set up by the editor's Reset; with `next`, a UIButtonNext to its child `id` (-1: Next1).
+	static T Wire<T>(Button button, UIGameObject next, int id) where T : MonoBehaviour
+	{
+		var script = button.gameObject.AddComponent<T>();
+		UnityHost.CallEditorMethod(script, "Reset");
+		if (!next) return script;
+		var go = button.gameObject.AddComponent<UIButtonNext>();
+		UnityHost.CallEditorMethod(go, "Reset");
+		go.uiGameObject = next;
+		go.UINextState = id < 0 ? UINextStates.one : UINextStates.other;
+		go.NextID = id;
+		return script;
+	}
+
+	static UI_Data Data(string name, GameObject parent, int texts, int images)
+	{
+		var data = Add<UI_Data>(name, parent);
+		data.UI_Text = new Text[texts];
+		data.UI_Image = new Image[images];
+		for (int i = 0; i < texts; i++) data.UI_Text[i] = Add<Text>("Text" + i, data.gameObject);
+		for (int i = 0; i < images; i++) data.UI_Image[i] = Add<Image>("Image" + i, data.gameObject);
+		return data;
+	}
+}
