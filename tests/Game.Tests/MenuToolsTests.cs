@@ -1,0 +1,137 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J13 settings, J14 statistics (MainMenu of play/), J22 logo, J23 dialogs and timers.
+public class MenuToolsTests : HostTest
+{
+	SaveAndLoad save;
+
+	void ToMainMenu()
+	{
+		GameScenes.Register();
+		UnityHost.LoadScene("Register");
+		UnityHost.Frame();
+		var game = Object.FindObjectOfType(typeof(RegisterGame)) as RegisterGame;
+		GameScenes.SignUp(game, "player01", "secret99");
+		GameScenes.CreatePlayer(game, 0, "阿龙");
+		UnityHost.Seconds(3);
+		save = Object.FindObjectOfType(typeof(SaveAndLoad)) as SaveAndLoad;
+	}
+
+	static bool Click(string button)
+	{
+		return UnityHost.Click(GameObject.Find(button).GetComponent<Button>());
+	}
+
+	static void ReloadMenu()
+	{
+		(Object.FindObjectOfType(typeof(LoadScene)) as LoadScene).SceneDataLoad();
+		UnityHost.Seconds(2);
+		Assert.Equal("MainMenu", UnityHost.LoadedScene);
+	}
+
+	// J13: the toggles write gd.Music / gd.Audio and save; Music/AudioSetting mute from gd; help pages and forum.
+	[Fact]
+	public void SettingsSaveSoundAndShowHelp()
+	{
+		ToMainMenu();
+		Assert.True(Click("Button_设置"));
+		UnityHost.Frame(2);
+		var setting = Object.FindObjectOfType(typeof(UI_Setting)) as UI_Setting;
+		Assert.StartsWith("主菜单", setting.HelpInfo_Text.text);
+		Assert.StartsWith("开发人员", setting.Developers_Text.text);
+		Assert.True(Click("说明1"));
+		Assert.StartsWith("战斗操作", setting.HelpInfo_Text.text);
+		Assert.True(Click("进入论坛"));
+		Assert.Equal(new[] { "http://203.0.113.27/discuz/forum.php/" }, UnityHost.OpenedURLs);
+
+		Assert.True(UnityHost.Click(setting.musicButton));
+		Assert.True(UnityHost.Click(setting.audioButton));
+		Assert.True(GameObject.Find("背景音乐").GetComponent<AudioSource>().mute);
+		var saved = File.ReadAllText(Path.Combine(Application.persistentDataPath, "gameData.xml"));
+		Assert.Contains("<Music>false</Music>", saved);
+		Assert.Contains("<Audio>false</Audio>", saved);
+
+		ReloadMenu();
+		Assert.True(GameObject.Find("背景音乐").GetComponent<AudioSource>().mute);
+		Assert.True(GameObject.Find("按钮音效").GetComponent<AudioSource>().mute);
+		Assert.All(UnityHost.Errors, e => Assert.StartsWith("UI_Card.", e.Message));
+	}
+
+	// J14: clicks are counted per button in gd, kept across a scene load and listed in the settings.
+	[Fact]
+	public void ButtonClicksAreCountedAcrossASceneLoad()
+	{
+		ToMainMenu();
+		Assert.True(Click("Button_设置"));
+		Assert.Equal(1, save.gameData.MenuButtonNumStatistics[0]);
+		ReloadMenu();
+		Assert.True(Click("Button_设置"));
+		UnityHost.Frame(2);
+		Assert.Equal(2, save.gameData.MenuButtonNumStatistics[0]);
+		var setting = Object.FindObjectOfType(typeof(UI_Setting)) as UI_Setting;
+		var row = setting.dataStatisticsLists[1].transform.GetChild(0).GetComponent<UI_Data>();
+		Assert.Equal("设置", row.UI_Text[0].text);
+		Assert.Equal("2次", row.UI_Text[1].text);
+		Assert.All(UnityHost.Errors, e => Assert.StartsWith("UI_Card.", e.Message));
+	}
+
+	// J22: the frames come from a Resources folder; Animation2DOver fires once at the end.
+	[Fact]
+	public void LogoPlaysItsFramesOnce()
+	{
+		LogoAnimation logo = null;
+		LogoAnimationOnGUI onGui = null;
+		UnityHost.Build(() =>
+		{
+			logo = Make<LogoAnimation>("Logo");
+			logo.tex = logo.gameObject.AddComponent<Image>();
+			logo.FileName = "Logo";
+			logo.wrapMode = WrapMode.Once;
+			onGui = Make<LogoAnimationOnGUI>("LogoGUI");
+			UnityHost.CallEditorMethod(onGui, "Reset");
+			onGui.FileName = "Logo";
+			onGui.PlayAutomatically = true;
+			onGui.wrapMode = WrapMode.Once;
+		});
+		int over = 0, overGui = 0;
+		logo.Animation2DOver.AddListener(() => over++);
+		onGui.Animation2DOver.AddListener(() => overGui++);
+		UnityHost.Frame(8);
+		Assert.Equal("Logo_03", logo.tex.sprite.name);
+		UnityHost.Seconds(1);
+		Assert.Equal(1, over);
+		Assert.Equal(1, overGui);
+		Assert.Equal("Logo_01", logo.tex.sprite.name);
+		Assert.False(onGui.play);
+		Assert.Equal(3, onGui.timeID);
+		NoScriptErrors();
+	}
+
+	// J23: Cancel closes a dialog without its call; EasyTimer and GameTimer call back once and go.
+	[Fact]
+	public void CancelAndTimersCallBack()
+	{
+		GameScenes.Register();
+		UnityHost.Build(() => Make<Canvas>("Canvas"));
+		int called = 0;
+		var dialog = Underworld.DebugIfSure("确定购买吗?", () => called++);
+		UnityHost.Frame();
+		UnityHost.Click(dialog.Cancel);
+		UnityHost.Seconds(1.1f);
+		Assert.False(dialog);
+		Assert.Equal(0, called);
+
+		Underworld.SetEasyTimer("Next", 0.5f, () => called++);
+		Underworld.SetSecondTimer("体力恢复", 0, () => called += 10);
+		UnityHost.Frame();
+		Assert.Equal(10, called);
+		UnityHost.Seconds(0.5f);
+		Assert.Equal(11, called);
+		Assert.Null(Object.FindObjectOfType(typeof(EasyTimer)));
+		Assert.Null(Object.FindObjectOfType(typeof(GameTimer)));
+		NoScriptErrors();
+	}
+}
