@@ -173,6 +173,7 @@ public static class Underworld
 		GameTimer timer = game.AddComponent(typeof (GameTimer))as GameTimer;
 		
 		timer.newTime = DateTime.Now.AddSeconds(s);
+		timer.lerpSecond = s;
 		if(call != null){
 			timer.Over = new UnityEvent();
 			timer.Over.AddListener(call);

@@ -44,7 +44,8 @@ public class ShopScene
 		return s;
 	}
 
-	public int Prop(string name) { return Array.FindIndex(Props.PropsSet, p => p.Name == name); }
+	// A prop's index in MainPropControl.PropsSet (and gd.PropsNum, gd.SaveData_PropDatas).
+	public static int Prop(string name) { return Array.FindIndex(UnityEngine.Object.FindObjectOfType<MainPropControl>().PropsSet, p => p.Name == name); }
 
 	public static T Tile<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
