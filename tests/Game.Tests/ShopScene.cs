@@ -97,7 +97,7 @@ public class ShopScene
 		Card = Go("Card", canvas).AddComponent<UI_Card>();
 		Card.cardDataSample = Data("CardSample", canvas, 5, 1);
 		CardData = Card.cardData = Data("CardData", canvas, 9, 2, 1);
-		Clickable(CardData.GameObjects[0]).gameObject.AddComponent<UI_Button>();
+		Pressable(CardData.GameObjects[0]);
 		var equipment = Go("Equipment", canvas).AddComponent<UI_EquipmentSet>();
 		var skill = Go("Skill", canvas).AddComponent<UI_SkillSet>();
 		equipment.enabled = skill.enabled = false;	// their own panels are not part of this scene piece
@@ -105,8 +105,7 @@ public class ShopScene
 		SkillMoney = skill.MoneyData = Data("SkillMoney", canvas, 2, 0);
 
 		Mall = Go("Mall", canvas).AddComponent<UI_Mall>();
-		var mallPanel = Panel("MallPanel", canvas, out Mall.UIObj);
-		OpenMall = Opener("商城", canvas, mallPanel);
+		OpenMall = Opener("商城", canvas, Panel("MallPanel", canvas, out Mall.UIObj));
 		Mall.PropsParent = Go("Props", Mall.UIObj.transform).AddComponent<RectTransform>();
 		Mall.PropTemp = Tile("PropTemp", Mall.PropsParent, 2, 2, 3);
 		Mall.ReadyBuyData = Data("ReadyBuy", Mall.UIObj.transform, 5, 2, 3);
@@ -120,10 +119,9 @@ public class ShopScene
 		Mall.RechargeUIGameObject = Panel("RechargePanel", canvas, out RechargePanel);
 		OpenRecharge = Opener("充值", canvas, Mall.RechargeUIGameObject);
 		Recharge = RechargePanel.AddComponent<UI_Recharge>();
-		var offer = Clickable(Data("RechargeTemp", RechargePanel.transform, 3, 1).gameObject);
-		offer.gameObject.AddComponent<UI_Button>();
-		offer.GetComponent<UI_Data>().Value_int = new int[3];
-		Recharge.rechargeData_Temp = offer.gameObject;
+		var offer = Data("RechargeTemp", RechargePanel.transform, 3, 1);
+		offer.Value_int = new int[3];
+		Recharge.rechargeData_Temp = Pressable(offer.gameObject);
 		RechargePanel.SetActive(false);
 
 		Bag = Go("Bag", canvas).AddComponent<UI_CarryProp>();
@@ -143,10 +141,8 @@ public class ShopScene
 		Weapons.MaterialExchange = Data("MaterialExchange", panel, 2, 0, 2);
 		Weapons.weapon_Temp = Tile("WeaponTemp", panel, 1, 1, 0);
 		WeaponInfo = Weapons.weapon_Data = Data("WeaponData", panel, 5, 3);
-		var slot = Clickable(Go("宝石槽", panel));
-		slot.gameObject.AddComponent<UI_Button>();
-		Gem = slot;
-		WeaponInfo.GameObjects = new[] { Go("宝石", slot.transform) };
+		Gem = Pressable(Go("宝石槽", panel)).GetComponent<Button>();
+		WeaponInfo.GameObjects = new[] { Go("宝石", Gem.transform) };
 		Upgrade = Clickable(Go("升级", panel), Weapons.UI_WeaponUpdate);
 		Repair = Clickable(Go("修理", panel), Weapons.UI_RepairWeapon);
 	}
@@ -196,6 +192,14 @@ public class ShopScene
 		var button = go.AddComponent<Button>();
 		if (onClick != null) button.onClick.AddListener(onClick);
 		return button;
+	}
+
+	// A Button whose clicks a script reads through UI_Button.Pressed.
+	static GameObject Pressable(GameObject go)
+	{
+		Clickable(go);
+		go.AddComponent<UI_Button>();
+		return go;
 	}
 
 	static Text Label(string name, Transform parent) { return Go(name, parent).AddComponent<Text>(); }
