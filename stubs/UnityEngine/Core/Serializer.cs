@@ -39,7 +39,14 @@ namespace UnityEngine
                 if (value != null)
                 {
                     if (IsSerializableClass(type) && !(target is Component && depth > 0)) FillNulls(value, depth + 1);
-                    else if (type.IsArray && IsSerializableClass(type.GetElementType())) FillItems((Array)value, depth + 1);
+                    // An array of serializable classes holds no nulls: each element is an instance, its own fields filled.
+                    if (type.IsArray && type.GetArrayRank() == 1 && IsSerializableClass(type.GetElementType()))
+                        for (int i = 0; i < ((Array)value).Length; i++)
+                        {
+                            if (((Array)value).GetValue(i) == null)
+                                ((Array)value).SetValue(Activator.CreateInstance(type.GetElementType(), true), i);
+                            FillNulls(((Array)value).GetValue(i), depth + 1);
+                        }
                     continue;
                 }
                 if (type == typeof(string)) f.SetValue(target, "");
@@ -51,16 +58,6 @@ namespace UnityEngine
                     FillNulls(inner, depth + 1);
                     f.SetValue(target, inner);
                 }
-            }
-        }
-
-        // Unity keeps no null items in an array of a [Serializable] class either.
-        static void FillItems(Array items, int depth)
-        {
-            for (int i = 0; i < items.Length; i++)
-            {
-                if (items.GetValue(i) == null) items.SetValue(Activator.CreateInstance(items.GetType().GetElementType(), true), i);
-                FillNulls(items.GetValue(i), depth);
             }
         }
 
