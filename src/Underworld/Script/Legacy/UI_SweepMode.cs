@@ -216,7 +216,7 @@ public class UI_SweepMode : MonoBehaviour
 				for(a = 0; a < mainPropControl.PropsSet.Length; a ++)
 				{
 					if(sweepControl.SweepMissions[PerformMissionSelectID].props[i] == mainPropControl.PropsSet[a].Name)
-						mainPropControl.PropsSet[a].Num ++;
+						saveAndLoad.gameData.PropsNum[a] = ++mainPropControl.PropsSet[a].Num;
 				}
 				
 				if(sweepControl.SweepMissions[PerformMissionSelectID].props[i] == "钻石")

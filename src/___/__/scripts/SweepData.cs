@@ -91,7 +91,7 @@ public class SweepControl : MonoBehaviour
 	{
 		DateTime dateTime = DateTime.Now;
 		int num = 0;
-		if (Underworld.TimeToOperator(SaveData_sweepMission.refreshTime, "<", dateTime.ToString("yyyy-MM-dd HH:mm:ss")))
+		if (Underworld.TimeToOperator(SaveData_sweepMission.refreshTime, "<=", dateTime.ToString("yyyy-MM-dd HH:mm:ss")))
 		{
 			num = Underworld.RealTimeTimes(SaveData_sweepMission.refreshTime, dateTime.ToString("yyyy-MM-dd HH:mm:ss"), "秒", IntervalTime);
 			int remainingSeconds = IntervalTime - Underworld.RealTimeR(SaveData_sweepMission.refreshTime, dateTime.ToString("yyyy-MM-dd HH:mm:ss"), "秒", IntervalTime);
