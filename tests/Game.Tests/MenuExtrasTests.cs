@@ -184,4 +184,46 @@ public class MenuExtrasTests : HostTest
 		Assert.Contains("升级到2", S.Messages());
 		NoScriptErrors();
 	}
+
+	// J18: taking a fighter off a slot (a click on the slot) leaves the mission short and stops the start.
+	[Fact]
+	public void SweepCantStartOnceAFighterIsTakenOffASlot()
+	{
+		S.Base();
+		var s = S.Sweep();
+		UnityHost.Frame();
+		var mission = s.SweepMissions.First(m => m.data.gameObject.activeSelf);
+		Assert.True(UnityHost.Click(mission.data.GetComponent<Button>()));
+		UnityHost.Frame();
+		var slots = GameObject.Find(mission.name + "_角色槽").transform;
+		var fighters = Object.FindObjectOfType<MainCharacterControl>().CharactersSet;
+		for (int i = 0; i < mission.CharacterNum; i++)
+		{
+			UnityHost.Drag(GameObject.Find(fighters[i].Name), slots.GetChild(i).gameObject);
+			UnityHost.Frame();
+		}
+		Assert.True(s.Button_StartSweep.interactable);
+		Assert.True(UnityHost.Click(slots.GetChild(0).GetComponent<Button>()));
+		UnityHost.Frame();
+		Assert.Equal(-1, mission.CharacterIDs[0]);
+		Assert.False(UnityHost.Click(s.Button_StartSweep));
+		NoScriptErrors();
+	}
+
+	// J20: a profile saved at level 20: the system takes the saved level, level 1's lead stays off and
+	// UnderworldData uses its formula for levels above 15.
+	[Fact]
+	public void SavedLevelAboveFifteenSkipsTheFirstLeadAndSetsTheValues()
+	{
+		S.Base();
+		S.Save.gameData.Lv = 20;	// as the saved profile holds
+		var l = S.Tutorial();
+		UnityHost.Frame(3);
+		Assert.Equal(20, l.System.Lv);
+		Assert.False(l.Lv1.gameObject.activeSelf);
+		Assert.Null(GameObject.Find("GameLead_Button_打开任务"));
+		Assert.Equal(210 * 20 - 3183, l.Values.CharacterValue.Attack);
+		Assert.Equal(100 * 20 - 1533, l.Values.CharacterValue.Defense);
+		NoScriptErrors();
+	}
 }
