@@ -1,0 +1,238 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The main menu's parts that story and battle mode use, wired as the designer did in the inspector.
+public class ModesMenu
+{
+	public SaveAndLoad Save;
+	public GameMainControl Game;
+	public MainCharacterControl Fighters;
+	public MainPropControl Props;
+	public LoadScene Loader;
+	public UI_Card Card;
+	public Transform Canvas;
+
+	public UI_StoryMode Story;
+	public Button[] MissionSelect = new Button[4];
+	public Button StoryModeButton, OpenFighters, StoryStart;
+	public Button[] CarrySlots = new Button[4];
+
+	public UI_BattleMode Battle;
+	public Button BattleModeButton, Difficulty, BattleStart;
+
+	public static void RegisterAssets()
+	{
+		string[] names = { "1_李龙", "2_赵虎", "3_王凤", "4_陈雪" };
+		foreach (var n in names)
+			UnityHost.RegisterPrefab("UI_Characters/" + n, go => go.AddComponent<CharacterSummary>().Name = n.Substring(2));
+		UnityHost.RegisterPrefab("DebugText", go => { UI(go); go.AddComponent<UI_Debug>().text = go.AddComponent<Text>(); });
+		UnityHost.RegisterScene("Loading", () => { });
+	}
+
+	// The menu scene: its controllers, the player card and the equipment / skill panels the card refreshes
+	// (only present here: they belong to the character-growth screens).
+	public ModesMenu(Action<ModesMenu> panels)
+	{
+		RegisterAssets();
+		UnityHost.RegisterScene("MainMenu", () =>
+		{
+			Canvas = UI(new GameObject("Canvas")).transform;
+			Canvas.gameObject.AddComponent<Canvas>();
+			var root = new GameObject("Main").transform;
+			Save = Add<SaveAndLoad>("SaveAndLoad", root);
+			Game = Add<GameMainControl>("GameMainControl", null);
+			Fighters = Add<MainCharacterControl>("MainCharacterControl", null);
+			Props = Add<MainPropControl>("MainPropControl", null);
+			Loader = Add<LoadScene>("LoadScene", null);
+			Card = Add<UI_Card>("Card", Canvas);
+			Card.cardDataSample = Data("CardSample", Canvas, 5, 1);
+			Card.cardData = Data("CardData", Canvas, 9, 2);
+			Card.cardData.GameObjects = new[] { Button("Full", Canvas, null).gameObject };
+			Card.cardData.GameObjects[0].AddComponent<UI_Button>();
+			var eq = Add<UI_EquipmentSet>("Equipment", root);
+			eq.MoneyData = Data("EquipmentMoney", root, 2, 0);
+			eq.enabled = false;
+			var sk = Add<UI_SkillSet>("Skill", root);
+			sk.MoneyData = Data("SkillMoney", root, 2, 0);
+			sk.enabled = false;
+			panels(this);
+		});
+		UnityHost.LoadScene("MainMenu");
+	}
+
+	public static ModesMenu WithStory() { return new ModesMenu(m => m.BuildStory()); }
+
+	public static ModesMenu WithBattle() { return new ModesMenu(m => m.BuildBattle()); }
+
+	void BuildStory()
+	{
+		var s = Story = Add<UI_StoryMode>("StoryMode", Canvas);
+		StoryModeButton = Button("StoryModeButton", Canvas, s.OpenRefresh);
+		var scroll = Add<ScrollRect>("Chapters", s.transform);
+		((RectTransform)scroll.transform).sizeDelta = new Vector2(300, 400);
+		s.MissionParent = (RectTransform)scroll.transform;
+		s.Mission = UI(new GameObject("Content")).transform as RectTransform;
+		s.Mission.SetParent(scroll.transform);
+		s.Mission.gameObject.AddComponent<GridLayoutGroup>();
+		var chapter = Add<UI_MissionSet>("Chapter", s.Mission);
+		s.ChapterObj_Temp = (RectTransform)chapter.transform;
+		chapter.LockedObj = UI(new GameObject("Locked"), chapter.transform);
+		chapter.Bound = UI(new GameObject("Bound"), chapter.transform);
+		chapter.Mission_Objs = new[] { UI(new GameObject("Info"), chapter.transform) };
+		chapter.MissionIDText = Add<Text>("ID", chapter.transform);
+		chapter.MissionNameText = Add<Text>("Name", chapter.transform);
+		chapter.MissionInfoText = Add<Text>("Info", chapter.transform);
+		chapter.BackGround = Add<Image>("BackGround", chapter.transform);
+		Button("Button", chapter.transform, chapter.UI_MissionGet);
+
+		s.cam = Add<Camera>("Camera", null);
+		s.missionMapFirstPos = Add<RectTransform>("MapsFirst", s.transform);
+		s.missionMapTargets = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			int id = i;
+			var map = Add<UI_Mission_Map_Set>("Map" + i, s.transform);
+			map.LockedObj = UI(new GameObject("Locked"), map.transform);
+			map.Mission_Objs = new[] { UI(new GameObject("Info"), map.transform) };
+			map.Map = Add<Image>("Map", map.transform);
+			map.CharacterIDIcon = Add<Image>("Enemy", map.transform);
+			map.Select = MissionSelect[i] = Button("Select", map.transform, () => s.UI_missionIDSet(id));
+			s.missionMapTargets[i] = Add<RectTransform>("MapTarget" + i, s.transform);
+		}
+		s.missionData = Data("MissionData", s.transform, 4, 0);
+		s.missionMap = Add<Image>("MissionMap", s.transform);
+		s.missionMapName = Add<Text>("MissionName", s.transform);
+		s.tasks_Obj = new[] { Add<Text>("Task1", s.transform), Add<Text>("Task2", s.transform), Add<Text>("Task3", s.transform) };
+
+		s.characterPoss = Add<Image>("Poss", s.transform);
+		s.motorCurve = s.characterPoss.gameObject.AddComponent<UI_MotorCurve>();
+		OpenFighters = Button("ChangeFighter", s.transform, s.UI_OpenCharactersList);
+		s.characterButton = (RectTransform)OpenFighters.transform;
+		s.characterList = Add<RectTransform>("FighterList", s.transform);
+		s.characterIcon = Icon("Fighter", s.characterList).gameObject;
+		s.CloseCharactersListButton = Button("CloseFighters", s.transform, s.UI_CloseCharactersList).gameObject;
+
+		s.PropList = Add<RectTransform>("PropList", s.transform);
+		var prop = Icon("Prop", s.PropList);
+		prop.Value_int = new int[1];
+		prop.Value_String = new string[2];
+		prop.UI_Text = new[] { Add<Text>("Num", prop.transform) };
+		s.propTemp = prop.gameObject;
+		s.ClosePropListButton = Button("CloseProps", s.transform, s.UI_ClosePropList).gameObject;
+		for (int i = 0; i < 4; i++)
+		{
+			int id = i;
+			CarrySlots[i] = Button("Carry" + i, s.transform, () => { s.UI_OpenPropList(); s.UI_GetCarryProp(id); });
+			var icon = CarrySlots[i].gameObject.AddComponent<Image>();
+			icon.color = new Color(1, 1, 1, 0);
+			s.carryProps[i] = new carryPropDatas { Icon = icon };
+		}
+		s.BackGroundMask = UI(new GameObject("Mask"), s.transform);
+		StoryStart = Button("StartGame", s.transform, null);
+		s.UI_StartGame = StoryStart.gameObject.AddComponent<UI_Button>();
+	}
+
+	void BuildBattle()
+	{
+		var b = Battle = Add<UI_BattleMode>("BattleMode", Canvas);
+		BattleModeButton = Button("BattleModeButton", Canvas, null);
+		BattleModeButton.interactable = false;
+		b.ButtonData_BattleMode = Data("BattleModeButtonData", Canvas, 0, 0);
+		b.ButtonData_BattleMode.UI_Button = new[] { BattleModeButton };
+		b.ButtonData_BattleMode.GameObjects = new[] { UI(new GameObject("Lock"), Canvas), UI(new GameObject("LockInfo"), Canvas) };
+		b.DifficultyName = Add<Text>("Difficulty", b.transform);
+		b.DifficultyName.text = "普通";
+		Difficulty = Button("DifficultyButton", b.transform, b.UI_DifficultySet);
+
+		b.MapScrollRect = Add<ScrollRect>("Maps", b.transform);
+		b.MapParent = (RectTransform)b.MapScrollRect.transform;
+		b.MapParent.sizeDelta = new Vector2(300, 400);
+		b.Map = Add<GridLayoutGroup>("Content", b.MapParent).transform as RectTransform;
+		var map = Data("Map", b.Map, 1, 1);
+		map.GameObjects = new[] { Button("Select", map.transform, null).gameObject };
+		map.GameObjects[0].AddComponent<UI_Button>();
+		b.mission = (RectTransform)map.transform;
+
+		var slot = Data("Slot", b.transform, 0, 2);
+		slot.GameObjects = new[] { UI(new GameObject("Leave"), slot.transform), UI(new GameObject("Arrow"), slot.transform) };
+		slot.gameObject.AddComponent<Button>();
+		slot.gameObject.AddComponent<UI_Button>();
+		slot.UI_Image[1].gameObject.AddComponent<Button>();
+		slot.UI_Image[1].gameObject.AddComponent<UI_Button>();
+		b.characterUIDataTemp = slot.gameObject;
+		for (int i = 0; i < b.Characters.Length; i++)
+			b.Characters[i] = new characterDatasOfBeatenMode { Parent = Add<RectTransform>("Slot" + i, b.transform) };
+
+		b.CharacterList = Add<UIGameObject>("CharacterList", b.transform);
+		b.CharacterList.UIObj = UI(new GameObject("List"), b.transform);
+		b.characterIcon_Temp = UI(new GameObject("Icon"), b.CharacterList.UIObj.transform);
+		Icon("Button", b.characterIcon_Temp.transform);
+		BattleStart = Button("Start", b.transform, b.UI_StartGame);
+		b.StartButton = BattleStart.gameObject;
+	}
+
+	// ---- lookups in the built menu ----
+
+	public Button Find(string name)
+	{
+		foreach (var button in UnityEngine.Object.FindObjectsOfType(typeof(Button)))
+			if (button.name == name) return (Button)button;
+		return null;
+	}
+
+	public Button ChapterButton(int id) { return Find("Chapter_" + (id + 1)); }
+
+	public Button BattleSlot(int i) { return Battle.Characters[i].characterButton.button; }
+
+	public Button BattleWeaponSlot(int i) { return Battle.Characters[i].weaponButton.button; }
+
+	// The fighter / weapon icons of the battle list ("C_<i>" / the weapon's name) hold their button as a child.
+	public Button ListIcon(string name)
+	{
+		foreach (Button button in UnityEngine.Object.FindObjectsOfType(typeof(Button)))
+			if (button.transform.parent && button.transform.parent.name == name) return button;
+		return null;
+	}
+
+	// ---- builders ----
+
+	static GameObject UI(GameObject go, Transform parent = null)
+	{
+		go.AddComponent<RectTransform>();
+		if (parent) go.transform.SetParent(parent);
+		return go;
+	}
+
+	static T Add<T>(string name, Transform parent) where T : Component
+	{
+		return UI(new GameObject(name), parent).AddComponent<T>();
+	}
+
+	static Button Button(string name, Transform parent, UnityEngine.Events.UnityAction click)
+	{
+		var button = Add<Button>(name, parent);
+		if (click != null) button.onClick.AddListener(click);
+		return button;
+	}
+
+	static UI_Data Data(string name, Transform parent, int texts, int images)
+	{
+		var data = Add<UI_Data>(name, parent);
+		data.UI_Text = new Text[texts];
+		for (int i = 0; i < texts; i++) data.UI_Text[i] = Add<Text>("Text" + i, data.transform);
+		data.UI_Image = new Image[images];
+		for (int i = 0; i < images; i++) data.UI_Image[i] = Add<Image>("Image" + i, data.transform);
+		return data;
+	}
+
+	// A list entry: a button showing an icon (UI_Data.UI_Image[0] is its own image).
+	static UI_Data Icon(string name, Transform parent)
+	{
+		var data = Add<UI_Data>(name, parent);
+		data.gameObject.AddComponent<Button>();
+		data.UI_Image = new[] { data.gameObject.AddComponent<Image>() };
+		data.gameObject.AddComponent<UI_Button>();
+		return data;
+	}
+}

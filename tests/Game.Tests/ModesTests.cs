@@ -1,0 +1,100 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ModesTests : HostTest
+{
+	static int PropIndex(MainPropControl props, string name)
+	{
+		return System.Array.FindIndex(props.PropsSet, p => p.Name == name);
+	}
+
+	// J3: chapter 1, mission 1, fighter 王凤 carrying the 太刀: stamina is spent and the chapter's scene loads.
+	[Fact]
+	public void StoryModeStartsTheChosenMissionWithFighterAndWeapon()
+	{
+		var m = ModesMenu.WithStory();
+		UnityHost.Seconds(0.5f);
+		UnityHost.CallEditorMethod(m.Fighters, "UnLockAllCharacters");
+		int katana = PropIndex(m.Props, "太刀");
+		m.Props.PropsSet[katana].Num = 1;
+		Assert.True(UnityHost.Click(m.StoryModeButton));
+		UnityHost.Seconds(0.5f);
+
+		Assert.True(UnityHost.Click(m.ChapterButton(0)));
+		UnityHost.Seconds(1.5f);
+		Assert.Equal("酒吧", m.Game.Map);
+		Assert.True(UnityHost.Click(m.MissionSelect[0]));
+		Assert.Equal("酒吧闹事", m.Story.missionMapName.text);
+		Assert.Equal("连击10次", m.Story.tasks_Obj[1].text);
+
+		Assert.True(UnityHost.Click(m.OpenFighters));
+		Assert.True(UnityHost.Click(m.Find("王凤")));
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(m.Find("CloseFighters")));
+		Assert.True(UnityHost.Click(m.CarrySlots[3]));
+		Assert.True(UnityHost.Click(m.Find("可携带武器_按钮_太刀")));
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(m.Find("CloseProps")));
+		Assert.True(UnityHost.Click(m.StoryStart));
+		UnityHost.Seconds(1.5f);
+
+		Assert.Equal("Loading", UnityHost.LoadedScene);
+		Assert.Equal("Mission1", m.Loader.LevelName);
+		Assert.Equal("剧情模式", m.Game.GameMode);
+		Assert.Equal(0, m.Game.StoryMission_ChapterID);
+		Assert.Equal(0, m.Game.StoryMission_MissionID);
+		Assert.Equal(2, m.Game.MainCharacterID);
+		Assert.Equal("太刀", m.Game.MainWeaponID);
+		Assert.Equal(90, m.Save.gameData.SaveData_PropDatas[katana].damage);
+		// 120 - 40; the card's refill may count one point back before its timer's first tick (UI_Card's own timing)
+		Assert.InRange(m.Save.gameData.PhysicalValue, 80, 81);
+		NoScriptErrors();
+	}
+
+	// J4: at level 30 the battle mode opens; map 2, 赵虎 with the 太刀 against 陈雪, difficulty 困难: "Mission2" loads.
+	[Fact]
+	public void BattleModeOpensAtLevel30AndStartsTheChosenMatch()
+	{
+		var m = ModesMenu.WithBattle();
+		UnityHost.Frame(2);
+		Assert.False(UnityHost.Click(m.BattleModeButton));
+		m.Save.gameData.Lv = 30;
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(m.BattleModeButton));
+
+		Assert.True(UnityHost.Click(m.ListIcon("Map_2")));
+		UnityHost.Seconds(1.5f);
+		Assert.Equal("看守所", m.Game.Map);
+		PickFighter(m, 0, "C_1");
+		Assert.False(m.BattleStart.gameObject.activeSelf);
+		PickFighter(m, 2, "C_3");
+		Assert.True(UnityHost.Click(m.BattleWeaponSlot(0)));
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(m.ListIcon("太刀")));
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(m.Difficulty));
+		Assert.True(UnityHost.Click(m.BattleStart));
+		UnityHost.Frame();
+
+		Assert.Equal("Loading", UnityHost.LoadedScene);
+		Assert.Equal("Mission2", m.Loader.LevelName);
+		var g = m.Game;
+		Assert.Equal("对战模式", g.GameMode);
+		Assert.Equal("1Vs1", g.CharactersVSMode);
+		Assert.Equal(new object[] { 1, 0 }, g.PlayerArray.ToBuiltin(typeof(object)));
+		Assert.Equal(new object[] { 3, 0, 0, 0, 0 }, g.EnemyArray.ToBuiltin(typeof(object)));
+		Assert.Equal("太刀", g.weaponIDs[0]);
+		Assert.Equal("", g.weaponIDs[2]);
+		Assert.Equal("困难", g.Difficulty);
+		NoScriptErrors();
+	}
+
+	static void PickFighter(ModesMenu m, int slot, string icon)
+	{
+		Assert.True(UnityHost.Click(m.BattleSlot(slot)));
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(m.ListIcon(icon)));
+		UnityHost.Frame();
+	}
+}
