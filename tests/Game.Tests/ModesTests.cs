@@ -90,6 +90,36 @@ public class ModesTests : HostTest
 		NoScriptErrors();
 	}
 
+	// J17: the designer starts emergency task 2 from its context menu: its scene loads, the task (kept across the
+	// load, Enabled) holds the fighters and weapons MainControl will build.
+	[Fact]
+	public void EmergencyTaskStartsItsMissionScene()
+	{
+		ModesMenu.RegisterAssets();
+		LoadScene loader = null;
+		TemporaryTask task = null;
+		UnityHost.Build(() =>
+		{
+			loader = Make<LoadScene>("LoadScene");
+			task = Make<TemporaryTask>("TemporaryTask");
+			task.id = 1;
+		});
+		UnityHost.Frame();
+		UnityHost.CallEditorMethod(task, "StartTask");
+		UnityHost.Frame();
+
+		Assert.Equal("Loading", UnityHost.LoadedScene);
+		Assert.Equal("Mission4", loader.LevelName);
+		Assert.True(task && task.Enabled);
+		var mission = task.Missions[1];
+		Assert.Equal("紧急任务-站台救人", mission.missionName);
+		Assert.Equal(new Vector2(2, 2), mission.missionPvE);
+		Assert.Equal(2, mission.Player_02.characterID);
+		Assert.Equal((int)WeaponStates.Katana, mission.Enemy_01.weaponID);
+		Assert.Equal("困难", mission.Enemy_01.AI);
+		NoScriptErrors();
+	}
+
 	static void PickFighter(ModesMenu m, int slot, string icon)
 	{
 		Assert.True(UnityHost.Click(m.BattleSlot(slot)));

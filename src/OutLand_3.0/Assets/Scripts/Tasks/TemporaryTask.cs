@@ -53,8 +53,8 @@ public class TemporaryTask:MonoBehaviour{
 		
 		int L= Underworld.GetTextLength(txt,"{");
 		Missions=new mission_Datas[L];
-		string m=Underworld.GetTextInfos(txt,"{","}",0);
 		for(int i=0;i<Missions.Length;i++){
+			string m=Underworld.GetTextInfos(txt,"{","}",i);
 			Missions[i]=new mission_Datas();
 			Missions[i].missionScene=Underworld.GetTextInfos(m,"@","#",0);
 			Missions[i].missionName=Underworld.GetTextInfos(m,"@","#",1);
