@@ -181,6 +181,13 @@ public class ModesMenu
 		return null;
 	}
 
+	public bool Shown(string text)
+	{
+		foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
+			if (t.text == text) return true;
+		return false;
+	}
+
 	public Button ChapterButton(int id) { return Find("Chapter_" + (id + 1)); }
 
 	public Button BattleSlot(int i) { return Battle.Characters[i].characterButton.button; }

@@ -15,7 +15,7 @@ public class ModesTests : HostTest
 	{
 		var m = ModesMenu.WithStory();
 		UnityHost.Seconds(0.5f);
-		UnityHost.CallEditorMethod(m.Fighters, "UnLockAllCharacters");
+		UnityHost.CallEditorMethod(m.Fighters, "UnLockAllCharacters");	// earlier play: fighters unlocked, a 太刀 bought
 		int katana = PropIndex(m.Props, "太刀");
 		m.Props.PropsSet[katana].Num = 1;
 		Assert.True(UnityHost.Click(m.StoryModeButton));
@@ -46,9 +46,51 @@ public class ModesTests : HostTest
 		Assert.Equal(0, m.Game.StoryMission_MissionID);
 		Assert.Equal(2, m.Game.MainCharacterID);
 		Assert.Equal("太刀", m.Game.MainWeaponID);
+		m.Game.SetStoryModeData();	// what the fight scene's MainControl.Awake does: 王凤 (2) against 赵虎 (1)
+		Assert.Equal("1Vs1", m.Game.CharactersVSMode);
+		Assert.Equal(2, m.Game.PlayerArray[0]);
+		Assert.Equal(1, m.Game.EnemyArray[0]);
 		Assert.Equal(90, m.Save.gameData.SaveData_PropDatas[katana].damage);
 		// 120 - 40; the card's refill may count one point back before its timer's first tick (UI_Card's own timing)
 		Assert.InRange(m.Save.gameData.PhysicalValue, 80, 81);
+		NoScriptErrors();
+	}
+
+	// Saved progress: chapter 1 with its first mission passed opens missions 1-2 of chapter 1 only.
+	[Fact]
+	public void StoryMissionsUnlockUpToTheSavedProgress()
+	{
+		var m = ModesMenu.WithStory();
+		m.Save.gameData.StoryMission_MissionID_Passed = 1;
+		UnityHost.Seconds(0.5f);
+		Assert.True(UnityHost.Click(m.StoryModeButton));
+		UnityHost.Seconds(0.5f);
+		Assert.True(m.ChapterButton(1).transform.parent.GetComponent<UI_MissionSet>().LockedObj.activeSelf);
+		Assert.False(UnityHost.Click(m.MissionSelect[0]));
+
+		Assert.True(UnityHost.Click(m.ChapterButton(0)));
+		UnityHost.Seconds(1.5f);
+		Assert.True(UnityHost.Click(m.MissionSelect[1]));
+		Assert.Equal("后巷追击", m.Story.missionMapName.text);
+		Assert.False(UnityHost.Click(m.MissionSelect[2]));
+		NoScriptErrors();
+	}
+
+	// Too little stamina left (spent earlier): the start is refused with a message and no scene loads.
+	[Fact]
+	public void StoryModeRefusesToStartWithTooLittleStamina()
+	{
+		var m = ModesMenu.WithStory();
+		UnityHost.Seconds(0.5f);
+		Assert.True(UnityHost.Click(m.StoryModeButton));
+		UnityHost.Seconds(0.5f);
+		m.Card.PhysicalValue = 40;
+		Assert.True(UnityHost.Click(m.StoryStart));
+		UnityHost.Seconds(1.5f);
+
+		Assert.Equal("MainMenu", UnityHost.LoadedScene);
+		Assert.Equal("", m.Loader.LevelName);
+		Assert.True(m.Shown("体力值不够！"));
 		NoScriptErrors();
 	}
 
@@ -61,6 +103,7 @@ public class ModesTests : HostTest
 		Assert.False(UnityHost.Click(m.BattleModeButton));
 		m.Save.gameData.Lv = 30;
 		UnityHost.Frame();
+		Assert.True(m.Shown("对战模式开启!"));
 		Assert.True(UnityHost.Click(m.BattleModeButton));
 
 		Assert.True(UnityHost.Click(m.ListIcon("Map_2")));
