@@ -125,7 +125,7 @@ public class UI_SkillSet : MonoBehaviour
 
 	public virtual void UI_Advanced()
 	{
-		if(saveAndLoad.gameData.Money < SkillDatas[SelectSkillID].equipmentLvData.AdvancedMoney || SkillDatas[SelectSkillID].equipmentLvData.hasNum < SkillDatas[SelectSkillID].equipmentLvData.num)
+		if(saveAndLoad.gameData.RMB < SkillDatas[SelectSkillID].equipmentLvData.AdvancedMoney || SkillDatas[SelectSkillID].equipmentLvData.hasNum < SkillDatas[SelectSkillID].equipmentLvData.num)
 			Underworld.DebugIfSure("材料不够\n是否用 <color=yellow>"+MoneyToRMB(SkillDatas[SelectSkillID].equipmentLvData.AdvancedMoney*10)+"</color> 个钻石来强化?",RMBToAdvanced);
 		if(saveAndLoad.gameData.RMB < SkillDatas[SelectSkillID].equipmentLvData.AdvancedMoney)
 			Underworld.DebugText("钻石数不够",2);
@@ -276,6 +276,12 @@ public class UI_SkillSet : MonoBehaviour
 		SelectEquipmentStateSet();
 		UI_EquipmentMode(0);
 		ValueDataSet();
+		if (saveAndLoad.gameData.SaveData_Skill == null || saveAndLoad.gameData.SaveData_Skill.Lv.Length != SkillDatas.Length)	//新存档:各技能1阶1级
+		{
+			saveAndLoad.gameData.SaveData_Skill = new SaveData_Strengthen_Advanced();
+			saveAndLoad.gameData.SaveData_Skill.Lv = new int[]{1,1,1,1};
+			saveAndLoad.gameData.SaveData_Skill.LvState = new int[4];
+		}
 		SaveData_Skill = saveAndLoad.gameData.SaveData_Skill;
 		for(int i = 0;i < SaveData_Skill.Lv.Length;i++)
 		{

@@ -1,0 +1,211 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Xunit;
+
+// The character panel of the main menu as the designer wired it: the objects kept from the start scene (save and
+// player values, props, fighters, story progress), and one panel object holding roster, equipment and skill scripts
+// (they find each other with GetComponent) with their lists, texts and buttons.
+public class GrowthScene
+{
+	public SaveAndLoad Save;
+	public MainPropControl Props;
+	public UnderworldData World;
+	public GameMainControl Game;
+	public UI_CharacterSet Roster;
+	public UI_EquipmentSet Equipment;
+	public UI_SkillSet Skill;
+	public GameObject RechargePanel;
+	public Button Strengthen, Advance, AdvanceTab, SkillUp, SkillAdvance, SkillAdvanceTab, OpenRoster, LevelUp, Back;
+
+	public GameData Gd { get { return Save.gameData; } }
+
+	// Starts on a fresh save, lets `before` give the player what an earlier session left, then builds the menu.
+	public static GrowthScene Open(Action<GrowthScene> before = null)
+	{
+		Prefabs();
+		var s = new GrowthScene();
+		UnityHost.Build(() =>
+		{
+			var system = new GameObject("GameSystem");
+			s.Save = system.AddComponent<SaveAndLoad>();
+			s.World = system.AddComponent<UnderworldData>();
+			s.Props = system.AddComponent<MainPropControl>();
+			system.AddComponent<MainCharacterControl>();
+			s.Game = system.AddComponent<GameMainControl>();
+		});
+		UnityHost.Frame();
+		if (before != null) before(s);
+		UnityHost.Build(s.Menu);
+		UnityHost.Frame(2);
+		return s;
+	}
+
+	public int Prop(string name) { return Array.FindIndex(Props.PropsSet, p => p.Name == name); }
+
+	public static Toggle Fighter(int id) { return GameObject.Find("Character_" + id).GetComponent<Toggle>(); }
+
+	// Clicks "yes" on the dialog Underworld.DebugIfSure opened; it shrinks away.
+	public static void Confirm()
+	{
+		Assert.True(UnityHost.Click(UnityEngine.Object.FindObjectOfType<UI_IfSure>().Enter));
+		UnityHost.Seconds(2);
+	}
+
+	// The texts Underworld.DebugText is showing.
+	public static string Shown() { return string.Join("|", ((UI_Debug[])UnityEngine.Object.FindObjectsOfType(typeof(UI_Debug))).Select(d => d.GetComponent<Text>().text)); }
+
+	static void Prefabs()
+	{
+		string[,] fighters = { { "1_李龙", "截拳道", "城南长大的街头拳手，出手快，从不服输。" }, { "2_赵虎", "摔跤", "码头帮的头目，力大无穷，擅长摔投。" },
+			{ "3_王凤", "跆拳道", "夜市里的女拳手，腿法凌厉。" }, { "4_陈雪", "合气道", "冷静的大学生，借力打力。" } };
+		for (int i = 0; i < 4; i++)
+		{
+			int f = i;
+			UnityHost.RegisterPrefab("UI_Characters/" + fighters[f, 0], go =>
+			{
+				go.AddComponent<Animation>();
+				var summary = go.AddComponent<CharacterSummary>();
+				summary.Name = fighters[f, 0].Substring(2);
+				summary.Sex = f < 2 ? "男" : "女";
+				summary.School = fighters[f, 1];
+				summary.Summary = fighters[f, 2];
+				var look = go.AddComponent<CharacterLook>();
+				look.Pelvis = Go("Pelvis", go.transform).transform;
+				look.Spine = Go("Spine", look.Pelvis).transform;
+				look.Head = Go("Head", look.Spine).transform;
+			});
+		}
+		UnityHost.RegisterPrefab("DebugText", go => { go.AddComponent<Text>(); go.AddComponent<UI_Debug>(); });
+		UnityHost.RegisterPrefab("DebugIfSure", go =>
+		{
+			go.AddComponent<Image>();
+			go.AddComponent<UI_MotorCurve>();
+			var sure = go.AddComponent<UI_IfSure>();
+			sure.Info = Go("Info", go.transform).AddComponent<Text>();
+			sure.Enter = Go("Enter", go.transform).AddComponent<Button>();
+			sure.Cancel = Go("Cancel", go.transform).AddComponent<Button>();
+		});
+	}
+
+	void Menu()
+	{
+		var canvas = Go("Canvas", null).AddComponent<Canvas>().transform;
+		var recharge = Panel("充值", canvas, out RechargePanel);
+		var panel = Go("角色", canvas).transform;
+		Roster = panel.gameObject.AddComponent<UI_CharacterSet>();
+		Equipment = panel.gameObject.AddComponent<UI_EquipmentSet>();
+		Skill = panel.gameObject.AddComponent<UI_SkillSet>();
+
+		// 角色
+		var r = Roster;
+		r.RechargeUIGameObject = recharge;
+		var icon = Go("CharacterTemp", Go("角色列表", panel).transform);
+		icon.AddComponent<Toggle>();
+		UnityHost.CallEditorMethod(icon.AddComponent<UI_Toggle>(), "Reset");
+		Fill(icon.AddComponent<UI_Data>(), 2, 1, 2);
+		r.characterIcon_Temp = icon;
+		r.NewCharacterUnlock = Go("新角色", panel);
+		r.Idle = UnityHost.MakeClip("Idle", 2f, WrapMode.Loop);
+		r.CharacterPos = Go("CharacterPos", null).transform;
+		r.mainCamera = Go("Main Camera", null).transform;
+		r.CharacterNaturesObj = new[] { Panel("简介", panel, out _), Panel("属性", panel, out _) };
+		r.characterSummary = Data("Summary", panel, 4, 2);
+		r.PlayerDatas = Data("PlayerDatas", panel, 7, 1);
+		r.Button_Equip_On = Pressable("编队", panel);
+		r.Button_Equip_Off = Pressable("取消编队", panel);
+		r.ModeButton = Go("ModeButton", panel).AddComponent<RectTransform>();
+		r.ModeWindows = new[] { Go("Mode_0", panel).transform, Go("Mode_1", panel).transform };
+		r.ModeUIs = new[] { Panel("模式_0", panel, out _), Panel("模式_1", panel, out _) };
+		OpenRoster = Clickable("角色按钮", canvas, r.UI_Open);
+		LevelUp = Clickable("升级", panel, r.UI_AddCharacterLevel);
+		Back = Clickable("返回", panel, r.UI_Back);
+
+		// 装备
+		var e = Equipment;
+		e.EquipmentData_GameObject_Temp = Part("PartTemp", Go("装备列表", panel).transform);
+		e.Strengthen_Obj = Go("强化页", panel);
+		e.Advanced_Obj = Go("进阶页", panel);
+		e.RechargeUIGameObject = recharge;
+		e.SelectEquipment = Data("SelectEquipment", e.Strengthen_Obj.transform, 4, 1);
+		e.NextEquipment = Data("NextEquipment", e.Strengthen_Obj.transform, 4, 1);
+		e.SelectEquipmentState = Data("SelectEquipmentState", e.Advanced_Obj.transform, 4, 1);
+		e.NextEquipmentState = Data("NextEquipmentState", e.Advanced_Obj.transform, 4, 1);
+		e.Makings = Data("Makings", e.Advanced_Obj.transform, 2, 1);
+		e.FinalEquipmentState = Data("FinalEquipmentState", panel, 4, 1);
+		e.MoneyData = Data("EquipmentMoney", panel, 4, 0);
+		Strengthen = Clickable("强化", e.Strengthen_Obj.transform, e.UI_Strengthen);
+		Advance = Clickable("进阶", e.Advanced_Obj.transform, e.UI_Advanced);
+		AdvanceTab = Clickable("进阶标签", panel, () => e.UI_EquipmentMode(1));
+
+		// 技能
+		var k = Skill;
+		k.SkillData_GameObject_Temp = Part("SkillTemp", Go("技能列表", panel).transform);
+		k.Strengthen_Obj = Go("技能升级页", panel);
+		k.Advanced_Obj = Go("技能进阶页", panel);
+		k.RechargeUIGameObject = recharge;
+		k.SelectSkill = Data("SelectSkill", k.Strengthen_Obj.transform, 10, 1);
+		k.SelectEquipmentState = Data("SelectSkillState", k.Advanced_Obj.transform, 3, 1);
+		k.NextEquipmentState = Data("NextSkillState", k.Advanced_Obj.transform, 3, 1);
+		k.Makings = Data("SkillMakings", k.Advanced_Obj.transform, 2, 1);
+		k.FinalEquipmentState = Data("FinalSkillState", panel, 3, 1);
+		k.MoneyData = Data("SkillMoney", panel, 4, 0);
+		SkillUp = Clickable("技能升级", k.Strengthen_Obj.transform, k.UI_Strengthen);
+		SkillAdvance = Clickable("技能进阶", k.Advanced_Obj.transform, k.UI_Advanced);
+		SkillAdvanceTab = Clickable("技能进阶标签", panel, () => k.UI_EquipmentMode(1));
+	}
+
+	static GameObject Go(string name, Transform parent)
+	{
+		var go = new GameObject(name);
+		if (parent) go.transform.SetParent(parent);
+		return go;
+	}
+
+	static UI_Data Fill(UI_Data d, int texts, int images, int objects = 0)
+	{
+		d.UI_Text = Enumerable.Range(0, texts).Select(i => Go("Text_" + i, d.transform).AddComponent<Text>()).ToArray();
+		d.UI_Image = Enumerable.Range(0, images).Select(i => Go("Image_" + i, d.transform).AddComponent<Image>()).ToArray();
+		d.GameObjects = Enumerable.Range(0, objects).Select(i => Go("Object_" + i, d.transform)).ToArray();
+		d.Value_int = new int[2];
+		return d;
+	}
+
+	static UI_Data Data(string name, Transform parent, int texts, int images) { return Fill(Go(name, parent).AddComponent<UI_Data>(), texts, images); }
+
+	// A list entry the scripts clone: a toggle with its name text and icon.
+	static GameObject Part(string name, Transform parent)
+	{
+		var go = Go(name, parent);
+		go.AddComponent<RectTransform>();
+		go.AddComponent<Toggle>();
+		Fill(go.AddComponent<UI_Data>(), 1, 1);
+		return go;
+	}
+
+	static UIGameObject Panel(string name, Transform parent, out GameObject obj)
+	{
+		var ui = Go(name + "UI", parent).AddComponent<UIGameObject>();
+		obj = ui.UIObj = Go(name, parent);
+		obj.SetActive(false);
+		return ui;
+	}
+
+	static Button Clickable(string name, Transform parent, UnityAction call)
+	{
+		var b = Go(name, parent).AddComponent<Button>();
+		b.onClick.AddListener(call);
+		return b;
+	}
+
+	static UI_Button Pressable(string name, Transform parent)
+	{
+		var go = Go(name, parent);
+		go.AddComponent<Button>();
+		var b = go.AddComponent<UI_Button>();
+		UnityHost.CallEditorMethod(b, "Reset");
+		return b;
+	}
+}
