@@ -33,7 +33,7 @@ public class CharacterSummary : MonoBehaviour
 	public virtual string GetSex ()
 	{
 		string str = null;
-		for (int i = 0; i < Sex.Length - 1; i++) {
+		for (int i = 0; i < Sex.Length; i++) {
 			str += Sex [i];	
 		}
 		return str;
@@ -42,7 +42,7 @@ public class CharacterSummary : MonoBehaviour
 	public virtual string GetWeight ()
 	{
 		string str = null;
-		for (int i = 0; i < Weight.Length - 1; i++) {
+		for (int i = 0; i < Weight.Length; i++) {
 			str += Weight [i];	
 		}
 		return str;
@@ -51,7 +51,7 @@ public class CharacterSummary : MonoBehaviour
 	public virtual string GetSchool ()
 	{
 		string str = null;
-		for (int i = 0; i < School.Length - 1; i++) {
+		for (int i = 0; i < School.Length; i++) {
 			str += School [i];	
 		}
 		return str;

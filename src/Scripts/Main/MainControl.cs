@@ -120,9 +120,13 @@ public class MainControl:MonoBehaviour{
 		
 		touchControl = FindObjectOfType<TouchControl>();
 		
+		if(Application.platform == RuntimePlatform.Android){
+
 		ControlState = "触摸控制";
 
 		Debug.Log("当前为Android平台");
+
+		}
 		
 
 	}

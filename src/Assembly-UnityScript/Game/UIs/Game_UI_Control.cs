@@ -98,6 +98,7 @@ public class Game_UI_Control : MonoBehaviour
         {
             UI_UISet("对战");
             gameMainControl.BuildCharacter();
+            ((UI_Dialog)Dialog.GetComponent(typeof(UI_Dialog))).DialogOver();
         }
     }
 

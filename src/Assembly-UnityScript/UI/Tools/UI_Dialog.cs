@@ -31,7 +31,7 @@ public class UI_Dialog : MonoBehaviour
 
     public UnityEvent DialogOvered;
 
-    private GameReady gameReady;
+    public GameReady gameReady;
 
     public UI_Dialog()
     {
