@@ -116,6 +116,13 @@ public static class FightScene
 		anim.Anim.name = name;
 		anim.Anim.clip = UnityHost.MakeClip(name, 1f);
 		anim.Anim.MainBip = bip;
+		// the windows the behaviours read: [0] the next move may start, [1] [2] early and late part
+		anim.Anim.playState = new[]
+		{
+			new CALMEVIO_M_M_B { tag = "连招", min = 0.5f, max = 0.9f },
+			new CALMEVIO_M_M_B { tag = "前段", min = 0.1f, max = 0.5f },
+			new CALMEVIO_M_M_B { tag = "后段", min = 0.5f, max = 0.9f },
+		};
 		if (loop) anim.Anim.wrapMode = WrapMode.Loop;
 		return anim;
 	}

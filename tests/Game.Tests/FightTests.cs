@@ -12,7 +12,6 @@ public class FightTests : HostTest
 		FightScene.Menu(1, 2, "", "匕首");
 		FightScene.StartRound();
 
-		foreach (var e in UnityHost.Errors) System.Console.WriteLine(e);
 		var main = FightScene.Main;
 		var player = GameObject.Find("MainPlayer");
 		var enemy = GameObject.Find("Enemy_01");
@@ -26,6 +25,61 @@ public class FightTests : HostTest
 		Assert.Equal(AIModes.Disabled, main.Player_01Data.ai.AIMode);
 		Assert.Same(main.Player_01Data.controller, main.GetComponentInChildren<PCControl>().controller);
 		Assert.Contains("设置了数据", UnityHost.Log);
+		NoScriptErrors();
+	}
+
+	static MainControl Round()
+	{
+		FightScene.Register();
+		FightScene.Menu(0, 2, "", "");
+		FightScene.StartRound();
+		return FightScene.Main;
+	}
+
+	static int Playing(CharacterControls fighter)
+	{
+		return fighter.characterLogic.allAnimationsList.PlayID;
+	}
+
+	// J25: W/A/S/D run, arrows attack (3000/3100/3200/3300), E locks on the enemy, LeftShift sprints, Q defends.
+	[Fact]
+	public void KeyboardDrivesThePlayer()
+	{
+		var main = Round();
+		var player = main.Player_01Data;
+		var start = player.Character.position;
+		UnityHost.PressKey(KeyCode.W);
+		UnityHost.Frame(30);
+		Assert.Equal(CharacterStates.Move, player.characterLogic.CharacterState);
+		Assert.Equal(2001, Playing(player));
+		Assert.True(player.Character.GetComponent<Animation>().IsPlaying(FightScene.Anim(player.Character, 2001).Anim.name));
+		Assert.True((player.Character.position - start).magnitude > 1f);
+		UnityHost.ReleaseKey(KeyCode.W);
+		UnityHost.Frame(5);
+
+		int[] ids = { 3000, 3100, 3200, 3300 };
+		KeyCode[] keys = { KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.DownArrow };
+		for (int i = 0; i < keys.Length; i++)
+		{
+			UnityHost.TapKey(keys[i]);
+			UnityHost.Frame(2);
+			Assert.Equal(ids[i], Playing(player));
+			UnityHost.Seconds(1.5f);
+			Assert.Equal(CharacterStates.Idle, player.characterLogic.CharacterState);
+		}
+
+		UnityHost.TapKey(KeyCode.E);
+		Assert.True(player.controller.Button.Lock);
+		Assert.Equal("Enemy_01", player.target.Target.character.name);
+
+		UnityHost.PressKey(KeyCode.LeftShift);
+		UnityHost.Frame(3);
+		Assert.Equal(2002, Playing(player));
+		UnityHost.ReleaseKey(KeyCode.LeftShift);
+		UnityHost.Seconds(1f);
+		UnityHost.TapKey(KeyCode.Q);
+		UnityHost.Frame();
+		Assert.Equal(CharacterStates.Defense, player.characterLogic.CharacterState);
 		NoScriptErrors();
 	}
 }
