@@ -82,4 +82,41 @@ public class FightTests : HostTest
 		Assert.Equal(CharacterStates.Defense, player.characterLogic.CharacterState);
 		NoScriptErrors();
 	}
+
+	// J36: PlayID 3000 plays the Attack list's first clip; its windows and "over" follow the clip time, its timed event
+	// fires once per play, and its PosZ curve moves the fighter through CharacterController.Move.
+	[Fact]
+	public void AttackClipPlaysItsWindowsEventAndRootMotion()
+	{
+		FightScene.Register();
+		var template = FightScene.Anim(((Transform)Resources.Load("Characters/1_李龙", typeof(Transform))), 3000);
+		template.Anim.AnimCurveDate.PosZ = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 2));
+		template.gameObject.AddComponent<CALMEVIO_AnimEvents>().AnimEvents = new[] { new animEvent { name = "出拳", time = 0.5f } };
+		FightScene.Menu(0, 2, "", "");
+		FightScene.StartRound();
+		var player = FightScene.Main.Player_01Data;
+		var anim = player.attack.NormalAttack.Anims[0];
+		int fired = 0;
+		anim.GetComponent<CALMEVIO_AnimEvents>().AnimEvents[0].@event.AddListener(() => fired++);
+		float z = player.Character.position.z;
+
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Seconds(0.3f);
+		Assert.Equal(1, anim.Anim.playing);
+		Assert.Equal(1, anim.Anim.playState[1].state);
+		Assert.Equal(0, anim.Anim.playState[0].state);
+		Assert.Equal(0, fired);
+		UnityHost.Seconds(0.4f);
+		Assert.Equal(1, anim.Anim.playState[0].state);
+		Assert.Equal(1, fired);
+		UnityHost.Seconds(0.5f);
+		Assert.Equal(1, fired);
+		Assert.Equal(z + 2, player.Character.position.z, 1);
+		Assert.Equal(CharacterStates.Idle, player.characterLogic.CharacterState);
+
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Seconds(1.2f);
+		Assert.Equal(2, fired);
+		NoScriptErrors();
+	}
 }
