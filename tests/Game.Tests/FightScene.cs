@@ -185,7 +185,11 @@ public static class FightScene
 		main.AddComponent<CharactersDataControl>();
 		UnityHost.CallEditorMethod(Child("PC Control", main.transform).gameObject.AddComponent<PCControl>(), "Reset");
 
+		// the pause control starts before the fight UI hides the touch control, which it looks up
+		var pause = new GameObject("PauseControl").AddComponent<Pause>();
 		var canvas = new GameObject("Canvas").AddComponent<Canvas>().transform;
+		pause.PauseButton = Ui<Button>("PauseButton", canvas);
+		pause.bt = Child("Pause", canvas).gameObject;
 		var ui = canvas.gameObject.AddComponent<Game_UI_Control>();
 		var touch = Child("TouchControl", canvas).gameObject;
 		var touchControl = touch.AddComponent<TouchControl>();
@@ -204,7 +208,6 @@ public static class FightScene
 		touchControl.specialAdd = Ui<Button>("SpecialAdd", touch.transform);
 		var handle = Child("HandleControl", canvas).gameObject;
 		UnityHost.CallEditorMethod(handle.AddComponent<HandleControl>(), "Reset");
-		handle.SetActive(false);
 
 		ui.TouchControl = touch;
 		ui.PlayID = Child("PlayID", canvas).gameObject;
@@ -222,14 +225,13 @@ public static class FightScene
 		ui.Backmenu_Button = UiButton("BackMenu", canvas);
 		ui.GetRewind_Button = UiButton("GetRewind", canvas);
 
-		var pause = Ui<Pause>("PauseControl", canvas);
-		ui.PauseButton = Child("PauseButton", canvas).gameObject;
-		pause.PauseButton = ui.PauseButton.AddComponent<Button>();
-		pause.bt = ui.Pause = Child("Pause", canvas).gameObject;
+		ui.PauseButton = pause.PauseButton.gameObject;
+		ui.Pause = pause.bt;
 		pause.RestartButton = UiButton("Restart", pause.bt.transform);
 		pause.BackMenuButton = UiButton("BackMenu", pause.bt.transform);
-		var handleButton = Ui<Button>("Handle", pause.bt.transform);
-		handleButton.onClick.AddListener(pause.UI_Handle);
+		pause.PauseButton.onClick.AddListener(pause.UI_Pause);
+		Ui<Button>("Continue", pause.bt.transform).onClick.AddListener(pause.UI_Continue);
+		Ui<Button>("Handle", pause.bt.transform).onClick.AddListener(pause.UI_Handle);
 		for (int i = 0; i < pause.Tasks.Length; i++) pause.Tasks[i] = Ui<Text>("Task_" + i, pause.bt.transform);
 
 		var dialog = Ui<UI_Dialog>("Dialog", canvas);

@@ -21,17 +21,17 @@ public class FightTests : HostTest
 		Assert.Equal("Enemy", main.Enemy_01Data.attack.MessageSend.tag);
 		Assert.Equal("Player", main.Enemy_01Data.beaten.OtherSideTag);
 		Assert.True(main.Enemy_01Data.weapon.HasWeapon);
-		Assert.Equal(AIModes.Free, main.Enemy_01Data.ai.AIMode);
 		Assert.Equal(AIModes.Disabled, main.Player_01Data.ai.AIMode);
 		Assert.Same(main.Player_01Data.controller, main.GetComponentInChildren<PCControl>().controller);
 		Assert.Contains("设置了数据", UnityHost.Log);
 		NoScriptErrors();
 	}
 
+	// A network battle: the enemy is not moved by AI, so nothing but the keys acts.
 	static MainControl Round()
 	{
 		FightScene.Register();
-		FightScene.Menu(0, 2, "", "");
+		FightScene.Menu(0, 2, "", "").UseNetwork = true;
 		FightScene.StartRound();
 		return FightScene.Main;
 	}
@@ -92,7 +92,7 @@ public class FightTests : HostTest
 		var template = FightScene.Anim(((Transform)Resources.Load("Characters/1_李龙", typeof(Transform))), 3000);
 		template.Anim.AnimCurveDate.PosZ = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 2));
 		template.gameObject.AddComponent<CALMEVIO_AnimEvents>().AnimEvents = new[] { new animEvent { name = "出拳", time = 0.5f } };
-		FightScene.Menu(0, 2, "", "");
+		FightScene.Menu(0, 2, "", "").UseNetwork = true;
 		FightScene.StartRound();
 		var player = FightScene.Main.Player_01Data;
 		var anim = player.attack.NormalAttack.Anims[0];
@@ -117,6 +117,62 @@ public class FightTests : HostTest
 		UnityHost.TapKey(KeyCode.RightArrow);
 		UnityHost.Seconds(1.2f);
 		Assert.Equal(2, fired);
+		NoScriptErrors();
+	}
+
+	// Story mode: the mission's fighters from StoryMission data; the round starts only once the dialog is skipped.
+	[Fact]
+	public void StoryModeStartsAfterTheDialog()
+	{
+		FightScene.Register();
+		var game = FightScene.Menu(0, 0, "", "");
+		game.GameMode = "剧情模式";
+		game.MainCharacterID = 1;
+		game.StoryMission_MissionID = 1;
+		FightScene.StartRound();
+		var main = FightScene.Main;
+		var mission = game.StoryMissions[0]._missions[1];
+		Assert.Equal("赵虎", main.Player_01Data.characterLogic.GetComponent<CharacterSummary>().Name);
+		Assert.Equal(FightScene.Fighters[mission.Enemy_01.characterID - 1], main.Enemy_01Data.Character.GetComponent<CharacterSummary>().Name);
+		Assert.Equal(AIModes.Disabled, main.Enemy_01Data.ai.AIMode);
+
+		Assert.True(UnityHost.Click(GameObject.Find("Canvas/Dialog/Skip").GetComponent<UnityEngine.UI.Button>()));
+		UnityHost.Frame(3);
+		Assert.Equal(AIModes.Free, main.Enemy_01Data.ai.AIMode);
+		Assert.True(GameObject.Find("Canvas/TouchControl").activeSelf);
+		NoScriptErrors();
+	}
+
+	// The handle, swapped in from the pause panel on a touch device, drives the same Controller.
+	[Fact]
+	public void HandleTakesOverTheTouchController()
+	{
+		UnityHost.SetPlatform(RuntimePlatform.Android);
+		var player = Round().Player_01Data;
+		Assert.Null(FightScene.Main.GetComponentInChildren<PCControl>().controller);
+		Assert.True(UnityHost.Click(GameObject.Find("Canvas/PauseButton").GetComponent<UnityEngine.UI.Button>()));
+		Assert.True(UnityHost.Click(GameObject.Find("Canvas/Pause/Handle").GetComponent<UnityEngine.UI.Button>()));
+		Assert.True(UnityHost.Click(GameObject.Find("Canvas/Pause/Continue").GetComponent<UnityEngine.UI.Button>()));
+		Assert.Same(player.controller, Object.FindObjectOfType<HandleControl>().controller);
+		UnityHost.PressKey(KeyCode.D);
+		UnityHost.Frame(10);
+		Assert.Equal(2001, Playing(player));
+		NoScriptErrors();
+	}
+
+	// An emergency task (TemporaryTask) builds its mission's fighters and weapons as MainControl wakes.
+	[Fact]
+	public void TemporaryTaskBuildsItsMission()
+	{
+		FightScene.Register();
+		UnityHost.Build(() => Object.DontDestroyOnLoad(new GameObject("TemporaryTask").AddComponent<TemporaryTask>().gameObject));
+		UnityHost.Frame();
+		var task = Object.FindObjectOfType<TemporaryTask>();
+		task.Enabled = true;
+		FightScene.StartRound();
+		var main = FightScene.Main;
+		Assert.Equal(FightScene.Fighters[task.Missions[0].Enemy_01.characterID - 1], main.Enemy_01Data.Character.GetComponent<CharacterSummary>().Name);
+		Assert.True(main.Enemy_01Data.weapon.HasWeapon);
 		NoScriptErrors();
 	}
 }
