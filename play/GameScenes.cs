@@ -129,6 +129,11 @@ public static class GameScenes
 		card.cardDataSample = Data("名片", card.gameObject, 5, 1);
 		card.cardData = Data("玩家信息", card.gameObject, 9, 2);
 		card.cardData.GameObjects = new[] { Wire<UI_Button>(Add<Button>("体力补满", card.cardData.gameObject), null, 0).gameObject };
+		var equipment = Add<UI_EquipmentSet>("装备", canvas);
+		var skill = Add<UI_SkillSet>("技能", canvas);
+		equipment.enabled = skill.enabled = false;	// closed panels: only their money texts follow the card
+		equipment.MoneyData = Data("装备货币", equipment.gameObject, 2, 0);
+		skill.MoneyData = Data("技能货币", skill.gameObject, 2, 0);
 
 		GameObject menu = Ui("主菜单", canvas), panel = Ui("设置", canvas);
 		var root = Node(Ui("UI", canvas), menu);
