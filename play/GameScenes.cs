@@ -12,6 +12,12 @@ public static class GameScenes
 		UnityHost.RegisterScene("Register", RegisterScene);
 		UnityHost.RegisterScene("Loading", LoadingScene);
 		UnityHost.RegisterScene("MainMenu", MainMenuScene);
+		RegisterPrefabs();
+	}
+
+	// The prefabs the menus load: the roster's display fighters and the two dialogs.
+	public static void RegisterPrefabs()
+	{
 		for (int i = 0; i < Fighters.Length; i++)
 		{
 			string name = Fighters[i];

@@ -59,6 +59,7 @@ public class GrowthScene
 
 	static void Prefabs()
 	{
+		GameScenes.RegisterPrefabs();
 		string[,] fighters = { { "1_李龙", "截拳道", "城南长大的街头拳手，出手快，从不服输。" }, { "2_赵虎", "摔跤", "码头帮的头目，力大无穷，擅长摔投。" },
 			{ "3_王凤", "跆拳道", "夜市里的女拳手，腿法凌厉。" }, { "4_陈雪", "合气道", "冷静的大学生，借力打力。" } };
 		for (int i = 0; i < 4; i++)
@@ -78,16 +79,6 @@ public class GrowthScene
 				look.Head = Go("Head", look.Spine).transform;
 			});
 		}
-		UnityHost.RegisterPrefab("DebugText", go => { go.AddComponent<Text>(); go.AddComponent<UI_Debug>(); });
-		UnityHost.RegisterPrefab("DebugIfSure", go =>
-		{
-			go.AddComponent<Image>();
-			go.AddComponent<UI_MotorCurve>();
-			var sure = go.AddComponent<UI_IfSure>();
-			sure.Info = Go("Info", go.transform).AddComponent<Text>();
-			sure.Enter = Go("Enter", go.transform).AddComponent<Button>();
-			sure.Cancel = Go("Cancel", go.transform).AddComponent<Button>();
-		});
 	}
 
 	void Menu()

@@ -11,9 +11,7 @@ public static class MenuExtrasScene
 	// The fighters' menu prefabs, the floating message (engine data) and the menu's lasting controllers.
 	public static void Base()
 	{
-		foreach (var n in new[] { "1_李龙", "2_赵虎", "3_王凤", "4_陈雪" })
-			UnityHost.RegisterPrefab("UI_Characters/" + n, go => go.AddComponent<CharacterSummary>().Name = n.Substring(2));
-		UnityHost.RegisterPrefab("DebugText", go => { UI(go); go.AddComponent<UI_Debug>().text = go.AddComponent<Text>(); });
+		GameScenes.RegisterPrefabs();
 		UnityHost.Build(() =>
 		{
 			Canvas = UI(new GameObject("Canvas")).transform;

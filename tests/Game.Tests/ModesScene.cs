@@ -23,10 +23,7 @@ public class ModesMenu
 
 	public static void RegisterAssets()
 	{
-		string[] names = { "1_李龙", "2_赵虎", "3_王凤", "4_陈雪" };
-		foreach (var n in names)
-			UnityHost.RegisterPrefab("UI_Characters/" + n, go => go.AddComponent<CharacterSummary>().Name = n.Substring(2));
-		UnityHost.RegisterPrefab("DebugText", go => { UI(go); go.AddComponent<UI_Debug>().text = go.AddComponent<Text>(); });
+		GameScenes.RegisterPrefabs();
 		UnityHost.RegisterScene("Loading", () => { });
 	}
 

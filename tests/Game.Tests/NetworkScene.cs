@@ -14,7 +14,6 @@ public class NetworkScene
 	public Button Create, Close, Refresh, Quit, StartGame;
 	public Button[] Join = new Button[4], Pick = new Button[4];
 
-	static readonly string[] Fighters = { "1_李龙", "2_赵虎", "3_王凤", "4_陈雪" };
 
 	static T Add<T>(string name, Transform parent) where T : Component
 	{
@@ -43,8 +42,7 @@ public class NetworkScene
 
 	public static NetworkScene Build(bool withMain = false)
 	{
-		foreach (var f in Fighters)
-			UnityHost.RegisterPrefab("UI_Characters/" + f, go => go.AddComponent<CharacterSummary>().Name = f.Substring(2));
+		GameScenes.RegisterPrefabs();
 		var roomPrefab = UnityHost.RegisterPrefab("UI_ClientRoom", go =>
 		{
 			go.AddComponent<RectTransform>();

@@ -28,7 +28,7 @@ public class ShopScene
 	// Starts the game on a save the player left (edited by `saved`), then builds the menu and runs its first frames.
 	public static ShopScene Open(Action<GameData> saved, Action<ShopScene> wire = null)
 	{
-		Prefabs();
+		GameScenes.RegisterPrefabs();
 		var s = new ShopScene();
 		var kept = s.Kept();
 		UnityHost.Frame();
@@ -58,23 +58,6 @@ public class ShopScene
 
 	// The texts Underworld.DebugText is showing.
 	public static string Shown() { return string.Join("|", ((UI_Debug[])UnityEngine.Object.FindObjectsOfType(typeof(UI_Debug))).Select(d => d.GetComponent<Text>().text)); }
-
-	static void Prefabs()
-	{
-		string[] fighters = { "1_李龙", "2_赵虎", "3_王凤", "4_陈雪" };
-		foreach (var f in fighters)
-			UnityHost.RegisterPrefab("UI_Characters/" + f, go => go.AddComponent<CharacterSummary>().Name = f.Substring(2));
-		UnityHost.RegisterPrefab("DebugText", go => { go.AddComponent<Text>(); go.AddComponent<UI_Debug>(); });
-		UnityHost.RegisterPrefab("DebugIfSure", go =>
-		{
-			go.AddComponent<Image>();
-			go.AddComponent<UI_MotorCurve>();
-			var sure = go.AddComponent<UI_IfSure>();
-			sure.Info = Go("Info", go.transform).AddComponent<Text>();
-			sure.Enter = Go("Enter", go.transform).AddComponent<Button>();
-			sure.Cancel = Go("Cancel", go.transform).AddComponent<Button>();
-		});
-	}
 
 	GameObject[] Kept()
 	{
