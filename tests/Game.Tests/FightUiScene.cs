@@ -14,21 +14,20 @@ public static class FightUiScene
 		FightScene.Register(Build);
 	}
 
-	// The objects the menu keeps over the scene load besides FightScene.Menu's, with `carried` in the item slots.
+	// The objects the menu keeps over the scene load (each keeps itself) besides FightScene.Menu's, with `carried` in the item slots.
 	public static GameMainControl Menu(int player, int enemy, params string[] carried)
 	{
 		var game = FightScene.Menu(player, enemy);
 		UnityHost.Build(() =>
 		{
-			foreach (var name in new[] { "LoadScene", "MainPropControl", "MainCharacterControl", "DataStatistics", "ResultUnity" })
-				Object.DontDestroyOnLoad(new GameObject(name));
-			GameObject.Find("LoadScene").AddComponent<LoadScene>().LevelName = "Mission1";
-			GameObject.Find("MainPropControl").AddComponent<MainPropControl>();
-			GameObject.Find("MainCharacterControl").AddComponent<MainCharacterControl>();
-			GameObject.Find("DataStatistics").AddComponent<DataStatistics>();
-			GameObject.Find("ResultUnity").AddComponent<ResultUnity>();
+			new GameObject("LoadScene").AddComponent<LoadScene>().LevelName = "Mission1";
+			new GameObject("MainPropControl").AddComponent<MainPropControl>();
+			new GameObject("MainCharacterControl").AddComponent<MainCharacterControl>();
+			new GameObject("DataStatistics").AddComponent<DataStatistics>();
+			new GameObject("ResultUnity").AddComponent<ResultUnity>();
 		});
 		UnityHost.Frame();
+		ResultUnity.Resultcode = string.Empty;	// a new game process: no payment answered yet
 		// what UI_StoryMode leaves in the slots it filled
 		var props = Object.FindObjectOfType<MainPropControl>();
 		for (int i = 0; i < carried.Length; i++)

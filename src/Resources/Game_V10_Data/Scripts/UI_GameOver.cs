@@ -261,6 +261,7 @@ public class UI_GameOver : MonoBehaviour
 
     public virtual void GameOver_Fail()
     {
+        Time.timeScale = 1;
         CloseReLive();
     }
 
