@@ -125,7 +125,7 @@ public static class FightUiScene
 		ui.GetRewind_Button.transform.SetParent(reward.transform, false);
 		ui.GetRewind_Button.GetComponent<Button>().onClick.AddListener(over.UI_GetGameOver_Reward);
 
-		// defeat: the credits and the way back to the menu
+		// defeat: the credits and the way back to the menu; closed from the start (its Start points LoadScene at the menu)
 		var defeat = Ui<GameOverControl>("Defeat", t);
 		over.GameOverControl = Panel(defeat.gameObject, false);
 		over.GameOverMotor = defeat.gameObject.AddComponent<UI_MotorCurve>();
