@@ -20,7 +20,7 @@ public static class FightScene
 		new[] { "Move_List:6" },
 		new[] { "Normal_Attack_List:3", "Add_Attack_List:2", "Up_Attack_List:1", "Down_Attack_List:1", "Sprint_Attack_List:1", "UpWall_Attack_List:1" },
 		new[] { "Beaten_List:8", "Beaten_Sky_List:2" },
-		new[] { "Ready:3", "Initiative:10", "Passive:10", "BreakOff:1", "Weapon:4" },
+		new[] { "Ready:3", "Initiative:21", "Passive:21", "BreakOff:1", "Weapon:4" },
 		new[] { "Defense_List:6" },
 		new[] { "Weapon_Long_NormalAttack:2", "Weapon_Middle_NormalAttack:2", "Weapon_Short_NormalAttack:2", "Weapon_Long_AddAttack:2", "Weapon_Middle_AddAttack:2", "Weapon_Short_AddAttack:2" },
 	};
