@@ -15,6 +15,8 @@ public static class CombatScene
 		FightScene.Register(() =>
 		{
 			GameObject.Find("CharactersFirstPosition/Enemy_01").transform.position = new Vector3(0, 0, enemyZ);
+			var over = (UI_GameOver)UnityEngine.Object.FindObjectOfType(typeof(UI_GameOver));
+			over.GameOverTag = FightScene.Child("GameOverTag", over.transform).gameObject.AddComponent<UnityEngine.UI.Image>();
 			if (scene != null) scene();
 		});
 		foreach (var name in Effects)
@@ -73,6 +75,37 @@ public static class CombatScene
 		UnityHost.CallEditorMethod(effect, "Reset");
 		effect.EffectCreateMode = create;
 		effect.EffectMode = mode;
+	}
+
+	// Two props beside the player's fist: a crate (Damage) that breaks into its pieces and a sign (HitEffect) that shakes.
+	public static void Props()
+	{
+		var crate = Prop("Crate");
+		crate.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+		var pieces = FightScene.Child("Pieces", crate.transform);
+		pieces.gameObject.AddComponent<Animation>().clip = UnityHost.MakeClip("Break", 0.5f);
+		for (int i = 0; i < 2; i++)
+		{
+			var piece = FightScene.Child("Piece_" + i, pieces).gameObject;
+			piece.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+			piece.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+		}
+		var damage = crate.AddComponent<Damage>();
+		UnityHost.CallEditorMethod(damage, "Reset");
+		damage.Child = FightScene.Child("Broken", crate.transform).gameObject;
+		var sign = Prop("Sign");
+		sign.AddComponent<Rigidbody>();
+		var shake = sign.AddComponent<HitEffect>();
+		UnityHost.CallEditorMethod(shake, "Reset");
+		shake.child = FightScene.Child("Board", sign.transform);
+	}
+
+	static GameObject Prop(string name)
+	{
+		var go = new GameObject(name);
+		go.transform.position = new Vector3(0.75f, 0.8f, -3.1f);
+		go.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.2f);
+		return go;
 	}
 
 	// A 1Vs1 network battle (no AI moves the enemy) with the enemy in reach; `scene` adds props to Mission1.

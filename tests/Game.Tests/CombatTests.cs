@@ -1,104 +1,245 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class CombatTests : HostTest
 {
-	readonly ITestOutputHelper output;
-	public CombatTests(ITestOutputHelper o) { output = o; }
+	static CharacterData Data(CharacterControls fighter) { return fighter.Character.GetComponent<CharacterData>(); }
 
-	void Dump(string tag, CharacterControls p, CharacterControls e)
+	static int Playing(CharacterControls fighter) { return fighter.characterLogic.allAnimationsList.PlayID; }
+
+	// The opponent's controller pressed for one frame, as its AI or network input does.
+	static void Opponent(CharacterControls enemy, System.Action<Controller, bool> press)
 	{
-		var pd = p.Character.GetComponent<CharacterData>(); var ed = e.Character.GetComponent<CharacterData>();
-		output.WriteLine(tag + " P:" + p.characterLogic.CharacterState + "/" + p.characterLogic.CharacterIdleState + " " + p.characterLogic.allAnimationsList.PlayID + " h" + pd.Healthy + " pw" + pd.Power + " c" + pd.Combo
-			+ " | E:" + e.characterLogic.CharacterState + "/" + e.characterLogic.CharacterIdleState + " " + e.characterLogic.allAnimationsList.PlayID + " h" + ed.Healthy + " pw" + ed.Power + " en" + e.characterLogic.enabled + " pos" + e.Character.position);
+		press(enemy.controller, true);
+		UnityHost.Frame();
+		press(enemy.controller, false);
 	}
 
-	static void Enemy(CharacterControls e, System.Action<Controller, bool> press)
-	{
-		press(e.controller, true); UnityHost.Frame(); press(e.controller, false);
-	}
-
+	// J27: the punch's window puts the message sphere on the fist; the enemy takes the hit by UnderworldData's formula
+	// (1 + attack 300 x 0.01 - defence x 0.01), gains power, the attacker gains power and a combo.
 	[Fact]
-	public void Explore4()
+	public void PunchHurtsTheEnemyInReach()
 	{
-		var main = CombatScene.Round(() =>
+		CombatScene.Register();
+		var game = FightScene.Menu(0, 2, "", "");
+		game.UseNetwork = true;
+		var world = game.gameObject.AddComponent<UnderworldData>();
+		FightScene.StartRound();
+		world.PlayerValue.Attack = 300;
+		var main = FightScene.Main;
+		var player = main.Player_01Data;
+		var enemy = main.Enemy_01Data;
+
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Seconds(0.5f);
+		Assert.Equal(CharacterStates.Beaten, enemy.characterLogic.CharacterState);
+		Assert.Equal(4000, Playing(enemy));
+		Assert.Equal(12, world.CharacterValue.Defense);
+		Assert.Equal(96, Data(enemy).Healthy);
+		Assert.Equal(5, Data(enemy).Power);
+		Assert.Equal(5, Data(player).Power);
+		Assert.Equal(1, Data(player).Combo);
+		NoScriptErrors();
+	}
+
+	// A heavy blow fells the enemy: its clip lays him on his back (Ground_Lie, lying idle 1). At 0 health he dies once
+	// down, the round ends, and two seconds later his logic stops.
+	[Fact]
+	public void HeavyBlowFellsAndTheLastBlowKills()
+	{
+		CombatScene.Register();
+		var game = FightScene.Menu(0, 2, "", "");
+		game.UseNetwork = true;
+		game.CharactersVSMode = "1Vs2";
+		FightScene.StartRound();
+		var enemy = FightScene.Main.Enemy_01Data;
+		UnityHost.TapKey(KeyCode.LeftArrow);
+		UnityHost.Seconds(0.5f);
+		Assert.Equal(4002, Playing(enemy));
+		UnityHost.Seconds(1.5f);
+		Assert.Equal(CharacterIdleStates.Ground_Lie, enemy.characterLogic.CharacterIdleState);
+		Assert.Equal(1, Playing(enemy));
+
+		Data(enemy).Healthy = 1;
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Seconds(4f);
+		Assert.Equal(0, Data(enemy).Healthy);
+		Assert.Equal(CharacterStates.Die, enemy.characterLogic.CharacterState);
+		Assert.False(enemy.characterLogic.enabled);
+		Assert.Contains("关闭了逻辑", UnityHost.Log);
+		NoScriptErrors();
+	}
+
+	// J27 props: the punch's sphere breaks a crate (Damage: hidden, pieces shown, merged once its clip ends) and shakes a sign (HitEffect).
+	[Fact]
+	public void PunchBreaksACrateAndShakesASign()
+	{
+		CombatScene.Round(CombatScene.Props, 3);
+		var crate = (Damage)Object.FindObjectOfType(typeof(Damage));
+		var sign = (HitEffect)Object.FindObjectOfType(typeof(HitEffect));
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Seconds(0.4f);
+		Assert.False(crate.Enabled);
+		Assert.False(crate.GetComponent<BoxCollider>().enabled);
+		Assert.False(crate.Render.enabled);
+		Assert.Equal(0, crate.Child.transform.localPosition.y);
+		Assert.NotEqual(0, sign.child.localEulerAngles.y);
+		UnityHost.Seconds(1f);
+		Assert.Contains("合并了Damage", UnityHost.Log);
+		Assert.Equal(Quaternion.identity, sign.child.rotation);
+		NoScriptErrors();
+	}
+
+	// J28: Q defends; a blocked blow takes no health and gives 5 + 7 power; the fifth block in a row counters (5112 / 5212) in a moment of slow time.
+	[Fact]
+	public void FiveBlocksCounter()
+	{
+		var main = CombatScene.Round();
+		var player = main.Player_01Data;
+		var enemy = main.Enemy_01Data;
+		UnityHost.TapKey(KeyCode.Q);
+		for (int i = 0; i < 4; i++)
+		{
+			Opponent(enemy, (c, down) => c.Input_NormalAttack(down));
+			UnityHost.Frame(62);
+		}
+		Assert.Equal(CharacterStates.Defense, player.characterLogic.CharacterState);
+		Assert.Equal(100, Data(player).Healthy);
+		Assert.Equal(48, Data(player).Power);
+		Opponent(enemy, (c, down) => c.Input_NormalAttack(down));
+		UnityHost.Frame(22);
+		Assert.Equal(0.1f, Time.timeScale);
+		UnityHost.Frame(10);
+		Assert.Equal(5112, Playing(player));
+		Assert.Equal(5212, Playing(enemy));
+		Assert.Equal(CharacterStates.BeInteract, enemy.characterLogic.CharacterState);
+		UnityHost.Frame(60);
+		Assert.Equal(1f, Time.timeScale);
+		NoScriptErrors();
+	}
+
+	// Felled by the enemy's heavy blow, the player gets up with Q (_BackNormal 1000) and stands again.
+	[Fact]
+	public void FelledPlayerGetsUpWithDefence()
+	{
+		var main = CombatScene.Round();
+		var player = main.Player_01Data;
+		Opponent(main.Enemy_01Data, (c, down) => c.Input_AddAttack(down));
+		UnityHost.Seconds(2f);
+		Assert.Equal(CharacterIdleStates.Ground_Lie, player.characterLogic.CharacterIdleState);
+		UnityHost.TapKey(KeyCode.Q);
+		UnityHost.Frame();
+		Assert.Equal(CharacterStates.BackNormal, player.characterLogic.CharacterState);
+		Assert.Equal(1000, Playing(player));
+		UnityHost.Seconds(1.2f);
+		Assert.Equal(CharacterStates.Idle, player.characterLogic.CharacterState);
+		Assert.Equal(CharacterIdleStates.Ground_Stand, player.characterLogic.CharacterIdleState);
+		NoScriptErrors();
+	}
+
+	// I needs 50 power, O 100: with 40 nothing starts; with 150 I plays 1101 (-50) and O 李龙's kung fu 1103 (-100),
+	// special hits that cost the enemy 1 + 5 and 1 + 10.
+	[Fact]
+	public void SpecialsSpendPower()
+	{
+		var main = CombatScene.Round();
+		var player = main.Player_01Data;
+		Data(player).Power = 40;
+		UnityHost.TapKey(KeyCode.I);
+		Assert.Equal(CharacterStates.Idle, player.characterLogic.CharacterState);
+		Assert.Equal(40, Data(player).Power);
+
+		Data(player).Power = 150;
+		UnityHost.TapKey(KeyCode.I);
+		UnityHost.Frame();
+		Assert.Equal(1101, Playing(player));
+		Assert.Equal(100, Data(player).Power);
+		UnityHost.Seconds(1.2f);
+		UnityHost.TapKey(KeyCode.O);
+		UnityHost.Frame();
+		Assert.Equal(1103, Playing(player));
+		Assert.Equal(5, Data(player).Power);
+		UnityHost.Seconds(1.2f);
+		Assert.Equal(83, Data(main.Enemy_01Data).Healthy);
+		NoScriptErrors();
+	}
+
+	// J29: P with the enemy inside the grab bound: both play their paired clips (5100 / 5200) and the thrown one loses 10.
+	[Fact]
+	public void GrabAndThrow()
+	{
+		var main = CombatScene.Round();
+		var enemy = main.Enemy_01Data;
+		UnityHost.TapKey(KeyCode.P);
+		UnityHost.Frame();
+		Assert.Equal(CharacterStates.Interact, main.Player_01Data.characterLogic.CharacterState);
+		Assert.Equal(5100, Playing(main.Player_01Data));
+		Assert.Equal(5200, Playing(enemy));
+		UnityHost.Seconds(1.5f);
+		Assert.Equal(90, Data(enemy).Healthy);
+		Assert.Equal(CharacterStates.Idle, enemy.characterLogic.CharacterState);
+		NoScriptErrors();
+	}
+
+	// J29 weapons: P beside an axe on the ground picks it up (5401) into the weapon hand; the arrows then swing it (7000);
+	// P again throws it (5402) back onto the ground's weapon list, flying.
+	[Fact]
+	public void PickUpSwingAndThrowAWeapon()
+	{
+		var player = CombatScene.Round(() =>
 		{
 			var axe = (GameObject)Object.Instantiate(Resources.Load("Weapons/1_斧子", typeof(GameObject)));
 			axe.transform.SetParent(GameObject.Find("WeaponEasyCollider").transform);
 			axe.transform.position = new Vector3(0, 0, -2.5f);
-		}, 3);
-		var p = main.Player_01Data; var e = main.Enemy_01Data;
-		var w = Object.FindObjectOfType(typeof(CALMEVIO_WeaponCollider)) as CALMEVIO_WeaponCollider;
-		output.WriteLine(w.name + " " + w.transform.position + " " + p.Character.position);
+		}, 3).Player_01Data;
+		var axe = (CALMEVIO_WeaponCollider)Object.FindObjectOfType(typeof(CALMEVIO_WeaponCollider));
 		UnityHost.TapKey(KeyCode.P);
-		for (int i = 0; i < 70; i++) { UnityHost.Frame(); if (i % 10 == 0) { Dump("W" + i, p, e); output.WriteLine(w.transform.parent.name + " " + p.weapon.HasWeapon + " " + w.Enabled); } }
+		UnityHost.Frame();
+		Assert.Equal(5401, Playing(player));
+		UnityHost.Seconds(1.1f);
+		Assert.True(player.weapon.HasWeapon);
+		Assert.Equal("WeaponHand", axe.transform.parent.name);
+		Assert.False(axe.Enabled);
+
 		UnityHost.TapKey(KeyCode.RightArrow);
-		for (int i = 0; i < 70; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump("A" + i, p, e); }
+		UnityHost.Frame();
+		Assert.Equal(7000, Playing(player));
+		UnityHost.Seconds(1.2f);
 		UnityHost.TapKey(KeyCode.P);
-		for (int i = 0; i < 70; i++) { UnityHost.Frame(); if (i % 10 == 0) { Dump("T" + i, p, e); output.WriteLine(w.transform.parent.name + " " + p.weapon.HasWeapon + " " + w.Enabled + " " + w.transform.position); } }
-		foreach (var x in UnityHost.Errors) output.WriteLine(x.ToString());
+		UnityHost.Frame();
+		Assert.Equal(5402, Playing(player));
+		UnityHost.Seconds(1.1f);
+		Assert.False(player.weapon.HasWeapon);
+		Assert.Equal("WeaponEasyCollider", axe.transform.parent.name);
+		Assert.True(axe.Enabled);
+		Assert.True(axe.transform.position.y > 1);
+		NoScriptErrors();
 	}
 
+	// J35: a landed punch opens the attack effect at the fist (CALMEVIO_Effect on the clip) and the enemy's hit effect;
+	// the clip's CALMEVIO_Audio sounds as its message window opens; the voices come from the folders of each fighter's
+	// sex and age (李龙 28: Man_25~30, 王凤 22: Woman_20~25), played on four chances in ten.
 	[Fact]
-	public void Explore3()
+	public void HitShowsEffectsAndPlaysVoices()
 	{
+		UnityHost.SeedRandom(1);
 		var main = CombatScene.Round();
-		var p = main.Player_01Data; var e = main.Enemy_01Data;
-		UnityHost.TapKey(KeyCode.Q);
-		for (int n = 0; n < 5; n++)
-		{
-			Enemy(e, (c, b) => c.Input_NormalAttack(b));
-			for (int i = 0; i < 62; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump(n + ":" + i + " ts" + Time.timeScale, p, e); }
-		}
-		for (int i = 0; i < 100; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump("C" + i + " ts" + Time.timeScale, p, e); }
-		UnityHost.Seconds(2);
-		UnityHost.TapKey(KeyCode.P);
-		for (int i = 0; i < 100; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump("G" + i, p, e); }
-		foreach (var x in UnityHost.Errors) output.WriteLine(x.ToString());
-	}
-
-	[Fact]
-	public void Explore2()
-	{
-		var main = CombatScene.Round();
-		var p = main.Player_01Data; var e = main.Enemy_01Data;
-		UnityHost.TapKey(KeyCode.Q);
-		for (int n = 0; n < 7; n++)
-		{
-			Enemy(e, (c, b) => c.Input_NormalAttack(b));
-			for (int i = 0; i < 36; i++) { UnityHost.Frame(); if (i % 6 == 0) Dump(n + ":" + i, p, e); }
-		}
-		UnityHost.Seconds(3);
-		Dump("after", p, e);
-		Enemy(e, (c, b) => c.Input_AddAttack(b));
-		for (int i = 0; i < 100; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump("K" + i, p, e); }
-		UnityHost.TapKey(KeyCode.Q);
-		for (int i = 0; i < 80; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump("U" + i, p, e); }
-		p.Character.GetComponent<CharacterData>().Power = 150;
-		UnityHost.TapKey(KeyCode.I);
-		for (int i = 0; i < 70; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump("I" + i, p, e); }
-		UnityHost.TapKey(KeyCode.O);
-		for (int i = 0; i < 70; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump("O" + i, p, e); }
-		foreach (var x in UnityHost.Errors) output.WriteLine(x.ToString());
-	}
-
-	[Fact]
-	public void Explore1()
-	{
-		var main = CombatScene.Round();
-		var p = main.Player_01Data; var e = main.Enemy_01Data;
+		var player = main.Player_01Data;
+		var enemy = main.Enemy_01Data;
 		UnityHost.TapKey(KeyCode.RightArrow);
-		for (int i = 0; i < 40; i++) { UnityHost.Frame(); if (i % 4 == 0) Dump("" + i, p, e); }
-		foreach (var ps in Object.FindObjectsOfType(typeof(ParticleControl)).Cast<ParticleControl>()) output.WriteLine(ps.name + " " + ps.Open + " " + ps.transform.position);
-		foreach (var a in Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>()) output.WriteLine(a.transform.parent.name + "/" + a.name + " " + a.isPlaying);
-		UnityHost.Seconds(2);
-		UnityHost.TapKey(KeyCode.LeftArrow);
-		for (int i = 0; i < 200; i++) { UnityHost.Frame(); if (i % 8 == 0) Dump("L" + i, p, e); }
-		UnityHost.TapKey(KeyCode.LeftArrow);
-		e.Character.GetComponent<CharacterData>().Healthy = 1;
-		for (int i = 0; i < 300; i++) { UnityHost.Frame(); if (i % 10 == 0) Dump("D" + i, p, e); }
-		foreach (var x in UnityHost.Errors) output.WriteLine(x.ToString());
+		UnityHost.Seconds(0.5f);
+		var open = Object.FindObjectsOfType(typeof(ParticleControl)).Cast<ParticleControl>().Where(e => e.Open).ToList();
+		Assert.Equal(new[] { "GentlyBeatenEffect(Clone)", "NormalAttackEffect(Clone)" }, open.Select(e => e.name).OrderBy(n => n));
+		Assert.True((player.attack.AttackPos - open.Single(e => e.name.StartsWith("Normal")).transform.position).magnitude < 0.01f);
+		var swing = player.attack.NormalAttack.Anims[0].GetComponentInChildren<AudioSource>();
+		Assert.Equal("Attack", UnityHost.PlayedClips(swing).Single().name);
+		var voices = UnityHost.PlayedClips(player.Character.Find("HumanAudioSource").GetComponent<AudioSource>())
+			.Concat(UnityHost.PlayedClips(enemy.Character.Find("HumanAudioSource").GetComponent<AudioSource>())).ToList();
+		Assert.Contains(Resources.Load("Man_25~30/Attack", typeof(AudioClip)), voices);
+		Assert.Contains(Resources.Load("Woman_20~25/Beaten", typeof(AudioClip)), voices);
+		UnityHost.Seconds(6f);
+		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(ParticleControl)).Cast<ParticleControl>(), e => e.Open);
+		NoScriptErrors();
 	}
 }
