@@ -15,8 +15,6 @@ public static class CombatScene
 		FightScene.Register(() =>
 		{
 			GameObject.Find("CharactersFirstPosition/Enemy_01").transform.position = new Vector3(0, 0, enemyZ);
-			var over = (UI_GameOver)UnityEngine.Object.FindObjectOfType(typeof(UI_GameOver));
-			over.GameOverTag = FightScene.Child("GameOverTag", over.transform).gameObject.AddComponent<UnityEngine.UI.Image>();
 			if (scene != null) scene();
 		});
 		foreach (var name in Effects)

@@ -44,7 +44,7 @@ public class CombatTests : HostTest
 	}
 
 	// A heavy blow fells the enemy: its clip lays him on his back (Ground_Lie, lying idle 1). At 0 health he dies once
-	// down, the round ends, and two seconds later his logic stops.
+	// down and two seconds later his logic stops (1Vs2: the other enemy keeps the round going).
 	[Fact]
 	public void HeavyBlowFellsAndTheLastBlowKills()
 	{
