@@ -30,6 +30,7 @@ public class GameData
 	public SaveData_StoryMode[] SaveData_storyMode;
 	public SaveData_PropData[] SaveData_PropDatas;
 	public SaveData_SweepMission SaveData_sweepMission;
-	public SaveData_Strengthen_Advanced SaveData_Skill;
-	public SaveData_Strengthen_Advanced SaveData_Equipment;
+	//新存档:各技能、各装备部位1阶1级
+	public SaveData_Strengthen_Advanced SaveData_Skill = new SaveData_Strengthen_Advanced { Lv = new int[] { 1, 1, 1, 1 }, LvState = new int[4] };
+	public SaveData_Strengthen_Advanced SaveData_Equipment = new SaveData_Strengthen_Advanced { Lv = new int[] { 1, 1, 1, 1, 1, 1 }, LvState = new int[6] };
 }

@@ -276,12 +276,6 @@ public class UI_SkillSet : MonoBehaviour
 		SelectEquipmentStateSet();
 		UI_EquipmentMode(0);
 		ValueDataSet();
-		if (saveAndLoad.gameData.SaveData_Skill == null || saveAndLoad.gameData.SaveData_Skill.Lv.Length != SkillDatas.Length)	//新存档:各技能1阶1级
-		{
-			saveAndLoad.gameData.SaveData_Skill = new SaveData_Strengthen_Advanced();
-			saveAndLoad.gameData.SaveData_Skill.Lv = new int[]{1,1,1,1};
-			saveAndLoad.gameData.SaveData_Skill.LvState = new int[4];
-		}
 		SaveData_Skill = saveAndLoad.gameData.SaveData_Skill;
 		for(int i = 0;i < SaveData_Skill.Lv.Length;i++)
 		{

@@ -300,11 +300,6 @@ public class UI_EquipmentSet : MonoBehaviour
 		this.SelectEquipmentStateSet();
 		this.UI_EquipmentMode(0);
 		this.ValueSet();
-		if(this.saveAndLoad.gameData.SaveData_Equipment == null || this.saveAndLoad.gameData.SaveData_Equipment.Lv.Length != this.EquipmentDatas.Length){	//新存档:各部位1阶1级
-			this.saveAndLoad.gameData.SaveData_Equipment = new SaveData_Strengthen_Advanced();
-			this.saveAndLoad.gameData.SaveData_Equipment.Lv = new int[]{1,1,1,1,1,1};
-			this.saveAndLoad.gameData.SaveData_Equipment.LvState = new int[6];
-		}
 		this.SaveData_Equipment = this.saveAndLoad.gameData.SaveData_Equipment;
 		for(int i = 0;i < this.SaveData_Equipment.Lv.Length;i++){
 			this.SetLvState(i,this.SaveData_Equipment.LvState[i]);
