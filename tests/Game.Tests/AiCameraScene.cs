@@ -1,0 +1,30 @@
+using UnityEngine;
+
+// What the AI, touch and camera tests add to the fight's engine data.
+public static class AiCameraScene
+{
+	// The designer's strike data on every fighter's plain attacks (PlayIDs 3000-3002): the clip turns to the target early,
+	// the right arm reaches forward and the hand sends a hit in the clip's 0.3-0.7 window while the clip steps half a metre in, the body keeping its facing.
+	public static void Punches()
+	{
+		foreach (var name in new[] { "1_李龙", "2_赵虎", "3_王凤", "4_陈雪" })
+		{
+			var fighter = (Transform)Resources.Load("Characters/" + name, typeof(Transform));
+			fighter.Find("Bip001").Find("Bip001 R UpperArm").localPosition = new Vector3(0.2f, 0.4f, 1f);
+			for (int id = 3000; id < 3003; id++)
+			{
+				var anim = FightScene.Anim(fighter, id);
+				anim.Anim.AnimCurveDate.PosZ = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0.5f));
+				anim.Anim.AnimCurveDate.RotW = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
+				UnityHost.CallEditorMethod(anim.gameObject.AddComponent<CALMEVIO_Lock>(), "Reset");
+				var hit = anim.gameObject.AddComponent<CALMEVIO_Attack_Message>();
+				UnityHost.CallEditorMethod(hit, "Reset");
+				hit.Automatic = false;
+				hit.Bone = Bones.Hand_R;
+				hit.BeatenMode = BeatenModes.Gently_Head;
+				hit.MessageLimit = new CALMEVIO_M_M_B { min = 0.3f, max = 0.7f };
+			}
+			UnityHost.CallEditorMethod(fighter.GetComponentInChildren<_Attack>(), "GetAnimList");
+		}
+	}
+}
