@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 // What the AI, touch and camera tests add to the fight's engine data.
 public static class AiCameraScene
@@ -26,5 +27,37 @@ public static class AiCameraScene
 			}
 			UnityHost.CallEditorMethod(fighter.GetComponentInChildren<_Attack>(), "GetAnimList");
 		}
+	}
+
+	// The easy-attack switch in the fight UI: a toggle that starts on.
+	public static void EasyAttack()
+	{
+		var easy = new GameObject("EasyAttack").AddComponent<EasyAttack>();
+		UnityHost.CallEditorMethod(easy, "Reset");
+		easy.Open_Toggle = new GameObject("EasyAttackToggle").AddComponent<Toggle>();
+		easy.Open_Toggle.isOn = true;
+		easy.Open_Toggle.onValueChanged.AddListener(on => easy.UI_OpenOrClose());
+	}
+
+	// The touch buttons' On Click () as wired in the inspector (the lock image is a button too).
+	public static void TouchButtons()
+	{
+		var touch = Object.FindObjectOfType<TouchControl>();
+		touch.attack.onClick.AddListener(touch.UI_Attack);
+		touch.defense.onClick.AddListener(touch.UI_Defense);
+		touch.interact.onClick.AddListener(touch.UI_Interact);
+		touch.special.onClick.AddListener(touch.UI_Special);
+		touch.specialAdd.onClick.AddListener(touch.UI_SpecialAdd);
+		touch.moveLock.gameObject.AddComponent<Button>().onClick.AddListener(touch.UI_Lock);
+	}
+
+	// A finger held on the stick `offset` pixels from its centre (zero lets go): the point follows it and the stick's
+	// EventTrigger calls UI_OnDrag (UI_TouchReset on release).
+	public static void Stick(float x, float y)
+	{
+		var stick = Object.FindObjectOfType<TouchMove>();
+		if (x == 0 && y == 0) { stick.UI_TouchReset(); return; }
+		stick.TouchPoint.anchoredPosition = new Vector2(stick.TouchArea.anchoredPosition.x + x, stick.TouchArea.anchoredPosition.y + y);
+		stick.UI_OnDrag();
 	}
 }

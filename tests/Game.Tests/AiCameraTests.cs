@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -56,6 +57,104 @@ public class AiCameraTests : HostTest
 		output.WriteLine("c " + closest + " dest " + agent.destination + " a " + agent.transform.position);
 		Assert.True(closest < 4f);
 		Assert.True((agent.destination - main.Player_01Data.Character.position).magnitude < 1.5f);
+		NoScriptErrors();
+	}
+
+	// Easy attack: each RightArrow plays the next hit of the player's school combo (散打: AAA, ABC, AD).
+	[Fact]
+	public void EasyAttackPlaysTheSchoolsCombos()
+	{
+		FightScene.Register(AiCameraScene.EasyAttack);
+		FightScene.Menu(1, 2, "", "").UseNetwork = true;
+		FightScene.StartRound();
+		var player = FightScene.Main.Player_01Data;
+		var easy = Object.FindObjectOfType<EasyAttack>();
+		Assert.Equal(new[] { "111", "123", "14" }, easy.attackNormalStatesInfo);
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Frame(2);
+		Assert.Equal(3000, player.characterLogic.allAnimationsList.PlayID);
+		NoScriptErrors();
+	}
+
+	// Touch control
+	static CharacterControls TouchRound()
+	{
+		UnityHost.SetPlatform(RuntimePlatform.Android);
+		FightScene.Register(AiCameraScene.TouchButtons);
+		FightScene.Menu(0, 2, "", "").UseNetwork = true;
+		FightScene.StartRound();
+		return FightScene.Main.Player_01Data;
+	}
+
+	static int Playing(CharacterControls fighter) { return fighter.characterLogic.allAnimationsList.PlayID; }
+
+	static Button Touch(string name) { return GameObject.Find("Canvas/TouchControl/" + name).GetComponent<Button>(); }
+
+	// J26: the stick moves the player; Attack picks the plain, add, up or down attack by the stick's angle; Lock, Sprint,
+	// Defense and Interact reach the player's controller.
+	[Fact]
+	public void TouchStickAndButtonsDriveThePlayer()
+	{
+		var player = TouchRound();
+		var touch = Object.FindObjectOfType<TouchControl>();
+		var start = player.Character.position;
+		AiCameraScene.Stick(0, 50);
+		UnityHost.Frame(30);
+		Assert.Equal(2001, Playing(player));
+		Assert.True((player.Character.position - start).magnitude > 1f);
+		AiCameraScene.Stick(0, 0);
+		UnityHost.Frame(5);
+
+		float[][] sticks = { new float[] { 0, 0 }, new float[] { 40, 10 }, new float[] { 10, 40 }, new float[] { 10, -40 } };
+		int[] ids = { 3000, 3100, 3200, 3300 };
+		for (int i = 0; i < ids.Length; i++)
+		{
+			AiCameraScene.Stick(sticks[i][0], sticks[i][1]);
+			Assert.True(UnityHost.Click(Touch("Attack")));
+			UnityHost.Frame(2);
+			Assert.Equal(ids[i], Playing(player));
+			AiCameraScene.Stick(0, 0);
+			UnityHost.Seconds(1.5f);
+		}
+
+		Assert.True(UnityHost.Click(Touch("Lock")));
+		UnityHost.Frame();
+		Assert.True(player.controller.Button.Lock);
+		Assert.Equal(new Color(1, 1, 1, 1), touch.moveLock.color);
+		AiCameraScene.Stick(0, 50);
+		touch.UI_Sprint(true);
+		UnityHost.Frame(3);
+		Assert.Equal(2002, Playing(player));
+		touch.UI_Sprint(false);
+		AiCameraScene.Stick(0, 0);
+		UnityHost.Seconds(1f);
+		Assert.True(UnityHost.Click(Touch("Defense")));
+		UnityHost.Frame();
+		Assert.Equal(CharacterStates.Defense, player.characterLogic.CharacterState);
+		UnityHost.Seconds(1.5f);
+		Assert.True(UnityHost.Click(Touch("Interact")));
+		UnityHost.Frame();
+		Assert.Equal(CharacterStates.Interact, player.characterLogic.CharacterState);
+		NoScriptErrors();
+	}
+
+	// The special buttons open at 50 / 100 power and close while the player is down.
+	[Fact]
+	public void SpecialButtonsFollowPowerAndState()
+	{
+		var player = TouchRound();
+		Assert.False(UnityHost.Click(Touch("Special")));
+		player.characterData.Power = 50;
+		UnityHost.Frame();
+		Assert.True(Touch("Special").interactable);
+		Assert.False(Touch("SpecialAdd").interactable);
+		player.characterData.Power = 100;
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(Touch("SpecialAdd")));
+		player.characterLogic.CharacterMainState = CharacterMainStates.Abnormal;
+		UnityHost.Frame();
+		Assert.False(Touch("Attack").interactable);
+		Assert.False(Touch("SpecialAdd").interactable);
 		NoScriptErrors();
 	}
 }

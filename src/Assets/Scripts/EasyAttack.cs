@@ -164,14 +164,14 @@ public partial class EasyAttack : MonoBehaviour
 		attackAbnormalStatesInfo = GetAttackStatesInfoText (School, "%");
 	}
 
-	//与AI_Attack同一招式文本，招式字母转为攻击按钮序号(Controller.Input_AutoAttack)：A=>1 B=>2 C=>3 D=>4 其他=>0
+	//与AI_Attack同一招式文本，招式字母转为攻击按钮序号(Controller.Input_AutoAttack)：A=>1 B=>2 C=>3 D=>4 其他=>0，首字是占位(AI_Attack先加一再读)不转
 	public virtual String[] GetAttackStatesInfoText (string School, string open)
 	{
 		TextAsset info = Resources.Load ("AttackStatesInfo/" + School, typeof(TextAsset)) as TextAsset;
 		String[] infos = Underworld.GetTextInfos (info.text, open, ".", 0).Split (new String[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < infos.Length; i++) {
 			String ids = string.Empty;
-			for (int j = 0; j < infos [i].Length; j++)
+			for (int j = 1; j < infos [i].Length; j++)
 				ids += "ABCD".IndexOf (infos [i] [j]) + 1;
 			infos [i] = ids;
 		}
