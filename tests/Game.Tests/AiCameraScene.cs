@@ -60,4 +60,25 @@ public static class AiCameraScene
 		stick.TouchPoint.anchoredPosition = new Vector2(stick.TouchArea.anchoredPosition.x + x, stick.TouchArea.anchoredPosition.y + y);
 		stick.UI_OnDrag();
 	}
+
+	// Mission1's camera rigs, one camera each; rig 01 carries the special-effect system, its clamps open over the arena.
+	public static void Cameras()
+	{
+		var main = Rig<CameraControl_Screen_01>("Camera_01");
+		main.LimitX = -20; main.LimitX2 = 20; main.LimitY = 10; main.LimitZ = -20; main.LimitZ2 = 20;
+		main.gameObject.AddComponent<CameraSpecialEffectSystem>();
+		Rig<CameraControl_Screen_02>("Camera_02");
+		Rig<CameraControl_Screen_03>("Camera_03");
+		Rig<CameraControl_Screen_04>("Camera_04");
+		Rig<CameraControl_Screen_05>("Camera_05");
+		Rig<CameraControl_Screen_06>("Camera_06");
+		Rig<CameraControl_Scene_Arcade_01>("Camera_Arcade");
+	}
+
+	static T Rig<T>(string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.AddComponent<Camera>();
+		return go.AddComponent<T>();
+	}
 }

@@ -157,4 +157,79 @@ public class AiCameraTests : HostTest
 		Assert.False(Touch("SpecialAdd").interactable);
 		NoScriptErrors();
 	}
+
+	static Vector3 At(string camera) { return GameObject.Find(camera).transform.position; }
+
+	static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 0.2f, expected + " != " + actual);
+	}
+
+	// J31: MainControl hands MainPlayer to every rig; after the player runs and stops, the followers sit at their offsets
+	// inside their clamps and the framing rigs look at the middle of the player and the enemy.
+	[Fact]
+	public void CameraRigsFollowAndFrameThePlayer()
+	{
+		FightScene.Register(AiCameraScene.Cameras);
+		FightScene.Menu(0, 2, "", "").UseNetwork = true;
+		FightScene.StartRound();
+		var player = FightScene.Main.Player_01Data.Character;
+		var enemy = FightScene.Main.Enemy_01Data.Character;
+		UnityHost.PressKey(KeyCode.D);
+		UnityHost.Seconds(2f);
+		UnityHost.ReleaseKey(KeyCode.D);
+		UnityHost.Seconds(4f);
+		var p = player.position;
+		output.WriteLine("p " + p);
+		Near(new Vector3(p.x, 2.5f, p.z + 2), At("Camera_01"));
+		Near(new Vector3(Mathf.Clamp(p.x - 0.5f, -10, 5), 2, p.z + 5), At("Camera_03"));
+		Near(new Vector3(p.x - 3, 2, p.z + 1), At("Camera_04"));
+		Near(new Vector3(p.x - 3.5f, 2.5f, Mathf.Clamp(p.z - 1.5f, -18, -5)), At("Camera_06"));
+		Near(new Vector3(p.x, 4, 5), At("Camera_Arcade"));
+		var middle = (p + enemy.position) * 0.5f + Vector3.up;
+		foreach (var name in new[] { "Camera_02", "Camera_05" })
+		{
+			var cam = GameObject.Find(name).transform;
+			output.WriteLine(name + " " + cam.position + " " + cam.forward);
+			Assert.True(Vector3.Angle(cam.forward, middle - cam.position) < 2f);
+			Assert.Equal(2f, cam.position.y, 3);
+		}
+		Assert.InRange(At("Camera_02").x, -5.5f, 3f);
+		Assert.InRange(At("Camera_02").z, -0.15f, 3.5f);
+		NoScriptErrors();
+	}
+
+	// CameraSpecialEffectSystem: inside the player's clip window the effect takes the camera from rig 01 (pan and shake),
+	// after it the rig follows again.
+	[Fact]
+	public void CameraShakesInTheClipsEffectWindow()
+	{
+		FightScene.Register(AiCameraScene.Cameras);
+		var clip = FightScene.Anim((Transform)Resources.Load("Characters/1_李龙", typeof(Transform)), 3000);
+		var effect = clip.gameObject.AddComponent<CALMEVIO_CameraEffect>();
+		UnityHost.CallEditorMethod(effect, "Reset");
+		effect.EffectMin = 0.2f;
+		effect.EffectMax = 0.6f;
+		effect.CameraEffectData.HorizontalMove = true;
+		effect.CameraEffectData.HorizontalMoveSpeed = 2;
+		effect.CameraEffectData.VerticalShake = new ShakeData { times = "@0.3#", time = 0.3f, speed = 5, length = 10 };
+		FightScene.Menu(0, 2, "", "").UseNetwork = true;
+		FightScene.StartRound();
+		UnityHost.Seconds(3f);
+		var rig = Object.FindObjectOfType<CameraControl_Screen_01>();
+		var system = rig.GetComponent<CameraSpecialEffectSystem>();
+		var rest = rig.transform.position;
+
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Seconds(0.4f);
+		Assert.True(system.Enabled);
+		Assert.False(rig.Enabled);
+		Assert.True(system.CameraEffectData.VerticalShake.time > 0);
+		output.WriteLine(rest + " " + rig.transform.position);
+		Assert.True((rig.transform.position - rest).magnitude > 0.2f);
+		UnityHost.Seconds(3f);
+		Assert.False(system.Enabled);
+		Near(rest, rig.transform.position);
+		NoScriptErrors();
+	}
 }
