@@ -81,4 +81,30 @@ public static class AiCameraScene
 		go.AddComponent<Camera>();
 		return go.AddComponent<T>();
 	}
+
+	// A demo arena with two fighters placed in it, keyboard control and the two older camera rigs wired to MainPlayer.
+	public static void RegisterCameraDemo()
+	{
+		UnityHost.RegisterScene("CameraDemo", () =>
+		{
+			new GameObject("WeaponEasyCollider").AddComponent<WeaponEasyCollider>();
+			var player = Place("Characters/1_李龙", "MainPlayer", "Target_Player", Vector3.zero);
+			Place("Characters/3_王凤", "Enemy_01", "Target_Enemy", new Vector3(3, 0, 3));
+			var keys = new GameObject("PC Control").AddComponent<PCControl>();
+			UnityHost.CallEditorMethod(keys, "Reset");
+			keys.controller = player.GetComponent<Controller>();
+			var follow = Rig<MainCameraFollow>("FollowCamera");
+			follow.Target = player;
+			follow.LimitX = -20; follow.LimitX2 = 20; follow.LimitY = 10; follow.LimitZ = -20; follow.LimitZ2 = 20;
+			Rig<CharacterCamera>("CharacterCamera").Target = player.GetComponentInChildren<_Target>();
+		});
+	}
+
+	static Transform Place(string prefab, string name, string target, Vector3 at)
+	{
+		var fighter = (Transform)Object.Instantiate((Transform)Resources.Load(prefab, typeof(Transform)), at, Quaternion.identity);
+		fighter.name = name;
+		fighter.GetComponentInChildren<_Target>().name = target;
+		return fighter;
+	}
 }

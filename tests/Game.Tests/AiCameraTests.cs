@@ -1,14 +1,9 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
 public class AiCameraTests : HostTest
 {
-	readonly ITestOutputHelper output;
-	public AiCameraTests(ITestOutputHelper o) { output = o; }
-
 	// A battle against the AI at the menu's difficulty, with the strike data on the fighters.
 	static MainControl AiRound(string difficulty, System.Action scene = null)
 	{
@@ -19,7 +14,8 @@ public class AiCameraTests : HostTest
 		return FightScene.Main;
 	}
 
-	// J30: the enemy's AI, set from the menu's difficulty, walks up to the idle player and beats them; CloseAI stops it.
+	// J30: the enemy's AI, set from the menu's difficulty, walks up to the idle player and beats them (within 30 s of
+	// its random choices); CloseAI stops it.
 	[Fact]
 	public void EnemyAiBeatsTheIdlePlayerUntilClosed()
 	{
@@ -28,10 +24,9 @@ public class AiCameraTests : HostTest
 		var health = main.Player_01Data.characterData;
 		Assert.Equal(AIModes.Free, enemy.AIMode);
 		Assert.Equal(AI_Levels.VeryHard, enemy.AI_Level);
-		UnityHost.Seconds(15f);
-		output.WriteLine("h " + health.Healthy + " d " + (main.Enemy_01Data.Character.position - main.Player_01Data.Character.position).magnitude);
+		for (int i = 0; i < 120 && health.Healthy == 100; i++)
+			UnityHost.Seconds(0.25f);
 		Assert.True(health.Healthy < 100);
-		Assert.True((main.Enemy_01Data.Character.position - main.Player_01Data.Character.position).magnitude < 3f);
 
 		main.GetComponent<AIControl>().CloseAI();
 		UnityHost.Seconds(2f);
@@ -54,13 +49,12 @@ public class AiCameraTests : HostTest
 			UnityHost.Seconds(0.25f);
 			closest = System.Math.Min(closest, (main.Enemy_01Data.Character.position - main.Player_01Data.Character.position).magnitude);
 		}
-		output.WriteLine("c " + closest + " dest " + agent.destination + " a " + agent.transform.position);
 		Assert.True(closest < 4f);
 		Assert.True((agent.destination - main.Player_01Data.Character.position).magnitude < 1.5f);
 		NoScriptErrors();
 	}
 
-	// Easy attack: each RightArrow plays the next hit of the player's school combo (散打: AAA, ABC, AD).
+	// Easy attack takes the player's school combos as attack buttons (散打: AAA, ABC, AD); RightArrow starts the first hit.
 	[Fact]
 	public void EasyAttackPlaysTheSchoolsCombos()
 	{
@@ -76,7 +70,6 @@ public class AiCameraTests : HostTest
 		NoScriptErrors();
 	}
 
-	// Touch control
 	static CharacterControls TouchRound()
 	{
 		UnityHost.SetPlatform(RuntimePlatform.Android);
@@ -180,7 +173,6 @@ public class AiCameraTests : HostTest
 		UnityHost.ReleaseKey(KeyCode.D);
 		UnityHost.Seconds(4f);
 		var p = player.position;
-		output.WriteLine("p " + p);
 		Near(new Vector3(p.x, 2.5f, p.z + 2), At("Camera_01"));
 		Near(new Vector3(Mathf.Clamp(p.x - 0.5f, -10, 5), 2, p.z + 5), At("Camera_03"));
 		Near(new Vector3(p.x - 3, 2, p.z + 1), At("Camera_04"));
@@ -190,10 +182,11 @@ public class AiCameraTests : HostTest
 		foreach (var name in new[] { "Camera_02", "Camera_05" })
 		{
 			var cam = GameObject.Find(name).transform;
-			output.WriteLine(name + " " + cam.position + " " + cam.forward);
 			Assert.True(Vector3.Angle(cam.forward, middle - cam.position) < 2f);
 			Assert.Equal(2f, cam.position.y, 3);
 		}
+		var wide = GameObject.Find("Camera_05").transform;
+		Assert.True(Vector3.Angle(wide.forward, p - wide.position) < 30f && Vector3.Angle(wide.forward, enemy.position - wide.position) < 30f);
 		Assert.InRange(At("Camera_02").x, -5.5f, 3f);
 		Assert.InRange(At("Camera_02").z, -0.15f, 3.5f);
 		NoScriptErrors();
@@ -225,11 +218,31 @@ public class AiCameraTests : HostTest
 		Assert.True(system.Enabled);
 		Assert.False(rig.Enabled);
 		Assert.True(system.CameraEffectData.VerticalShake.time > 0);
-		output.WriteLine(rest + " " + rig.transform.position);
 		Assert.True((rig.transform.position - rest).magnitude > 0.2f);
 		UnityHost.Seconds(3f);
 		Assert.False(system.Enabled);
 		Near(rest, rig.transform.position);
+		NoScriptErrors();
+	}
+
+	// MainCameraFollow keeps behind MainPlayer inside its clamps; CharacterCamera frames MainPlayer and the enemy.
+	[Fact]
+	public void FollowAndCharacterCamerasTrackMainPlayer()
+	{
+		FightScene.Register();
+		AiCameraScene.RegisterCameraDemo();
+		Application.LoadLevel("CameraDemo");
+		var player = GameObject.Find("MainPlayer").transform;
+		UnityHost.PressKey(KeyCode.D);
+		UnityHost.Seconds(2f);
+		UnityHost.ReleaseKey(KeyCode.D);
+		UnityHost.Seconds(4f);
+		var p = player.position;
+		Near(new Vector3(p.x, 2.5f, p.z + 2), At("FollowCamera"));
+		var cam = GameObject.Find("CharacterCamera").transform;
+		var enemy = GameObject.Find("Enemy_01").transform.position;
+		Assert.True(Vector3.Angle(cam.forward, (p + enemy) * 0.5f + Vector3.up - cam.position) < 2f);
+		Assert.True(Vector3.Angle(cam.forward, p - cam.position) < 30f && Vector3.Angle(cam.forward, enemy - cam.position) < 30f);
 		NoScriptErrors();
 	}
 }

@@ -47,7 +47,7 @@ public class CharacterCamera : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		tan = Mathf.Tan(camera.fieldOfView * 0.5f);
+		tan = Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
 	}
 	
 	public virtual void LateUpdate ()

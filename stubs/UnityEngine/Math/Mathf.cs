@@ -7,7 +7,7 @@ namespace UnityEngine
     public struct Mathf
     {
         internal const float PI = (float)Math.PI;
-        internal const float Deg2Rad = PI * 2f / 360f;
+        public const float Deg2Rad = PI * 2f / 360f;
         internal const float Rad2Deg = 1f / Deg2Rad;
         internal static readonly float Epsilon = float.Epsilon;
 

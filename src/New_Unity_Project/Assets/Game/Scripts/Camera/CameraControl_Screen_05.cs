@@ -25,7 +25,7 @@ public class CameraControl_Screen_05 : MonoBehaviour
 		private    CameraSpecialEffectSystem cameraSpecialEffectSystem;
 
 		public virtual void  Start (){
-			tan=Mathf.Tan(GetComponent<Camera>().fieldOfView*0.5f);
+			tan=Mathf.Tan(GetComponent<Camera>().fieldOfView*0.5f*Mathf.Deg2Rad);
 			cameraSpecialEffectSystem = (CameraSpecialEffectSystem) GetComponent(typeof(CameraSpecialEffectSystem));
 			
 			LerpSmooth =Smooth;
