@@ -5,7 +5,8 @@ using UnityEngine.UI;
 public static class AiCameraScene
 {
 	// The designer's strike data on every fighter's plain attacks (PlayIDs 3000-3002): the clip turns to the target early,
-	// the right arm reaches forward and the hand sends a hit in the clip's 0.3-0.7 window while the clip steps half a metre in, the body keeping its facing.
+	// the right arm reaches forward, the hand sends a hit in the 0.3-0.7 window while the clip steps half a metre in and
+	// the body (Bip001) keeps the fighter's facing.
 	public static void Punches()
 	{
 		foreach (var name in new[] { "1_李龙", "2_赵虎", "3_王凤", "4_陈雪" })
