@@ -1,17 +1,15 @@
 // Stand-in for Unity's legacy Animation: named AnimationStates played, cross-faded (switched, no blending) and stopped; time advances each frame and clip events fire by SendMessage.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour
     {
         List<AnimationState> states = new List<AnimationState>();
         AnimationClip defaultClip;
         AnimationCullingType culling = AnimationCullingType.AlwaysAnimate;
-        bool autoPlay = true;
         bool autoPlayDone;
 
         // The default clip; assigning one also puts it among the states, as the inspector's default clip is.
@@ -24,8 +22,6 @@ namespace UnityEngine
                 if (value != null && !states.Any(s => ReferenceEquals(s.clip, value))) AddClip(value, value.name);
             }
         }
-
-        public bool playAutomatically { get { return autoPlay; } set { autoPlay = value; } }
 
         public AnimationCullingType cullingType { get { return culling; } set { culling = value; } }
 
@@ -74,8 +70,6 @@ namespace UnityEngine
             foreach (var s in states) s.StopAndRewind();
         }
 
-        public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
-
         AnimationState Find(string name)
         {
             for (int i = 0; i < states.Count; i++)
@@ -88,7 +82,7 @@ namespace UnityEngine
             if (!autoPlayDone)
             {
                 autoPlayDone = true;
-                if (autoPlay && defaultClip != null)
+                if (defaultClip != null)
                 {
                     var s = states.FirstOrDefault(x => ReferenceEquals(x.clip, defaultClip));
                     if (s != null) Play(s.name);

@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 
-        public float length { get; internal set; }
+        internal float length { get; set; }
 
         internal WrapMode wrapMode { get; set; }
 

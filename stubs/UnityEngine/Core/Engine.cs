@@ -376,7 +376,7 @@ namespace UnityEngine
     }
 
     // A script's exception, kept by the host (play/ or a test) as Unity would log it.
-    public sealed class ScriptException : Exception
+    internal sealed class ScriptException : Exception
     {
         public ScriptException(string where, Exception inner) : base(where + ": " + inner.Message, inner) { }
     }

@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform: local and world position, rotation and scale through the parent chain, children and siblings.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -78,8 +77,6 @@ namespace UnityEngine
                 return t;
             }
         }
-
-        public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
 
@@ -184,8 +181,6 @@ namespace UnityEngine
         public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.TRS(position, rotation, lossyScale); } }
 
         public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
-
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         internal void CopyLocal(Transform from)
         {

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         Keyframe[] m_Keys;
 
-        public AnimationCurve()
+        internal AnimationCurve()
         {
             m_Keys = new Keyframe[0];
         }

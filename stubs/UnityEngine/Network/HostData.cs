@@ -3,14 +3,13 @@ namespace UnityEngine
 {
     public sealed class HostData
     {
-        public string gameType;
-        public string gameName;
+        internal string gameType;
+        internal string gameName;
         public string comment;
         public string[] ip = new string[0];
-        public int port;
-        public int connectedPlayers;
-        public int playerLimit;
-        public bool useNat;
+        internal int port;
+        internal int connectedPlayers;
+        internal int playerLimit;
 
         // A room the host plays the server of (one the local peer can join), not the local server's own.
         internal bool remote;

@@ -34,7 +34,6 @@ namespace UnityEngine
             localRoom.gameName = gameName;
             localRoom.comment = comment;
             localRoom.port = Network.listenPort;
-            localRoom.useNat = Network.useNat;
             localRoom.playerLimit = Network.maxConnections;
             localRoom.connectedPlayers = Network.connections.Length + 1;
         }

@@ -12,7 +12,6 @@ namespace UnityEngine
         static int localIndex = -1;
         internal static int listenPort;
         internal static int maxConnections;
-        internal static bool useNat;
         static int nextPlayerIndex = 1;
         static readonly List<NetworkPlayer> peers = new List<NetworkPlayer>();
         static HostData joinedRoom;
@@ -28,7 +27,6 @@ namespace UnityEngine
             state = NetworkPeerType.Disconnected;
             localIndex = -1;
             listenPort = maxConnections = 0;
-            useNat = false;
             nextPlayerIndex = 1;
             peers.Clear();
             joinedRoom = null;
@@ -43,7 +41,7 @@ namespace UnityEngine
 
         public static NetworkPlayer player
         {
-            get { return new NetworkPlayer(localIndex, LocalAddress, state == NetworkPeerType.Server ? listenPort : 0); }
+            get { return new NetworkPlayer(localIndex, LocalAddress); }
         }
 
         // The server's remote clients; on a client, the server.
@@ -67,7 +65,6 @@ namespace UnityEngine
             localIndex = 0;
             Network.listenPort = listenPort;
             maxConnections = connections;
-            Network.useNat = useNat;
             nextPlayerIndex = 1;
             peers.Clear();
             SendToScene("OnServerInitialized", null);
@@ -125,7 +122,7 @@ namespace UnityEngine
             localIndex = joinedRoom.connectedPlayers;
             joinedRoom.connectedPlayers++;
             peers.Clear();
-            peers.Add(new NetworkPlayer(0, joinedRoom.ip[0], joinedRoom.port));
+            peers.Add(new NetworkPlayer(0, joinedRoom.ip[0]));
             SendToScene("OnConnectedToServer", null);
         }
 
@@ -136,7 +133,7 @@ namespace UnityEngine
             if (state != NetworkPeerType.Server) throw new System.InvalidOperationException("No local server is running: call Network.InitializeServer first.");
             if (peers.Count >= maxConnections) throw new System.InvalidOperationException("The local server is full (" + maxConnections + " connections).");
             int index = nextPlayerIndex++;
-            var p = new NetworkPlayer(index, ip, 50000 + index);
+            var p = new NetworkPlayer(index, ip);
             peers.Add(p);
             SendToScene("OnPlayerConnected", p);
             return p;

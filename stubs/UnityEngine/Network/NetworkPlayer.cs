@@ -5,18 +5,14 @@ namespace UnityEngine
     {
         internal int index;
         readonly string ip;
-        readonly int portNumber;
 
-        internal NetworkPlayer(int index, string ip, int port)
+        internal NetworkPlayer(int index, string ip)
         {
             this.index = index;
             this.ip = ip;
-            portNumber = port;
         }
 
         public string ipAddress { get { return ip ?? ""; } }
-
-        public int port { get { return portNumber; } }
 
         public override string ToString() { return index.ToString(); }
 

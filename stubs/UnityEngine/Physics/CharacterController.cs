@@ -5,15 +5,10 @@ namespace UnityEngine
 {
     public class CharacterController : Collider
     {
-        Vector3 localCenter;
-        float capsuleRadius = 0.5f;
-        float capsuleHeight = 2f;
-
-        public Vector3 center { get { return localCenter; } set { localCenter = value; } }
-
-        public float radius { get { return capsuleRadius; } set { capsuleRadius = value; } }
-
-        public float height { get { return capsuleHeight; } set { capsuleHeight = value; } }
+        // Unity's default controller shape (centre at the origin, radius 0.5, height 2).
+        readonly Vector3 localCenter = Vector3.zero;
+        readonly float capsuleRadius = 0.5f;
+        readonly float capsuleHeight = 2f;
 
         internal override Bounds WorldBounds()
         {
@@ -32,8 +27,6 @@ namespace UnityEngine
                 return;
             }
             transform.position = transform.position + motion;
-            float length = motion.magnitude;
-            var direction = length > 0f ? motion * (1f / length) : Vector3.zero;
             var shape = WorldShape();
             var mine = shape.box;
             var hits = FindObjectsOfType(typeof(Collider)).Cast<Collider>()
@@ -42,11 +35,8 @@ namespace UnityEngine
             foreach (var other in hits)
             {
                 var point = other.WorldBounds().ClosestPoint(mine.center);
-                var normal = mine.center - point;
-                if (normal.sqrMagnitude > 1e-12f) normal = normal.normalized;
-                else normal = length > 0f ? -direction : Vector3.up;
                 if (!IsAlive || !gameObject.IsAlive) return;
-                gameObject.SendMessageInternal("OnControllerColliderHit", new ControllerColliderHit(this, other, point, normal, direction, length));
+                gameObject.SendMessageInternal("OnControllerColliderHit", new ControllerColliderHit(other, point));
             }
         }
     }

@@ -77,7 +77,7 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
+    internal sealed class SerializeField : Attribute
     {
     }
 }

@@ -2,13 +2,6 @@
 using System;
 using System.Reflection;
 
-namespace Boo.Lang
-{
-    public static class Builtins
-    {
-    }
-}
-
 namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices

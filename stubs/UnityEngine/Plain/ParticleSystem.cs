@@ -19,11 +19,6 @@ namespace UnityEngine
             set { m_Time = Mathf.Clamp(value, 0f, m_Duration); }
         }
 
-        public bool isPlaying
-        {
-            get { return m_Playing; }
-        }
-
         public void Play()
         {
             if (m_Playing) return;

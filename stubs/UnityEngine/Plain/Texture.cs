@@ -8,7 +8,7 @@ namespace UnityEngine
         FilterMode m_FilterMode = FilterMode.Bilinear;
         TextureWrapMode m_WrapMode = TextureWrapMode.Repeat;
 
-        protected Texture()
+        internal Texture()
         {
         }
 
@@ -18,7 +18,7 @@ namespace UnityEngine
             set { m_Width = value; }
         }
 
-        public virtual int height
+        internal virtual int height
         {
             get { return m_Height; }
             set { m_Height = value; }

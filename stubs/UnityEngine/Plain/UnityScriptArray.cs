@@ -1,12 +1,11 @@
 // Stand-in for UnityScript's UnityScript.Lang.Array: a dynamic list of objects (JavaScript-style Array) as the UnityScript runtime gives it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 
 namespace UnityScript.Lang
 {
-    public class Array : IEnumerable
+    public class Array
     {
         readonly List<object> items = new List<object>();
 
@@ -76,11 +75,6 @@ namespace UnityScript.Lang
         public override string ToString()
         {
             return toString();
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return items.GetEnumerator();
         }
     }
 }

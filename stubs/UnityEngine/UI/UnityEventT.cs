@@ -9,8 +9,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
-        public UnityEvent() { }
-
         public void AddListener(UnityAction<T0> call)
         {
             if (calls == null) calls = new List<UnityAction<T0>>();
