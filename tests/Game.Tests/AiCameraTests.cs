@@ -38,9 +38,11 @@ public class AiCameraTests : HostTest
 	}
 
 	// With the scene's ifNav the enemy's move target follows a NavMeshAgent that walks to its slot by the player.
+	// Seeded: on some of the AI's random choices the enemy's punch knocks the player away from the agent's last destination.
 	[Fact]
 	public void EnemyWalksBehindItsNavMeshAgent()
 	{
+		UnityHost.SeedRandom(1);
 		var main = AiRound("简单", () => Object.FindObjectOfType<AIControl>().ifNav = true);
 		var agent = GameObject.Find("AI_MoveTarget_Nav").GetComponent<NavMeshAgent>();
 		float closest = float.MaxValue;
