@@ -16,7 +16,7 @@ public class GameData
 	public string PlayerName;
 	public string Account;
 	public string Password;
-	public string PhysicalValueFullTime;
+	public string PhysicalValueFullTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");	//新存档:体力已满
 	public bool Music = true;
 	public bool Audio = true;
 	public int[] MissionNumStatistics;

@@ -57,7 +57,7 @@ public class MenuToolsTests : HostTest
 		ReloadMenu();
 		Assert.True(GameObject.Find("背景音乐").GetComponent<AudioSource>().mute);
 		Assert.True(GameObject.Find("按钮音效").GetComponent<AudioSource>().mute);
-		Assert.All(UnityHost.Errors, e => Assert.StartsWith("UI_Card.", e.Message));
+		NoScriptErrors();
 	}
 
 	// J14: clicks are counted per button in gd, kept across a scene load and listed in the settings.
@@ -75,7 +75,7 @@ public class MenuToolsTests : HostTest
 		var row = setting.dataStatisticsLists[1].transform.GetChild(0).GetComponent<UI_Data>();
 		Assert.Equal("设置", row.UI_Text[0].text);
 		Assert.Equal("2次", row.UI_Text[1].text);
-		Assert.All(UnityHost.Errors, e => Assert.StartsWith("UI_Card.", e.Message));
+		NoScriptErrors();
 	}
 
 	// J22: the frames come from a Resources folder; Animation2DOver fires once at the end.

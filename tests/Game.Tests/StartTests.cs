@@ -24,12 +24,6 @@ public class StartTests : HostTest
 		return Object.FindObjectsOfType(typeof(T)).Select(d => ((Component)d).GetComponent<Text>().text).ToArray();
 	}
 
-	// MainMenu holds UI_Card only: its refresh reaches the equipment and skill panels that scene lacks here.
-	static void OnlyUICardErrors()
-	{
-		Assert.All(UnityHost.Errors, e => Assert.StartsWith("UI_Card.", e.Message));
-	}
-
 	// J1: sign up, pick an icon and a name, start: gd is saved and "MainMenu" loads through LoadScene.
 	[Fact]
 	public void NewPlayerIsSavedAndReachesTheMainMenu()
@@ -47,7 +41,7 @@ public class StartTests : HostTest
 		Assert.Contains("<PlayerID>2</PlayerID>", saved);
 		Assert.Contains("<PlayerName>阿龙</PlayerName>", saved);
 		Assert.Equal("阿龙", (Object.FindObjectOfType(typeof(UI_Card)) as UI_Card).cardData.UI_Text[1].text);
-		OnlyUICardErrors();
+		NoScriptErrors();
 	}
 
 	// A short account, unequal passwords and a banned or too short name keep the buttons off; nothing is saved.
@@ -97,7 +91,7 @@ public class StartTests : HostTest
 		Assert.True(UnityHost.Click(game.StartGameButtons[1].button));
 		UnityHost.Seconds(3);
 		Assert.Equal("MainMenu", UnityHost.LoadedScene);
-		OnlyUICardErrors();
+		NoScriptErrors();
 	}
 
 	// J23: an unknown account: DebugIfSure asks to retry, DebugText tells why and the form comes back (Back);
@@ -157,6 +151,6 @@ public class StartTests : HostTest
 		UnityHost.Seconds(2);
 		Assert.Equal("MainMenu", UnityHost.LoadedScene);
 		Assert.Single(Object.FindObjectsOfType(typeof(SaveAndLoad)));
-		OnlyUICardErrors();
+		NoScriptErrors();
 	}
 }

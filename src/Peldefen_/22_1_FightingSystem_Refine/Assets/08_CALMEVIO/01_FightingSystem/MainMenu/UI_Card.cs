@@ -186,7 +186,6 @@ public class UI_Card : MonoBehaviour
             DateTime currentTime = System.DateTime.Now;
             saveAndLoad.gameData.PhysicalValueFullTime = currentTime.ToString("yyyy-MM-dd HH:mm:ss");
             saveAndLoad.gameData.PhysicalValue = PhysicalValueMax;
-            saveAndLoad.Save();
         }
 
         Debug.Log("上次保存的<color=yellow>体力值</color> ：" + saveAndLoad.gameData.PhysicalValue);
