@@ -19,6 +19,7 @@ public class AiCameraTests : HostTest
 	[Fact]
 	public void EnemyAiBeatsTheIdlePlayerUntilClosed()
 	{
+		UnityHost.SeedRandom(1);
 		var main = AiRound("最难");
 		var enemy = main.Enemy_01Data.ai;
 		var health = main.Player_01Data.characterData;
