@@ -33,9 +33,9 @@ public static class GameScenes
 			go.AddComponent<RectTransform>();
 			go.AddComponent<UI_MotorCurve>();
 			var sure = go.AddComponent<UI_IfSure>();
-			sure.Info = Add<Text>("Info", go);
-			sure.Enter = Add<Button>("Enter", go);
-			sure.Cancel = Add<Button>("Cancel", go);
+			sure.Info = Add<Text>("Info", go.transform);
+			sure.Enter = Add<Button>("Enter", go.transform);
+			sure.Cancel = Add<Button>("Cancel", go.transform);
 		});
 	}
 
@@ -69,125 +69,135 @@ public static class GameScenes
 		new GameObject("MainCharacterControl").AddComponent<MainCharacterControl>();
 		new GameObject("MainPropControl").AddComponent<MainPropControl>();
 		new GameObject("DataStatistics").AddComponent<DataStatistics>();
-		var canvas = Add<Canvas>("Canvas", null).gameObject;
+		var canvas = Add<Canvas>("Canvas", null).transform;
 		var game = Add<RegisterGame>("RegisterGame", canvas);
 		game.Filtword = Resources.Load("Filtword", typeof(TextAsset)) as TextAsset;
 		GameObject ready = Ui("开始", canvas), reg = Ui("注册", canvas), land = Ui("登陆", canvas), wait = Ui("联网中", canvas),
 			player = Ui("设置玩家", canvas), sure = Ui("确认玩家", canvas);
 		// the panels' UIGameObject tree: 开始 > (注册 > 联网中 > 设置玩家, 登陆 > 联网中 > 确认玩家)
 		var tree = Ui("UI", canvas);
-		game.ReadyLand = game.QuickGameData = Node(tree, ready);
-		var regForm = Node(game.ReadyLand.gameObject, reg);
-		game.RegisterUI = Node(regForm.gameObject, wait);
-		game.SetPlayerData = Node(game.RegisterUI.gameObject, player);
-		var landForm = Node(game.ReadyLand.gameObject, land);
-		game.LandUI = Node(landForm.gameObject, wait);
-		game.SurePlayerData = Node(game.LandUI.gameObject, sure);
+		game.ReadyLand = game.QuickGameData = Node(tree.transform, ready);
+		var regForm = Node(game.ReadyLand.transform, reg);
+		game.RegisterUI = Node(regForm.transform, wait);
+		game.SetPlayerData = Node(game.RegisterUI.transform, player);
+		var landForm = Node(game.ReadyLand.transform, land);
+		game.LandUI = Node(landForm.transform, wait);
+		game.SurePlayerData = Node(game.LandUI.transform, sure);
 
-		game.Button_Register = Wire<UI_Button>(Add<Button>("注册", ready), game.ReadyLand, 0);
-		game.Button_Land = Wire<UI_Button>(Add<Button>("登陆", ready), game.ReadyLand, 1);
-		game.quickGame = Wire<UI_Button>(Add<Button>("快速游戏", ready), null, 0);
-		game.Register_Account = Add<InputField>("账号", reg);
-		game.Register_Account_Debug = Add<Text>("账号提示", reg);
-		game.Register_Password = Add<InputField>("密码", reg);
-		game.Register_Password_Debug = Add<Text>("密码提示", reg);
-		game.Register_Password2 = Add<InputField>("确认密码", reg);
-		game.Register_Password2_Debug = Add<Text>("确认密码提示", reg);
-		game.Register_Button = Wire<UI_ButtonActive>(Add<Button>("确定", reg), regForm, -1);
-		game.Land_Account = Add<InputField>("账号", land);
-		game.Land_Password = Add<InputField>("密码", land);
-		game.Button_LandActive = Wire<UI_ButtonActive>(Add<Button>("确定", land), landForm, -1);
+		game.Button_Register = Wire<UI_Button>(Add<Button>("注册", ready.transform), game.ReadyLand, 0);
+		game.Button_Land = Wire<UI_Button>(Add<Button>("登陆", ready.transform), game.ReadyLand, 1);
+		game.quickGame = Wire<UI_Button>(Add<Button>("快速游戏", ready.transform), null, 0);
+		game.Register_Account = Add<InputField>("账号", reg.transform);
+		game.Register_Account_Debug = Add<Text>("账号提示", reg.transform);
+		game.Register_Password = Add<InputField>("密码", reg.transform);
+		game.Register_Password_Debug = Add<Text>("密码提示", reg.transform);
+		game.Register_Password2 = Add<InputField>("确认密码", reg.transform);
+		game.Register_Password2_Debug = Add<Text>("确认密码提示", reg.transform);
+		game.Register_Button = Wire<UI_ButtonActive>(Add<Button>("确定", reg.transform), regForm, -1);
+		game.Land_Account = Add<InputField>("账号", land.transform);
+		game.Land_Password = Add<InputField>("密码", land.transform);
+		game.Button_LandActive = Wire<UI_ButtonActive>(Add<Button>("确定", land.transform), landForm, -1);
 		game.LoadingObj = wait;
-		game.loading = Ui("转圈", wait).transform as RectTransform;
-		game.loadinfo = Add<Text>("连接中", wait);
-		game.playerIcon = Add<Image>("头像", player);
-		var icon = Add<Button>("Icon", player);
+		game.loading = Ui("转圈", wait.transform).transform as RectTransform;
+		game.loadinfo = Add<Text>("连接中", wait.transform);
+		game.playerIcon = Add<Image>("头像", player.transform);
+		var icon = Add<Button>("Icon", player.transform);
 		icon.gameObject.AddComponent<UI_Data>().UI_Image = new[] { icon.gameObject.AddComponent<Image>() };
 		game.playerIcon_Temp = Wire<UI_Button>(icon, null, 0).gameObject;
-		game.playerName = Add<InputField>("名字", player);
-		var start = Add<Button>("开始游戏", player);
+		game.playerName = Add<InputField>("名字", player.transform);
+		var start = Add<Button>("开始游戏", player.transform);
 		game.StartGameActive = Wire<UI_ButtonActive>(start, null, 0);
-		game.SavedPlayerIcon = Add<Image>("头像", sure);
-		game.SavedPlayerName = Add<Text>("名字", sure);
-		game.SavedPlayerLv = Add<Text>("等级", sure);
-		game.StartGameButtons = new[] { Wire<UI_Button>(start, null, 0), Wire<UI_Button>(Add<Button>("开始游戏", sure), null, 0) };
+		game.SavedPlayerIcon = Add<Image>("头像", sure.transform);
+		game.SavedPlayerName = Add<Text>("名字", sure.transform);
+		game.SavedPlayerLv = Add<Text>("等级", sure.transform);
+		game.StartGameButtons = new[] { Wire<UI_Button>(start, null, 0), Wire<UI_Button>(Add<Button>("开始游戏", sure.transform), null, 0) };
 		UnityHost.CallEditorMethod(game.ReadyLand, "Refresh");
 		foreach (var panel in new[] { reg, land, wait, player, sure }) panel.SetActive(false);
 	}
 
 	static void LoadingScene()
 	{
-		var loading = Add<Loading>("Loading", Add<Canvas>("Canvas", null).gameObject);
+		var loading = Add<Loading>("Loading", Add<Canvas>("Canvas", null).transform);
 		loading.gameObject.AddComponent<UI_MotorCurve>();
-		loading.Map = Add<Image>("地图", loading.gameObject);
-		loading.PS = Add<Text>("提示", loading.gameObject);
-		loading.loadTimes = Ui("进度条", loading.gameObject).transform as RectTransform;
+		loading.Map = Add<Image>("地图", loading.transform);
+		loading.PS = Add<Text>("提示", loading.transform);
+		loading.loadTimes = Ui("进度条", loading.transform).transform as RectTransform;
 		loading.loadTimes.sizeDelta = new Vector2(600, 20);
-		loading.loadLabel = Add<Text>("进度", loading.gameObject);
+		loading.loadLabel = Add<Text>("进度", loading.transform);
 	}
 
 	static void MainMenuScene()
 	{
 		Add<AudioSource>("背景音乐", null).gameObject.AddComponent<MusicSetting>();
 		Add<AudioSource>("按钮音效", null).gameObject.AddComponent<AudioSetting>();
-		var canvas = Add<Canvas>("Canvas", null).gameObject;
+		var canvas = Add<Canvas>("Canvas", null).transform;
 		var card = Add<UI_Card>("UI_Card", canvas);
-		card.cardDataSample = Data("名片", card.gameObject, 5, 1);
-		card.cardData = Data("玩家信息", card.gameObject, 9, 2);
-		card.cardData.GameObjects = new[] { Wire<UI_Button>(Add<Button>("体力补满", card.cardData.gameObject), null, 0).gameObject };
+		card.cardDataSample = Data("名片", card.transform, 5, 1);
+		card.cardData = Data("玩家信息", card.transform, 9, 2);
+		card.cardData.GameObjects = new[] { Wire<UI_Button>(Add<Button>("体力补满", card.cardData.transform), null, 0).gameObject };
 		var equipment = Add<UI_EquipmentSet>("装备", canvas);
 		var skill = Add<UI_SkillSet>("技能", canvas);
 		equipment.enabled = skill.enabled = false;	// closed panels: only their money texts follow the card
-		equipment.MoneyData = Data("装备货币", equipment.gameObject, 2, 0);
-		skill.MoneyData = Data("技能货币", skill.gameObject, 2, 0);
+		equipment.MoneyData = Data("装备货币", equipment.transform, 2, 0);
+		skill.MoneyData = Data("技能货币", skill.transform, 2, 0);
 
 		GameObject menu = Ui("主菜单", canvas), panel = Ui("设置", canvas);
-		var root = Node(Ui("UI", canvas), menu);
-		Node(root.gameObject, panel);
-		var open = Wire<Button_DataStatistics>(Add<Button>("Button_设置", menu), null, 0).gameObject.AddComponent<UIButtonOpen>();
+		var root = Node(Ui("UI", canvas).transform, menu);
+		Node(root.transform, panel);
+		var open = Wire<Button_DataStatistics>(Add<Button>("Button_设置", menu.transform), null, 0).gameObject.AddComponent<UIButtonOpen>();
 		UnityHost.CallEditorMethod(open, "Reset");
 		open.uiGameObject = root;
 		open.UIOpenState = UIOpenStates.name;
 		open.OpenInfo = "设置";
 
 		var set = panel.AddComponent<UI_Setting>();
-		set.musicButton = Add<Toggle>("音乐", panel);
-		set.audioButton = Add<Toggle>("音效", panel);
+		set.musicButton = Add<Toggle>("音乐", panel.transform);
+		set.audioButton = Add<Toggle>("音效", panel.transform);
 		set.musicButton.isOn = set.audioButton.isOn = true;
 		set.musicButton.onValueChanged.AddListener(_ => set.UI_MusicSet());
 		set.audioButton.onValueChanged.AddListener(_ => set.UI_AudioSet());
-		set.HelpInfo_Text = Add<Text>("操作说明", panel);
+		set.HelpInfo_Text = Add<Text>("操作说明", panel.transform);
 		for (int i = 0; i < 5; i++)
 		{
 			int id = i;
-			Add<Button>("说明" + i, panel).onClick.AddListener(() => set.ControlInfo_Set(id));
+			Add<Button>("说明" + i, panel.transform).onClick.AddListener(() => set.ControlInfo_Set(id));
 		}
-		set.PlayerForum_Text = Add<Text>("玩家论坛", panel);
-		Add<Button>("进入论坛", panel).onClick.AddListener(set.PlayerForum_Input);
-		set.Developers_Text = Add<Text>("开发人员", panel);
-		set.GameInfo = Add<Text>("游戏说明", panel);
-		GameObject missions = Ui("关卡统计", panel), buttons = Ui("按钮统计", panel);
+		set.PlayerForum_Text = Add<Text>("玩家论坛", panel.transform);
+		Add<Button>("进入论坛", panel.transform).onClick.AddListener(set.PlayerForum_Input);
+		set.Developers_Text = Add<Text>("开发人员", panel.transform);
+		set.GameInfo = Add<Text>("游戏说明", panel.transform);
+		GameObject missions = Ui("关卡统计", panel.transform), buttons = Ui("按钮统计", panel.transform);
 		set.dataStatisticsLists = new[] { missions, buttons };
-		set.dataStatistics_Obj = Data("关卡", missions, 2, 0).gameObject;
-		set.buttonStatistics_Obj = Data("按钮", buttons, 2, 1).gameObject;
+		set.dataStatistics_Obj = Data("关卡", missions.transform, 2, 0).gameObject;
+		set.buttonStatistics_Obj = Data("按钮", buttons.transform, 2, 1).gameObject;
 		UnityHost.CallEditorMethod(root, "Refresh");
 		panel.SetActive(false);
 	}
 
-	static GameObject Ui(string name, GameObject parent)
+	// ---- builders, shared with the tests' scenes ----
+
+	// A named object under `parent` (none: a root).
+	public static GameObject Go(string name, Transform parent)
 	{
 		var go = new GameObject(name);
-		go.AddComponent<RectTransform>();
-		if (parent) go.transform.SetParent(parent.transform);
+		if (parent) go.transform.SetParent(parent);
 		return go;
 	}
 
-	static T Add<T>(string name, GameObject parent) where T : Component
+	public static T Go<T>(string name, Transform parent) where T : Component { return Go(name, parent).AddComponent<T>(); }
+
+	// The same with a RectTransform, as a UI object has.
+	public static GameObject Ui(string name, Transform parent)
 	{
-		return Ui(name, parent).AddComponent<T>();
+		var go = new GameObject(name);
+		go.AddComponent<RectTransform>();
+		if (parent) go.transform.SetParent(parent);
+		return go;
 	}
 
-	static UIGameObject Node(GameObject parent, GameObject panel)
+	public static T Add<T>(string name, Transform parent) where T : Component { return Ui(name, parent).AddComponent<T>(); }
+
+	static UIGameObject Node(Transform parent, GameObject panel)
 	{
 		var node = Add<UIGameObject>(panel.name, parent);
 		node.UIObj = panel;
@@ -208,13 +218,21 @@ public static class GameScenes
 		return script;
 	}
 
-	static UI_Data Data(string name, GameObject parent, int texts, int images)
+	// A UI_Data with `texts` Text, `images` Image and `objects` plain children, and `values` ints.
+	public static UI_Data Data(string name, Transform parent, int texts, int images, int objects = 0, int values = 0)
 	{
-		var data = Add<UI_Data>(name, parent);
+		return Fill(Add<UI_Data>(name, parent), texts, images, objects, values);
+	}
+
+	public static UI_Data Fill(UI_Data data, int texts, int images, int objects = 0, int values = 0)
+	{
 		data.UI_Text = new Text[texts];
+		for (int i = 0; i < texts; i++) data.UI_Text[i] = Add<Text>("Text" + i, data.transform);
 		data.UI_Image = new Image[images];
-		for (int i = 0; i < texts; i++) data.UI_Text[i] = Add<Text>("Text" + i, data.gameObject);
-		for (int i = 0; i < images; i++) data.UI_Image[i] = Add<Image>("Image" + i, data.gameObject);
+		for (int i = 0; i < images; i++) data.UI_Image[i] = Add<Image>("Image" + i, data.transform);
+		data.GameObjects = new GameObject[objects];
+		for (int i = 0; i < objects; i++) data.GameObjects[i] = Go("Object" + i, data.transform);
+		data.Value_int = new int[values];
 		return data;
 	}
 }

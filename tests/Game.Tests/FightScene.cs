@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneParts;
 
 // The fight's engine data, built as the designer did in the editor: fighter prefabs "Characters/<n>_<name>",
 // weapon prefabs "Weapons/<n>_<name>" (in WeaponStates order) and the scene "Mission1".
@@ -142,16 +143,9 @@ public static class FightScene
 		return go.transform;
 	}
 
-	static T Ui<T>(string name, Transform parent) where T : Component
+	public static T Ui<T>(string name, Transform parent) where T : Component
 	{
 		return Child(name, parent).gameObject.AddComponent<T>();
-	}
-
-	static UI_Button UiButton(string name, Transform parent)
-	{
-		var button = Ui<Button>(name, parent).gameObject.AddComponent<UI_Button>();
-		UnityHost.CallEditorMethod(button, "Reset");
-		return button;
 	}
 
 	// What Mission1 holds: start positions, the main control with its helpers, the weapon collider, the fight UI,
@@ -221,14 +215,14 @@ public static class FightScene
 		ui.Enemy_05 = Bar("Enemy_05", canvas);
 		ui.Props = Child("Props", canvas).gameObject;
 		ui.Props.AddComponent<Game_Prop>();
-		ui.Restart_Button = UiButton("Restart", canvas);
-		ui.Backmenu_Button = UiButton("BackMenu", canvas);
-		ui.GetRewind_Button = UiButton("GetRewind", canvas);
+		ui.Restart_Button = Pressable(Child("Restart", canvas).gameObject);
+		ui.Backmenu_Button = Pressable(Child("BackMenu", canvas).gameObject);
+		ui.GetRewind_Button = Pressable(Child("GetRewind", canvas).gameObject);
 
 		ui.PauseButton = pause.PauseButton.gameObject;
 		ui.Pause = pause.bt;
-		pause.RestartButton = UiButton("Restart", pause.bt.transform);
-		pause.BackMenuButton = UiButton("BackMenu", pause.bt.transform);
+		pause.RestartButton = Pressable(Child("Restart", pause.bt.transform).gameObject);
+		pause.BackMenuButton = Pressable(Child("BackMenu", pause.bt.transform).gameObject);
 		pause.PauseButton.onClick.AddListener(pause.UI_Pause);
 		Ui<Button>("Continue", pause.bt.transform).onClick.AddListener(pause.UI_Continue);
 		Ui<Button>("Handle", pause.bt.transform).onClick.AddListener(pause.UI_Handle);

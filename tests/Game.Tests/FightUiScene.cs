@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static FightScene;
 
 // What Mission1 holds for the HUD and the game over beyond FightScene's parts, wired as the designer did in the
 // inspector: the player's bar (UI_PlayerControl), the carried-item slots, a pickup, and the whole game-over panel
@@ -44,11 +45,6 @@ public static class FightUiScene
 
 	// the designer's art, by name
 	static Sprite Art(string name) { return new Sprite { name = name }; }
-
-	static T Ui<T>(string name, Transform parent) where T : Component
-	{
-		return FightScene.Child(name, parent).gameObject.AddComponent<T>();
-	}
 
 	static void Build()
 	{

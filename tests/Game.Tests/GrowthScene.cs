@@ -1,9 +1,10 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static GameScenes;
+using static SceneParts;
 
 // The character panel of the main menu as the designer wired it: the objects kept from the start scene (save and
 // player values, props, fighters, story progress), and one panel object holding roster, equipment and skill scripts
@@ -84,7 +85,7 @@ public class GrowthScene
 	void Menu()
 	{
 		var canvas = Go("Canvas", null).AddComponent<Canvas>().transform;
-		var recharge = Panel("充值", canvas, out RechargePanel);
+		var recharge = Panel("充值", canvas, out RechargePanel, false);
 		var panel = Go("角色", canvas).transform;
 		Roster = panel.gameObject.AddComponent<UI_CharacterSet>();
 		Equipment = panel.gameObject.AddComponent<UI_EquipmentSet>();
@@ -96,23 +97,23 @@ public class GrowthScene
 		var icon = Go("CharacterTemp", Go("角色列表", panel).transform);
 		icon.AddComponent<Toggle>();
 		UnityHost.CallEditorMethod(icon.AddComponent<UI_Toggle>(), "Reset");
-		Fill(icon.AddComponent<UI_Data>(), 2, 1, 2);
+		Fill(icon.AddComponent<UI_Data>(), 2, 1, 2, 2);
 		r.characterIcon_Temp = icon;
 		r.NewCharacterUnlock = Go("新角色", panel);
 		r.Idle = UnityHost.MakeClip("Idle", 2f, WrapMode.Loop);
 		r.CharacterPos = Go("CharacterPos", null).transform;
 		r.mainCamera = Go("Main Camera", null).transform;
-		r.CharacterNaturesObj = new[] { Panel("简介", panel, out _), Panel("属性", panel, out _) };
-		r.characterSummary = Data("Summary", panel, 4, 2);
-		r.PlayerDatas = Data("PlayerDatas", panel, 7, 1);
-		r.Button_Equip_On = Pressable("编队", panel);
-		r.Button_Equip_Off = Pressable("取消编队", panel);
+		r.CharacterNaturesObj = new[] { Panel("简介", panel, out _, false), Panel("属性", panel, out _, false) };
+		r.characterSummary = Data("Summary", panel, 4, 2, values: 2);
+		r.PlayerDatas = Data("PlayerDatas", panel, 7, 1, values: 2);
+		r.Button_Equip_On = Pressable(Go("编队", panel));
+		r.Button_Equip_Off = Pressable(Go("取消编队", panel));
 		r.ModeButton = Go("ModeButton", panel).AddComponent<RectTransform>();
 		r.ModeWindows = new[] { Go("Mode_0", panel).transform, Go("Mode_1", panel).transform };
-		r.ModeUIs = new[] { Panel("模式_0", panel, out _), Panel("模式_1", panel, out _) };
-		OpenRoster = Clickable("角色按钮", canvas, r.UI_Open);
-		LevelUp = Clickable("升级", panel, r.UI_AddCharacterLevel);
-		Back = Clickable("返回", panel, r.UI_Back);
+		r.ModeUIs = new[] { Panel("模式_0", panel, out _, false), Panel("模式_1", panel, out _, false) };
+		OpenRoster = Clickable(Go("角色按钮", canvas), r.UI_Open);
+		LevelUp = Clickable(Go("升级", panel), r.UI_AddCharacterLevel);
+		Back = Clickable(Go("返回", panel), r.UI_Back);
 
 		// 装备
 		var e = Equipment;
@@ -120,16 +121,16 @@ public class GrowthScene
 		e.Strengthen_Obj = Go("强化页", panel);
 		e.Advanced_Obj = Go("进阶页", panel);
 		e.RechargeUIGameObject = recharge;
-		e.SelectEquipment = Data("SelectEquipment", e.Strengthen_Obj.transform, 4, 1);
-		e.NextEquipment = Data("NextEquipment", e.Strengthen_Obj.transform, 4, 1);
-		e.SelectEquipmentState = Data("SelectEquipmentState", e.Advanced_Obj.transform, 4, 1);
-		e.NextEquipmentState = Data("NextEquipmentState", e.Advanced_Obj.transform, 4, 1);
-		e.Makings = Data("Makings", e.Advanced_Obj.transform, 2, 1);
-		e.FinalEquipmentState = Data("FinalEquipmentState", panel, 4, 1);
-		e.MoneyData = Data("EquipmentMoney", panel, 4, 0);
-		Strengthen = Clickable("强化", e.Strengthen_Obj.transform, e.UI_Strengthen);
-		Advance = Clickable("进阶", e.Advanced_Obj.transform, e.UI_Advanced);
-		AdvanceTab = Clickable("进阶标签", panel, () => e.UI_EquipmentMode(1));
+		e.SelectEquipment = Data("SelectEquipment", e.Strengthen_Obj.transform, 4, 1, values: 2);
+		e.NextEquipment = Data("NextEquipment", e.Strengthen_Obj.transform, 4, 1, values: 2);
+		e.SelectEquipmentState = Data("SelectEquipmentState", e.Advanced_Obj.transform, 4, 1, values: 2);
+		e.NextEquipmentState = Data("NextEquipmentState", e.Advanced_Obj.transform, 4, 1, values: 2);
+		e.Makings = Data("Makings", e.Advanced_Obj.transform, 2, 1, values: 2);
+		e.FinalEquipmentState = Data("FinalEquipmentState", panel, 4, 1, values: 2);
+		e.MoneyData = Data("EquipmentMoney", panel, 4, 0, values: 2);
+		Strengthen = Clickable(Go("强化", e.Strengthen_Obj.transform), e.UI_Strengthen);
+		Advance = Clickable(Go("进阶", e.Advanced_Obj.transform), e.UI_Advanced);
+		AdvanceTab = Clickable(Go("进阶标签", panel), () => e.UI_EquipmentMode(1));
 
 		// 技能
 		var k = Skill;
@@ -137,34 +138,16 @@ public class GrowthScene
 		k.Strengthen_Obj = Go("技能升级页", panel);
 		k.Advanced_Obj = Go("技能进阶页", panel);
 		k.RechargeUIGameObject = recharge;
-		k.SelectSkill = Data("SelectSkill", k.Strengthen_Obj.transform, 10, 1);
-		k.SelectEquipmentState = Data("SelectSkillState", k.Advanced_Obj.transform, 3, 1);
-		k.NextEquipmentState = Data("NextSkillState", k.Advanced_Obj.transform, 3, 1);
-		k.Makings = Data("SkillMakings", k.Advanced_Obj.transform, 2, 1);
-		k.FinalEquipmentState = Data("FinalSkillState", panel, 3, 1);
-		k.MoneyData = Data("SkillMoney", panel, 4, 0);
-		SkillUp = Clickable("技能升级", k.Strengthen_Obj.transform, k.UI_Strengthen);
-		SkillAdvance = Clickable("技能进阶", k.Advanced_Obj.transform, k.UI_Advanced);
-		SkillAdvanceTab = Clickable("技能进阶标签", panel, () => k.UI_EquipmentMode(1));
+		k.SelectSkill = Data("SelectSkill", k.Strengthen_Obj.transform, 10, 1, values: 2);
+		k.SelectEquipmentState = Data("SelectSkillState", k.Advanced_Obj.transform, 3, 1, values: 2);
+		k.NextEquipmentState = Data("NextSkillState", k.Advanced_Obj.transform, 3, 1, values: 2);
+		k.Makings = Data("SkillMakings", k.Advanced_Obj.transform, 2, 1, values: 2);
+		k.FinalEquipmentState = Data("FinalSkillState", panel, 3, 1, values: 2);
+		k.MoneyData = Data("SkillMoney", panel, 4, 0, values: 2);
+		SkillUp = Clickable(Go("技能升级", k.Strengthen_Obj.transform), k.UI_Strengthen);
+		SkillAdvance = Clickable(Go("技能进阶", k.Advanced_Obj.transform), k.UI_Advanced);
+		SkillAdvanceTab = Clickable(Go("技能进阶标签", panel), () => k.UI_EquipmentMode(1));
 	}
-
-	static GameObject Go(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		if (parent) go.transform.SetParent(parent);
-		return go;
-	}
-
-	static UI_Data Fill(UI_Data d, int texts, int images, int objects = 0)
-	{
-		d.UI_Text = Enumerable.Range(0, texts).Select(i => Go("Text_" + i, d.transform).AddComponent<Text>()).ToArray();
-		d.UI_Image = Enumerable.Range(0, images).Select(i => Go("Image_" + i, d.transform).AddComponent<Image>()).ToArray();
-		d.GameObjects = Enumerable.Range(0, objects).Select(i => Go("Object_" + i, d.transform)).ToArray();
-		d.Value_int = new int[2];
-		return d;
-	}
-
-	static UI_Data Data(string name, Transform parent, int texts, int images) { return Fill(Go(name, parent).AddComponent<UI_Data>(), texts, images); }
 
 	// A list entry the scripts clone: a toggle with its name text and icon.
 	static GameObject Part(string name, Transform parent)
@@ -172,31 +155,7 @@ public class GrowthScene
 		var go = Go(name, parent);
 		go.AddComponent<RectTransform>();
 		go.AddComponent<Toggle>();
-		Fill(go.AddComponent<UI_Data>(), 1, 1);
+		Fill(go.AddComponent<UI_Data>(), 1, 1, values: 2);
 		return go;
-	}
-
-	static UIGameObject Panel(string name, Transform parent, out GameObject obj)
-	{
-		var ui = Go(name + "UI", parent).AddComponent<UIGameObject>();
-		obj = ui.UIObj = Go(name, parent);
-		obj.SetActive(false);
-		return ui;
-	}
-
-	static Button Clickable(string name, Transform parent, UnityAction call)
-	{
-		var b = Go(name, parent).AddComponent<Button>();
-		b.onClick.AddListener(call);
-		return b;
-	}
-
-	static UI_Button Pressable(string name, Transform parent)
-	{
-		var go = Go(name, parent);
-		go.AddComponent<Button>();
-		var b = go.AddComponent<UI_Button>();
-		UnityHost.CallEditorMethod(b, "Reset");
-		return b;
 	}
 }

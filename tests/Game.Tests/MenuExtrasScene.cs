@@ -1,6 +1,8 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static GameScenes;
+using static SceneParts;
 
 // The main menu's extra panels (tasks, leaderboard, dojo, sweep missions, tutorial), wired as the designer did.
 public static class MenuExtrasScene
@@ -14,7 +16,7 @@ public static class MenuExtrasScene
 		GameScenes.RegisterPrefabs();
 		UnityHost.Build(() =>
 		{
-			Canvas = UI(new GameObject("Canvas")).transform;
+			Canvas = Ui("Canvas", null).transform;
 			Canvas.gameObject.AddComponent<Canvas>();
 			Save = new GameObject("SaveAndLoad").AddComponent<SaveAndLoad>();
 			new GameObject("MainPropControl").AddComponent<MainPropControl>();
@@ -34,11 +36,11 @@ public static class MenuExtrasScene
 		UnityHost.Build(() =>
 		{
 			new GameObject("DataStatistics").AddComponent<DataStatistics>();
-			task = UI(new GameObject("Task"), Canvas).AddComponent<UI_Task>();
-			task.waring_Obj = UI(new GameObject("RedDot"), Canvas);
+			task = Ui("Task", Canvas).AddComponent<UI_Task>();
+			task.waring_Obj = Ui("RedDot", Canvas);
 			var row = Data("TaskRow", task.transform, 7, 4);
-			row.UI_Button = new[] { Clickable(UI(new GameObject("Claim"), row.transform)).button };
-			row.GameObjects = new[] { UI(new GameObject("CanClaim"), row.transform) };
+			row.UI_Button = new[] { Clickable(Ui("Claim", row.transform)).button };
+			row.GameObjects = new[] { Ui("CanClaim", row.transform) };
 			task.TaskDataTemp = row.gameObject;
 			task.moneyIcon = Resources.Load("游戏币", typeof(Sprite)) as Sprite;
 			task.rmbIcon = Resources.Load("钻石", typeof(Sprite)) as Sprite;
@@ -53,8 +55,8 @@ public static class MenuExtrasScene
 		var t = new Button[4];
 		UnityHost.Build(() =>
 		{
-			charts = UI(new GameObject("Charts"), Canvas).AddComponent<UI_ChartsListControl>();
-			var row = UI(new GameObject("Row"), UI(new GameObject("List"), charts.transform).transform);
+			charts = Ui("Charts", Canvas).AddComponent<UI_ChartsListControl>();
+			var row = Ui("Row", Ui("List", charts.transform).transform);
 			Data("RowData", row.transform, 2, 2);
 			charts.ChartsListData_Obj_Temp = row;
 			for (int i = 0; i < 4; i++)
@@ -74,9 +76,9 @@ public static class MenuExtrasScene
 		Button b = null;
 		UnityHost.Build(() =>
 		{
-			dojo = UI(new GameObject("Dojo"), Canvas).AddComponent<UI_Dojo>();
-			var list = UI(new GameObject("DojoButtons"), dojo.transform);
-			for (int i = 0; i < 4; i++) Clickable(UI(new GameObject("Dojo" + i), list.transform));
+			dojo = Ui("Dojo", Canvas).AddComponent<UI_Dojo>();
+			var list = Ui("DojoButtons", dojo.transform);
+			for (int i = 0; i < 4; i++) Clickable(Ui("Dojo" + i, list.transform));
 			dojo.ButtonParents = new[] { list };
 			dojo.InfoObj = Data("DojoInfo", Canvas, 2, 0).gameObject;
 			b = Button("Back", dojo.InfoObj.transform);
@@ -96,14 +98,14 @@ public static class MenuExtrasScene
 		UI_SweepMode s = null;
 		UnityHost.Build(() =>
 		{
-			s = UI(new GameObject("SweepMode"), Canvas).AddComponent<UI_SweepMode>();
+			s = Ui("SweepMode", Canvas).AddComponent<UI_SweepMode>();
 			var t = s.transform;
-			var mission = Data("Mission", UI(new GameObject("Missions"), t).transform, 3, 2);
+			var mission = Data("Mission", Ui("Missions", t).transform, 3, 2);
 			Clickable(mission.gameObject);
 			s.missionObj_Temp = mission.gameObject;
-			s.RefreshButton = Clickable(UI(new GameObject("Refresh"), t));
-			s.RefreshInfo = UI(new GameObject("RefreshInfo"), t).AddComponent<Text>();
-			s.CharacterMainSlot_Temp = UI(new GameObject("Slots"), t);
+			s.RefreshButton = Clickable(Ui("Refresh", t));
+			s.RefreshInfo = Ui("RefreshInfo", t).AddComponent<Text>();
+			s.CharacterMainSlot_Temp = Ui("Slots", t);
 			var slot = Data("Slot", t, 0, 0);
 			var image = slot.gameObject.AddComponent<Image>();
 			slot.UI_Image = new[] { image };
@@ -114,12 +116,12 @@ public static class MenuExtrasScene
 			s.CharacterSlotObj_Temp = slot.gameObject;
 			s.CharacterIconTemp = Resources.Load("钻石", typeof(Sprite)) as Sprite;
 			s.MissionInfoMainData = Data("MissionInfo", t, 3, 2);
-			var fighter = Data("Fighter", UI(new GameObject("Fighters"), t).transform, 1, 0);
+			var fighter = Data("Fighter", Ui("Fighters", t).transform, 1, 0);
 			fighter.UI_Image = new[] { fighter.gameObject.AddComponent<Image>() };
 			fighter.gameObject.AddComponent<UI_DragUp>();
 			s.CharacterObj_Temp = fighter.gameObject;
-			var perform = Data("Perform", UI(new GameObject("Performing"), t).transform, 2, 0);
-			perform.GameObjects = new[] { UI(new GameObject("Done"), perform.transform) };
+			var perform = Data("Perform", Ui("Performing", t).transform, 2, 0);
+			perform.GameObjects = new[] { Ui("Done", perform.transform) };
 			Clickable(perform.gameObject);
 			s.PerformMissionObj_Temp = perform.gameObject;
 			s.PerformMissionInfo = Data("PerformInfo", t, 5, 2);
@@ -130,10 +132,10 @@ public static class MenuExtrasScene
 			s.Button_StartSweep.onClick.AddListener(s.SweepBegin);
 			s.Button_StartSweep.interactable = false;
 			s.CompleteData = Data("Complete", t, 2, 2);
-			s.Button_GetReward = Clickable(UI(new GameObject("GetReward"), s.CompleteData.transform));
+			s.Button_GetReward = Clickable(Ui("GetReward", s.CompleteData.transform));
 			var panel = s.CompleteData.gameObject;
 			s.Button_GetReward.button.onClick.AddListener(() => panel.SetActive(false));
-			s.CompleteTag = UI(new GameObject("CompleteTag"), t);
+			s.CompleteTag = Ui("CompleteTag", t);
 		});
 		return s;
 	}
@@ -151,8 +153,8 @@ public static class MenuExtrasScene
 	// step that gives diamonds and experience. Level 2's lead points at the sweep button.
 	public static Lead Tutorial()
 	{
-		UnityHost.RegisterPrefab("GameLead_Button", go => Clickable(UI(go)));
-		UnityHost.RegisterPrefab("GameLead_LockBackGround", go => UI(go).AddComponent<Image>());
+		UnityHost.RegisterPrefab("GameLead_Button", go => { go.AddComponent<RectTransform>(); Clickable(go); });
+		UnityHost.RegisterPrefab("GameLead_LockBackGround", go => { go.AddComponent<RectTransform>(); go.AddComponent<Image>(); });
 		var l = new Lead();
 		UnityHost.Build(() =>
 		{
@@ -166,21 +168,21 @@ public static class MenuExtrasScene
 			l.Dojo = Opener("Button_Dojo", new Vector3(-120, 80, 0), out l.DojoPanel);
 			var sweep = Button("Button_Sweep", Canvas);
 
-			l.Lv1 = UI(new GameObject("引导_1"), Canvas).AddComponent<GameLead>();
-			var menu = UI(new GameObject("Step_菜单"), l.Lv1.transform);
+			l.Lv1 = Ui("引导_1", Canvas).AddComponent<GameLead>();
+			var menu = Ui("Step_菜单", l.Lv1.transform);
 			var find = menu.AddComponent<GameLeadFind>();
 			find.findName = "Button_Dojo";
 			menu.AddComponent<UI_Lead>().LeadDatas = new[] {
 				new leadData { name = "打开任务", targetButton = l.Task },
 				new leadData { name = "打开道场", targetFind = find } };
-			var reward = UI(new GameObject("Step_奖励"), l.Lv1.transform).AddComponent<GameLeadEvent>();
+			var reward = Ui("Step_奖励", l.Lv1.transform).AddComponent<GameLeadEvent>();
 			reward.gameLead = l.Lv1;
 			reward.onStart.AddListener(() => set.SetRMB(100));
 			reward.onStart.AddListener(exp.SetExperience);
 			l.Lv1.Step_Objs = new[] { menu, reward.gameObject };
 
-			l.Lv2 = UI(new GameObject("引导_2"), Canvas).AddComponent<GameLead>();
-			var step = UI(new GameObject("Step_扫荡"), l.Lv2.transform);
+			l.Lv2 = Ui("引导_2", Canvas).AddComponent<GameLead>();
+			var step = Ui("Step_扫荡", l.Lv2.transform);
 			step.AddComponent<UI_Lead>().LeadDatas = new[] { new leadData { name = "打开扫荡", targetButton = sweep } };
 			l.Lv2.Step_Objs = new[] { step };
 		});
@@ -191,22 +193,15 @@ public static class MenuExtrasScene
 	{
 		var b = Button(name, Canvas);
 		b.transform.localPosition = at;
-		var p = panel = UI(new GameObject(name + "_Panel"), Canvas);
+		var p = panel = Ui(name + "_Panel", Canvas);
 		p.SetActive(false);
 		b.onClick.AddListener(() => p.SetActive(true));
 		return b;
 	}
 
-	public static GameObject UI(GameObject go, Transform parent = null)
-	{
-		go.AddComponent<RectTransform>();
-		if (parent) go.transform.SetParent(parent);
-		return go;
-	}
-
 	public static Button Button(string name, Transform parent)
 	{
-		var go = UI(new GameObject(name), parent);
+		var go = Ui(name, parent);
 		go.AddComponent<Image>();
 		return go.AddComponent<Button>();
 	}
@@ -215,19 +210,6 @@ public static class MenuExtrasScene
 	public static UI_Button Clickable(GameObject go)
 	{
 		if (!go.GetComponent<Image>()) go.AddComponent<Image>();
-		go.AddComponent<Button>();
-		var ui = go.AddComponent<UI_Button>();
-		UnityHost.CallEditorMethod(ui, "Reset");
-		return ui;
-	}
-
-	public static UI_Data Data(string name, Transform parent, int texts, int images)
-	{
-		var d = UI(new GameObject(name), parent).AddComponent<UI_Data>();
-		d.UI_Text = new Text[texts];
-		for (int i = 0; i < texts; i++) d.UI_Text[i] = UI(new GameObject("Text" + i), d.transform).AddComponent<Text>();
-		d.UI_Image = new Image[images];
-		for (int i = 0; i < images; i++) d.UI_Image[i] = UI(new GameObject("Image" + i), d.transform).AddComponent<Image>();
-		return d;
+		return Pressable(go);
 	}
 }

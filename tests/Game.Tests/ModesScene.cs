@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using static GameScenes;
+using static SceneParts;
 
 // The main menu's parts that story and battle mode use, wired as the designer did in the inspector.
 public class ModesMenu
@@ -34,7 +36,7 @@ public class ModesMenu
 		RegisterAssets();
 		UnityHost.RegisterScene("MainMenu", () =>
 		{
-			Canvas = UI(new GameObject("Canvas")).transform;
+			Canvas = Ui("Canvas", null).transform;
 			Canvas.gameObject.AddComponent<Canvas>();
 			var root = new GameObject("Main").transform;
 			Save = Add<SaveAndLoad>("SaveAndLoad", root);
@@ -45,7 +47,7 @@ public class ModesMenu
 			Card = Add<UI_Card>("Card", Canvas);
 			Card.cardDataSample = Data("CardSample", Canvas, 5, 1);
 			Card.cardData = Data("CardData", Canvas, 9, 2);
-			Card.cardData.GameObjects = new[] { Button("Full", Canvas, null).gameObject };
+			Card.cardData.GameObjects = new[] { Clickable(Ui("Full", Canvas)).gameObject };
 			Card.cardData.GameObjects[0].AddComponent<UI_Button>();
 			var eq = Add<UI_EquipmentSet>("Equipment", root);
 			eq.MoneyData = Data("EquipmentMoney", root, 2, 0);
@@ -65,23 +67,23 @@ public class ModesMenu
 	void BuildStory()
 	{
 		var s = Story = Add<UI_StoryMode>("StoryMode", Canvas);
-		StoryModeButton = Button("StoryModeButton", Canvas, s.OpenRefresh);
+		StoryModeButton = Clickable(Ui("StoryModeButton", Canvas), s.OpenRefresh);
 		var scroll = Add<ScrollRect>("Chapters", s.transform);
 		((RectTransform)scroll.transform).sizeDelta = new Vector2(300, 400);
 		s.MissionParent = (RectTransform)scroll.transform;
-		s.Mission = UI(new GameObject("Content")).transform as RectTransform;
+		s.Mission = Ui("Content", null).transform as RectTransform;
 		s.Mission.SetParent(scroll.transform);
 		s.Mission.gameObject.AddComponent<GridLayoutGroup>();
 		var chapter = Add<UI_MissionSet>("Chapter", s.Mission);
 		s.ChapterObj_Temp = (RectTransform)chapter.transform;
-		chapter.LockedObj = UI(new GameObject("Locked"), chapter.transform);
-		chapter.Bound = UI(new GameObject("Bound"), chapter.transform);
-		chapter.Mission_Objs = new[] { UI(new GameObject("Info"), chapter.transform) };
+		chapter.LockedObj = Ui("Locked", chapter.transform);
+		chapter.Bound = Ui("Bound", chapter.transform);
+		chapter.Mission_Objs = new[] { Ui("Info", chapter.transform) };
 		chapter.MissionIDText = Add<Text>("ID", chapter.transform);
 		chapter.MissionNameText = Add<Text>("Name", chapter.transform);
 		chapter.MissionInfoText = Add<Text>("Info", chapter.transform);
 		chapter.BackGround = Add<Image>("BackGround", chapter.transform);
-		Button("Button", chapter.transform, chapter.UI_MissionGet);
+		Clickable(Ui("Button", chapter.transform), chapter.UI_MissionGet);
 
 		s.cam = Add<Camera>("Camera", null);
 		s.missionMapFirstPos = Add<RectTransform>("MapsFirst", s.transform);
@@ -90,11 +92,11 @@ public class ModesMenu
 		{
 			int id = i;
 			var map = Add<UI_Mission_Map_Set>("Map" + i, s.transform);
-			map.LockedObj = UI(new GameObject("Locked"), map.transform);
-			map.Mission_Objs = new[] { UI(new GameObject("Info"), map.transform) };
+			map.LockedObj = Ui("Locked", map.transform);
+			map.Mission_Objs = new[] { Ui("Info", map.transform) };
 			map.Map = Add<Image>("Map", map.transform);
 			map.CharacterIDIcon = Add<Image>("Enemy", map.transform);
-			map.Select = MissionSelect[i] = Button("Select", map.transform, () => s.UI_missionIDSet(id));
+			map.Select = MissionSelect[i] = Clickable(Ui("Select", map.transform), () => s.UI_missionIDSet(id));
 			s.missionMapTargets[i] = Add<RectTransform>("MapTarget" + i, s.transform);
 		}
 		s.missionData = Data("MissionData", s.transform, 4, 0);
@@ -104,11 +106,11 @@ public class ModesMenu
 
 		s.characterPoss = Add<Image>("Poss", s.transform);
 		s.motorCurve = s.characterPoss.gameObject.AddComponent<UI_MotorCurve>();
-		OpenFighters = Button("ChangeFighter", s.transform, s.UI_OpenCharactersList);
+		OpenFighters = Clickable(Ui("ChangeFighter", s.transform), s.UI_OpenCharactersList);
 		s.characterButton = (RectTransform)OpenFighters.transform;
 		s.characterList = Add<RectTransform>("FighterList", s.transform);
 		s.characterIcon = Icon("Fighter", s.characterList).gameObject;
-		s.CloseCharactersListButton = Button("CloseFighters", s.transform, s.UI_CloseCharactersList).gameObject;
+		s.CloseCharactersListButton = Clickable(Ui("CloseFighters", s.transform), s.UI_CloseCharactersList).gameObject;
 
 		s.PropList = Add<RectTransform>("PropList", s.transform);
 		var prop = Icon("Prop", s.PropList);
@@ -116,43 +118,43 @@ public class ModesMenu
 		prop.Value_String = new string[2];
 		prop.UI_Text = new[] { Add<Text>("Num", prop.transform) };
 		s.propTemp = prop.gameObject;
-		s.ClosePropListButton = Button("CloseProps", s.transform, s.UI_ClosePropList).gameObject;
+		s.ClosePropListButton = Clickable(Ui("CloseProps", s.transform), s.UI_ClosePropList).gameObject;
 		for (int i = 0; i < 4; i++)
 		{
 			int id = i;
-			CarrySlots[i] = Button("Carry" + i, s.transform, () => { s.UI_OpenPropList(); s.UI_GetCarryProp(id); });
+			CarrySlots[i] = Clickable(Ui("Carry" + i, s.transform), () => { s.UI_OpenPropList(); s.UI_GetCarryProp(id); });
 			var icon = CarrySlots[i].gameObject.AddComponent<Image>();
 			icon.color = new Color(1, 1, 1, 0);
 			s.carryProps[i] = new carryPropDatas { Icon = icon };
 		}
-		s.BackGroundMask = UI(new GameObject("Mask"), s.transform);
-		StoryStart = Button("StartGame", s.transform, null);
+		s.BackGroundMask = Ui("Mask", s.transform);
+		StoryStart = Clickable(Ui("StartGame", s.transform));
 		s.UI_StartGame = StoryStart.gameObject.AddComponent<UI_Button>();
 	}
 
 	void BuildBattle()
 	{
 		var b = Battle = Add<UI_BattleMode>("BattleMode", Canvas);
-		BattleModeButton = Button("BattleModeButton", Canvas, null);
+		BattleModeButton = Clickable(Ui("BattleModeButton", Canvas));
 		BattleModeButton.interactable = false;
 		b.ButtonData_BattleMode = Data("BattleModeButtonData", Canvas, 0, 0);
 		b.ButtonData_BattleMode.UI_Button = new[] { BattleModeButton };
-		b.ButtonData_BattleMode.GameObjects = new[] { UI(new GameObject("Lock"), Canvas), UI(new GameObject("LockInfo"), Canvas) };
+		b.ButtonData_BattleMode.GameObjects = new[] { Ui("Lock", Canvas), Ui("LockInfo", Canvas) };
 		b.DifficultyName = Add<Text>("Difficulty", b.transform);
 		b.DifficultyName.text = "普通";
-		Difficulty = Button("DifficultyButton", b.transform, b.UI_DifficultySet);
+		Difficulty = Clickable(Ui("DifficultyButton", b.transform), b.UI_DifficultySet);
 
 		b.MapScrollRect = Add<ScrollRect>("Maps", b.transform);
 		b.MapParent = (RectTransform)b.MapScrollRect.transform;
 		b.MapParent.sizeDelta = new Vector2(300, 400);
 		b.Map = Add<GridLayoutGroup>("Content", b.MapParent).transform as RectTransform;
 		var map = Data("Map", b.Map, 1, 1);
-		map.GameObjects = new[] { Button("Select", map.transform, null).gameObject };
+		map.GameObjects = new[] { Clickable(Ui("Select", map.transform)).gameObject };
 		map.GameObjects[0].AddComponent<UI_Button>();
 		b.mission = (RectTransform)map.transform;
 
 		var slot = Data("Slot", b.transform, 0, 2);
-		slot.GameObjects = new[] { UI(new GameObject("Leave"), slot.transform), UI(new GameObject("Arrow"), slot.transform) };
+		slot.GameObjects = new[] { Ui("Leave", slot.transform), Ui("Arrow", slot.transform) };
 		slot.gameObject.AddComponent<Button>();
 		slot.gameObject.AddComponent<UI_Button>();
 		slot.UI_Image[1].gameObject.AddComponent<Button>();
@@ -162,10 +164,10 @@ public class ModesMenu
 			b.Characters[i] = new characterDatasOfBeatenMode { Parent = Add<RectTransform>("Slot" + i, b.transform) };
 
 		b.CharacterList = Add<UIGameObject>("CharacterList", b.transform);
-		b.CharacterList.UIObj = UI(new GameObject("List"), b.transform);
-		b.characterIcon_Temp = UI(new GameObject("Icon"), b.CharacterList.UIObj.transform);
+		b.CharacterList.UIObj = Ui("List", b.transform);
+		b.characterIcon_Temp = Ui("Icon", b.CharacterList.UIObj.transform);
 		Icon("Button", b.characterIcon_Temp.transform);
-		BattleStart = Button("Start", b.transform, b.UI_StartGame);
+		BattleStart = Clickable(Ui("Start", b.transform), b.UI_StartGame);
 		b.StartButton = BattleStart.gameObject;
 	}
 
@@ -200,35 +202,6 @@ public class ModesMenu
 	}
 
 	// ---- builders ----
-
-	static GameObject UI(GameObject go, Transform parent = null)
-	{
-		go.AddComponent<RectTransform>();
-		if (parent) go.transform.SetParent(parent);
-		return go;
-	}
-
-	static T Add<T>(string name, Transform parent) where T : Component
-	{
-		return UI(new GameObject(name), parent).AddComponent<T>();
-	}
-
-	static Button Button(string name, Transform parent, UnityEngine.Events.UnityAction click)
-	{
-		var button = Add<Button>(name, parent);
-		if (click != null) button.onClick.AddListener(click);
-		return button;
-	}
-
-	static UI_Data Data(string name, Transform parent, int texts, int images)
-	{
-		var data = Add<UI_Data>(name, parent);
-		data.UI_Text = new Text[texts];
-		for (int i = 0; i < texts; i++) data.UI_Text[i] = Add<Text>("Text" + i, data.transform);
-		data.UI_Image = new Image[images];
-		for (int i = 0; i < images; i++) data.UI_Image[i] = Add<Image>("Image" + i, data.transform);
-		return data;
-	}
 
 	// A list entry: a button showing an icon (UI_Data.UI_Image[0] is its own image).
 	static UI_Data Icon(string name, Transform parent)

@@ -1,9 +1,10 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static GameScenes;
+using static SceneParts;
 
 // The shop side of the main menu as the designer wired it: the objects kept from the start scene (save, props,
 // fighters, the payment receiver), the player card, and the mall, recharge, bag and weapon panels with their buttons.
@@ -95,24 +96,24 @@ public class ShopScene
 		Mall.uiGameObject = Panel("BuyPanel", Mall.UIObj.transform, out BuyPanel);
 		Mall.Mall_Buy = Clickable(Go("购买", BuyPanel.transform));
 		More = Clickable(Go("加", BuyPanel.transform), () => Mall.UI_PropNum("加"));
-		Mall.Mall_Money = Label("MallMoney", BuyPanel.transform);
-		Mall.Money_Text = Label("Money", Mall.UIObj.transform);
-		Mall.RMB_Text = Label("RMB", Mall.UIObj.transform);
+		Mall.Mall_Money = Go<Text>("MallMoney", BuyPanel.transform);
+		Mall.Money_Text = Go<Text>("Money", Mall.UIObj.transform);
+		Mall.RMB_Text = Go<Text>("RMB", Mall.UIObj.transform);
 
 		Mall.RechargeUIGameObject = Panel("RechargePanel", canvas, out RechargePanel);
 		OpenRecharge = Opener("充值", canvas, Mall.RechargeUIGameObject);
 		Recharge = RechargePanel.AddComponent<UI_Recharge>();
 		var offer = Data("RechargeTemp", RechargePanel.transform, 3, 1);
 		offer.Value_int = new int[3];
-		Recharge.rechargeData_Temp = Pressable(offer.gameObject);
+		Recharge.rechargeData_Temp = Pressable(offer.gameObject).gameObject;
 		RechargePanel.SetActive(false);
 
 		Bag = Go("Bag", canvas).AddComponent<UI_CarryProp>();
 		OpenBag = Opener("背包", canvas, Panel("BagPanel", canvas, out Bag.UIObj));
 		Bag.PropTemp = Tile("BagTemp", Bag.UIObj.transform, 1, 1, 2);
 		BagWeapons = Clickable(Go("武器", Bag.UIObj.transform), () => Bag.UI_PropState("武器"));
-		Bag.RMB = Label("RMB", Bag.UIObj.transform);
-		Bag.Money = Label("Money", Bag.UIObj.transform);
+		Bag.RMB = Go<Text>("RMB", Bag.UIObj.transform);
+		Bag.Money = Go<Text>("Money", Bag.UIObj.transform);
 		GameObject info;
 		Bag.uiGameObject = Panel("InfoPanel", Bag.UIObj.transform, out info);
 		BagInfo = Bag.Carry_Prop_Data = Data("BagInfo", info.transform, 3, 1);
@@ -141,25 +142,6 @@ public class ShopScene
 		return data.gameObject;
 	}
 
-	static UI_Data Data(string name, Transform parent, int texts, int images, int objects = 0)
-	{
-		var data = Go(name, parent).AddComponent<UI_Data>();
-		data.UI_Text = new Text[texts];
-		for (int i = 0; i < texts; i++) data.UI_Text[i] = Label("Text" + i, data.transform);
-		data.UI_Image = new Image[images];
-		for (int i = 0; i < images; i++) data.UI_Image[i] = Go("Image" + i, data.transform).AddComponent<Image>();
-		data.GameObjects = new GameObject[objects];
-		for (int i = 0; i < objects; i++) data.GameObjects[i] = Go("Object" + i, data.transform);
-		return data;
-	}
-
-	static UIGameObject Panel(string name, Transform parent, out GameObject panel)
-	{
-		var ui = Go(name + "UI", parent).AddComponent<UIGameObject>();
-		ui.UIObj = panel = Go(name, parent);
-		return ui;
-	}
-
 	static Button Opener(string name, Transform parent, UIGameObject ui)
 	{
 		var open = Go(name, parent).AddComponent<UIButtonOpen>();
@@ -167,30 +149,5 @@ public class ShopScene
 		UnityHost.CallEditorMethod(open, "Reset");
 		open.uiGameObject = ui;
 		return open.button;
-	}
-
-	// A Button; `onClick` is the call the designer set in its On Click list.
-	static Button Clickable(GameObject go, UnityAction onClick = null)
-	{
-		var button = go.AddComponent<Button>();
-		if (onClick != null) button.onClick.AddListener(onClick);
-		return button;
-	}
-
-	// A Button whose clicks a script reads through UI_Button.Pressed.
-	static GameObject Pressable(GameObject go)
-	{
-		Clickable(go);
-		go.AddComponent<UI_Button>();
-		return go;
-	}
-
-	static Text Label(string name, Transform parent) { return Go(name, parent).AddComponent<Text>(); }
-
-	static GameObject Go(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		if (parent) go.transform.SetParent(parent);
-		return go;
 	}
 }
