@@ -1,6 +1,7 @@
 // Engine data that is not part of the scripts: what the scenes "Register" (the first), "Loading" and "MainMenu"
 // and the prefabs they load hold, wired as the designer did in the inspector; play/ and the tests register them.
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class GameScenes
@@ -40,15 +41,17 @@ public static class GameScenes
 	}
 
 	// The player signs up: 注册, types the account and the password twice, confirms, waits for the connection.
-	public static void SignUp(RegisterGame game, string account, string password)
+	// False: the form refused them (确定 stays off).
+	public static bool SignUp(RegisterGame game, string account, string password)
 	{
 		UnityHost.Click(game.Button_Register.button);
 		UnityHost.Frame();
 		UnityHost.Type(game.Register_Account, account);
 		UnityHost.Type(game.Register_Password, password);
 		UnityHost.Type(game.Register_Password2, password);
-		UnityHost.Click(game.Register_Button.button);
+		bool sent = UnityHost.Click(game.Register_Button.button);
 		UnityHost.Seconds(2.1f);
+		return sent;
 	}
 
 	// The player picks a fighter's icon, types a name and starts the game.
@@ -69,6 +72,10 @@ public static class GameScenes
 		new GameObject("MainCharacterControl").AddComponent<MainCharacterControl>();
 		new GameObject("MainPropControl").AddComponent<MainPropControl>();
 		new GameObject("DataStatistics").AddComponent<DataStatistics>();
+		new GameObject("SweepControl").AddComponent<SweepControl>();
+		new GameObject("GameLeadSystem").AddComponent<GameLeadSystem>();
+		new GameObject("TemporaryTask").AddComponent<TemporaryTask>();
+		new GameObject("ResultUnity").AddComponent<ResultUnity>();
 		var canvas = Add<Canvas>("Canvas", null).transform;
 		var game = Add<RegisterGame>("RegisterGame", canvas);
 		game.Filtword = Resources.Load("Filtword", typeof(TextAsset)) as TextAsset;
@@ -140,6 +147,7 @@ public static class GameScenes
 		equipment.enabled = skill.enabled = false;	// closed panels: only their money texts follow the card
 		equipment.MoneyData = Data("装备货币", equipment.transform, 2, 0);
 		skill.MoneyData = Data("技能货币", skill.transform, 2, 0);
+		BattleModePanel(canvas);
 
 		GameObject menu = Ui("主菜单", canvas), panel = Ui("设置", canvas);
 		var root = Node(Ui("UI", canvas).transform, menu);
@@ -170,11 +178,74 @@ public static class GameScenes
 		set.dataStatisticsLists = new[] { missions, buttons };
 		set.dataStatistics_Obj = Data("关卡", missions.transform, 2, 0).gameObject;
 		set.buttonStatistics_Obj = Data("按钮", buttons.transform, 2, 1).gameObject;
+		Add<Button>("Tab_关卡统计", panel.transform).onClick.AddListener(() => set.dataStatistics_Set(0));
+		var tab = Add<Button>("Tab_按钮统计", panel.transform);
+		tab.onClick.AddListener(() => set.dataStatistics_Set(1));
+		tab.onClick.AddListener(set.dataStatistics_Refresh);
 		UnityHost.CallEditorMethod(root, "Refresh");
 		panel.SetActive(false);
 	}
 
+	// The battle-mode panel: difficulty, the maps, the fighters' slots and list, start; the menu's button that opens it
+	// stays locked (and its lock shown) until the player card enables it at level 30.
+	public static UI_BattleMode BattleModePanel(Transform canvas)
+	{
+		var b = Add<UI_BattleMode>("BattleMode", canvas);
+		var open = Clickable(Ui("BattleModeButton", canvas));
+		open.interactable = false;
+		b.ButtonData_BattleMode = Data("BattleModeButtonData", canvas, 0, 0);
+		b.ButtonData_BattleMode.UI_Button = new[] { open };
+		b.ButtonData_BattleMode.GameObjects = new[] { Ui("Lock", canvas), Ui("LockInfo", canvas) };
+		b.DifficultyName = Add<Text>("Difficulty", b.transform);
+		b.DifficultyName.text = "普通";
+		Clickable(Ui("DifficultyButton", b.transform), b.UI_DifficultySet);
+
+		b.MapScrollRect = Add<ScrollRect>("Maps", b.transform);
+		b.MapParent = (RectTransform)b.MapScrollRect.transform;
+		b.MapParent.sizeDelta = new Vector2(300, 400);
+		b.Map = Add<GridLayoutGroup>("Content", b.MapParent).transform as RectTransform;
+		var map = Data("Map", b.Map, 1, 1);
+		map.GameObjects = new[] { Clickable(Ui("Select", map.transform)).gameObject };
+		map.GameObjects[0].AddComponent<UI_Button>();
+		b.mission = (RectTransform)map.transform;
+
+		var slot = Data("Slot", b.transform, 0, 2);
+		slot.GameObjects = new[] { Ui("Leave", slot.transform), Ui("Arrow", slot.transform) };
+		slot.gameObject.AddComponent<Button>();
+		slot.gameObject.AddComponent<UI_Button>();
+		slot.UI_Image[1].gameObject.AddComponent<Button>();
+		slot.UI_Image[1].gameObject.AddComponent<UI_Button>();
+		b.characterUIDataTemp = slot.gameObject;
+		for (int i = 0; i < b.Characters.Length; i++)
+			b.Characters[i] = new characterDatasOfBeatenMode { Parent = Add<RectTransform>("Slot" + i, b.transform) };
+
+		b.CharacterList = Add<UIGameObject>("CharacterList", b.transform);
+		b.CharacterList.UIObj = Ui("List", b.transform);
+		b.characterIcon_Temp = Ui("Icon", b.CharacterList.UIObj.transform);
+		Icon("Button", b.characterIcon_Temp.transform);
+		b.StartButton = Clickable(Ui("Start", b.transform), b.UI_StartGame).gameObject;
+		return b;
+	}
+
 	// ---- builders, shared with the tests' scenes ----
+
+	// A Button; `onClick` is the call the designer set in its On Click list.
+	public static Button Clickable(GameObject go, UnityAction onClick = null)
+	{
+		var button = go.AddComponent<Button>();
+		if (onClick != null) button.onClick.AddListener(onClick);
+		return button;
+	}
+
+	// A list entry: a button showing an icon (UI_Data.UI_Image[0] is its own image).
+	public static UI_Data Icon(string name, Transform parent)
+	{
+		var data = Add<UI_Data>(name, parent);
+		data.gameObject.AddComponent<Button>();
+		data.UI_Image = new[] { data.gameObject.AddComponent<Image>() };
+		data.gameObject.AddComponent<UI_Button>();
+		return data;
+	}
 
 	// A named object under `parent` (none: a root).
 	public static GameObject Go(string name, Transform parent)

@@ -2,7 +2,7 @@ using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
 
-//存档：Awake时读取 Application.persistentDataPath 下的存档(其他脚本在Start中使用)，Save()写入
+//存档：Awake时读取 Application.persistentDataPath 下的存档(其他脚本在Start中使用)，Save()及退出游戏时写入
 [System.Serializable]
 public class SaveAndLoad : MonoBehaviour
 {
@@ -22,6 +22,12 @@ public class SaveAndLoad : MonoBehaviour
 	{
 		using (FileStream file = File.Create(SavePath()))
 			new XmlSerializer(typeof(GameData)).Serialize(file, gameData);
+	}
+
+	//退出游戏时写入只改了gameData的数据(按钮统计、体力等)；还没有存档(未注册)时不写
+	public virtual void OnApplicationQuit()
+	{
+		if (File.Exists(SavePath())) Save();
 	}
 
 	string SavePath()

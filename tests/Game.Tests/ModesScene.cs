@@ -134,41 +134,10 @@ public class ModesMenu
 
 	void BuildBattle()
 	{
-		var b = Battle = Add<UI_BattleMode>("BattleMode", Canvas);
-		BattleModeButton = Clickable(Ui("BattleModeButton", Canvas));
-		BattleModeButton.interactable = false;
-		b.ButtonData_BattleMode = Data("BattleModeButtonData", Canvas, 0, 0);
-		b.ButtonData_BattleMode.UI_Button = new[] { BattleModeButton };
-		b.ButtonData_BattleMode.GameObjects = new[] { Ui("Lock", Canvas), Ui("LockInfo", Canvas) };
-		b.DifficultyName = Add<Text>("Difficulty", b.transform);
-		b.DifficultyName.text = "普通";
-		Difficulty = Clickable(Ui("DifficultyButton", b.transform), b.UI_DifficultySet);
-
-		b.MapScrollRect = Add<ScrollRect>("Maps", b.transform);
-		b.MapParent = (RectTransform)b.MapScrollRect.transform;
-		b.MapParent.sizeDelta = new Vector2(300, 400);
-		b.Map = Add<GridLayoutGroup>("Content", b.MapParent).transform as RectTransform;
-		var map = Data("Map", b.Map, 1, 1);
-		map.GameObjects = new[] { Clickable(Ui("Select", map.transform)).gameObject };
-		map.GameObjects[0].AddComponent<UI_Button>();
-		b.mission = (RectTransform)map.transform;
-
-		var slot = Data("Slot", b.transform, 0, 2);
-		slot.GameObjects = new[] { Ui("Leave", slot.transform), Ui("Arrow", slot.transform) };
-		slot.gameObject.AddComponent<Button>();
-		slot.gameObject.AddComponent<UI_Button>();
-		slot.UI_Image[1].gameObject.AddComponent<Button>();
-		slot.UI_Image[1].gameObject.AddComponent<UI_Button>();
-		b.characterUIDataTemp = slot.gameObject;
-		for (int i = 0; i < b.Characters.Length; i++)
-			b.Characters[i] = new characterDatasOfBeatenMode { Parent = Add<RectTransform>("Slot" + i, b.transform) };
-
-		b.CharacterList = Add<UIGameObject>("CharacterList", b.transform);
-		b.CharacterList.UIObj = Ui("List", b.transform);
-		b.characterIcon_Temp = Ui("Icon", b.CharacterList.UIObj.transform);
-		Icon("Button", b.characterIcon_Temp.transform);
-		BattleStart = Clickable(Ui("Start", b.transform), b.UI_StartGame);
-		b.StartButton = BattleStart.gameObject;
+		Battle = BattleModePanel(Canvas);
+		BattleModeButton = Battle.ButtonData_BattleMode.UI_Button[0];
+		Difficulty = Battle.transform.Find("DifficultyButton").GetComponent<Button>();
+		BattleStart = Battle.StartButton.GetComponent<Button>();
 	}
 
 	// ---- lookups in the built menu ----
@@ -199,17 +168,5 @@ public class ModesMenu
 		foreach (Button button in UnityEngine.Object.FindObjectsOfType(typeof(Button)))
 			if (button.transform.parent && button.transform.parent.name == name) return button;
 		return null;
-	}
-
-	// ---- builders ----
-
-	// A list entry: a button showing an icon (UI_Data.UI_Image[0] is its own image).
-	static UI_Data Icon(string name, Transform parent)
-	{
-		var data = Add<UI_Data>(name, parent);
-		data.gameObject.AddComponent<Button>();
-		data.UI_Image = new[] { data.gameObject.AddComponent<Image>() };
-		data.gameObject.AddComponent<UI_Button>();
-		return data;
 	}
 }

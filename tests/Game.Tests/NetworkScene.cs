@@ -16,18 +16,6 @@ public class NetworkScene
 	public Button Create, Close, Refresh, Quit, StartGame;
 	public Button[] Join = new Button[4], Pick = new Button[4];
 
-
-	// A template holding UI_Data with its images, texts and objects; the named image gets a UI_Button.
-	static UI_Data DataTemplate(string name, Transform parent, int images)
-	{
-		var data = Go<RectTransform>(name, parent).gameObject.AddComponent<UI_Data>();
-		data.UI_Image = new Image[images];
-		for (int i = 0; i < images; i++) data.UI_Image[i] = Go<Image>("Image" + i, data.transform);
-		data.UI_Text = new[] { Go<Text>("Text", data.transform) };
-		data.GameObjects = new[] { Go<RectTransform>("Leave", data.transform).gameObject, Go<RectTransform>("List", data.transform).gameObject };
-		return data;
-	}
-
 	public static NetworkScene Build(bool withMain = false)
 	{
 		GameScenes.RegisterPrefabs();
@@ -53,31 +41,11 @@ public class NetworkScene
 			s.Loader = keep.AddComponent<LoadScene>();
 			if (withMain) s.Main = keep.AddComponent<GameMainControl>();
 
-			var panel = Go<RectTransform>("BattleMode", null).transform;
-			s.BattleMode = panel.gameObject.AddComponent<UI_BattleMode>();
+			s.BattleMode = BattleModePanel(Go<Canvas>("Canvas", null).transform);
+			s.BattleMode.PlayerVsEnemy = Vector2.one;
+			var panel = s.BattleMode.transform;
 			s.Server = panel.gameObject.AddComponent<UI_Server>();
 			panel.gameObject.AddComponent<NetworkView>();
-			var b = s.BattleMode;
-			b.PlayerVsEnemy = Vector2.one;
-			b.DifficultyName = Go<Text>("Difficulty", panel);
-			b.DifficultyName.text = "普通";
-			b.MapParent = Go<RectTransform>("Maps", panel);
-			b.MapParent.sizeDelta = new Vector2(300, 400);
-			b.MapScrollRect = b.MapParent.gameObject.AddComponent<ScrollRect>();
-			b.Map = Go<GridLayoutGroup>("Content", b.MapParent).GetComponent<RectTransform>();
-			var mission = DataTemplate("Mission", b.Map, 1);
-			mission.GameObjects[0].AddComponent<Button>().gameObject.AddComponent<UI_Button>();
-			b.mission = mission.GetComponent<RectTransform>();
-			var slot = DataTemplate("Slot", panel, 2);
-			foreach (var go in new[] { slot.gameObject, slot.UI_Image[1].gameObject })
-				go.AddComponent<Button>().gameObject.AddComponent<UI_Button>();
-			b.characterUIDataTemp = slot.gameObject;
-			for (int i = 0; i < b.Characters.Length; i++) b.Characters[i].Parent = Go<RectTransform>("Slot" + i, panel);
-			b.characterIcon_Temp = Go<RectTransform>("Icon", panel).gameObject;
-			var icon = Go<Button>("Button", b.characterIcon_Temp.transform);
-			icon.gameObject.AddComponent<Image>();
-			icon.gameObject.AddComponent<UI_Button>();
-			b.StartButton = Go<RectTransform>("Start", panel).gameObject;
 
 			var server = s.Server;
 			server.PlayerName = "城南阿强";

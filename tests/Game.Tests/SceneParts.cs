@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 // Builders the tests' scenes share; the ones the start's scenes use too are in play/GameScenes.cs.
@@ -14,18 +13,10 @@ public static class SceneParts
 		return ui;
 	}
 
-	// A Button; `onClick` is the call the designer set in its On Click list.
-	public static Button Clickable(GameObject go, UnityAction onClick = null)
-	{
-		var button = go.AddComponent<Button>();
-		if (onClick != null) button.onClick.AddListener(onClick);
-		return button;
-	}
-
 	// A Button whose clicks a script reads through UI_Button.Pressed.
 	public static UI_Button Pressable(GameObject go)
 	{
-		Clickable(go);
+		GameScenes.Clickable(go);
 		var ui = go.AddComponent<UI_Button>();
 		UnityHost.CallEditorMethod(ui, "Reset");
 		return ui;

@@ -93,7 +93,7 @@ public class RegisterGame : MonoBehaviour
 
     public virtual void SavePlayerData()
     {
-        if (!saveAndLoad.HasData)
+        if (!saveAndLoad.HasData || saveAndLoad.gameData.PlayerName == string.Empty)
         {
             saveAndLoad.gameData.PlayerID = PlayerID;
             saveAndLoad.gameData.PlayerName = playerName.text;

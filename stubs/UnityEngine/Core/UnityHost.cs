@@ -192,6 +192,9 @@ namespace UnityEngine
         // Script messages the host sends (e.g. Unity's OnApplicationPause): to every active script.
         public static void Broadcast(string message, object argument = null) { Engine.Broadcast(message, argument); }
 
+        // The player closes the game: every active script gets OnApplicationQuit, as Unity sends it.
+        public static void Quit() { Broadcast("OnApplicationQuit"); }
+
         public static string LoadedScene { get { return Application.loadedLevelName; } }
     }
 }
