@@ -60,21 +60,34 @@ public class MenuToolsTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J14: clicks are counted per button in gd, kept across a scene load and listed in the settings.
+	// J14: clicks are counted per button in gd, kept when the player quits and starts again, and listed in the settings.
 	[Fact]
-	public void ButtonClicksAreCountedAcrossASceneLoad()
+	public void ButtonClicksAreCountedAcrossAQuitAndANewStart()
 	{
 		ToMainMenu();
 		Assert.True(Click("Button_设置"));
 		Assert.Equal(1, save.gameData.MenuButtonNumStatistics[0]);
-		ReloadMenu();
+		var saves = Application.persistentDataPath;
+		UnityHost.Quit();
+		UnityHost.Reset();
+		UnityHost.SetPersistentDataPath(saves);
+		GameScenes.Register();
+		UnityHost.LoadScene("Register");
+		UnityHost.Frame();
+		UnityHost.Click((Object.FindObjectOfType(typeof(RegisterGame)) as RegisterGame).StartGameButtons[1].button);
+		UnityHost.Seconds(3);
 		Assert.True(Click("Button_设置"));
 		UnityHost.Frame(2);
-		Assert.Equal(2, save.gameData.MenuButtonNumStatistics[0]);
+		Assert.True(Click("Tab_按钮统计"));
 		var setting = Object.FindObjectOfType(typeof(UI_Setting)) as UI_Setting;
+		Assert.True(setting.dataStatisticsLists[1].activeSelf);
+		Assert.False(setting.dataStatisticsLists[0].activeSelf);
 		var row = setting.dataStatisticsLists[1].transform.GetChild(0).GetComponent<UI_Data>();
 		Assert.Equal("设置", row.UI_Text[0].text);
 		Assert.Equal("2次", row.UI_Text[1].text);
+		Assert.True(Click("Button_设置"));
+		Assert.True(Click("Tab_按钮统计"));
+		Assert.Equal("3次", row.UI_Text[1].text);
 		NoScriptErrors();
 	}
 

@@ -94,6 +94,31 @@ public class StartTests : HostTest
 		NoScriptErrors();
 	}
 
+	// A player who quits before naming the fighter gets the naming panel at the next start; what is typed there is saved.
+	[Fact]
+	public void NameTypedAfterARestartIsSaved()
+	{
+		OpenFirstScene();
+		GameScenes.SignUp(game, "wangwu01", "secret99");
+		var saves = Application.persistentDataPath;
+		UnityHost.Quit();
+		UnityHost.Reset();
+		UnityHost.SetPersistentDataPath(saves);
+		OpenFirstScene();
+		Assert.True(game.SetPlayerData.Select);
+		GameScenes.CreatePlayer(game, 3, "王五");
+		UnityHost.Seconds(3);
+		Assert.Equal("王五", (Object.FindObjectOfType(typeof(UI_Card)) as UI_Card).cardData.UI_Text[1].text);
+
+		UnityHost.Reset();
+		UnityHost.SetPersistentDataPath(saves);
+		OpenFirstScene();
+		Assert.True(game.SurePlayerData.Select);
+		Assert.Equal("王五", game.SavedPlayerName.text);
+		Assert.Equal(game.playerIcons[3].UI_Image[0].sprite, game.SavedPlayerIcon.sprite);
+		NoScriptErrors();
+	}
+
 	// J23: an unknown account: DebugIfSure asks to retry, DebugText tells why and the form comes back (Back);
 	// Enter runs ReLand (Next(1)) and the dialog closes.
 	[Fact]
