@@ -269,6 +269,7 @@ public class RealTimeCloth : MonoBehaviour
 				{
 					HorizontalBones[i].clothBones[v].BonePos = HorizontalBones[i].clothBones[v].Bone.position;
 					HorizontalBones[i].clothBones[v]._BonePos = HorizontalBones[i].clothBones[v].Bone.position - transform.position;
+					HorizontalBones[i].clothBones[v].speed_new = HorizontalBones[i].clothBones[v].Bone.position;
 				}
 				if (HorizontalBones[i].clothBones[v].Up)
 					HorizontalBones[i].clothBones[v].UpPos = HorizontalBones[i].clothBones[v].Up.position;

@@ -4,7 +4,8 @@ using Xunit;
 
 public class DesignerToolTests : HostTest
 {
-	// J37: GetBone builds the grid from the root bones; free bones fall and swing while the top row stays; a collider pushes points out.
+	// J37: GetBone builds the grid from the root bones; free bones fall and swing while the top row stays; a collider pushes points out;
+	// moved while out of view, the cloth comes back where its owner is, not flung.
 	[Fact]
 	public void ClothBonesFallSwingAndKeepOutOfColliders()
 	{
@@ -14,6 +15,7 @@ public class DesignerToolTests : HostTest
 		UnityHost.Build(() =>
 		{
 			cloth = Make<RealTimeCloth>("Cape");
+			cloth.gameObject.AddComponent<SkinnedMeshRenderer>();
 			for (int i = 0; i < 2; i++)
 				for (int v = 0; v < 3; v++)
 				{
@@ -38,10 +40,13 @@ public class DesignerToolTests : HostTest
 		Assert.True(bones[0, 2].position.y < -0.45f, bones[0, 2].position.ToString());
 		Assert.True(bones[1, 2].position.x < 0.17f, "pushed out to " + bones[1, 2].position.x);
 
-		cloth.transform.position = Vector3.right;
+		UnityHost.SetVisible(cloth.renderer, false);
 		UnityHost.Frame();
-		Assert.Equal(new Vector3(1f, 0, 0), bones[0, 0].position);
-		Assert.True(bones[0, 2].position.x < 0.9f, bones[0, 2].position.ToString());
+		cloth.transform.position = Vector3.forward * 2;
+		UnityHost.SetVisible(cloth.renderer, true);
+		UnityHost.Frame(5);
+		Assert.Equal(new Vector3(0.2f, 0, 2), bones[1, 0].position);
+		Assert.True(Mathf.Abs(bones[0, 2].position.z - 2) < 0.05f && bones[0, 2].position.y < -0.45f, bones[0, 2].position.ToString());
 		NoScriptErrors();
 	}
 
@@ -260,12 +265,12 @@ public class DesignerToolTests : HostTest
 		UnityHost.Frame();
 		var fingers = CALMEVIOTouch.TouchFig(new Vector3[2]);
 		Assert.Equal(new Vector4(100, 100, 0, 1), CALMEVIOTouch.TouchBound(pad, fingers, 0, false));
-		var stick = CALMEVIOTouch.TouchBound(pad, fingers, 0, false, new Vector2(100, 100), 10);
-		Assert.Equal((0f, 0.8f, 1f, 1f), (stick.x, (float)System.Math.Round(stick.y, 4), stick.z, stick.w));
+		var stick = CALMEVIOTouch.TouchBound(pad, fingers, 0, false, new Vector2(100, 100), 20);
+		Assert.Equal((0f, 0.6f, 1f, 1f), (stick.x, (float)System.Math.Round(stick.y, 4), stick.z, stick.w));
 
-		UnityHost.SetTouches(new Vector2(500, 300), new Vector2(95, 160));
+		UnityHost.SetTouches(new Vector2(500, 300), new Vector2(115, 170));
 		UnityHost.Frame();
-		Assert.Equal(new Vector4(1, 0, 1, 1), CALMEVIOTouch.TouchBound(pad, CALMEVIOTouch.TouchFig(new Vector3[2]), 0, false, new Vector2(100, 100), 10));
+		Assert.Equal(new Vector4(1, 0, 1, 1), CALMEVIOTouch.TouchBound(pad, CALMEVIOTouch.TouchFig(new Vector3[2]), 0, false, new Vector2(100, 100), 20));
 	}
 
 	// J44: the UI tweens: a filling icon, fades, a ping-pong, typed-in text, a text that pops when it changes, a rising debug line.
@@ -469,8 +474,8 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J46: number keys play the list's clips; the second example plays the list by itself; the viewer and info find their
-	// clip; the avatar puts its bones back to their lengths after the animation moved them.
+	// J46: number keys play the list's clips, a held W plays them one after another, the second example plays the list by
+	// itself clip after clip; the viewer and info find their clip; the avatar puts its bones back to their lengths after the animation moved them.
 	[Fact]
 	public void AnimationExamplesPlayTheListAndTheAvatarKeepsBoneLengths()
 	{
@@ -509,6 +514,9 @@ public class DesignerToolTests : HostTest
 		UnityHost.TapKey(KeyCode.Alpha3);
 		Assert.True(fighter.IsPlaying("踢腿") && !fighter.IsPlaying("出拳"));
 		Assert.Equal("踢腿", fighter.GetComponentInChildren<AnimationList>().PlayingAnim.Anim.name);
+		UnityHost.PressKey(KeyCode.W);
+		UnityHost.Seconds(0.6f);
+		Assert.True(fighter.IsPlaying("出拳") && dummy.IsPlaying("出拳"));
 
 		Assert.Equal("出拳", info.AnimName);
 		Assert.Equal(info.GetComponent<CALMEVIO_Anim>(), info.GetComponent<AnimationViewer>().Anim);

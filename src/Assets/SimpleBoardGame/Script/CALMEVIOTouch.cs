@@ -528,19 +528,19 @@ public static class CALMEVIOTouch
     {
         Vector2 offsets;
         offsets = new Vector2();
-        if (MovePos.y >= 10)
+        if (MovePos.y >= Deviation)
         {
             offsets.x = (MovePos.y - Deviation) * 0.02f;
         }
-        if (MovePos.y <= -10)
+        if (MovePos.y <= -Deviation)
         {
             offsets.x = (MovePos.y + Deviation) * 0.02f;
         }
-        if (MovePos.x >= 10)
+        if (MovePos.x >= Deviation)
         {
             offsets.y = (MovePos.x - Deviation) * 0.02f;
         }
-        if (MovePos.x <= -10)
+        if (MovePos.x <= -Deviation)
         {
             offsets.y = (MovePos.x + Deviation) * 0.02f;
         }

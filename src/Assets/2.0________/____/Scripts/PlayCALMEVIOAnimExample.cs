@@ -25,6 +25,7 @@ public class PlayCALMEVIOAnimExample : MonoBehaviour
 		}
 		
 		
+		if(AnimList.PlayingAnim) AnimList.PlayingAnim.CALMEVIOAnimBool(AnimList._Animation);   // 每帧检测动画播放状态
 		if(AnimList.PlayingAnim && (AnimList.PlayingAnim.Anim.playing == 2)){
 			// 动画完整播放一次后，切换到下一个动画ID
 			if(PlayID<AnimList.AllCALMEVIO_Anims.Length - 1) { 

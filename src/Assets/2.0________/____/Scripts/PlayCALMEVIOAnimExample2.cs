@@ -24,6 +24,7 @@ public class PlayCALMEVIOAnimExample2 : MonoBehaviour
 		  AnimList.PlayAll(0, AnimList.AllCALMEVIO_Anims.Length-1);
 		  
 		  
+		  if(AnimList.PlayingAnim) AnimList.PlayingAnim.CALMEVIOAnimBool(AnimList._Animation);   // 每帧检测动画播放状态
 		  if(AnimList.PlayingAnim && (AnimList.PlayingAnim.Anim.playing == 2)){
 			// 动画完整播放一次后，切换到下一个动画ID
 			if(PlayID<AnimList.AllCALMEVIO_Anims.Length - 1) { 
