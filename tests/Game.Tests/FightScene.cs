@@ -90,6 +90,7 @@ public static class FightScene
 		ai.AddComponent<AI_Attack>();
 		var animation = root.AddComponent<CALMEVIO_Animation>();
 		var all = root.AddComponent<AllAnimationsList>();
+		root.AddComponent<AnimationPlayForNetwork>();
 		foreach (Component c in new Component[] { character.GetComponent<CALMEVIO_CharacterCollider>(), target, idle, backNormal, move, interact, weapon, attack, beaten, defense, logic, aiMain, animation })
 			UnityHost.CallEditorMethod(c, "Reset");
 		UnityHost.CallEditorMethod(all, "GetAnimList");

@@ -5,7 +5,8 @@ using static SceneParts;
 
 // The main menu's battle-mode panel with its network room, as the designer built it: UI_BattleMode, UI_Server and the
 // NetworkView on one object, the room's buttons wired to UI_Server's methods, the room list's UI_ClientRoom prefab,
-// and the objects the first scene keeps (save data, fighters, props, LoadScene and, when asked, GameMainControl).
+// the room's fighter and weapon buttons for a guest and for the host, and the objects the first scene keeps (save data
+// with the player's profile, fighters, props, LoadScene and, when asked, GameMainControl).
 public class NetworkScene
 {
 	public UI_Server Server;
@@ -14,7 +15,8 @@ public class NetworkScene
 	public LoadScene Loader;
 	public Text Status;
 	public Button Create, Close, Refresh, Quit, StartGame;
-	public Button[] Join = new Button[4], Pick = new Button[4];
+	public Button[] Join = new Button[4], Pick = new Button[4], HostPick = new Button[4];
+	public Button[] Weapon, HostWeapon;	// by prop id, for the props of class Weapon
 
 	public static NetworkScene Build(bool withMain = false)
 	{
@@ -35,7 +37,7 @@ public class NetworkScene
 		UnityHost.Build(() =>
 		{
 			var keep = new GameObject("Main");
-			keep.AddComponent<SaveAndLoad>();
+			keep.AddComponent<SaveAndLoad>().gameData.PlayerName = "城南阿强";	// the profile the player logged in with
 			keep.AddComponent<MainCharacterControl>();
 			keep.AddComponent<MainPropControl>();
 			s.Loader = keep.AddComponent<LoadScene>();
@@ -48,7 +50,6 @@ public class NetworkScene
 			panel.gameObject.AddComponent<NetworkView>();
 
 			var server = s.Server;
-			server.PlayerName = "城南阿强";
 			s.Status = Go<Text>("Status", panel);
 			server.DebugText = s.Status.gameObject.AddComponent<UI_TextLerp>();
 			server.RoomNameInput = Go<InputField>("RoomName", panel);
@@ -64,10 +65,35 @@ public class NetworkScene
 				int n = i;
 				s.Join[i] = Clickable(Go("Join" + (i + 1), panel), () => server.UI_JoinServer(n + 1));
 				s.Pick[i] = Clickable(Go("Pick" + i, panel), () => server.OnClientChoiceCharacter(n));
+				s.HostPick[i] = Clickable(Go("HostPick" + i, panel), () => server.OnServerChoiceCharacter(n));
+			}
+			var props = Resources.LoadAll("UI_MallProps", typeof(TextAsset));	// a prop's id is its place here
+			s.Weapon = new Button[props.Length];
+			s.HostWeapon = new Button[props.Length];
+			for (int i = 0; i < props.Length; i++)
+			{
+				int id = i;
+				if (!((TextAsset)props[i]).text.Contains(">Weapon#")) continue;
+				s.Weapon[i] = Clickable(Go("Weapon_" + props[i].name, panel), () => server.OnClientChoiceWeapon(id));
+				s.HostWeapon[i] = Clickable(Go("HostWeapon_" + props[i].name, panel), () => server.OnServerChoiceWeapon(id));
 			}
 		});
 		UnityHost.Frame();
 		return s;
+	}
+
+	// The battle map (FightScene's Mission1) with the carried-item slots' icons (the menu's MainPropControl fills them) and the
+	// network control object: NetworkControl, named by its Reset, and its NetworkView.
+	public static void RegisterFight()
+	{
+		FightScene.Register(() =>
+		{
+			var props = Object.FindObjectOfType<Game_Prop>();
+			foreach (var slot in props.CarryPropsOfGame) slot.icon = Go<Image>("Prop", props.transform);
+			var net = new GameObject().AddComponent<NetworkControl>();
+			net.gameObject.AddComponent<NetworkView>();
+			UnityHost.CallEditorMethod(net, "Reset");
+		});
 	}
 
 	// The rooms the master server lists for the game now.

@@ -421,6 +421,8 @@ public class MainControl:MonoBehaviour{
 
 		MainCharacterSet();
 
+		NetworkSet();
+
 		weaponEasyCollider.GetWeapons();
 
 		SetCharactersData();
@@ -704,6 +706,27 @@ public class MainControl:MonoBehaviour{
 			}
 			
 		}
+
+	}
+
+	//网络对战:网络控制对应各角色,按当前控制方式设置
+	public virtual void NetworkSet(){
+
+		var networkControl = FindObjectOfType<NetworkControl>();
+
+		if(!networkControl)return;
+
+		CharacterControls[] datas = {Player_01Data,Player_02Data,Enemy_01Data,Enemy_02Data};
+
+		for(int i = 0;i < datas.Length;i++){
+
+			networkControl.characterData[i].characterControl = datas[i];
+
+			if(datas[i].Character)networkControl.characterData[i].animationPlayForNetwork = datas[i].Character.GetComponent<AnimationPlayForNetwork>();
+
+		}
+
+		networkControl.NetworkControlSet(ControlState);
 
 	}
 

@@ -33,13 +33,13 @@ public class NetworkControl:MonoBehaviour{
 			NetworkController.transform.parent = transform;
 			NetworkController.transform.position = Vector3.zero;
 			controller = NetworkController.AddComponent(typeof(Controller)) as Controller;
+			networkState = gameMainControl.networkState;
 		}
 		pcControl = FindObjectOfType(typeof(PCControl)) as PCControl;
 		touchControl = FindObjectOfType(typeof(TouchControl)) as TouchControl;
 		if (gameMainControl && gameMainControl.networkState == networkStates.client){
 			if (ControlState == "键盘控制") pcControl.controller = controller;
 			if (ControlState == "触摸控制") touchControl.controller = controller;
-			networkState = gameMainControl.networkState;
 		}
 	}
 

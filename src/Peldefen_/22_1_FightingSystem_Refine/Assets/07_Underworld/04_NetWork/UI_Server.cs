@@ -12,6 +12,8 @@ public class UI_Server : MonoBehaviour
     public NetworkView _networkView;
     //角色选择
     private UI_BattleMode BattleMode;
+    private GameMainControl gameMainControl;
+    private MainPropControl mainPropControl;
     public networkStates networkState = networkStates.none;
     //Room
     private string RoomID;
@@ -22,6 +24,8 @@ public class UI_Server : MonoBehaviour
     public Vector2 PlayerVsEnemy = Vector2.one;
     public Array PlayerArray = new Array(0, 0);
     public Array EnemyArray = new Array(0, 0, 0, 0, 0);
+    //武器选择，-1为没有武器
+    public int[] WeaponArray = new int[] { -1, -1, -1, -1 };
     //加入情况
     [Range(1, 4)]
     public int JoinedNum = 1;
@@ -57,6 +61,9 @@ public class UI_Server : MonoBehaviour
     public void Start()
     {
         BattleMode = GetComponent<UI_BattleMode>();
+        gameMainControl = GameObject.FindObjectOfType(typeof(GameMainControl)) as GameMainControl;
+        mainPropControl = GameObject.FindObjectOfType(typeof(MainPropControl)) as MainPropControl;
+        PlayerName = (GameObject.FindObjectOfType(typeof(SaveAndLoad)) as SaveAndLoad).gameData.PlayerName;
         _networkView = GameObject.FindObjectOfType(typeof(NetworkView)) as NetworkView;
     }
 
@@ -370,12 +377,29 @@ public class UI_Server : MonoBehaviour
 
     public void OnServerChoiceWeapon(int id)
     {
+        WeaponArray[0] = id;
+        _networkView.RPC("ServerToClientWeaponID", RPCMode.Others, WeaponArray[0], WeaponArray[1], WeaponArray[2], WeaponArray[3]);
+        //服务器在存储一份
+        BattleModeWeaponSet();
     }
 
     [RPC]
     //网络类型默认是RPC.Others
     public void ServerToClientWeaponID(int P_A_ID, int P_B_ID, int E_A_ID, int E_B_ID)
     {
+        WeaponArray[0] = P_A_ID;
+        WeaponArray[1] = P_B_ID;
+        WeaponArray[2] = E_A_ID;
+        WeaponArray[3] = E_B_ID;
+
+        BattleModeWeaponSet();
+    }
+
+    //武器ID(物品ID)写入对战模式的角色框
+    public void BattleModeWeaponSet()
+    {
+        for (int i = 0; i < WeaponArray.Length; i++)
+            BattleMode.Characters[i].weaponID = WeaponArray[i] < 0 ? string.Empty : mainPropControl.PropsSet[WeaponArray[i]].Name;
     }
 
     //客户端发送信息给服务器选择角色，现在为角色选择服务器代理ID
@@ -415,6 +439,11 @@ public class UI_Server : MonoBehaviour
     {
         if (networkState == networkStates.server)
         {
+            if (joinedID == 1) WeaponArray[0] = weaponID;
+            if (joinedID == 2) WeaponArray[1] = weaponID;
+            if (joinedID == 3) WeaponArray[2] = weaponID;
+            if (joinedID == 4) WeaponArray[3] = weaponID;
+            OnServerChoiceWeapon(WeaponArray[0]);
         }
     }
 
@@ -428,7 +457,13 @@ public class UI_Server : MonoBehaviour
     //网络类型默认是RPC.Server
     public void ClientStartGame()
     {
-
+        //网络对战：网络状态和自己控制的角色
+        if (gameMainControl)
+        {
+            gameMainControl.UseNetwork = true;
+            gameMainControl.networkState = networkState;
+            gameMainControl.NetworkCharacterID = HasJoin ? _JoinedID - 1 : 0;
+        }
         BattleMode.UI_StartGame();
     }
 }
