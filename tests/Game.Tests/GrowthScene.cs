@@ -44,6 +44,13 @@ public class GrowthScene
 		return s;
 	}
 
+	// A new start from the same save: this session's objects go, and the game starts again from the saved file.
+	public static GrowthScene Restart()
+	{
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform))) if (t && !t.parent) UnityEngine.Object.DestroyImmediate(t.gameObject);
+		return Open();
+	}
+
 	public int Prop(string name) { return Array.FindIndex(Props.PropsSet, p => p.Name == name); }
 
 	public static Toggle Fighter(int id) { return GameObject.Find("Character_" + id).GetComponent<Toggle>(); }

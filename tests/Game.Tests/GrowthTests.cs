@@ -1,13 +1,15 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class GrowthTests : HostTest
 {
-	// J8: on a fresh save every part is at level 1; pick 手套, strengthen it for gold, then advance it with its cards.
+	// J8: on a fresh save every part is at level 1; pick 手套, strengthen it for gold, then advance it with its cards;
+	// a new start from the save shows it as it was left, its cards spent.
 	[Fact]
 	public void StrengthenAndAdvanceAPart()
 	{
-		var s = GrowthScene.Open(g => { g.Gd.Money = 3000; g.Props.PropsSet[g.Prop("手套_卡牌1级")].Num = 99; });
+		var s = GrowthScene.Open(g => { g.Gd.Money = 3000; g.Gd.PropsNum[g.Prop("手套_卡牌1级")] = g.Props.PropsSet[g.Prop("手套_卡牌1级")].Num = 99; });
 		Assert.Equal(new[] { 1, 1, 1, 1, 1, 1 }, s.Gd.SaveData_Equipment.Lv);
 		int attack = s.World.PlayerValue.Attack;
 
@@ -30,6 +32,15 @@ public class GrowthTests : HostTest
 		Assert.Equal("拳击手套", s.Equipment.SelectEquipmentState.UI_Text[0].text);
 		Assert.Equal("手套_卡牌2级", s.Equipment.Makings.UI_Text[0].text);
 		Assert.True(s.World.PlayerValue.Attack > attack + 300);
+		var seen = s.Equipment.SelectEquipmentState.UI_Text.Select(t => t.text).ToArray();
+		attack = s.World.PlayerValue.Attack;
+
+		s = GrowthScene.Restart();
+		Assert.True(UnityHost.Click(s.Equipment.EquipmentDatas[1].toggle));
+		UnityHost.Frame();
+		Assert.Equal(seen, s.Equipment.SelectEquipmentState.UI_Text.Select(t => t.text));
+		Assert.Equal(attack, s.World.PlayerValue.Attack);
+		Assert.Equal(0, s.Props.PropsSet[s.Prop("手套_卡牌1级")].Num);
 		NoScriptErrors();
 	}
 
@@ -60,7 +71,8 @@ public class GrowthTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J9: points from a story mission's score and diamonds level 防反 up; skill books advance it.
+	// J9: points from a story mission's score and diamonds level 防反 up; skill books advance it; a new start from the
+	// save shows it as it was left, its books spent.
 	[Fact]
 	public void LevelAndAdvanceASkill()
 	{
@@ -68,7 +80,7 @@ public class GrowthTests : HostTest
 		{
 			g.Gd.RMB = 200;
 			g.Gd.SaveData_storyMode[0].SaveData_StoryModeDatas[0].MissionScore.skillPoint = 3;
-			g.Props.PropsSet[g.Prop("技能进阶_等级_1")].Num = 24;
+			g.Gd.PropsNum[g.Prop("技能进阶_等级_1")] = g.Props.PropsSet[g.Prop("技能进阶_等级_1")].Num = 24;
 		});
 		Assert.Equal("3", s.Skill.SelectSkill.UI_Text[9].text);
 		Assert.True(UnityHost.Click(s.SkillUp));
@@ -87,6 +99,12 @@ public class GrowthTests : HostTest
 		Assert.Equal(172, s.World.PlayerValue.DefenseAttack);
 		Assert.Contains("进阶成功", GrowthScene.Shown());
 		Assert.Null(Object.FindObjectOfType<UI_IfSure>());
+		var seen = s.Skill.SelectEquipmentState.UI_Text.Select(t => t.text).ToArray();
+
+		s = GrowthScene.Restart();
+		Assert.Equal(seen, s.Skill.SelectEquipmentState.UI_Text.Select(t => t.text));
+		Assert.Equal(172, s.World.PlayerValue.DefenseAttack);
+		Assert.Equal(0, s.Props.PropsSet[s.Prop("技能进阶_等级_1")].Num);
 		NoScriptErrors();
 	}
 

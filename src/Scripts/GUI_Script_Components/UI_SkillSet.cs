@@ -134,7 +134,7 @@ public class UI_SkillSet : MonoBehaviour
         else
         {
 			saveAndLoad.gameData.RMB = saveAndLoad.gameData.RMB - SkillDatas[SelectSkillID].equipmentLvData.AdvancedMoney;
-			mainPropControl.PropsSet[SkillDatas[SelectSkillID].equipmentLvData.upPropID].Num = mainPropControl.PropsSet[SkillDatas[SelectSkillID].equipmentLvData.upPropID].Num - SkillDatas[SelectSkillID].equipmentLvData.num;
+			saveAndLoad.gameData.PropsNum[SkillDatas[SelectSkillID].equipmentLvData.upPropID] = mainPropControl.PropsSet[SkillDatas[SelectSkillID].equipmentLvData.upPropID].Num = mainPropControl.PropsSet[SkillDatas[SelectSkillID].equipmentLvData.upPropID].Num - SkillDatas[SelectSkillID].equipmentLvData.num;
 			Advanced();
         }
 	}
@@ -147,6 +147,7 @@ public class UI_SkillSet : MonoBehaviour
 		ValueDataSet();
 		Underworld.DebugText("进阶成功",1);
 		SaveData_Skill.LvState[SelectSkillID] = SkillDatas[SelectSkillID].mainLv;
+		SaveData_Skill.Lv[SelectSkillID] = SkillDatas[SelectSkillID].equipmentLvData.lv;
 		saveAndLoad.Save();
 	}
 

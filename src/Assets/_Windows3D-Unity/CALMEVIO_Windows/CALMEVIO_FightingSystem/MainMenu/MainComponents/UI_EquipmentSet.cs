@@ -97,6 +97,7 @@ public class UI_EquipmentSet : MonoBehaviour
 			Underworld.DebugText("升级卡牌不够",2);
 		}else{
 			this.saveAndLoad.gameData.Money -= this.EquipmentDatas[this.SelectEquipmentID].equipmentLvData.AdvancedMoney;
+			this.saveAndLoad.gameData.PropsNum[this.EquipmentDatas[this.SelectEquipmentID].equipmentLvData.upPropID] =
 			this.mainPropControl.PropsSet[this.EquipmentDatas[this.SelectEquipmentID].equipmentLvData.upPropID].Num -=
 				this.EquipmentDatas[this.SelectEquipmentID].equipmentLvData.num;
 			this.Advanced();
@@ -111,6 +112,7 @@ public class UI_EquipmentSet : MonoBehaviour
 		this.ValueSet();
 		Underworld.DebugText("进阶成功",1);
 		this.SaveData_Equipment.LvState[this.SelectEquipmentID] = this.EquipmentDatas[this.SelectEquipmentID].mainLv;
+		this.SaveData_Equipment.Lv[this.SelectEquipmentID] = this.EquipmentDatas[this.SelectEquipmentID].equipmentLvData.lv;
 		this.saveAndLoad.Save();
 	}
 
