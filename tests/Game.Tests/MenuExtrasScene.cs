@@ -9,6 +9,7 @@ public static class MenuExtrasScene
 {
 	public static Transform Canvas;
 	public static SaveAndLoad Save;
+	public static Button OpenSweep;
 
 	// The fighters' menu prefabs, the floating message (engine data) and the menu's lasting controllers.
 	public static void Base()
@@ -136,6 +137,9 @@ public static class MenuExtrasScene
 			var panel = s.CompleteData.gameObject;
 			s.Button_GetReward.button.onClick.AddListener(() => panel.SetActive(false));
 			s.CompleteTag = Ui("CompleteTag", t);
+			// the menu's sweep button: its On Click shows the sweep team on the panel
+			OpenSweep = Button("Button_Sweep", Canvas);
+			OpenSweep.onClick.AddListener(s.CharacterSet_Refresh);
 		});
 		return s;
 	}

@@ -87,8 +87,8 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J18: fighters dragged onto every slot of a shown mission set out; after its time it completes and the
-	// reward (props, Money) is claimed once and saved.
+	// J18: the sweep panel opens on the roster's sweep team (J10); its fighters dragged onto every slot of a shown
+	// mission set out; after its time it completes and the reward (props, Money) is claimed once and saved.
 	[Fact]
 	public void SweepMissionPaysItsRewardAfterItsTime()
 	{
@@ -97,11 +97,14 @@ public class MenuExtrasTests : HostTest
 		UnityHost.Frame();
 		var shown = s.SweepMissions.Where(m => m.data.gameObject.activeSelf).ToList();
 		Assert.Equal(4, shown.Count);
-		var mission = shown[0];
+		var mission = shown.OrderBy(m => m.CharacterNum).First();
+		var fighters = Object.FindObjectOfType<MainCharacterControl>().CharactersSet;
+		for (int i = 0; i < mission.CharacterNum; i++) fighters[i].Sweep = Gd.CharactersSweep[i] = "已编队";	// as the roster's 编队 does
+		Assert.True(UnityHost.Click(S.OpenSweep));
+		Assert.Null(GameObject.Find(fighters[mission.CharacterNum].Name));
 		Assert.True(UnityHost.Click(mission.data.GetComponent<Button>()));
 		UnityHost.Frame();
 		var slots = GameObject.Find(mission.name + "_角色槽").transform;
-		var fighters = Object.FindObjectOfType<MainCharacterControl>().CharactersSet;
 		for (int i = 0; i < mission.CharacterNum; i++)
 		{
 			Assert.False(s.Button_StartSweep.interactable);

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 using static GameScenes;
@@ -109,7 +110,7 @@ public class ShopScene
 		RechargePanel.SetActive(false);
 
 		Bag = Go("Bag", canvas).AddComponent<UI_CarryProp>();
-		OpenBag = Opener("背包", canvas, Panel("BagPanel", canvas, out Bag.UIObj));
+		OpenBag = Opener("背包", canvas, Panel("BagPanel", canvas, out Bag.UIObj), Bag.RefreshPropData);
 		Bag.PropTemp = Tile("BagTemp", Bag.UIObj.transform, 1, 1, 2);
 		BagWeapons = Clickable(Go("武器", Bag.UIObj.transform), () => Bag.UI_PropState("武器"));
 		Bag.RMB = Go<Text>("RMB", Bag.UIObj.transform);
@@ -119,7 +120,7 @@ public class ShopScene
 		BagInfo = Bag.Carry_Prop_Data = Data("BagInfo", info.transform, 3, 1);
 
 		Weapons = Go("Weapons", canvas).AddComponent<UI_Weapon>();
-		OpenWeapons = Opener("武器库", canvas, Panel("WeaponPanel", canvas, out Weapons.UIObj));
+		OpenWeapons = Opener("武器库", canvas, Panel("WeaponPanel", canvas, out Weapons.UIObj), Weapons.UI_OpenRefresh);
 		var panel = Weapons.UIObj.transform;
 		Weapons.MoneyAndGewel = Data("MoneyAndGewel", panel, 3, 0);
 		Weapons.MaterialExchange = Data("MaterialExchange", panel, 2, 0, 2);
@@ -142,10 +143,11 @@ public class ShopScene
 		return data.gameObject;
 	}
 
-	static Button Opener(string name, Transform parent, UIGameObject ui)
+	// A button that opens `ui`; `onOpen` is the panel's refresh the designer added to its On Click.
+	static Button Opener(string name, Transform parent, UIGameObject ui, UnityAction onOpen = null)
 	{
 		var open = Go(name, parent).AddComponent<UIButtonOpen>();
-		Clickable(open.gameObject);
+		Clickable(open.gameObject, onOpen);
 		UnityHost.CallEditorMethod(open, "Reset");
 		open.uiGameObject = ui;
 		return open.button;

@@ -84,13 +84,21 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J11: the bag lists the props by class; picking an owned one shows its info, an unowned one closes it.
+	// J11: a weapon just bought in the mall shows in the bag, with the money left, and in the weapons list (J19); the bag
+	// lists the props by class; picking an owned one shows its info, an unowned one closes it.
 	[Fact]
 	public void BagShowsOwnedPropsByClass()
 	{
-		var s = ShopScene.Open(gd => { gd.PropsNum[ShopScene.Prop("匕首")] = 1; gd.PropsNum[ShopScene.Prop("健康_中")] = 3; });
+		var s = ShopScene.Open(gd => { gd.RMB = 12; gd.Money = 745; gd.PropsNum[ShopScene.Prop("匕首")] = 1; gd.PropsNum[ShopScene.Prop("健康_中")] = 3; });
+		UnityHost.Click(s.OpenMall);
+		UnityHost.Click(ShopScene.Tile<Toggle>("购买按钮_棒球棍"));
+		UnityHost.Frame();
+		UnityHost.Click(s.Mall.Mall_Buy);
+		ShopScene.Confirm();
 		UnityHost.Click(s.OpenBag);
+		Assert.Equal(new[] { "12", "345" }, new[] { s.Bag.RMB.text, s.Bag.Money.text });
 		UnityHost.Click(s.BagWeapons);
+		Assert.Equal("1<color=#FFD700ff>/1</color>", ShopScene.Tile<UI_Data>("背包_棒球棍").UI_Text[0].text);
 		Assert.True(GameObject.Find("背包_匕首").activeSelf);
 		Assert.Null(GameObject.Find("背包_健康_中"));
 		Assert.Equal("1<color=#FFD700ff>/1</color>", ShopScene.Tile<UI_Data>("背包_匕首").UI_Text[0].text);
@@ -105,6 +113,8 @@ public class ShopTests : HostTest
 		UnityHost.Click(ShopScene.Tile<Toggle>("背包_木棍"));
 		UnityHost.Frame();
 		Assert.False(s.Bag.uiGameObject.UIObj.activeSelf);
+		UnityHost.Click(s.OpenWeapons);
+		Assert.NotNull(GameObject.Find("棒球棍"));
 		NoScriptErrors();
 	}
 
