@@ -206,10 +206,16 @@ public class ShopTests : HostTest
 	}
 
 	// J2 in real time: the missing stamina point comes back once its interval (BackTime, set in the inspector) has passed.
+	// The full-stamina time goes into the loaded save as the menu is built: the card reads whole seconds, which leave
+	// half a second of slack, and the loading before the menu (slow in a new process) must not use it up.
 	[Fact]
 	public void StaminaRefillsOverRealTime()
 	{
-		var s = ShopScene.Open(gd => gd.PhysicalValueFullTime = DateTime.Now.AddSeconds(2.5).ToString("yyyy-MM-dd HH:mm:ss"), w => w.Card.BackTime = 2);
+		var s = ShopScene.Open(gd => { }, w =>
+		{
+			w.Card.BackTime = 2;
+			w.Save.gameData.PhysicalValueFullTime = DateTime.Now.AddSeconds(2.5).ToString("yyyy-MM-dd HH:mm:ss");
+		});
 		Assert.Equal("119/120", s.CardData.UI_Text[6].text);
 		for (var end = DateTime.Now.AddSeconds(5); s.Card.PhysicalValue < 120 && DateTime.Now < end; Thread.Sleep(50)) UnityHost.Frame();
 		UnityHost.Frame();
