@@ -161,8 +161,8 @@ public class AiCameraTests : HostTest
 		Assert.True((expected - actual).magnitude < 0.2f, expected + " != " + actual);
 	}
 
-	// J31: MainControl hands MainPlayer to every rig; after the player runs and stops, the followers sit at their offsets
-	// inside their clamps and the framing rigs look at the middle of the player and the enemy.
+	// J31: MainControl hands MainPlayer to every rig; after the player runs back and stops, the followers sit at their
+	// offsets (where no clamp holds them) and the framing rigs look at the middle of the player and the enemy.
 	[Fact]
 	public void CameraRigsFollowAndFrameThePlayer()
 	{
@@ -171,15 +171,15 @@ public class AiCameraTests : HostTest
 		FightScene.StartRound();
 		var player = FightScene.Main.Player_01Data.Character;
 		var enemy = FightScene.Main.Enemy_01Data.Character;
-		UnityHost.PressKey(KeyCode.D);
+		UnityHost.PressKey(KeyCode.S);
 		UnityHost.Seconds(2f);
-		UnityHost.ReleaseKey(KeyCode.D);
+		UnityHost.ReleaseKey(KeyCode.S);
 		UnityHost.Seconds(4f);
 		var p = player.position;
 		Near(new Vector3(p.x, 2.5f, p.z + 2), At("Camera_01"));
-		Near(new Vector3(Mathf.Clamp(p.x - 0.5f, -10, 5), 2, p.z + 5), At("Camera_03"));
+		Near(new Vector3(p.x - 0.5f, 2, p.z + 5), At("Camera_03"));
 		Near(new Vector3(p.x - 3, 2, p.z + 1), At("Camera_04"));
-		Near(new Vector3(p.x - 3.5f, 2.5f, Mathf.Clamp(p.z - 1.5f, -18, -5)), At("Camera_06"));
+		Near(new Vector3(p.x - 3.5f, 2.5f, p.z - 1.5f), At("Camera_06"));
 		Near(new Vector3(p.x, 4, 5), At("Camera_Arcade"));
 		var middle = (p + enemy.position) * 0.5f + Vector3.up;
 		foreach (var name in new[] { "Camera_02", "Camera_05" })

@@ -4,23 +4,26 @@ using Xunit;
 
 public class FightTests : HostTest
 {
-	// J24: battle mode 1Vs1 from the menu's GameMainControl: Mission1 builds both fighters at their start points, teamed, armed, AI and data on.
+	// J24: battle mode 1Vs1 from the menu's GameMainControl: Mission1 builds both fighters at their start points, teamed,
+	// armed (李龙 is fighter 0, the id the unused slots hold), AI at the chosen difficulty and data on.
 	[Fact]
 	public void BattleModeBuildsTheFightersAndStartsTheRound()
 	{
 		FightScene.Register();
-		FightScene.Menu(1, 2, "", "匕首");
+		FightScene.Menu(0, 2, "木棍", "匕首").Difficulty = "超难";
 		FightScene.StartRound();
 
 		var main = FightScene.Main;
 		var player = GameObject.Find("MainPlayer");
 		var enemy = GameObject.Find("Enemy_01");
-		Assert.Equal("赵虎", player.GetComponent<CharacterSummary>().Name);
+		Assert.Equal("李龙", player.GetComponent<CharacterSummary>().Name);
 		Assert.Equal("王凤", enemy.GetComponent<CharacterSummary>().Name);
 		Assert.Equal(new Vector3(0, 0, 3), enemy.transform.position);
 		Assert.Equal("Enemy", main.Enemy_01Data.attack.MessageSend.tag);
 		Assert.Equal("Player", main.Enemy_01Data.beaten.OtherSideTag);
 		Assert.True(main.Enemy_01Data.weapon.HasWeapon);
+		Assert.True(main.Player_01Data.weapon.HasWeapon);
+		Assert.Equal(AI_Levels.VeryHard, main.Enemy_01Data.ai.AI_Level);
 		Assert.Equal(AIModes.Disabled, main.Player_01Data.ai.AIMode);
 		Assert.Same(main.Player_01Data.controller, main.GetComponentInChildren<PCControl>().controller);
 		Assert.Contains("设置了数据", UnityHost.Log);

@@ -166,7 +166,7 @@ public class FightUiTests : HostTest
 		UnityHost.Frame();
 		Assert.Equal(new[] { "100", "2", "200" }, System.Array.ConvertAll(Over.GameOverReward_Data.UI_Text, t => t.text));
 		Assert.True(Click("Canvas/GameOver/Reward/GetRewind"));
-		Assert.Equal(300, save.Money);
+		Assert.Equal(200, save.Money);
 		Answer();
 		Loading();
 		Assert.Equal("MainMenu", UnityHost.LoadedScene);

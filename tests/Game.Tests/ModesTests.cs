@@ -15,6 +15,7 @@ public class ModesTests : HostTest
 	{
 		var m = ModesMenu.WithStory();
 		UnityHost.Seconds(0.5f);
+		m.Card.PhysicalValue = 110;	// spent earlier: the card's refill is running
 		UnityHost.CallEditorMethod(m.Fighters, "UnLockAllCharacters");	// earlier play: fighters unlocked, a 太刀 bought
 		int katana = PropIndex(m.Props, "太刀");
 		m.Props.PropsSet[katana].Num = 1;
@@ -51,8 +52,7 @@ public class ModesTests : HostTest
 		Assert.Equal(2, m.Game.PlayerArray[0]);
 		Assert.Equal(1, m.Game.EnemyArray[0]);
 		Assert.Equal(90, m.Save.gameData.SaveData_PropDatas[katana].damage);
-		// 120 - 40; the card's refill may count one point back before its timer's first tick (UI_Card's own timing)
-		Assert.InRange(m.Save.gameData.PhysicalValue, 80, 81);
+		Assert.Equal(70, m.Save.gameData.PhysicalValue);
 		NoScriptErrors();
 	}
 
@@ -76,7 +76,7 @@ public class ModesTests : HostTest
 		NoScriptErrors();
 	}
 
-	// Too little stamina left (spent earlier): the start is refused with a message and no scene loads.
+	// Too little stamina left (spent earlier): the start is refused with a message, costs nothing and no scene loads.
 	[Fact]
 	public void StoryModeRefusesToStartWithTooLittleStamina()
 	{
@@ -84,11 +84,12 @@ public class ModesTests : HostTest
 		UnityHost.Seconds(0.5f);
 		Assert.True(UnityHost.Click(m.StoryModeButton));
 		UnityHost.Seconds(0.5f);
-		m.Card.PhysicalValue = 40;
+		m.Card.PhysicalValue = 20;
 		Assert.True(UnityHost.Click(m.StoryStart));
 		UnityHost.Seconds(1.5f);
 
 		Assert.Equal("MainMenu", UnityHost.LoadedScene);
+		Assert.Equal(20, m.Card.PhysicalValue);
 		Assert.Equal("", m.Loader.LevelName);
 		Assert.True(m.Shown("体力值不够！"));
 		NoScriptErrors();

@@ -94,7 +94,7 @@ public class GameMainControl : MonoBehaviour {
 	
 	public virtual void SetBattleModeWeapon ()
 	{
-		for (var i=0; i<2; i++) {
+		for (var i=0; i<mainControl.Players.Length; i++) {
 			mainControl.CharactersData[(int)PlayerArray[i]].Weapon = WeaponStates.none;
 			if (weaponIDs [i] == "匕首") {
 				mainControl.CharactersData[(int)PlayerArray[i]].Weapon = WeaponStates.Dagger;
@@ -121,7 +121,7 @@ public class GameMainControl : MonoBehaviour {
 				mainControl.CharactersData[(int)PlayerArray[i]].Weapon = WeaponStates.Katana;
 			}	
 		}
-		for (var i=0; i<5; i++) {
+		for (var i=0; i<mainControl.Enemies.Length; i++) {
 			mainControl.CharactersData[(int)EnemyArray[i]].Weapon = WeaponStates.none;
 			if (weaponIDs [i + 2] == "匕首") {
 				mainControl.CharactersData[(int)EnemyArray[i]].Weapon = WeaponStates.Dagger;

@@ -405,14 +405,14 @@ public class UI_GameOver : MonoBehaviour
         }
         int point = Point;
         GameOverReward_Data.UI_Text[1].text = point.ToString();
-        int money = 100 * point;
-        GameOverReward_Data.UI_Text[2].text = money.ToString();
+        Money = 100 * point;
+        GameOverReward_Data.UI_Text[2].text = Money.ToString();
         Point = 0;
     }
 
     public virtual void UI_GetGameOver_Reward()
     {
-        saveAndLoad.gameData.Money += 300;
+        saveAndLoad.gameData.Money += Money;
         saveAndLoad.Save();
 
     }

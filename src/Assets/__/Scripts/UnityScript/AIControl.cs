@@ -22,7 +22,7 @@ public class AIControl : UnityEngine.MonoBehaviour {
         if (s == "困难") {
             diff = AI_Levels.Hard;
         }
-        if (s == "最难") {
+        if (s == "最难" || s == "超难") {
             diff = AI_Levels.VeryHard;
         }
         return diff;

@@ -591,12 +591,12 @@ public class UI_StoryMode : MonoBehaviour {
 
     public virtual IEnumerator StartGame()
     {
-        ui_Card.MinusPhysicalValue();
         UI_StartGame.gameObject.SetActive(false);
-        if(ui_Card.PhysicalValue < 6) {
+        if(ui_Card.PhysicalValue - 40 < 6) {
             Underworld.DebugText("体力值不够！", 4);
             yield break;
         }
+        ui_Card.MinusPhysicalValue();
         if(mainPropControl.CarryProps[3].id >= 0 && mainPropControl.PropsSet[mainPropControl.CarryProps[3].id].Datas.damage > 0) {
             gameMainControl.MainWeaponID = mainPropControl.CarryProps[3].Name;
             mainPropControl.PropsSet[mainPropControl.CarryProps[3].id].Datas.damage -= 10;

@@ -203,6 +203,7 @@ public class UI_Card : MonoBehaviour
     public void MinusPhysicalValue()
     {
         PhysicalValue = PhysicalValue - 40;
+        if (PhysicalValueTimer) { Destroy(PhysicalValueTimer.gameObject); PhysicalValueTimer = null; BackPhysicalValue = false; }
         PhysicalValueSet();
     }
 }
