@@ -724,6 +724,8 @@ public class MainControl:MonoBehaviour{
 
 			if(datas[i].Character)networkControl.characterData[i].animationPlayForNetwork = datas[i].Character.GetComponent<AnimationPlayForNetwork>();
 
+			if(datas[i].Character && gameMainControl && gameMainControl.networkState == networkStates.client)networkControl.characterData[i].animationPlayForNetwork.Enabled = true;
+
 		}
 
 		networkControl.NetworkControlSet(ControlState);

@@ -143,5 +143,7 @@ public class NetworkControl:MonoBehaviour{
 		rotation = character.rotation;
 		rotation.w = RotW;
 		character.rotation = rotation;
+		characterData[_characterID].animationPlayForNetwork.CharacterPosition = character.position;
+		characterData[_characterID].animationPlayForNetwork.CharacterRotation = character.rotation;
 	}
 }

@@ -19,6 +19,8 @@ public class AnimationPlayForNetwork : MonoBehaviour
 	       // Set up the references
 		character = transform;
 		allAnimationsList = GetComponent<AllAnimationsList>();
+		CharacterPosition = character.position;
+		CharacterRotation = character.rotation;
 		if(Enabled)
 		{
 		  CharacterLogic logic = GetComponent<CharacterLogic>();
@@ -33,6 +35,11 @@ public class AnimationPlayForNetwork : MonoBehaviour
 		{
 			CharacterAnimation ();
 			CharacterTransform ();
+		}
+		else
+		{
+			PlayID = allAnimationsList.PlayID;
+			PlaySpeed = allAnimationsList.PlaySpeed;
 		}
 	}
 	
