@@ -722,9 +722,12 @@ public class MainControl:MonoBehaviour{
 
 			networkControl.characterData[i].characterControl = datas[i];
 
-			if(datas[i].Character)networkControl.characterData[i].animationPlayForNetwork = datas[i].Character.GetComponent<AnimationPlayForNetwork>();
+			if(!datas[i].Character)continue;
 
-			if(datas[i].Character && gameMainControl && gameMainControl.networkState == networkStates.client)networkControl.characterData[i].animationPlayForNetwork.Enabled = true;
+			networkControl.characterData[i].animationPlayForNetwork = datas[i].Character.GetComponent<AnimationPlayForNetwork>();
+
+			//客户端:角色由主机发来的动画和位置驱动
+			if(gameMainControl && gameMainControl.networkState == networkStates.client)networkControl.characterData[i].animationPlayForNetwork.Enabled = true;
 
 		}
 
