@@ -96,6 +96,17 @@ public class NetworkScene
 		});
 	}
 
+	// A guest's way in: a remote room (one player waiting, 1Vs1) listed by Refresh, clicked, and joined in the given slot.
+	public void JoinRemoteRoom(int slot)
+	{
+		UnityHost.RemoteRoom("Underworld", "7", "@7#@北街老王#@码头之夜#@1#@1#@1#@等待#@1#@0#@0#@0#", "10.0.0.7");
+		UnityHost.Click(Refresh);
+		UnityHost.Frame(2);
+		UnityHost.Click(Server.clientRoomsData[0].GetComponent<Button>());
+		UnityHost.Click(Join[slot]);
+		UnityHost.Frame();
+	}
+
 	// The rooms the master server lists for the game now.
 	public static HostData[] Rooms()
 	{
