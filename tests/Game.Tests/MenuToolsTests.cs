@@ -91,7 +91,8 @@ public class MenuToolsTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J22: the frames come from a Resources folder; Animation2DOver fires once at the end.
+	// J22: the frames come from a Resources folder, one each PlaySpeed seconds (OnGUI's too, though it runs for
+	// several events a frame); Animation2DOver fires once at the end.
 	[Fact]
 	public void LogoPlaysItsFramesOnce()
 	{
@@ -114,6 +115,7 @@ public class MenuToolsTests : HostTest
 		onGui.Animation2DOver.AddListener(() => overGui++);
 		UnityHost.Frame(8);
 		Assert.Equal("Logo_03", logo.tex.sprite.name);
+		Assert.Equal(2, onGui.timeID);
 		UnityHost.Seconds(1);
 		Assert.Equal(1, over);
 		Assert.Equal(1, overGui);

@@ -71,7 +71,12 @@ namespace UnityEngine
                 Engine.EngineUpdates();
                 Network.FrameUpdate();
                 Engine.Message("LateUpdate");
-                Engine.Message("OnGUI");
+                foreach (var type in new[] { EventType.Layout, EventType.Repaint })
+                {
+                    Event.current = new Event { type = type };
+                    Engine.Message("OnGUI");
+                }
+                Event.current = null;
                 AdvanceAsyncLoad();
                 Engine.RunDestroys(false);
                 LoadPendingLevel();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUILayoutOption): nothing is drawn and no button is ever clicked.
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUILayoutOption, Event): nothing is drawn and no button is ever clicked; OnGUI gets a Layout and a Repaint event each frame.
 namespace UnityEngine
 {
     public class GUI
@@ -27,6 +27,20 @@ namespace UnityEngine
         public static void Label(string text, params GUILayoutOption[] options) { }
 
         public static void Space(float pixels) { }
+    }
+
+    public enum EventType
+    {
+        Repaint = 7,
+        Layout = 8,
+    }
+
+    // The event OnGUI is called for (null outside OnGUI).
+    public sealed class Event
+    {
+        public static Event current { get; set; }
+
+        public EventType type { get; set; }
     }
 
     public sealed class GUILayoutOption

@@ -39,14 +39,14 @@ public class LogoAnimationOnGUI:MonoBehaviour {
 		
 		//通过开始属性获得设定
 		play=PlayAutomatically;
-		if(PlayAutomatically&&audio)
-			audio.Play();
+		if(PlayAutomatically&&GetComponent<AudioSource>())
+			GetComponent<AudioSource>().Play();
 	}
 	
 	//GUI
 	public virtual void OnGUI(){
 		
-		if(play){
+		if(play&&Event.current.type==EventType.Repaint){
 			
 			//动态切换图片
 			timeID= Animation2D(timeID,PlaySpeed,L);
@@ -92,8 +92,8 @@ public class LogoAnimationOnGUI:MonoBehaviour {
 		timeID=0;
 		play=true;
 		t=0;
-		if(audio)
-			audio.Play();
+		if(GetComponent<AudioSource>())
+			GetComponent<AudioSource>().Play();
 	}
 
 	public virtual void Main(){}

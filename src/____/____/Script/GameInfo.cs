@@ -14,7 +14,7 @@ public class GameInfo : MonoBehaviour {
 	
 	private Vector2 scrollPosition;
 
-	public GameInfo() {
+	public virtual void Awake() {
 		windowRect = new Rect(20, 30, Screen.width - 40, Screen.height - 40);
 	}
 
