@@ -29,7 +29,7 @@ public class UI_DropDown  : MonoBehaviour, IDropHandler, IPointerEnterHandler, I
 	public UI_DragUp Target;//得到的图片
 	public void OnDrop(PointerEventData data)
 	{
-		containerImage.color = originColor;
+		if (containerImage) containerImage.color = originColor;
 		
 		if (receivingImage == null)
 			return;
@@ -54,8 +54,8 @@ public class UI_DropDown  : MonoBehaviour, IDropHandler, IPointerEnterHandler, I
 
 			}
 			Target=DragUpTemp;
-			Target.EndTarget=this;
-			if(Target.dragOnce)
+			if(Target)Target.EndTarget=this;
+			if(Target&&Target.dragOnce)
 			{
 				Target.DisableImage();
 			}
@@ -113,8 +113,8 @@ public class UI_DropDown  : MonoBehaviour, IDropHandler, IPointerEnterHandler, I
 
 	public void Awake()
 	{
-		originColor=containerImage.color;
-		originImage=receivingImage.sprite;
+		if(containerImage)originColor=containerImage.color;
+		if(receivingImage)originImage=receivingImage.sprite;
 	}
 	
 	//初始化
@@ -131,7 +131,7 @@ public class UI_DropDown  : MonoBehaviour, IDropHandler, IPointerEnterHandler, I
 			Target.EndTarget=null;
 			Target=null;
 		}
-		containerImage.color=originColor;
-		receivingImage.sprite=originImage;
+		if(containerImage)containerImage.color=originColor;
+		if(receivingImage)receivingImage.sprite=originImage;
 	}
 }

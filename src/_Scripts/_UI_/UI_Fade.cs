@@ -35,7 +35,7 @@ public class UI_Fade : MonoBehaviour
 
 	public void Update()
 	{
-		if(_colorFade!=colorFade)
+		if(_colorFade!=colorFade&&originColorAlpha!=null)
 		{
 			_colorFade=colorFade;
 			FadeSet();

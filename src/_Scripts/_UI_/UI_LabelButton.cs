@@ -98,12 +98,12 @@ public class UI_LabelButton :MonoBehaviour
 		if(toggles.Length>0)toggles[ID].transform.SetSiblingIndex(toggles.Length-1);
 		//设置Button的顺序
 		for(var cnt1=0;cnt1<buttons.Length;cnt1++)buttons[cnt1].transform.SetSiblingIndex(cnt1);
-		if(buttons.Length>0)	buttons[ID].transform.SetSiblingIndex(buttons.Length-1);
+		if(buttons.Length>ID)	buttons[ID].transform.SetSiblingIndex(buttons.Length-1);
 		//设置文本的颜色
 		if(IfText)
 		{
 			for(var cnt1=0;cnt1<texts.Length;cnt1++)texts[cnt1].color=OriginColor;
-			if(texts.Length>0)texts[ID].color=TextChoicedColor;
+			if(texts.Length>ID)texts[ID].color=TextChoicedColor;
 		}
 	}
 
@@ -113,7 +113,7 @@ public class UI_LabelButton :MonoBehaviour
 	{
 		ID=0;
 		for(var cnt1=0;cnt1<toggles.Length;cnt1++)toggles[cnt1].isOn=false;
-		toggles[ID].isOn=true;
+		if(toggles.Length>0)toggles[ID].isOn=true;
 		SetLayout();
 	}
 }

@@ -109,7 +109,7 @@ namespace UnityEngine
         // Events whose place on the time line lies in (prev, now] (or [now, prev) playing backwards); Loop and PingPong repeat them every cycle.
         void FireEvents(AnimationState s, float prev, float now, bool inclusive, WrapMode mode, float len)
         {
-            var clipEvents = s.clip == null ? null : s.clip.events;
+            var clipEvents = s.clip == null ? null : s.clip.eventList;
             if (clipEvents == null || clipEvents.Count == 0) return;
             if (now == prev && !inclusive) return;
             bool forward = now >= prev;

@@ -5,7 +5,10 @@ namespace UnityEngine
 {
     public sealed class AnimationClip : Object
     {
-        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        internal readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+
+        // Copies of the clip's events, as Unity gives them.
+        public AnimationEvent[] events { get { return eventList.ConvertAll(e => e.Copy()).ToArray(); } }
 
         internal float length { get; set; }
 
@@ -16,9 +19,9 @@ namespace UnityEngine
         {
             if (evt == null) return;
             var copy = evt.Copy();
-            int i = events.Count;
-            while (i > 0 && events[i - 1].time > copy.time) i--;
-            events.Insert(i, copy);
+            int i = eventList.Count;
+            while (i > 0 && eventList[i - 1].time > copy.time) i--;
+            eventList.Insert(i, copy);
         }
     }
 }

@@ -69,6 +69,7 @@ public partial class UIGameObject : MonoBehaviour {
 				
 				ts[i].parent.LocalChild = new UIGameObject[_List.length];
 				for(var j = 0; j < _List.length; j++) ts[i].parent.LocalChild[j] = _List[j] as UIGameObject;
+				ts[i].parent.ChildNum = _List.length;
 			}
 		}
 		 

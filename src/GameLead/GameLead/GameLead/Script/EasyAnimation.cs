@@ -19,10 +19,12 @@ public class EasyAnimation : MonoBehaviour {
 	public virtual void Start() {
 	@event.functionName = "Over";
 	@event.time = animation[animClip.name].length;
+	if (Array.FindIndex(animClip.events, e => e.functionName == "Over") < 0)
 	animClip.AddEvent(@event);
 	}
 
 	public virtual void Play() {
+	animation.enabled = true;
 	animation.Play(animClip.name);
 	}
 

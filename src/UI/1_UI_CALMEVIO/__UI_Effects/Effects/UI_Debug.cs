@@ -27,6 +27,8 @@ public class UI_Debug : MonoBehaviour
 
     private float timer;
 
+    private bool colorPlayed;
+
     public UI_Debug()
     {
         Smooth = 1f;
@@ -79,8 +81,9 @@ public class UI_Debug : MonoBehaviour
         float num6 = vector.y = num5;
         Vector2 vector2 = self.anchoredPosition = vector;
         timer += Time.deltaTime;
-        if (!(timer < Timer - 1f) && !colorPlay)
+        if (!(timer < Timer - 1f) && !colorPlay && !colorPlayed)
         {
+            colorPlayed = true;
             ColorPlay();
         }
         if (!(timer < Timer))
