@@ -38,9 +38,9 @@ namespace UnityEngine
     // The event OnGUI is called for (null outside OnGUI).
     public sealed class Event
     {
-        public static Event current { get; set; }
+        public static Event current { get; internal set; }
 
-        public EventType type { get; set; }
+        public EventType type { get; internal set; }
     }
 
     public sealed class GUILayoutOption
