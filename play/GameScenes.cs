@@ -217,7 +217,7 @@ public static class GameScenes
 		slot.UI_Image[1].gameObject.AddComponent<UI_Button>();
 		b.characterUIDataTemp = slot.gameObject;
 		for (int i = 0; i < b.Characters.Length; i++)
-			b.Characters[i] = new characterDatasOfBeatenMode { Parent = Add<RectTransform>("Slot" + i, b.transform) };
+			b.Characters[i] = new characterDatasOfBeatenMode { Parent = (RectTransform)Ui("Slot" + i, b.transform).transform };
 
 		b.CharacterList = Add<UIGameObject>("CharacterList", b.transform);
 		b.CharacterList.UIObj = Ui("List", b.transform);

@@ -30,6 +30,25 @@ public class FightTests : HostTest
 		NoScriptErrors();
 	}
 
+	// The designer left MainControl set for 2Vs2 in the editor; the menu's 1Vs1 builds only its two fighters.
+	[Fact]
+	public void SmallerModeBuildsOnlyItsFighters()
+	{
+		FightScene.Register(() =>
+		{
+			FightScene.Main.CharactersVSMode = "2Vs2";
+			UnityHost.CallEditorMethod(FightScene.Main, "Reset");
+		});
+		FightScene.Menu(0, 2, "", "");
+		FightScene.StartRound();
+
+		Assert.NotNull(GameObject.Find("MainPlayer"));
+		Assert.Null(GameObject.Find("SecondPlayer"));
+		Assert.Null(FightScene.Main.Enemy_02);
+		Assert.Equal(2, Object.FindObjectsOfType(typeof(CharacterSummary)).Length);
+		NoScriptErrors();
+	}
+
 	// A network battle: the enemy is not moved by AI, so nothing but the keys acts.
 	static MainControl Round()
 	{

@@ -86,7 +86,7 @@ public class ModesMenu
 		Clickable(Ui("Button", chapter.transform), chapter.UI_MissionGet);
 
 		s.cam = Add<Camera>("Camera", null);
-		s.missionMapFirstPos = Add<RectTransform>("MapsFirst", s.transform);
+		s.missionMapFirstPos = (RectTransform)Ui("MapsFirst", s.transform).transform;
 		s.missionMapTargets = new Transform[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -97,7 +97,7 @@ public class ModesMenu
 			map.Map = Add<Image>("Map", map.transform);
 			map.CharacterIDIcon = Add<Image>("Enemy", map.transform);
 			map.Select = MissionSelect[i] = Clickable(Ui("Select", map.transform), () => s.UI_missionIDSet(id));
-			s.missionMapTargets[i] = Add<RectTransform>("MapTarget" + i, s.transform);
+			s.missionMapTargets[i] = (RectTransform)Ui("MapTarget" + i, s.transform).transform;
 		}
 		s.missionData = Data("MissionData", s.transform, 4, 0);
 		s.missionMap = Add<Image>("MissionMap", s.transform);
@@ -108,11 +108,11 @@ public class ModesMenu
 		s.motorCurve = s.characterPoss.gameObject.AddComponent<UI_MotorCurve>();
 		OpenFighters = Clickable(Ui("ChangeFighter", s.transform), s.UI_OpenCharactersList);
 		s.characterButton = (RectTransform)OpenFighters.transform;
-		s.characterList = Add<RectTransform>("FighterList", s.transform);
+		s.characterList = (RectTransform)Ui("FighterList", s.transform).transform;
 		s.characterIcon = Icon("Fighter", s.characterList).gameObject;
 		s.CloseCharactersListButton = Clickable(Ui("CloseFighters", s.transform), s.UI_CloseCharactersList).gameObject;
 
-		s.PropList = Add<RectTransform>("PropList", s.transform);
+		s.PropList = (RectTransform)Ui("PropList", s.transform).transform;
 		var prop = Icon("Prop", s.PropList);
 		prop.Value_int = new int[1];
 		prop.Value_String = new string[2];

@@ -160,7 +160,7 @@ public class StartTests : HostTest
 		var loading = Object.FindObjectOfType(typeof(Loading)) as Loading;
 		var tips = (Resources.Load("LoadingPS", typeof(TextAsset)) as TextAsset).text;
 		Assert.Contains("@" + loading.PS.text + "#", tips);
-		Assert.Contains(loading.Map.sprite, System.Linq.Enumerable.Skip(Resources.LoadAll("UI_Maps", typeof(Sprite)), 1));
+		Assert.Contains(loading.Map.sprite, Resources.LoadAll("UI_Maps", typeof(Sprite)));
 		var shown = new System.Collections.Generic.List<string>();
 		while (UnityHost.LoadedScene == "Loading" && Time.time < 5)
 		{

@@ -282,6 +282,9 @@ public class CharactersDataControl : MonoBehaviour
 					PlayerVsEnemy.y -= 1;
 
 				character_Live = 2;
+				//玩家一之前已死亡，游戏已经结束
+				if (Player_01_Live == 2)
+					return character_Live;
 
 				if (!gameMainControl || gameMainControl && gameMainControl.GameMode == "剧情模式") {
 					if (PlayerVsEnemy.x == 0 || PlayerVsEnemy.y == 0 || Player_01CharacterData.Healthy <= 0) {
@@ -309,7 +312,7 @@ public class CharactersDataControl : MonoBehaviour
 
 
 
-				if (!gameMainControl || gameMainControl && gameMainControl.GameMode == "对战模式") {
+				else if (!gameMainControl || gameMainControl && gameMainControl.GameMode == "对战模式") {
 					if (PlayerVsEnemy.x == 0 || PlayerVsEnemy.y == 0 || Player_01CharacterData.Healthy <= 0) {
 						Time.timeScale = 0.1f;
 						ui_GameOver.Healthy = Player_01CharacterData.Healthy;
@@ -329,7 +332,7 @@ public class CharactersDataControl : MonoBehaviour
 					}
 				}
 
-				if (temporaryTask) {
+				else if (temporaryTask) {
 					if (PlayerVsEnemy.x == 0 || PlayerVsEnemy.y == 0 || Player_01CharacterData.Healthy <= 0) {
 						Time.timeScale = 0.1f;
 						ui_GameOver.Healthy = Player_01CharacterData.Healthy;

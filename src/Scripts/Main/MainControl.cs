@@ -197,6 +197,9 @@ public class MainControl:MonoBehaviour{
 	[ContextMenu("MainCharactersSet")]
 	public virtual void MainCharactersSet(){
 		
+		//清空上次设定的出战角色
+		Player_01 = Player_02 = Enemy_01 = Enemy_02 = Enemy_03 = Enemy_04 = Enemy_05 = null;
+
 		//设置主要角色个数
 		if(CharactersVSMode == "1Vs1"){
 			Players = new CharacterIDDatas[1];

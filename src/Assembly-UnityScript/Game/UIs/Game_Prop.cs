@@ -75,11 +75,11 @@ public class Game_Prop : MonoBehaviour
             CharacterData data = characterData;
             data.Power += 50;
         }
-        if (characterData.Healthy > 100)
+        if ((bool)characterData && characterData.Healthy > 100)
         {
             characterData.Healthy = 100;
         }
-        if (characterData.Power > 300)
+        if ((bool)characterData && characterData.Power > 300)
         {
             characterData.Power = 300;
         }

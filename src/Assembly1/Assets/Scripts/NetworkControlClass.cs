@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [Serializable]
 public class ServerCharacterDatas{
@@ -47,8 +48,8 @@ public class NetworkControl:MonoBehaviour{
 		//客户端
 		if (networkState == networkStates.client && controller){
 			InputInfo = "@" ;
-			InputInfo += controller.Button.Move.x+"#@";	//1
-			InputInfo += controller.Button.Move.y+"#@";
+			InputInfo += controller.Button.Move.x.ToString(CultureInfo.InvariantCulture)+"#@";	//1
+			InputInfo += controller.Button.Move.y.ToString(CultureInfo.InvariantCulture)+"#@";
 			InputInfo += controller.Button.Lock?"1#@":"0#@";	//2
 			InputInfo += controller.Button.Sprint?"1#@":"0#@";	//3
 			InputInfo += controller.Button.Attack_Normal?"1#@":"0#@";	//4
@@ -81,9 +82,9 @@ public class NetworkControl:MonoBehaviour{
 
 	public virtual Controller GetInput(Controller cont,string _InputInfo){
 		InputInfo = Underworld.GetTextInfos(_InputInfo,"@","#",0);
-		cont.Button.Move.x = float.Parse(InputInfo);
+		cont.Button.Move.x = float.Parse(InputInfo,CultureInfo.InvariantCulture);
 		InputInfo = Underworld.GetTextInfos(_InputInfo,"@","#",1);
-		cont.Button.Move.y = float.Parse(InputInfo);
+		cont.Button.Move.y = float.Parse(InputInfo,CultureInfo.InvariantCulture);
 		InputInfo = Underworld.GetTextInfos(_InputInfo,"@","#",2);
 		cont.Button.Lock = InputInfo == "1"?true:false;
 		InputInfo = Underworld.GetTextInfos(_InputInfo,"@","#",3);
@@ -133,14 +134,8 @@ public class NetworkControl:MonoBehaviour{
 		character.position = position;
 		Quaternion rotation = character.rotation;
 		rotation.x = RotX;
-		character.rotation = rotation;
-		rotation = character.rotation;
 		rotation.y = RotY;
-		character.rotation = rotation;
-		rotation = character.rotation;
 		rotation.z = RotZ;
-		character.rotation = rotation;
-		rotation = character.rotation;
 		rotation.w = RotW;
 		character.rotation = rotation;
 		characterData[_characterID].animationPlayForNetwork.CharacterPosition = character.position;

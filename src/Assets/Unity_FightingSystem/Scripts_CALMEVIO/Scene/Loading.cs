@@ -33,7 +33,7 @@ public class Loading : MonoBehaviour {
 		AllMaps =  new Sprite[ts.Length];
 		for(var t = 0; t < ts.Length; t++) AllMaps[t] = ts[t] as Sprite;
 		
-		Map.sprite = AllMaps[Random.Range(1,ts.Length)];
+		Map.sprite = AllMaps[Random.Range(0,ts.Length)];
 		
 		var TextAssets = Resources.Load("LoadingPS",typeof(TextAsset)) as TextAsset;
 		

@@ -105,11 +105,11 @@ public class UI_Server : MonoBehaviour
         if (RoomNameInput.text == string.Empty) RoomNameInput.text = "对战房";
         //获取对战状态，1个1v1，2个2v1，3个2v2
         PlayerVsEnemy = BattleMode.PlayerVsEnemy;
-        //建立通讯包，用#分割每个字段
+        //建立通讯包，用#分割每个字段，名字里的@和#去掉
         RoomName = "@"
                         + RoomID + "#@" //0
-                        + PlayerName + "#@" //1
-                        + RoomNameInput.text + "#@" //2
+                        + PlayerName.Replace("@", "").Replace("#", "") + "#@" //1
+                        + RoomNameInput.text.Replace("@", "").Replace("#", "") + "#@" //2
                         + PlayerVsEnemy.x + "#@"//3
                         + PlayerVsEnemy.y + "#@"//4
                         + JoinedNum + "#@" + "等待" + "#@"//5，6
@@ -310,7 +310,7 @@ public class UI_Server : MonoBehaviour
         JoinedNum--;
 
         //redjoinedID
-        int joindIDs = 0;
+        int joindIDs = -1;
         for (int i = 0; i < ClientData.Length; i++) if (ClientData[i].networkPlayer == player) joindIDs = i;
 
         if (joindIDs == 0) { JoinedID.x = 0; PlayerArray[0] = 0; BattleMode.PlayerArray[0] = 0; }
