@@ -66,7 +66,7 @@ public static class AiCameraScene
 	public static void Cameras()
 	{
 		var main = Rig<CameraControl_Screen_01>("Camera_01");
-		main.LimitX = -20; main.LimitX2 = 20; main.LimitY = 10; main.LimitZ = -20; main.LimitZ2 = 20;
+		main.Limit = true; main.LimitX = -20; main.LimitX2 = 20; main.LimitY = 10; main.LimitZ = -20; main.LimitZ2 = 20;
 		main.gameObject.AddComponent<CameraSpecialEffectSystem>();
 		Rig<CameraControl_Screen_02>("Camera_02");
 		Rig<CameraControl_Screen_03>("Camera_03");
@@ -96,7 +96,7 @@ public static class AiCameraScene
 			keys.controller = player.GetComponent<Controller>();
 			var follow = Rig<MainCameraFollow>("FollowCamera");
 			follow.Target = player;
-			follow.LimitX = -20; follow.LimitX2 = 20; follow.LimitY = 10; follow.LimitZ = -20; follow.LimitZ2 = 20;
+			follow.Limit = true; follow.LimitX = -20; follow.LimitX2 = 20; follow.LimitY = 10; follow.LimitZ = -20; follow.LimitZ2 = 20;
 			Rig<CharacterCamera>("CharacterCamera").Target = player.GetComponentInChildren<_Target>();
 		});
 	}

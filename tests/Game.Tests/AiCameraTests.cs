@@ -248,4 +248,43 @@ public class AiCameraTests : HostTest
 		Assert.True(Vector3.Angle(cam.forward, p - cam.position) < 30f && Vector3.Angle(cam.forward, enemy - cam.position) < 30f);
 		NoScriptErrors();
 	}
+
+	// The rigs with their Limit switch off (limits left at zero) follow a target away from the map's origin.
+	[Fact]
+	public void RigsWithoutLimitFollowAnywhere()
+	{
+		Transform target = null;
+		UnityHost.Build(() =>
+		{
+			target = Make("Target").transform;
+			target.position = new Vector3(5, 0, 5);
+			Make<CameraControl_Screen_01>("Camera_01").Target = target;
+			Make<MainCameraFollow>("FollowCamera").Target = target;
+		});
+		UnityHost.Seconds(3f);
+		Near(new Vector3(5, 2.5f, 7), At("Camera_01"));
+		Near(new Vector3(5, 2.5f, 7), At("FollowCamera"));
+		NoScriptErrors();
+	}
+
+	// Camera_Regist_Move, once started, flies to its move target, stops there and tells Closed once.
+	[Fact]
+	public void RegistCameraStopsAtItsMoveTargetAndClosesOnce()
+	{
+		Camera_Regist_Move move = null;
+		int closed = 0;
+		UnityHost.Build(() =>
+		{
+			move = Make<Camera_Regist_Move>("RegistCamera");
+			move.Target = Make("Player").transform;
+			move.MoveTarget = Make("MoveTarget").transform;
+			move.MoveTarget.position = new Vector3(0, 1, -3);
+			move.Closed.AddListener(() => closed++);
+		});
+		move.UI_BejinMove();
+		UnityHost.Seconds(8f);
+		Assert.Equal(1, closed);
+		Near(move.MoveTarget.position, move.transform.position);
+		NoScriptErrors();
+	}
 }

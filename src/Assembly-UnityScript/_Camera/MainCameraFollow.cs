@@ -61,11 +61,14 @@ public class MainCameraFollow : MonoBehaviour
 			TargetPos = new Vector3(Target.position.x, Height + Target.position.y, Target.position.z + Distance);
 			self.position = Vector3.Lerp(self.position, TargetPos, Time.deltaTime * Smooth);
 			
-			Vector3 position = self.position;
-			position.x = Clamp(position.x, LimitX, LimitX2);
-			if(position.y > LimitY) position.y = LimitY;
-			position.z = Clamp(position.z, LimitZ, LimitZ2);
-			self.position = position;
+			if(Limit)
+			{
+				Vector3 position = self.position;
+				position.x = Clamp(position.x, LimitX, LimitX2);
+				if(position.y > LimitY) position.y = LimitY;
+				position.z = Clamp(position.z, LimitZ, LimitZ2);
+				self.position = position;
+			}
 		}
 	}
 	

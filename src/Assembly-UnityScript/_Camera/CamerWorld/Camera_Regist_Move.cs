@@ -60,7 +60,7 @@ public class Camera_Regist_Move : MonoBehaviour
 			_d = Mathf.Abs(_d);
 			Distance = (MoveTarget.position - transform.position).magnitude;
 			Direction = Vector3.Lerp(new Vector3(-1.5f, 0, -0.3f), MoveTarget.position - transform.position, (d - _d) / d);
-			Speed = 2;
+			if(Speed != 0) Speed = 2;
 
 			if(Speed == 2)
 				if((MoveTarget.position - transform.position).magnitude < 0.1f)

@@ -36,9 +36,11 @@ public class CameraControl_Screen_01 : MonoBehaviour
 								TargetPos =new Vector3(Target.position.x, Height+Target.position.y, Target.position.z+Distance);
 				
 								if (LerpSmooth < Smooth)  LerpSmooth+= Time.deltaTime*5;else LerpSmooth=Smooth;
-								TargetPos.x=Clamp(TargetPos.x,LimitX ,LimitX2 );
-								if (TargetPos.y > LimitY)TargetPos.y=LimitY;
-								TargetPos.z=Clamp(TargetPos.z,LimitZ ,LimitZ2 );
+								if (Limit){
+										TargetPos.x=Clamp(TargetPos.x,LimitX ,LimitX2 );
+										if (TargetPos.y > LimitY)TargetPos.y=LimitY;
+										TargetPos.z=Clamp(TargetPos.z,LimitZ ,LimitZ2 );
+								}
 				
 								self.position=Vector3.Lerp(self.position,TargetPos, Time.deltaTime * LerpSmooth);
 						}else LerpSmooth=0;
