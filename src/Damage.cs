@@ -51,7 +51,7 @@ public class Damage : MonoBehaviour {
 		Anim = this.gameObject.GetComponentInChildren(typeof(Animation)) as Animation;
 		if (Anim)AnimClip = Anim.clip;
 		
-		Child = (object)GetComponentInChildren(typeof(GameObject)) as GameObject;
+		if (Anim) Child = Anim.gameObject;
 		Render = GetComponent(typeof(Renderer)) as Renderer;
 	}
 	
@@ -164,6 +164,8 @@ public class Damage : MonoBehaviour {
 		ObjSet(1);
 		time = 5;
 		Anim.Play(AnimClip.name);
+		Enabled = false;
+		StartPlay = true;
 	}
 	
 	public virtual void Update () {

@@ -44,7 +44,7 @@ public class HitEffect : MonoBehaviour {
 	}
 	
 	public virtual void Start(){
-		rot = child.rotation;
+		if (child) rot = child.rotation;
 	}
 	
 	public virtual void Update (){

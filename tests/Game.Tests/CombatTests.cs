@@ -91,6 +91,22 @@ public class CombatTests : HostTest
 		NoScriptErrors();
 	}
 
+	// J27: the crate's GetAnimation takes its pieces' object as the broken part (hidden until it breaks); StartDamage
+	// from code breaks it as a blow does: off, pieces shown, merged once its clip ends.
+	[Fact]
+	public void CrateFindsItsPiecesAndBreaksFromCode()
+	{
+		CombatScene.Round(() => { CombatScene.Props(); UnityHost.CallEditorMethod(Object.FindObjectOfType<Damage>(), "GetAnimation"); }, 3);
+		var crate = Object.FindObjectOfType<Damage>();
+		Assert.Equal(("Pieces", 500f), (crate.Child.name, crate.Child.transform.localPosition.y));
+		crate.StartDamage();
+		UnityHost.Seconds(0.2f);
+		Assert.Equal((false, 0f), (crate.Enabled, crate.Child.transform.localPosition.y));
+		UnityHost.Seconds(1f);
+		Assert.Contains("合并了Damage", UnityHost.Log);
+		NoScriptErrors();
+	}
+
 	// J28: Q defends; a blocked blow takes no health and gives 5 + 7 power; the fifth block in a row counters (5112 / 5212) in a moment of slow time.
 	[Fact]
 	public void FiveBlocksCounter()
