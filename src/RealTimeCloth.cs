@@ -68,7 +68,7 @@ public class RealTimeCloth : MonoBehaviour
 				if (v < c.Length - 1)
 					HorizontalBones[i].clothBones[v].Down = HorizontalBones[i].clothBones[v + 1].Bone;
 
-				if (i > 0)
+				if (i > 0 && v < HorizontalBones[i - 1].clothBones.Length)
 					HorizontalBones[i].clothBones[v].Left = HorizontalBones[i - 1].clothBones[v].Bone;
 			}
 		}
@@ -76,7 +76,7 @@ public class RealTimeCloth : MonoBehaviour
 		{
 			for (int v = 0; v < HorizontalBones[i].clothBones.Length; v++)//设置骨骼关系位置
 			{
-				if (i < RootBones.Length - 1)
+				if (i < RootBones.Length - 1 && v < HorizontalBones[i + 1].clothBones.Length)
 					HorizontalBones[i].clothBones[v].Right = HorizontalBones[i + 1].clothBones[v].Bone;
 
 				if (HorizontalBones[i].clothBones[v].Bone)
@@ -107,9 +107,9 @@ public class RealTimeCloth : MonoBehaviour
 					HorizontalBones[i].clothBones[v + 1].UpPos = HorizontalBones[i].clothBones[v].BonePos;
 				if (v > 0)
 					HorizontalBones[i].clothBones[v - 1].DownPos = HorizontalBones[i].clothBones[v].BonePos;
-				if (i < HorizontalBonesLength - 1)
+				if (i < HorizontalBonesLength - 1 && v < HorizontalBones[i + 1].clothBonesLength)
 					HorizontalBones[i + 1].clothBones[v].LeftPos = HorizontalBones[i].clothBones[v].BonePos;
-				if (i > 0)
+				if (i > 0 && v < HorizontalBones[i - 1].clothBonesLength)
 					HorizontalBones[i - 1].clothBones[v].RightPos = HorizontalBones[i].clothBones[v].BonePos;
 			}
 	}
@@ -262,6 +262,7 @@ public class RealTimeCloth : MonoBehaviour
 	#region PointReset
 	public void PointReset()
 	{
+		Q = transform.rotation;
 		for (int i = 0; i < HorizontalBonesLength; i++)
 			for (int v = 0; v < HorizontalBones[i].clothBonesLength; v++)
 			{
@@ -383,7 +384,7 @@ public class RealTimeCloth : MonoBehaviour
 					case ClothShowStates.Line:
 						if (v < HorizontalBones[i].clothBones.Length - 1)
 							Gizmos.DrawLine(HorizontalBones[i].clothBones[v].BonePos, HorizontalBones[i].clothBones[v + 1].BonePos);
-						if (i < HorizontalBones.Length - 1)
+						if (i < HorizontalBones.Length - 1 && v < HorizontalBones[i + 1].clothBones.Length)
 							Gizmos.DrawLine(HorizontalBones[i].clothBones[v].BonePos, HorizontalBones[i + 1].clothBones[v].BonePos);
 						break;
 					case ClothShowStates.UpAndRight:

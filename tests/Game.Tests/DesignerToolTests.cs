@@ -50,6 +50,38 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
+	// J37: root bones whose chains differ in length make one cloth that hangs; turned while out of view, its pinned bones
+	// stay on their anchors.
+	[Fact]
+	public void UnevenClothChainsHangAndStayPinnedWhenTurnedOutOfView()
+	{
+		RealTimeCloth cloth = null;
+		Transform end = null;
+		UnityHost.Build(() =>
+		{
+			cloth = Make<RealTimeCloth>("Scarf");
+			cloth.gameObject.AddComponent<SkinnedMeshRenderer>();
+			cloth.RootBones = new Transform[2];
+			for (int i = 0; i < 2; i++)
+			{
+				end = cloth.RootBones[i] = Make("Root" + i, cloth.transform).transform;
+				end.position = new Vector3(i * 0.2f, 0, 0);
+				for (int v = 1; v < 3 + i; v++) (end = Make("Bone" + i + v, end).transform).position = new Vector3(i * 0.2f, -v * 0.2f, 0);
+			}
+			UnityHost.CallEditorMethod(cloth, "GetBone");
+			cloth.HorizontalBones[0].clothBones[0].Static = cloth.HorizontalBones[1].clothBones[0].Static = true;
+		});
+		UnityHost.Frame(30);
+		Assert.True(end.position.y < -0.6f, end.position.ToString());
+		UnityHost.SetVisible(cloth.renderer, false);
+		UnityHost.Frame();
+		cloth.transform.rotation = Quaternion.Euler(0, 90, 0);
+		UnityHost.SetVisible(cloth.renderer, true);
+		UnityHost.Frame(5);
+		Assert.True((cloth.RootBones[1].position - new Vector3(0, 0, -0.2f)).magnitude < 0.001f, cloth.RootBones[1].position.ToString());
+		NoScriptErrors();
+	}
+
 	// J38: the trail strip gets its mesh; swinging while open spreads it, closed and still it collapses onto the blade.
 	[Fact]
 	public void WeaponTrailSpreadsWhileSwungAndCollapsesWhenClosed()
@@ -195,6 +227,22 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
+	// J40: Glow turned off and on again blurs into a live texture.
+	[Fact]
+	public void GlowTurnedOffAndOnAgainStillBlurs()
+	{
+		Glow glow = null;
+		UnityHost.Build(() => UnityHost.CallEditorMethod(glow = Make<Camera>("Main Camera").gameObject.AddComponent<Glow>(), "Reset"));
+		UnityHost.Frame();
+		glow.enabled = false;
+		UnityHost.Frame();
+		glow.enabled = true;
+		UnityHost.Frame();
+		UnityHost.RenderCamera(glow.GetComponent<Camera>(), new RenderTexture(800, 480, 24));
+		Assert.True(UnityHost.Blits[0].dest);
+		NoScriptErrors();
+	}
+
 	// J41: the start button spins the three reels; they stop in turn; three equal icons win the prize, others lose.
 	[Fact]
 	public void SlotMachineSpinsStopsInTurnAndShowsTheResult()
@@ -226,6 +274,28 @@ public class DesignerToolTests : HostTest
 		Assert.Equal("很抱歉,你没有获得礼品,下次再来吧！", pa.result_Text.text);
 		Assert.Equal(new[] { "3_礼包", "3_礼包", "2_金币" }, System.Array.ConvertAll(pa.windows, w => w.sprite.name));
 		Assert.Equal(0f, pa.result_Icon.color.a);
+		NoScriptErrors();
+	}
+
+	// J41: result IDs set in the inspector are where the reels stop.
+	[Fact]
+	public void SlotMachineStopsOnTheInspectorsResultIds()
+	{
+		PullThePA pa = null;
+		UnityHost.Build(() =>
+		{
+			pa = Make<PullThePA>("PullThePA", Make("Canvas").transform);
+			for (int i = 0; i < 3; i++) pa.windows[i] = Make<Image>("Window" + i, pa.transform);
+			pa.Bejin = Make<Button>("Start", pa.transform);
+			pa.result_Text = Make<Text>("Result", pa.transform);
+			pa.result_Icon = Make<Image>("Prize", pa.transform);
+			pa.SetIDs = new[] { 2, 2, 1 };
+		});
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(pa.Bejin));
+		UnityHost.Seconds(6.5f);
+		Assert.Equal(new[] { "3_礼包", "3_礼包", "2_金币" }, System.Array.ConvertAll(pa.windows, w => w.sprite.name));
+		Assert.Equal("很抱歉,你没有获得礼品,下次再来吧！", pa.result_Text.text);
 		NoScriptErrors();
 	}
 

@@ -13,8 +13,8 @@ public class AudioSetting : MonoBehaviour {
 		
 		saveAndLoad = FindObjectOfType(typeof(SaveAndLoad)) as SaveAndLoad;
 		
-		if(saveAndLoad) audio.mute = !saveAndLoad.gameData.Audio;
-		else audio.mute = true;
+		if(saveAndLoad) (GetComponent(typeof(AudioSource)) as AudioSource).mute = !saveAndLoad.gameData.Audio;
+		else (GetComponent(typeof(AudioSource)) as AudioSource).mute = true;
 	}
 	
 	

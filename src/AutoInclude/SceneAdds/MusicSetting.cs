@@ -13,8 +13,8 @@ public class MusicSetting : MonoBehaviour {
 		
 		saveAndLoad = FindObjectOfType(typeof(SaveAndLoad)) as SaveAndLoad;
 		
-		if(saveAndLoad) audio.mute = !saveAndLoad.gameData.Music;
-		else audio.mute = true;
+		if(saveAndLoad) (GetComponent(typeof(AudioSource)) as AudioSource).mute = !saveAndLoad.gameData.Music;
+		else (GetComponent(typeof(AudioSource)) as AudioSource).mute = true;
 	}
 	
 	

@@ -72,7 +72,7 @@ public class PullThePA : MonoBehaviour {
 		times = new float[l];
 
 		Bejin.onClick.AddListener (() => UI_Open ());
-		SetIDs = new int[l];
+		System.Array.Resize (ref SetIDs, l);
 	}
 
 	public virtual void Update ()

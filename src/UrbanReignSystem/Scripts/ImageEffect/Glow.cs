@@ -18,7 +18,7 @@ public class Glow : MonoBehaviour {
 		glowEffect = Shader.Find("CALMEVIO/Glow/ReadOnly/GlowEffect");
 	}
 	
-	public virtual void Awake ()
+	public virtual void OnEnable ()
 	{
 		glowMaterial = new Material(glowEffect);
 		if(useSimpleGlow == false)
@@ -43,6 +43,7 @@ public class Glow : MonoBehaviour {
 		glowMaterial.mainTexture = null;
 		camera.targetTexture = null;
 		DestroyObject(blur);
+		DestroyObject(glowMaterial);
 	}
 	
 	public virtual void OnRenderImage(RenderTexture source, RenderTexture destination) {

@@ -36,7 +36,7 @@ public class CombineMeshesSample : MonoBehaviour {
 			childPositions[i-1] = filters[i].transform.position;
 			// Destroy renderer component 
 			Destroy (filters[i]);
-			Destroy(renders[i]);
+			Destroy(filters[i].GetComponent(typeof(MeshRenderer)));
 		 
 		}
 

@@ -10,6 +10,7 @@ public class RenderAutoSet : MonoBehaviour
   } 
  public void OnBecameVisible() {  
         for(var i=0;i<(Objs).Length;i++){
+      	if(Objs[i])
 		(Objs[i] as CharacterLogic ).enabled=true;  
 		}
   }
