@@ -337,6 +337,7 @@ public class UI_Weapon:MonoBehaviour{
 		
 		mainPropControl.Save();
 		WeaponData_Get();
+		MoneyAndGewel_Refresh();
 	}
 	
 	

@@ -265,7 +265,7 @@ public class UI_CharacterSet : MonoBehaviour
         Character.animation.Play(Idle.name);
 
         //※※※--------------------------------------------当选择的人物被解锁时
-        if(mainCharacterControl.CharactersSet[CharacterID].Unlock==false)
+        if(mainCharacterControl.CharactersSet[CharacterID].Unlock==false && characterdatass[CharacterID].Value_int[0]>=characterdatass[CharacterID].Value_int[1])
         {
             mainCharacterControl.CharactersSet[CharacterID].Unlock=true;
             saveAndLoad.gameData.CharactersUnlock[CharacterID]=true;

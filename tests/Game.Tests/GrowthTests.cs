@@ -71,6 +71,21 @@ public class GrowthTests : HostTest
 		NoScriptErrors();
 	}
 
+	// A part at level 40, the last its stage shows: strengthening is refused (advance it first) and costs nothing.
+	[Fact]
+	public void PartAtLevel40IsNotStrengthened()
+	{
+		var s = GrowthScene.Open(g => { g.Gd.Money = 3000; g.Gd.SaveData_Equipment.Lv[0] = 40; });
+		Assert.Equal("40", s.Equipment.SelectEquipment.UI_Text[1].text);
+		int attack = s.World.PlayerValue.Attack;
+		Assert.True(UnityHost.Click(s.Strengthen));
+		Assert.Equal(3000, s.Gd.Money);
+		Assert.Equal(40, s.Gd.SaveData_Equipment.Lv[0]);
+		Assert.Equal(attack, s.World.PlayerValue.Attack);
+		Assert.Contains("级数已满,需要进阶", GrowthScene.Shown());
+		NoScriptErrors();
+	}
+
 	// J9: points from a story mission's score and diamonds level 防反 up; skill books advance it; a new start from the
 	// save shows it as it was left, its books spent.
 	[Fact]
@@ -156,6 +171,20 @@ public class GrowthTests : HostTest
 		Assert.Equal("未编队", s.Gd.CharactersSweep[1]);
 		Assert.True(UnityHost.Click(s.Back));
 		Assert.False(GameObject.Find("2_赵虎(Clone)"));
+		NoScriptErrors();
+	}
+
+	// A locked fighter short of fragments is only shown when picked: he stays locked and nothing is announced.
+	[Fact]
+	public void FighterShortOfFragmentsStaysLocked()
+	{
+		var s = GrowthScene.Open(g => g.Props.PropsSet[g.Prop("赵虎")].Num = 1);
+		Assert.True(UnityHost.Click(s.OpenRoster));
+		Assert.True(UnityHost.Click(GrowthScene.Fighter(1)));
+		UnityHost.Frame();
+		Assert.Equal("赵虎", s.Roster.characterSummary.UI_Text[0].text);
+		Assert.False(s.Gd.CharactersUnlock[1]);
+		Assert.DoesNotContain("解锁", GrowthScene.Shown());
 		NoScriptErrors();
 	}
 

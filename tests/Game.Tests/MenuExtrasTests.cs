@@ -157,6 +157,101 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
+	// J18: every mission set out earlier this session and back by now (the menu built again): the list is empty, yet
+	// a finished mission's details stay quiet and its reward is claimed.
+	[Fact]
+	public void RewardIsClaimedWithEveryMissionOut()
+	{
+		S.Base();
+		var s = S.Sweep();
+		var control = Object.FindObjectOfType<SweepControl>();
+		foreach (var m in control.SweepMissions)
+		{
+			m.state = 3;
+			for (int k = 0; k < m.CharacterNum; k++) m.CharacterIDs[k] = k;
+			control.SaveData_sweepMission.times[m.id] = System.DateTime.Now.AddSeconds(-5).ToString("yyyy-MM-dd HH:mm:ss");
+		}
+		UnityHost.Frame();
+		Assert.Empty(s.SweepMissions);
+		var mission = control.SweepMissions[2];
+		Assert.True(UnityHost.Click(mission.performData.GetComponent<Button>()));
+		s.PerformMissionInfo_Obj.SetActive(true);	// its details, as the row's panel switch opens them
+		UnityHost.Frame(2);
+		Assert.True(UnityHost.Click(s.Button_GetReward.button));
+		UnityHost.Frame();
+		Assert.Equal(5, mission.state);
+		Assert.Equal(mission.Money, Gd.Money);
+		Assert.Equal(1, Gd.RMB);
+		NoScriptErrors();
+	}
+
+	// J18: a click on a slot still empty takes no one off: filled afterwards, the mission can start.
+	[Fact]
+	public void EmptySlotClickedFirstStillLetsTheMissionStart()
+	{
+		S.Base();
+		var s = S.Sweep();
+		UnityHost.Frame();
+		var mission = s.SweepMissions.First(m => m.data.gameObject.activeSelf);
+		Assert.True(UnityHost.Click(mission.data.GetComponent<Button>()));
+		UnityHost.Frame();
+		var slots = GameObject.Find(mission.name + "_角色槽").transform;
+		Assert.True(UnityHost.Click(slots.GetChild(0).GetComponent<Button>()));
+		UnityHost.Frame();
+		var fighters = Object.FindObjectOfType<MainCharacterControl>().CharactersSet;
+		for (int i = 0; i < mission.CharacterNum; i++)
+		{
+			UnityHost.Drag(GameObject.Find(fighters[i].Name), slots.GetChild(i).gameObject);
+			UnityHost.Frame();
+		}
+		Assert.Equal(mission.CharacterNum, mission.HasNum);
+		Assert.True(s.Button_StartSweep.interactable);
+		NoScriptErrors();
+	}
+
+	// J18: free refreshes earned while the game was closed (2.5 intervals of 3 hours) are added once, however often
+	// it starts again.
+	[Fact]
+	public void RefreshesEarnedWhileClosedAreAddedOnce()
+	{
+		S.Base();
+		S.Sweep();
+		UnityHost.Frame();
+		Object.FindObjectOfType<SweepControl>().SaveData_sweepMission.refreshTime = System.DateTime.Now.AddHours(-7.5).ToString("yyyy-MM-dd HH:mm:ss");
+		S.Save.Save();
+		var saves = Application.persistentDataPath;
+		for (int start = 0; start < 2; start++)
+		{
+			UnityHost.Reset();
+			UnityHost.SetPersistentDataPath(saves);
+			S.Base();
+			S.Sweep();
+			UnityHost.Frame();
+			Assert.Equal(3, Object.FindObjectOfType<SweepControl>().SaveData_sweepMission.refreshTimes);
+			UnityHost.Quit();
+		}
+		NoScriptErrors();
+	}
+
+	// J20: experience past a level carries on: 600 at level 1 is 256 to level 2 and 304 to level 3, 40 left over.
+	[Fact]
+	public void ExperiencePastALevelCarriesOn()
+	{
+		S.Base();
+		var l = S.Tutorial();
+		l.System.GetComponent<GameLeadLvAndExperience>().Experience = 600;
+		UnityHost.Frame(3);
+		foreach (var step in new[] { "打开任务", "打开道场" })
+		{
+			Assert.True(UnityHost.Click(GameObject.Find("GameLead_Button_" + step).GetComponent<Button>()));
+			UnityHost.Frame(3);
+		}
+		UnityHost.Frame();
+		Assert.Equal(3, Gd.Lv);
+		Assert.Equal(40, l.System.nowExperience);
+		NoScriptErrors();
+	}
+
 	// J20: each step's mirror button lies over its target and clicks it; the lead's experience raises the level,
 	// gd.Lv and UnderworldData follow, and level 2's lead begins.
 	[Fact]

@@ -91,6 +91,26 @@ public class MenuToolsTests : HostTest
 		NoScriptErrors();
 	}
 
+	// J14: a menu with more counted buttons than story missions (16) counts the last one's clicks too.
+	[Fact]
+	public void MoreCountedButtonsThanMissionsAreCounted()
+	{
+		ToMainMenu();
+		Button last = null;
+		UnityHost.Build(() =>
+		{
+			for (int i = 0; i < 16; i++)
+			{
+				last = GameScenes.Add<Button>("Button_统计" + i, GameObject.Find("主菜单").transform);
+				last.gameObject.AddComponent<Button_DataStatistics>().Name = "统计" + i;
+			}
+		});
+		UnityHost.Frame();
+		Assert.True(UnityHost.Click(last));
+		Assert.Equal(1, save.gameData.MenuButtonNumStatistics[16]);
+		NoScriptErrors();
+	}
+
 	// J22: the frames come from a Resources folder; Animation2DOver fires once at the end.
 	[Fact]
 	public void LogoPlaysItsFramesOnce()

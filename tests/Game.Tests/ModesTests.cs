@@ -76,6 +76,41 @@ public class ModesTests : HostTest
 		NoScriptErrors();
 	}
 
+	// Saved progress in chapter 2: the list opens on the chapter after it, 第三章.
+	[Fact]
+	public void StoryListOpensOnTheChapterAfterTheSavedOne()
+	{
+		var m = ModesMenu.WithStory();
+		m.Save.gameData.StoryMission_ChapterID_Passed = 1;
+		UnityHost.Seconds(0.5f);
+		Assert.Equal(2, m.Story.MissionID);
+		Assert.Equal(2, m.Game.StoryMission_ChapterID);
+		NoScriptErrors();
+	}
+
+	// A save kept from three fighters: the fourth joins locked, at level 1 and off the team; the others load as saved.
+	[Fact]
+	public void SaveWithAFighterFewerLoadsTheNewOneLocked()
+	{
+		var save = ModesMenu.WithStory().Save;
+		UnityHost.Frame();
+		save.gameData.CharactersUnlock = new[] { true, true, false };
+		save.gameData.CharactersLevel = new[] { 1, 4, 1 };
+		save.gameData.CharactersSweep = new[] { "未编队", "已编队", "未编队" };
+		save.Save();
+		var saves = Application.persistentDataPath;
+		UnityHost.Reset();
+		UnityHost.SetPersistentDataPath(saves);
+		var m = ModesMenu.WithStory();
+		UnityHost.Seconds(0.5f);
+		var fighters = m.Fighters.CharactersSet;
+		Assert.Equal(new[] { true, true, false, false }, new[] { fighters[0].Unlock, fighters[1].Unlock, fighters[2].Unlock, fighters[3].Unlock });
+		Assert.Equal(new[] { 4, 1 }, new[] { fighters[1].Level, fighters[3].Level });
+		Assert.Equal(new[] { "已编队", "未编队" }, new[] { fighters[1].Sweep, fighters[3].Sweep });
+		Assert.True(UnityHost.Click(m.StoryModeButton));
+		NoScriptErrors();
+	}
+
 	// Too little stamina left (spent earlier): the start is refused with a message, costs nothing and no scene loads.
 	[Fact]
 	public void StoryModeRefusesToStartWithTooLittleStamina()
@@ -131,6 +166,19 @@ public class ModesTests : HostTest
 		Assert.Equal("太刀", g.weaponIDs[0]);
 		Assert.Equal("", g.weaponIDs[2]);
 		Assert.Equal("困难", g.Difficulty);
+		NoScriptErrors();
+	}
+
+	// J4: the map list dragged to between maps 2 and 3, nearer map 2: map 2 (看守所) is the one picked.
+	[Fact]
+	public void BattleMapListPicksTheNearerMap()
+	{
+		var m = ModesMenu.WithBattle();
+		UnityHost.Frame(2);
+		m.Battle.MapScrollRect.verticalNormalizedPosition = 1 - 1.4f / 3;	// four maps: 0..3 over the list
+		UnityHost.Frame();
+		Assert.Equal(1, m.Battle.MapID);
+		Assert.Equal("看守所", m.Game.Map);
 		NoScriptErrors();
 	}
 

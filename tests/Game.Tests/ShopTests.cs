@@ -222,4 +222,15 @@ public class ShopTests : HostTest
 		Assert.Equal("120/120", s.CardData.UI_Text[6].text);
 		NoScriptErrors();
 	}
+
+	// J2 in real time: a point just spent comes back after one interval, not two.
+	[Fact]
+	public void SpentStaminaComesBackAfterOneInterval()
+	{
+		var s = ShopScene.Open(gd => { }, w => w.Card.BackTime = 2);
+		s.Card.PhysicalValue = 119;	// spent earlier: its refill starts now
+		for (var end = DateTime.Now.AddSeconds(2.6); DateTime.Now < end; Thread.Sleep(50)) UnityHost.Frame();
+		Assert.Equal("120/120", s.CardData.UI_Text[6].text);
+		NoScriptErrors();
+	}
 }

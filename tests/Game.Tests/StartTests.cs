@@ -44,6 +44,24 @@ public class StartTests : HostTest
 		NoScriptErrors();
 	}
 
+	// J1: the account just signed up logs in in the same session (the first panel opened again, as a back button does).
+	[Fact]
+	public void AccountSignedUpLogsInAtOnce()
+	{
+		OpenFirstScene();
+		GameScenes.SignUp(game, "player01", "secret99");
+		game.ReadyLand.Open();
+		Assert.True(UnityHost.Click(game.Button_Land.button));
+		UnityHost.Frame();
+		UnityHost.Type(game.Land_Account, "player01");
+		UnityHost.Type(game.Land_Password, "secret99");
+		Assert.True(UnityHost.Click(game.Button_LandActive.button));
+		UnityHost.Seconds(2.1f);
+		Assert.Contains("登陆成功", Shown<UI_Debug>());
+		Assert.True(game.SurePlayerData.Select);
+		NoScriptErrors();
+	}
+
 	// A short account, unequal passwords and a banned or too short name keep the buttons off; nothing is saved.
 	[Fact]
 	public void BadAccountPasswordOrNameIsRefused()

@@ -89,6 +89,16 @@ public class MainCharacterControl : MonoBehaviour {
 				saveAndLoad.gameData.CharactersLevel[temp_0]=1;
 				saveAndLoad.gameData.CharactersSweep[temp_0]="未编队";
 			}
+		} else if (saveAndLoad.gameData.CharactersUnlock.Length<Data) {
+			//存档里的角色比现在少:新角色未解锁、1级、未编队
+			var saved=saveAndLoad.gameData.CharactersUnlock.Length;
+			System.Array.Resize(ref saveAndLoad.gameData.CharactersUnlock,Data);
+			System.Array.Resize(ref saveAndLoad.gameData.CharactersLevel,Data);
+			System.Array.Resize(ref saveAndLoad.gameData.CharactersSweep,Data);
+			for (var temp_0=saved; temp_0<Data; temp_0++) {
+				saveAndLoad.gameData.CharactersLevel[temp_0]=1;
+				saveAndLoad.gameData.CharactersSweep[temp_0]="未编队";
+			}
 		}         
 		Debug.Log("给角色数据设置了原始数据");
 		Load ();

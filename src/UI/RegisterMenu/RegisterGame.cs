@@ -262,6 +262,8 @@ public class RegisterGame : MonoBehaviour
                     RegisterUI.Next1();
                     SaveAccount();
                     saveAndLoad.Save();
+                    SavedAccount = saveAndLoad.gameData.Account;
+                    SavedPassword = saveAndLoad.gameData.Password;
                     Underworld.DebugText("注册成功", 2);
                 }
                 if (selectMode == "登陆")

@@ -152,12 +152,15 @@ public class UI_SweepMode : MonoBehaviour
 			if(MissionCharacterData[SelectMissionID].CharacterButton[i].Pressed)//删除出征角色
 			{
 				MissionCharacterData[SelectMissionID].CharacterButton[i].Pressed = false;
-				SweepMissions[SelectMissionID].CharacterIDs[i] = -1;
-				sweepControl.SaveData_sweepMissionSetData();
-				SweepMissions[SelectMissionID].HasNum--;
+				if(SweepMissions[SelectMissionID].CharacterIDs[i] >= 0)//槽里有角色才减少人数
+				{
+					SweepMissions[SelectMissionID].CharacterIDs[i] = -1;
+					sweepControl.SaveData_sweepMissionSetData();
+					SweepMissions[SelectMissionID].HasNum--;
+				}
 				StartSweep_Set(SweepMissions[SelectMissionID].CharacterNum,SweepMissions[SelectMissionID].HasNum);
 			}
-		}
+		}}
 		CompleteTag.SetActive(false);
 		
 		//正在进行的扫荡任务
@@ -183,7 +186,7 @@ public class UI_SweepMode : MonoBehaviour
 			}
 		}
 		
-		if(PerformMissionInfo_Obj.activeSelf)//执行中的扫荡任务的详情(倒计时)
+		if(PerformMissionInfo_Obj.activeSelf && sweepControl.SweepMissions[PerformMissionSelectID].timer)//执行中的扫荡任务的详情(倒计时)
 		{
 			PerformMissionInfo.UI_Text[4].text = Underworld.SecToTime(sweepControl.SweepMissions[PerformMissionSelectID].timer.lerpSecond);
 		}
@@ -224,7 +227,7 @@ public class UI_SweepMode : MonoBehaviour
 			}
 			saveAndLoad.gameData.Money += sweepControl.SweepMissions[PerformMissionSelectID].Money;
 			saveAndLoad.Save();
-		}}
+		}
 	}
 	
 	//创建全部的扫荡任务(根据预置生成模板)

@@ -97,12 +97,14 @@ public class SweepControl : MonoBehaviour
 			int remainingSeconds = IntervalTime - Underworld.RealTimeR(SaveData_sweepMission.refreshTime, dateTime.ToString("yyyy-MM-dd HH:mm:ss"), "秒", IntervalTime);
 			Debug.Log("更新了 <color=yellow>" + (num) + "</color>次 " + (remainingSeconds) + " 秒");
 			SaveData_sweepMission.refreshTimes = SaveData_sweepMission.refreshTimes + num;
+			SaveData_sweepMission.refreshTime = DateTime.Parse(SaveData_sweepMission.refreshTime).AddSeconds(num * IntervalTime).ToString("yyyy-MM-dd HH:mm:ss");
 			RefreshTimer = Underworld.SetSecondTimer("扫荡次数刷新时间", remainingSeconds, new UnityEngine.Events.UnityAction(AddRefreshTimes));
 		}
 	}
 	public virtual void AddRefreshTimes()
 	{
 		SaveData_sweepMission.refreshTimes = SaveData_sweepMission.refreshTimes + 1;
+		SaveData_sweepMission.refreshTime = DateTime.Parse(SaveData_sweepMission.refreshTime).AddSeconds(IntervalTime).ToString("yyyy-MM-dd HH:mm:ss");
 		RefreshTimer = Underworld.SetSecondTimer("体力恢复", IntervalTime, new UnityEngine.Events.UnityAction(AddRefreshTimes));
 	}
 	[ContextMenu("RefreshTimerSet")]

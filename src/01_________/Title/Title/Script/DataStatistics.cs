@@ -22,6 +22,8 @@ public class DataStatistics : MonoBehaviour {
 	_dataStatisticData.times = button_DataStatistics.Times;
 	button_DataStatistics.id = DataStatisticDatas.Count;
 	DataStatisticDatas.Add(_dataStatisticData);
+	if (saveAndLoad && saveAndLoad.gameData.MenuButtonNumStatistics.Length < DataStatisticDatas.Count)	//按钮比存档的统计位多:加长
+	  Array.Resize(ref saveAndLoad.gameData.MenuButtonNumStatistics, DataStatisticDatas.Count);
 	}
 
 	public virtual void Start() {

@@ -40,7 +40,7 @@ public class GameLeadSystem : MonoBehaviour {
 	  nowExperience = lerpExperience;
 	  Debug.Log("升级到" + Lv);
 	}
-	fullExperience = ((int)(16 * (Mathf.Pow(Lv, 2)) + 240  + lerpExperience));
+	fullExperience = ((int)(16 * (Mathf.Pow(Lv, 2)) + 240));
   
 	for (int i = 0; i < LvDatas.Length; i++)
 	  if (LvDatas[i].main)
@@ -49,6 +49,8 @@ public class GameLeadSystem : MonoBehaviour {
 	  Debug.Log("关闭了引导");
 	else if (Lv > 0 && Lv - 1 < LvDatas.Length && LvDatas[Lv - 1].main)
 	  LvDatas[Lv - 1].main.SetActive(true);
+	if (nowExperience >= fullExperience)	//剩下的经验还够再升一级
+	  ExperienceSet();
 	}
 
 	public virtual void Open() {

@@ -176,7 +176,7 @@ public class UI_BattleMode : MonoBehaviour
 	/// </summary>
 	public void UI_mapID()
 	{
-		pos = MapID*1f/(MapLength-3);           //设置目标位置
+		pos = MapID*1f/Mathf.Max(MapLength-3,1);           //设置目标位置
 		smooth = 1;
 	}
 	/// <summary>
@@ -210,8 +210,8 @@ public class UI_BattleMode : MonoBehaviour
 		#endregion
 		
 		#region //ScrollRect滚动条控制
-		MapID = (int)((MapLength-3)*(1-MapScrollRect.verticalNormalizedPosition)+2f/(MapLength-3));         //滚动条关系计算地图ID
-		MapID = (int)Mathf.Round ((float)MapID);                                                        //四舍五入
+		float mapPos = (MapLength-3)*(1-MapScrollRect.verticalNormalizedPosition);                     //滚动条关系计算地图位置
+		MapID = (int)Mathf.Round (mapPos);                                                              //四舍五入
 		MapID = (int)Mathf.Clamp(MapID,0,MapLength-3);                                             //MapID数值范围
 		#endregion
 		
@@ -241,7 +241,7 @@ public class UI_BattleMode : MonoBehaviour
 		#region //写入全局数据
 		if(_MapID!=MapID)
 		{
-			pos = MapID*1f/(MapLength-3);           //修改移动目标
+			pos = MapID*1f/Mathf.Max(MapLength-3,1);           //修改移动目标
 
 			_MapID = MapID;
 			
@@ -307,7 +307,7 @@ public class UI_BattleMode : MonoBehaviour
 			weaponButtons[i].Pressed = false;
 			Characters[_characterID].weaponID = weaponButtons[i].transform.parent.name;
 			Characters[_characterID].UIData.UI_Image[1].sprite = weaponIcons[i];
-			gameMainControl.MainWeaponID = Characters[0].weaponID;
+			if(gameMainControl)gameMainControl.MainWeaponID = Characters[0].weaponID;
 		}
 		#endregion
 	}

@@ -160,7 +160,7 @@ public class UI_StoryMode : MonoBehaviour {
     public virtual void SetMissionID(int id)
     {
         MissionID = id;
-        MissionScrollRect.verticalNormalizedPosition = 1 - (MissionID - 2f / (MissionLength - 2)) / (MissionLength - 2);
+        MissionScrollRect.verticalNormalizedPosition = 1 - MissionID * 1f / (MissionLength - 3);
         Debug.Log("MissionID : " + MissionID);
     }
 
@@ -188,8 +188,8 @@ public class UI_StoryMode : MonoBehaviour {
         {
             MissionScrollRect.verticalNormalizedPosition = 1 - Mathf.Lerp(pos, 1 - MissionScrollRect.verticalNormalizedPosition, minus);
         }
-        MissionID = (int)((MissionLength - 3) * (1 - MissionScrollRect.verticalNormalizedPosition) + 2f / (MissionLength - 3));
-        MissionID = (int)Mathf.Round(MissionID);
+        float missionPos = (MissionLength - 3) * (1 - MissionScrollRect.verticalNormalizedPosition);
+        MissionID = (int)Mathf.Round(missionPos);
         MissionID = Mathf.Clamp(MissionID, 0, MissionLength - 3);
 
         for (int i = 0; i < MissionLength - 2; i++)
@@ -594,6 +594,7 @@ public class UI_StoryMode : MonoBehaviour {
         UI_StartGame.gameObject.SetActive(false);
         if(ui_Card.PhysicalValue - 40 < 6) {
             Underworld.DebugText("体力值不够！", 4);
+            UI_StartGame.gameObject.SetActive(true);
             yield break;
         }
         ui_Card.MinusPhysicalValue();

@@ -63,6 +63,10 @@ public class UI_EquipmentSet : MonoBehaviour
 
 	public virtual void UI_Strengthen()
 	{
+		if(this.EquipmentDatas[this.SelectEquipmentID].equipmentLvData.lv >= 40){
+			Underworld.DebugText("级数已满,需要进阶",2);
+			return;
+		}
 		if(this.saveAndLoad.gameData.Money < this.EquipmentDatas[this.SelectEquipmentID].equipmentLvData.UpdateMoney){
 			Underworld.DebugText("金币数不够",2);
 			Underworld.DebugIfSure("金币数不够\n是否用 <color=yellow>" +

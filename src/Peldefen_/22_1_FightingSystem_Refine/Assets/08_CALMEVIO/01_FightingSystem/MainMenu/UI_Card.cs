@@ -139,7 +139,8 @@ public class UI_Card : MonoBehaviour
         {
             BackPhysicalValue = true;
             Debug.Log("体力值下降");
-            PhysicalValueTimer = Underworld.SetSecondTimer("体力恢复", BackTime * (PhysicalValueMax - PhysicalValue + 1) - lerpTime,
+            //读档时正在恢复的那一格已过lerpTime秒，这一格也要计时
+            PhysicalValueTimer = Underworld.SetSecondTimer("体力恢复", BackTime * (PhysicalValueMax - PhysicalValue + (lerpTime > 0 ? 1 : 0)) - lerpTime,
                 new UnityAction(PhysicalValueRefresh));
             PhysicalValueRefresh();
             lerpTime = 0;
