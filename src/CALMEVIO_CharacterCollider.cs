@@ -314,7 +314,7 @@ public class CALMEVIO_CharacterCollider: MonoBehaviour {//URS脚本
 			n = normal;
 			p = point; //圆心
 
-			if(_ForceTime >= decay)ForceDirection = Bounce(ForceDirection,n - p).normalized;
+			if(_ForceTime >= decay)ForceDirection = Bounce(ForceDirection,n).normalized;
 			_BounceLerp = true;
 		}
 	}

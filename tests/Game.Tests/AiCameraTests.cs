@@ -248,4 +248,27 @@ public class AiCameraTests : HostTest
 		Assert.True(Vector3.Angle(cam.forward, p - cam.position) < 30f && Vector3.Angle(cam.forward, enemy - cam.position) < 30f);
 		NoScriptErrors();
 	}
+
+	// Easy attack on a felled enemy picks its next combo among the school's ground combos (here more of them than the
+	// standing ones); when the enemy stands again mid-attack the standing combos take over.
+	[Fact]
+	public void EasyAttackTurnsToTheStandingCombosWhenTheEnemyRises()
+	{
+		UnityHost.SeedRandom(1);
+		FightScene.Register(AiCameraScene.EasyAttack);
+		FightScene.Menu(1, 2, "", "").UseNetwork = true;
+		FightScene.StartRound();
+		var easy = Object.FindObjectOfType<EasyAttack>();
+		var enemy = FightScene.Main.Enemy_01Data.characterLogic;
+		easy.attackAbnormalStatesInfo = new[] { "1", "1", "1", "1", "1" };
+		enemy.CharacterMainState = CharacterMainStates.Abnormal;
+		UnityHost.TapKey(KeyCode.RightArrow);
+		for (int i = 0; i < 20 && easy.MainState < 3; i++)
+			UnityHost.Frame();
+		Assert.True(easy.MainState >= 3);
+		enemy.CharacterMainState = CharacterMainStates.Normal;
+		UnityHost.Frame();
+		Assert.Equal(CharacterStates.Attack, FightScene.Main.Player_01Data.characterLogic.CharacterState);
+		NoScriptErrors();
+	}
 }

@@ -242,4 +242,40 @@ public class CombatTests : HostTest
 		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(ParticleControl)).Cast<ParticleControl>(), e => e.Open);
 		NoScriptErrors();
 	}
+
+	// A grab begun in the air (P in a punch's combo window, lifted as the up-wall attack lifts) counts, once over, as an
+	// interaction and a sky interaction.
+	[Fact]
+	public void GrabFromTheAirCountsASkyInteraction()
+	{
+		var player = CombatScene.Round().Player_01Data;
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Frame(2);
+		player.characterLogic.CharacterCollider.AddUpForceWold(0, 2.2f, 0.25f);
+		UnityHost.Seconds(0.5f);
+		UnityHost.TapKey(KeyCode.P);
+		UnityHost.Seconds(2f);
+		Assert.Equal(CharacterStates.Idle, player.characterLogic.CharacterState);
+		Assert.Equal(1, Data(player).Achievement.InteractTimes);
+		Assert.Equal(1, Data(player).Achievement.SkyInteractTimes);
+		NoScriptErrors();
+	}
+
+	// Knocked back while still touching the attacker, the enemy bounces straight back along the line between them, also
+	// away from the arena's middle (here 3 m to the side).
+	[Fact]
+	public void KnockBackBouncesStraightOffTheAttacker()
+	{
+		var enemy = CombatScene.Round(() =>
+		{
+			foreach (var name in new[] { "Player_01", "Enemy_01" })
+				GameObject.Find("CharactersFirstPosition/" + name).transform.position += new Vector3(3, 0, 0);
+		}).Enemy_01Data.Character;
+		float z = enemy.position.z;
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Seconds(1f);
+		Assert.Equal(3, enemy.position.x, 3);
+		Assert.True(enemy.position.z - z > 0.1f);
+		NoScriptErrors();
+	}
 }

@@ -178,4 +178,95 @@ public class FightTests : HostTest
 		Assert.True(main.Enemy_01Data.weapon.HasWeapon);
 		NoScriptErrors();
 	}
+
+	// The designer's SetAnimName names the attack and interaction lists as GetAnimList / GetWeaponAnimList look for them:
+	// behaviours added afresh (Reset, GetAnimList) find the plain, weapon and interaction lists.
+	[Fact]
+	public void SetAnimNameKeepsTheListsFound()
+	{
+		FightScene.Register();
+		var fighter = (Transform)Resources.Load("Characters/1_李龙", typeof(Transform));
+		var attack = fighter.GetComponentInChildren<_Attack>();
+		var interact = fighter.GetComponentInChildren<_Interact>();
+		UnityHost.CallEditorMethod(attack, "SetAnimName");
+		UnityHost.CallEditorMethod(interact, "SetAnimName");
+		var freshAttack = attack.gameObject.AddComponent<_Attack>();
+		var freshInteract = interact.gameObject.AddComponent<_Interact>();
+		UnityHost.CallEditorMethod(freshAttack, "Reset");
+		UnityHost.CallEditorMethod(freshInteract, "GetAnimList");
+		Assert.Same(attack.NormalAttack.AnimList, freshAttack.NormalAttack.AnimList);
+		Assert.Same(attack.Weapon_Long_NormalAttack.AnimList, freshAttack.Weapon_Long_NormalAttack.AnimList);
+		Assert.Same(attack.Weapon_Short_AddAttack.AnimList, freshAttack.Weapon_Short_AddAttack.AnimList);
+		Assert.Same(interact.ReadyAnim, freshInteract.ReadyAnim);
+		Assert.Same(interact.WeaponsAnims, freshInteract.WeaponsAnims);
+	}
+
+	// A fighter whose designer left the up-wall attack list empty still punches.
+	[Fact]
+	public void PunchWithoutAnUpWallList()
+	{
+		FightScene.Register();
+		((Transform)Resources.Load("Characters/1_李龙", typeof(Transform))).GetComponentInChildren<_Attack>().UpWallAttack.AnimList = null;
+		FightScene.Menu(0, 2, "", "").UseNetwork = true;
+		FightScene.StartRound();
+		UnityHost.TapKey(KeyCode.RightArrow);
+		UnityHost.Frame(2);
+		Assert.Equal(3000, Playing(FightScene.Main.Player_01Data));
+		NoScriptErrors();
+	}
+
+	// E with no one else in the scene to lock on: the lock holds and nothing breaks.
+	[Fact]
+	public void LockWithNoOneElseInTheScene()
+	{
+		FightScene.Register();
+		UnityHost.RegisterScene("Dojo", () =>
+		{
+			new GameObject("WeaponEasyCollider").AddComponent<WeaponEasyCollider>();
+			var fighter = (Transform)Object.Instantiate((Transform)Resources.Load("Characters/1_李龙", typeof(Transform)));
+			new GameObject("PC Control").AddComponent<PCControl>().controller = fighter.GetComponent<Controller>();
+		});
+		Application.LoadLevel("Dojo");
+		UnityHost.TapKey(KeyCode.E);
+		UnityHost.Frame(3);
+		Assert.True(Object.FindObjectOfType<Controller>().Button.Lock);
+		NoScriptErrors();
+	}
+
+	// 1Vs3 with Enemy_02 dead: the player's target is the nearest live enemy, not Enemy_03 listed after the dead one; lifted
+	// off the ground (as the up-wall attack lifts) the ground target (TargetSort) is chosen the same way.
+	[Fact]
+	public void NearestLiveEnemyIsTargetedPastADeadOne()
+	{
+		FightScene.Register();
+		var game = FightScene.Menu(0, 2, "", "");
+		game.UseNetwork = true;
+		game.CharactersVSMode = "1Vs3";
+		FightScene.StartRound();
+		var main = FightScene.Main;
+		var target = main.Player_01Data.target;
+		main.Enemy_02Data.characterData.Healthy = 0;
+		UnityHost.Frame();
+		Assert.Equal("Enemy_01", target.Target.character.name);
+		main.Player_01Data.characterLogic.CharacterCollider.AddUpForceWold(0, 2.2f, 0.25f);
+		UnityHost.Frame(5);
+		Assert.Equal("Enemy_01", target.TargetSort.character.name);
+		NoScriptErrors();
+	}
+
+	// J36: a clip that turns the root (R_Rot), playing alone, turns the body bone (Bip001) by its rotation curves.
+	[Fact]
+	public void RootTurningClipTurnsTheBody()
+	{
+		FightScene.Register();
+		var idle = FightScene.Anim((Transform)Resources.Load("Characters/1_李龙", typeof(Transform)), 0).Anim;
+		idle.R_Rot = true;
+		idle.AnimCurveDate.RotY = new AnimationCurve(new Keyframe(0, 0.7071f), new Keyframe(1, 0.7071f));
+		idle.AnimCurveDate.RotW = new AnimationCurve(new Keyframe(0, 0.7071f), new Keyframe(1, 0.7071f));
+		FightScene.Menu(0, 2, "", "").UseNetwork = true;
+		FightScene.StartRound();
+		var player = FightScene.Main.Player_01Data.Character;
+		Assert.True(Quaternion.Angle(player.rotation * Quaternion.Euler(0, 90, 0), player.Find("Bip001").rotation) < 1f);
+		NoScriptErrors();
+	}
 }

@@ -31,6 +31,8 @@ public partial class EasyAttack : MonoBehaviour
 			pcControl.AutoAttack = Open_Toggle.isOn;
 		if (touchControl)
 			touchControl.AutoAttack = Open_Toggle.isOn;
+		if (handleControl)
+			handleControl.AutoAttack = Open_Toggle.isOn;
 	}
 
 	public virtual void EasyAttackSet ()
@@ -96,6 +98,10 @@ public partial class EasyAttack : MonoBehaviour
 				MainState = 0;
 				id = 0;
 			}
+		}
+		if (MainState >= attackInfo.Length) {
+			MainState = 0;
+			id = 0;
 		}
 		
 		if (target.Target.ai && target.Target.ai.characterLogic.CharacterMainState == CharacterMainStates.Normal)

@@ -78,18 +78,18 @@ public class _Attack:MonoBehaviour
 			UpWallAttack.AnimList.gameObject.name = "UpWall_Attack_List";
 
 		if(Weapon_Long_NormalAttack.AnimList)
-			Weapon_Long_NormalAttack.AnimList.gameObject.name = "Weapon_Long_NormalAttack_List";
+			Weapon_Long_NormalAttack.AnimList.gameObject.name = "Weapon_Long_NormalAttack";
 		if(Weapon_Middle_NormalAttack.AnimList)
-			Weapon_Middle_NormalAttack.AnimList.gameObject.name = "Weapon_Middle_NormalAttack_List";
+			Weapon_Middle_NormalAttack.AnimList.gameObject.name = "Weapon_Middle_NormalAttack";
 		if(Weapon_Short_NormalAttack.AnimList)
-			Weapon_Short_NormalAttack.AnimList.gameObject.name = "Weapon_Short_NormalAttack_List";
+			Weapon_Short_NormalAttack.AnimList.gameObject.name = "Weapon_Short_NormalAttack";
 
 		if(Weapon_Long_AddAttack.AnimList)
-			Weapon_Long_AddAttack.AnimList.gameObject.name = "Weapon_Long_AddAttack_List";
+			Weapon_Long_AddAttack.AnimList.gameObject.name = "Weapon_Long_AddAttack";
 		if(Weapon_Middle_AddAttack.AnimList)
-			Weapon_Middle_AddAttack.AnimList.gameObject.name = "Weapon_Middle_AddAttack_List";
+			Weapon_Middle_AddAttack.AnimList.gameObject.name = "Weapon_Middle_AddAttack";
 		if(Weapon_Short_AddAttack.AnimList)
-			Weapon_Short_AddAttack.AnimList.gameObject.name = "Weapon_Short_AddAttack_List";
+			Weapon_Short_AddAttack.AnimList.gameObject.name = "Weapon_Short_AddAttack";
   }
   #endregion
 
@@ -532,7 +532,7 @@ public class _Attack:MonoBehaviour
    {
     AttackChange=false;
     if(UpWallAttackContinue)
-     if(UpWallAttack.AnimList.PlayingAnim)
+     if(UpWallAttack.AnimList && UpWallAttack.AnimList.PlayingAnim)
       if(UpWallAttack.AnimList.PlayingAnim.Anim.playState[1].state==1)
       {
        if(ContinueButton)

@@ -45,15 +45,15 @@ public class _Interact : MonoBehaviour
     public virtual void SetAnimName()
     {
         if ((bool)ReadyAnim)
-            ReadyAnim.gameObject.name = "Interact_Ready_List";
+            ReadyAnim.gameObject.name = "Ready";
         if ((bool)InitiativeAnims)
-            InitiativeAnims.gameObject.name = "Interact_Initiative_List";
+            InitiativeAnims.gameObject.name = "Initiative";
         if ((bool)PassiveAnims)
-            PassiveAnims.gameObject.name = "Interact_Passive_List";
+            PassiveAnims.gameObject.name = "Passive";
         if ((bool)BreakOffAnims)
-            BreakOffAnims.gameObject.name = "Interact_BreakOff_List";
+            BreakOffAnims.gameObject.name = "BreakOff";
         if ((bool)WeaponsAnims)
-            WeaponsAnims.gameObject.name = "Interact_Weapon_List";
+            WeaponsAnims.gameObject.name = "Weapon";
     }
 
     public virtual void Reset()
@@ -401,6 +401,7 @@ public class _Interact : MonoBehaviour
             if ((bool)target.bip && TestingBound.bounds.Contains(target.bip.position))
                 InteractStart(otherInteract);
         }
+        var flyReady = FlyReady;
         if ((bool)ReadyAnim.PlayingAnim && CharacterCollider.layer == 0 && ReadyAnim.PlayingAnim.Anim.playing == 2)
         {
             flag = true;
@@ -421,7 +422,7 @@ public class _Interact : MonoBehaviour
         if (flag)
         {
             characterData.Achievement.InteractTimes++;
-            if (FlyReady)
+            if (flyReady)
                 characterData.Achievement.SkyInteractTimes++;
         }
         return flag;
@@ -493,9 +494,9 @@ public class _Interact : MonoBehaviour
             if (InteractState == InteractStates.BreakOff)
             {
                 PlayID = 5300;
-                if (BreakOffAnims.PlayingAnim.Anim.playing == 1)
+                if ((bool)BreakOffAnims.PlayingAnim && BreakOffAnims.PlayingAnim.Anim.playing == 1)
                     CharacterCollider.layer = 0;
-                if (BreakOffAnims.PlayingAnim.Anim.playing == 2)
+                if ((bool)BreakOffAnims.PlayingAnim && BreakOffAnims.PlayingAnim.Anim.playing == 2)
                     flag = true;
             }
         }

@@ -65,7 +65,7 @@ public class _Target : MonoBehaviour
 	
 	public virtual void TargetUpdate(bool button)
 	{
-		if(button && Targets[targetID].Self.Data && Targets[targetID].Self.Data.Healthy<=0)button=false;
+		if(button && targetID<Targets.Length && Targets[targetID].Self.Data && Targets[targetID].Self.Data.Healthy<=0)button=false;
 		if(!button){if(Targets.Length>1)ClosestEnemy();else if(Targets.Length>0)Target=Targets[0].Self;}
 		if (Self.character.position.y <= Self.logic.GroundHeight) return; 	  
 		ClosestEnemySort();
@@ -82,7 +82,7 @@ public class _Target : MonoBehaviour
 			Vector3 temp=Targets[i].Self.character.position-Self.character.position;
 			float dist=temp.magnitude;
 
-			if(Targets[i].Self.Data && Targets[i].Self.Data.Healthy<=0)closestDist=float.PositiveInfinity;
+			if(Targets[i].Self.Data && Targets[i].Self.Data.Healthy<=0)continue;
 				
 			if (Targets[i].Self.Data && Targets[i].Self.Data.Healthy>0 && dist < closestDist) 
 			{Target= Targets[i].Self;closestDist = dist;targetID=i;}						
@@ -116,7 +116,7 @@ public class _Target : MonoBehaviour
 		{
 			Vector3 temp=Targets[i].Self.character.position-Self.character.position;
 			float dist=temp.magnitude;
-			if(Targets[i].Self.Data.Healthy<=0 || Targets [i].Self.character.position.y > Targets [i].Self.logic.GroundHeight+1)closestDist=float.PositiveInfinity;
+			if(Targets[i].Self.Data.Healthy<=0 || Targets [i].Self.character.position.y > Targets [i].Self.logic.GroundHeight+1)continue;
 				
 			if (Targets[i].Self.Data && Targets[i].Self.Data.Healthy>0)
 				if(Targets[i].Self.character.position.y <= Targets [i].Self.logic.GroundHeight+1 && dist < closestDist)

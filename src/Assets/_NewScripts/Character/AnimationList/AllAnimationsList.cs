@@ -110,7 +110,7 @@ public class AllAnimationsList : MonoBehaviour {
 		int playID;
 		if (_PlayingID >= 1000)
 			playID = _PlayingID - PlayingIDToInt(_PlayingID, 1000) * 1000 - PlayingIDToInt(_PlayingID, 100) * 100;
-		else playID = _PlayingID;
+		else playID = _PlayingID - PlayingIDToInt(_PlayingID, 100) * 100;
 		return playID;
 	}
 	

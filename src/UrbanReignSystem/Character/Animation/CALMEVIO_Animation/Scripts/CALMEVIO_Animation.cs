@@ -316,7 +316,7 @@ public class CALMEVIO_Animation : MonoBehaviour
         if (PlayingAnim != null && OveringAnim == null)
         {
             Blending = false;
-            if (PlayingAnim.Anim.R_Rot) BlendState = BlendStates.CanTRot; else BlendState = BlendStates.CanRot;
+            if (PlayingAnim.Anim.R_Rot) BlendState = BlendStates.CanRot; else BlendState = BlendStates.CanTRot;
 
         }
 
