@@ -533,7 +533,7 @@ public class CharacterLogic : MonoBehaviour
 	public virtual void MoveLateUpdate ()
 	{
 		if (Move)
-			Move.MoveLateUpdate (Target.Target.character ? Target.Target.character.position : transform.position + transform.forward, Target.TargetSort.character ? Target.TargetSort.character.position : transform.position + transform.forward);
+			Move.MoveLateUpdate (Target && Target.Target.character ? Target.Target.character.position : transform.position + transform.forward, Target && Target.TargetSort.character ? Target.TargetSort.character.position : transform.position + transform.forward);
 	}
 
 	/// <summary>
@@ -558,12 +558,12 @@ public class CharacterLogic : MonoBehaviour
 			switch (Move.Do) {
 			case MainMoveStates.Run:
 				CharacterMoveState = Button.Lock ? CharacterMoveStates.LockRun : CharacterMoveStates.Run;
-				if (!Move.MoveStay (Button.Move, true, true, Button.Lock, Target.Target.character ? Target.Target.character.position : transform.position + transform.forward) || Button.Move == Vector2.zero)
+				if (!Move.MoveStay (Button.Move, true, true, Button.Lock, Target && Target.Target.character ? Target.Target.character.position : transform.position + transform.forward) || Button.Move == Vector2.zero)
 					MoveOver ();
 				break;
 			case MainMoveStates.Sprint:
 				CharacterMoveState = Button.Lock ? CharacterMoveStates.LockRun : CharacterMoveStates.Sprint;
-				if (!Move.SprintStay (Button.Move, Button.Sprint, true, true, Button.Lock, Target.Target.character ? Target.Target.character.position : transform.position + transform.forward) || !Button.Sprint)
+				if (!Move.SprintStay (Button.Move, Button.Sprint, true, true, Button.Lock, Target && Target.Target.character ? Target.Target.character.position : transform.position + transform.forward) || !Button.Sprint)
 					MoveOver ();
 				break;
 			case MainMoveStates.UpWall:

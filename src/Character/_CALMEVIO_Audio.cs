@@ -107,6 +107,8 @@ public class CALMEVIO_Audio : MonoBehaviour {
 	}
 
 	public virtual void AudioPlay() {
+		if (!audioSource)
+			return;
 		audioSource.volume = audioVolume;
 		audioSource.Stop();
 		audioSource.PlayOneShot(audioClip);

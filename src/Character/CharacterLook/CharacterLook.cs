@@ -39,7 +39,7 @@ public class CharacterLook : MonoBehaviour {
 	private Vector3 up;
 
 	public virtual void LateUpdate() {
-		if (!target || !Open) {
+		if (!target || !Open || !Head) {
 			return;
 		}
 		forward = Pelvis.up;

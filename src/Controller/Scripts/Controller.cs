@@ -17,6 +17,7 @@ public class Controller : MonoBehaviour {
 		Button.Attack_Sprint = false;
 		Button.Attack_UpWall = false;
 		Button.Special = false;
+		Button.SpecialAdd = false;
 		Button.Defense = false;
 		Button.Interact = false;
 	}

@@ -94,7 +94,7 @@ public class AnimationList : MonoBehaviour
 		
 		for (var i = 0; i < objects.Length; i++) 
 		{
-			objects3[i] = objects2[i] as GameObject;
+			objects3[i] = (objects[i] as PublicAnimationList).gameObject;
 			if(objects3[i].name == gameObject.name){
 				this.publicAnimationList = objects[i] as PublicAnimationList;
 			}

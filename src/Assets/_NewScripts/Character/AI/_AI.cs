@@ -152,7 +152,7 @@ public class _AI : MonoBehaviour {
 			Abnormal_Logic();
 		
 		if (NowBehaviour != "普通攻击") Near_Normal_Probability = Probability(Near_Normal_Probability, UnityEngine.Random.Range(1.5f, 3.0f));
-		Near_Abnormal_Probability = Probability(Near_Abnormal_Probability, UnityEngine.Random.Range(1, 2));
+		Near_Abnormal_Probability = Probability(Near_Abnormal_Probability, UnityEngine.Random.Range(1.0f, 2.0f));
 		if (NowBehaviour != "普通攻击") Middle_Normal_Probability = Probability(Middle_Normal_Probability, UnityEngine.Random.Range(1.5f, 3.0f));
 	}
 	

@@ -57,7 +57,7 @@ public class _Beaten : MonoBehaviour
     #region Main
     public virtual void OnTriggerEnter(Collider Obj)
     {
-        if (Enabled && Obj.tag == OtherSideTag && Obj.name != "Beatened" && Obj.name != "MessageSend" && Obj.name != "Weapon")
+        if (Enabled && Obj.tag == OtherSideTag && Obj.name != "Beatened" && Obj.name != "MessageSend" && Obj.name != "Weapon" && Obj.name != "Miss")
         {
             Beatened(int.Parse(Obj.gameObject.name), Obj.transform.position, Obj.transform.root, Obj.transform.parent.name);
             if (!IfDefense) Obj.name = "Beatened";
