@@ -243,9 +243,8 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J41: the start button spins the three reels; they stop in turn; three equal icons win the prize, others lose.
-	[Fact]
-	public void SlotMachineSpinsStopsInTurnAndShowsTheResult()
+	// The slot machine's canvas as a designer lays it out; set fills the inspector before it starts.
+	static PullThePA SlotMachine(System.Action<PullThePA> set = null)
 	{
 		PullThePA pa = null;
 		UnityHost.Build(() =>
@@ -255,7 +254,16 @@ public class DesignerToolTests : HostTest
 			pa.Bejin = Make<Button>("Start", pa.transform);
 			pa.result_Text = Make<Text>("Result", pa.transform);
 			pa.result_Icon = Make<Image>("Prize", pa.transform);
+			set?.Invoke(pa);
 		});
+		return pa;
+	}
+
+	// J41: the start button spins the three reels; they stop in turn; three equal icons win the prize, others lose.
+	[Fact]
+	public void SlotMachineSpinsStopsInTurnAndShowsTheResult()
+	{
+		var pa = SlotMachine();
 		UnityHost.Frame();
 		Assert.Equal("2_金币", pa.windows[1].sprite.name);
 
@@ -281,16 +289,7 @@ public class DesignerToolTests : HostTest
 	[Fact]
 	public void SlotMachineStopsOnTheInspectorsResultIds()
 	{
-		PullThePA pa = null;
-		UnityHost.Build(() =>
-		{
-			pa = Make<PullThePA>("PullThePA", Make("Canvas").transform);
-			for (int i = 0; i < 3; i++) pa.windows[i] = Make<Image>("Window" + i, pa.transform);
-			pa.Bejin = Make<Button>("Start", pa.transform);
-			pa.result_Text = Make<Text>("Result", pa.transform);
-			pa.result_Icon = Make<Image>("Prize", pa.transform);
-			pa.SetIDs = new[] { 2, 2, 1 };
-		});
+		var pa = SlotMachine(p => p.SetIDs = new[] { 2, 2, 1 });
 		UnityHost.Frame();
 		Assert.True(UnityHost.Click(pa.Bejin));
 		UnityHost.Seconds(6.5f);

@@ -185,30 +185,6 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J18: a click on a slot still empty takes no one off: filled afterwards, the mission can start.
-	[Fact]
-	public void EmptySlotClickedFirstStillLetsTheMissionStart()
-	{
-		S.Base();
-		var s = S.Sweep();
-		UnityHost.Frame();
-		var mission = s.SweepMissions.First(m => m.data.gameObject.activeSelf);
-		Assert.True(UnityHost.Click(mission.data.GetComponent<Button>()));
-		UnityHost.Frame();
-		var slots = GameObject.Find(mission.name + "_角色槽").transform;
-		Assert.True(UnityHost.Click(slots.GetChild(0).GetComponent<Button>()));
-		UnityHost.Frame();
-		var fighters = Object.FindObjectOfType<MainCharacterControl>().CharactersSet;
-		for (int i = 0; i < mission.CharacterNum; i++)
-		{
-			UnityHost.Drag(GameObject.Find(fighters[i].Name), slots.GetChild(i).gameObject);
-			UnityHost.Frame();
-		}
-		Assert.Equal(mission.CharacterNum, mission.HasNum);
-		Assert.True(s.Button_StartSweep.interactable);
-		NoScriptErrors();
-	}
-
 	// J18: free refreshes earned while the game was closed (2.5 intervals of 3 hours) are added once, however often
 	// it starts again.
 	[Fact]
@@ -283,7 +259,8 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J18: taking a fighter off a slot (a click on the slot) leaves the mission short and stops the start.
+	// J18: taking a fighter off a slot (a click on the slot) leaves the mission short and stops the start; a click on a
+	// slot still empty takes no one off.
 	[Fact]
 	public void SweepCantStartOnceAFighterIsTakenOffASlot()
 	{
@@ -294,6 +271,8 @@ public class MenuExtrasTests : HostTest
 		Assert.True(UnityHost.Click(mission.data.GetComponent<Button>()));
 		UnityHost.Frame();
 		var slots = GameObject.Find(mission.name + "_角色槽").transform;
+		Assert.True(UnityHost.Click(slots.GetChild(0).GetComponent<Button>()));
+		UnityHost.Frame();
 		var fighters = Object.FindObjectOfType<MainCharacterControl>().CharactersSet;
 		for (int i = 0; i < mission.CharacterNum; i++)
 		{
