@@ -1,16 +1,9 @@
-#pragma warning disable 109, 1591
-
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Boo.Lang.Runtime;
-using Random = UnityEngine.Random;
-using boolean = System.Boolean;
-using single = System.Single;
-using SString = System.String;
 
 [System.Serializable]
 public class UI_Setting : MonoBehaviour
@@ -24,7 +17,7 @@ public class UI_Setting : MonoBehaviour
 
     [Header("操作说明")]
     public Text HelpInfo_Text;
-    public SString[] HelpInfos;
+    public string[] HelpInfos;
 
 
     [Header("玩家论坛")]
@@ -46,55 +39,41 @@ public class UI_Setting : MonoBehaviour
 
     [Header("游戏说明")]
     public Text GameInfo;
-    public SString VersionNumber = "1.0.0";
+    public string VersionNumber = "1.0.0";
 
     public virtual void Start()
     {
-        saveAndLoad = ((SaveAndLoad)(UnityEngine.Object.FindObjectOfType(typeof(SaveAndLoad))));
-        object _temp_0 = null;
-        if (true)
-        {
-            _temp_0 = UnityEngine.Object.FindObjectsOfType(typeof(AudioSource));
-        }
+        saveAndLoad = (SaveAndLoad)FindObjectOfType(typeof(SaveAndLoad));
+        UnityEngine.Object[] foundAudioSources = FindObjectsOfType(typeof(AudioSource));
 
-        audioSources = ((AudioSource[])(new AudioSource[((System.Array)(_temp_0)).Length]));
+        audioSources = new AudioSource[foundAudioSources.Length];
         for (int i = 0; i < audioSources.Length; i++)
         {
-            audioSources[i] = ((AudioSource)(((System.Array)(_temp_0)).GetValue(i) as AudioSource));
+            audioSources[i] = foundAudioSources[i] as AudioSource;
         }
 
 
 
-        if (true)
+        musicButton.isOn = saveAndLoad.gameData.Music;
+        for (int i = 0; i < audioSources.Length; i++)
         {
-            musicButton.isOn = saveAndLoad.gameData.Music;
-            for (int i = 0; i < audioSources.Length; i++)
-            {
-                audioSources[i].mute = !(musicButton.isOn);
-            }
+            audioSources[i].mute = !musicButton.isOn;
         }
 
-        object _temp_1 = null;
-        if (true)
-        {
-            _temp_1 = UnityEngine.Object.FindObjectsOfType(typeof(CALMEVIO_Audio));
-        }
+        UnityEngine.Object[] foundAudios = FindObjectsOfType(typeof(CALMEVIO_Audio));
 
-        calmevio_Audios = ((CALMEVIO_Audio[])(new CALMEVIO_Audio[((System.Array)(_temp_1)).Length]));
+        calmevio_Audios = new CALMEVIO_Audio[foundAudios.Length];
         for (int i = 0; i < calmevio_Audios.Length; i++)
         {
-            calmevio_Audios[i] = ((CALMEVIO_Audio)(((System.Array)(_temp_1)).GetValue(i) as CALMEVIO_Audio));
+            calmevio_Audios[i] = foundAudios[i] as CALMEVIO_Audio;
         }
 
 
 
-        if (true)
+        audioButton.isOn = saveAndLoad.gameData.Audio;
+        for (int i = 0; i < calmevio_Audios.Length; i++)
         {
-            audioButton.isOn = saveAndLoad.gameData.Audio;
-            for (int i = 0; i < calmevio_Audios.Length; i++)
-            {
-                calmevio_Audios[i].audioVolume = ((single)(audioButton.isOn ? 1 : 0));
-            }
+            calmevio_Audios[i].audioVolume = audioButton.isOn ? 1 : 0;
         }
 
 
@@ -118,7 +97,7 @@ public class UI_Setting : MonoBehaviour
     {
         for (int i = 0; i < audioSources.Length; i++)
         {
-            audioSources[i].mute = !(musicButton.isOn);
+            audioSources[i].mute = !musicButton.isOn;
         }
 
         saveAndLoad.gameData.Music = musicButton.isOn;
@@ -129,7 +108,7 @@ public class UI_Setting : MonoBehaviour
     {
         for (int i = 0; i < calmevio_Audios.Length; i++)
         {
-            calmevio_Audios[i].audioVolume = ((single)(audioButton.isOn ? 1 : 0));
+            calmevio_Audios[i].audioVolume = audioButton.isOn ? 1 : 0;
         }
 
         saveAndLoad.gameData.Audio = audioButton.isOn;
@@ -139,78 +118,77 @@ public class UI_Setting : MonoBehaviour
 
     public virtual void ControlInfo_Start()
     {
-        HelpInfos = new SString[5];
-        TextAsset text_HelpInfos = null;
-        text_HelpInfos = ((TextAsset)(((TextAsset)(UnityEngine.Resources.Load("Help_MainMenu", typeof(TextAsset))))));
+        HelpInfos = new string[5];
+        TextAsset text_HelpInfos = (TextAsset)Resources.Load("Help_MainMenu", typeof(TextAsset));
         HelpInfos[0] = text_HelpInfos.text;
-        text_HelpInfos = ((TextAsset)(((TextAsset)(UnityEngine.Resources.Load("Help_Fight", typeof(TextAsset))))));
+        text_HelpInfos = (TextAsset)Resources.Load("Help_Fight", typeof(TextAsset));
         HelpInfos[1] = text_HelpInfos.text;
-        text_HelpInfos = ((TextAsset)(((TextAsset)(UnityEngine.Resources.Load("Help_Character", typeof(TextAsset))))));
+        text_HelpInfos = (TextAsset)Resources.Load("Help_Character", typeof(TextAsset));
         HelpInfos[2] = text_HelpInfos.text;
-        text_HelpInfos = ((TextAsset)(((TextAsset)(UnityEngine.Resources.Load("Help_Prop", typeof(TextAsset))))));
+        text_HelpInfos = (TextAsset)Resources.Load("Help_Prop", typeof(TextAsset));
         HelpInfos[3] = text_HelpInfos.text;
-        text_HelpInfos = ((TextAsset)(((TextAsset)(UnityEngine.Resources.Load("Help_Sweep", typeof(TextAsset))))));
+        text_HelpInfos = (TextAsset)Resources.Load("Help_Sweep", typeof(TextAsset));
         HelpInfos[4] = text_HelpInfos.text;
     }
 
     public virtual void ControlInfo_Set(int id)
     {
-        HelpInfo_Text.text = ((SString)(HelpInfos[id]));
+        HelpInfo_Text.text = HelpInfos[id];
     }
 
     public virtual void PlayerForum_Start()
     {
-        TextAsset text_PlayerForum = ((TextAsset)(((TextAsset)(UnityEngine.Resources.Load("PlayerForum", typeof(TextAsset))))));
-        PlayerForum_Text.text = ((SString)(text_PlayerForum.text));
+        TextAsset text_PlayerForum = (TextAsset)Resources.Load("PlayerForum", typeof(TextAsset));
+        PlayerForum_Text.text = text_PlayerForum.text;
     }
 
     public virtual void PlayerForum_Input()
     {
-        UnityEngine.Application.OpenURL("http://203.0.113.27/discuz/forum.php/");
+        Application.OpenURL("http://203.0.113.27/discuz/forum.php/");
     }
 
     public virtual void Developers_Start()
     {
-        TextAsset text_Developers = ((TextAsset)(((TextAsset)(UnityEngine.Resources.Load("Developers", typeof(TextAsset))))));
-        Developers_Text.text = ((SString)(text_Developers.text));
+        TextAsset text_Developers = (TextAsset)Resources.Load("Developers", typeof(TextAsset));
+        Developers_Text.text = text_Developers.text;
     }
 
     public virtual IEnumerator dataStatistics_Start()
     {
-        dataStatistics = ((DataStatistics)(UnityEngine.Object.FindObjectOfType(typeof(DataStatistics))));
-        gameMainControl = ((GameMainControl)(UnityEngine.Object.FindObjectOfType(typeof(GameMainControl))));
+        dataStatistics = (DataStatistics)FindObjectOfType(typeof(DataStatistics));
+        gameMainControl = (GameMainControl)FindObjectOfType(typeof(GameMainControl));
         yield return null;
         for (int i = 0; i < gameMainControl.StoryMissions.Length; i++)
         {
             for (int j = 0; j < gameMainControl.StoryMissions[i]._missions.Length; j++)
             {
-                GameObject statisticsData = ((GameObject)(UnityEngine.Object.Instantiate(dataStatistics_Obj)));
-                (statisticsData.transform).SetParent((dataStatistics_Obj.transform.parent));
+                GameObject statisticsData = (GameObject)Instantiate(dataStatistics_Obj);
+                statisticsData.transform.SetParent(dataStatistics_Obj.transform.parent);
                 Underworld.TransformReset(statisticsData.transform);
-                statisticsData.name = ((SString)(gameMainControl.StoryMissions[i]._missions[j].missionName));
-                UI_Data data = ((UI_Data)(statisticsData.GetComponent(typeof(UI_Data))));
-                data.UI_Text[0].text = ((SString)(SString.Concat("<b>", ((System.Object)((i + 1))), "章 ") + ((System.Object)((j + 1))).ToString() + SString.Concat("关</b> ") + (gameMainControl.StoryMissions[i]._missions[j].missionName)));
-                SString score = ((SString)(gameMainControl.SaveData_storyMode[i].SaveData_StoryModeDatas[j].MissionScore.score));
-                int skillPoint = ((int)(gameMainControl.SaveData_storyMode[i].SaveData_StoryModeDatas[j].MissionScore.skillPoint));
-                data.UI_Text[1].text = ((SString)(SString.Concat("评分: <color=yellow>", (string.IsNullOrEmpty(score) ? "--" : score), "</color> 已获得技能点: <color=green>", ((System.Object)(skillPoint)).ToString() + SString.Concat("</color> 挑战次数: <color=blue>") + ((System.Object)((dataStatistics.ChapterNums[i].missionNum[j]))).ToString() + SString.Concat("</color>"))));
+                statisticsData.name = gameMainControl.StoryMissions[i]._missions[j].missionName;
+                UI_Data data = (UI_Data)statisticsData.GetComponent(typeof(UI_Data));
+                data.UI_Text[0].text = "<b>" + (i + 1) + "章 " + (j + 1) + "关</b> " + gameMainControl.StoryMissions[i]._missions[j].missionName;
+                string score = gameMainControl.SaveData_storyMode[i].SaveData_StoryModeDatas[j].MissionScore.score;
+                int skillPoint = gameMainControl.SaveData_storyMode[i].SaveData_StoryModeDatas[j].MissionScore.skillPoint;
+                data.UI_Text[1].text = "评分: <color=yellow>" + (string.IsNullOrEmpty(score) ? "--" : score) + "</color> 已获得技能点: <color=green>" + skillPoint + "</color> 挑战次数: <color=blue>" + dataStatistics.ChapterNums[i].missionNum[j] + "</color>";
             }
         }
 
-        UnityEngine.Object.Destroy(dataStatistics_Obj);
+        Destroy(dataStatistics_Obj);
 
         buttonStatisticsDatas = new UI_Data[dataStatistics.DataStatisticDatas.Count];
         for (int i = 0; i < dataStatistics.DataStatisticDatas.Count; i++)
         {
-            GameObject statistics_UI = ((GameObject)(UnityEngine.Object.Instantiate(buttonStatistics_Obj)));
-            (statistics_UI.transform).SetParent((buttonStatistics_Obj.transform.parent));
+            GameObject statistics_UI = (GameObject)Instantiate(buttonStatistics_Obj);
+            statistics_UI.transform.SetParent(buttonStatistics_Obj.transform.parent);
             Underworld.TransformReset(statistics_UI.transform);
-            statistics_UI.name = ((SString)(dataStatistics.DataStatisticDatas[i].name));
-            buttonStatisticsDatas[i] = ((UI_Data)(statistics_UI.GetComponent(typeof(UI_Data))));
-            buttonStatisticsDatas[i].UI_Text[0].text = ((SString)(Underworld.GetTextInfos(dataStatistics.DataStatisticDatas[i].name, "_", string.Empty, 0)));
-            buttonStatisticsDatas[i].UI_Text[1].text = ((SString)(SString.Concat("", ((System.Object)(dataStatistics.DataStatisticDatas[i].times)), "次")));
+            statistics_UI.name = dataStatistics.DataStatisticDatas[i].name;
+            buttonStatisticsDatas[i] = (UI_Data)statistics_UI.GetComponent(typeof(UI_Data));
+            buttonStatisticsDatas[i].UI_Text[0].text = Underworld.GetTextInfos(dataStatistics.DataStatisticDatas[i].name, "_", string.Empty, 0);
+            buttonStatisticsDatas[i].UI_Text[1].text = dataStatistics.DataStatisticDatas[i].times + "次";
             if (dataStatistics.DataStatisticDatas[i].times < 100)
             {
-                buttonStatisticsDatas[i].UI_Image[0].fillAmount = ((single)(dataStatistics.DataStatisticDatas[i].times * 1f / 100f));
+                buttonStatisticsDatas[i].UI_Image[0].fillAmount = dataStatistics.DataStatisticDatas[i].times * 1f / 100f;
             }
 
             else
@@ -219,7 +197,7 @@ public class UI_Setting : MonoBehaviour
             }
         }
 
-        UnityEngine.Object.Destroy(buttonStatistics_Obj);
+        Destroy(buttonStatistics_Obj);
         dataStatistics_Set(0);
     }
 
@@ -237,10 +215,10 @@ public class UI_Setting : MonoBehaviour
     {
         for (int i = 0; i < dataStatistics.DataStatisticDatas.Count; i++)
         {
-            buttonStatisticsDatas[i].UI_Text[1].text = ((SString)(SString.Concat("", ((System.Object)(dataStatistics.DataStatisticDatas[i].times)), "次")));
+            buttonStatisticsDatas[i].UI_Text[1].text = dataStatistics.DataStatisticDatas[i].times + "次";
             if (dataStatistics.DataStatisticDatas[i].times < 100)
             {
-                buttonStatisticsDatas[i].UI_Image[0].fillAmount = ((single)(dataStatistics.DataStatisticDatas[i].times * 1f / 100f));
+                buttonStatisticsDatas[i].UI_Image[0].fillAmount = dataStatistics.DataStatisticDatas[i].times * 1f / 100f;
             }
 
             else
@@ -253,7 +231,7 @@ public class UI_Setting : MonoBehaviour
     public virtual void GameInfo_Start()
     {
         int videoMemoryMB = SystemInfo.graphicsMemorySize;
-        SString videoCardLevel = null;
+        string videoCardLevel = null;
         if (videoMemoryMB < 128)
         {
             videoCardLevel = "低配置";
@@ -269,7 +247,7 @@ public class UI_Setting : MonoBehaviour
             videoCardLevel = "高配置";
         }
 
-        GameInfo.text = ((SString)(((((SString)(SString.Concat("游戏的版本: ", ((System.Object)(VersionNumber)), "\n游戏的分辨率: ") + ((System.Object)(Screen.width)).ToString()) + SString.Concat(" x ") + ((System.Object)(Screen.height)).ToString()) + SString.Concat("") + ((System.Object)(SString.Concat("\n游戏所在的平台: ", ((System.Object)(UnityEngine.Application.platform))))) + SString.Concat("") + ((System.Object)(SString.Concat("\n平台的综合评分: ", ((System.Object)(videoCardLevel)))))) + SString.Concat("\n<color=yellow>※</color> 根据评分已经对游戏进行了优化"))));
+        GameInfo.text = "游戏的版本: " + VersionNumber + "\n游戏的分辨率: " + Screen.width + " x " + Screen.height + "\n游戏所在的平台: " + Application.platform + "\n平台的综合评分: " + videoCardLevel + "\n<color=yellow>※</color> 根据评分已经对游戏进行了优化";
     }
 
 
