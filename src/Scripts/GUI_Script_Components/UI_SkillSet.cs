@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -265,11 +264,11 @@ public class UI_SkillSet : MonoBehaviour
 
 	public virtual void Start()
 	{
-		gameMainControl = (GameMainControl)UnityEngine.Object.FindObjectOfType(typeof(GameMainControl));
-		mainPropControl = (MainPropControl)UnityEngine.Object.FindObjectOfType(typeof(MainPropControl));
-		underworldData = (UnderworldData)UnityEngine.Object.FindObjectOfType(typeof(UnderworldData));
+		gameMainControl = (GameMainControl)FindObjectOfType(typeof(GameMainControl));
+		mainPropControl = (MainPropControl)FindObjectOfType(typeof(MainPropControl));
+		underworldData = (UnderworldData)FindObjectOfType(typeof(UnderworldData));
 		ui_CharacterSet = (UI_CharacterSet)GetComponent(typeof(UI_CharacterSet));
-		saveAndLoad = (SaveAndLoad)UnityEngine.Object.FindObjectOfType(typeof(SaveAndLoad));
+		saveAndLoad = (SaveAndLoad)FindObjectOfType(typeof(SaveAndLoad));
 		Equipment_Start();
 		EquipmentLv_Start();
 		Equipment_Refresh();
@@ -300,7 +299,7 @@ public class UI_SkillSet : MonoBehaviour
 		{
 			SkillDatas[i] = new EquipmentData();
 			SkillDatas[i].name = SkillName[i].ToString();
-			SkillDatas[i].obj = ((GameObject)Instantiate(SkillData_GameObject_Temp));
+			SkillDatas[i].obj = (GameObject)Instantiate(SkillData_GameObject_Temp);
 			SkillDatas[i].obj.transform.SetParent(SkillData_GameObject_Temp.transform.parent);
 			SkillDatas[i].obj.name = SkillDatas[i].name;
 			Underworld.RectTransformReset(SkillDatas[i].obj.transform);
@@ -351,32 +350,23 @@ public class UI_SkillSet : MonoBehaviour
 		int cnt = 4;
 		int i;
 		int j;
-		int j2;
-		int i2;
-		object obj = null;
+		int skill;
+		int k;
 		Sprite[] Sprites = new Sprite[cnt];
-		obj = (Sprite)Resources.Load((string)SkillFileName[0], typeof(Sprite));
-		Sprites[0] = obj as Sprite;
-		obj = (Sprite)Resources.Load((string)SkillFileName[1], typeof(Sprite));
-		Sprites[1] = obj as Sprite;
-		obj = (Sprite)Resources.Load((string)SkillFileName[2], typeof(Sprite));
-		Sprites[2] = obj as Sprite;
-		obj = (Sprite)Resources.Load((string)SkillFileName[3], typeof(Sprite));
-		Sprites[3] = obj as Sprite;
+		Sprites[0] = (Sprite)Resources.Load((string)SkillFileName[0], typeof(Sprite));
+		Sprites[1] = (Sprite)Resources.Load((string)SkillFileName[1], typeof(Sprite));
+		Sprites[2] = (Sprite)Resources.Load((string)SkillFileName[2], typeof(Sprite));
+		Sprites[3] = (Sprite)Resources.Load((string)SkillFileName[3], typeof(Sprite));
 		int Lv_Cnt = 3;
 		Sprite[] Sprites_LV = new Sprite[Lv_Cnt];
-		obj = (Sprite)Resources.Load("技能进阶_LV_1", typeof(Sprite));
-		Sprites_LV[0] = obj as Sprite;
-		obj = (Sprite)Resources.Load("技能进阶_LV_2", typeof(Sprite));
-		Sprites_LV[1] = obj as Sprite;
-		obj = (Sprite)Resources.Load("技能进阶_LV_3", typeof(Sprite));
-		Sprites_LV[2] = obj as Sprite;
-		TextAsset _TextAsset = (TextAsset)Resources.Load("SkillOriginData", typeof(TextAsset));
-		TextAsset tA = (object)_TextAsset as TextAsset;
+		Sprites_LV[0] = (Sprite)Resources.Load("技能进阶_LV_1", typeof(Sprite));
+		Sprites_LV[1] = (Sprite)Resources.Load("技能进阶_LV_2", typeof(Sprite));
+		Sprites_LV[2] = (Sprite)Resources.Load("技能进阶_LV_3", typeof(Sprite));
+		TextAsset tA = (TextAsset)Resources.Load("SkillOriginData", typeof(TextAsset));
 		SkillLvDatas = new EquipmentLvData[cnt * 3];
-		for(j2 = 0; j2 < SkillLvDatas.Length; j2++)
+		for(k = 0; k < SkillLvDatas.Length; k++)
 		{
-			SkillLvDatas[j2] = new EquipmentLvData();
+			SkillLvDatas[k] = new EquipmentLvData();
 		}
 		for(i = 0; i < Lv_Cnt; i++)
 		{
@@ -386,23 +376,23 @@ public class UI_SkillSet : MonoBehaviour
 				SkillLvDatas[j + cnt * i].state = SkillFileName[j].ToString();
 				SkillLvDatas[j + cnt * i].lvState = i + 1;
 			}
-			for(j2 = 0; j2 < cnt; j2++)
+			for(skill = 0; skill < cnt; skill++)
 			{
 				if (i == 0)
 				{
 					for(j = 0; j < cnt; j++)
 					{
-						if (SkillLvDatas[j2 + cnt * i].state == (string)SkillFileName[j])
+						if (SkillLvDatas[skill + cnt * i].state == (string)SkillFileName[j])
 						{
-							SkillLvDatas[j2 + cnt * i].icon = Sprites[j];
-							SkillLvDatas[j2 + cnt * i].upPropName = "技能进阶_等级_1";
-							for(i2 = 0; i2 < mainPropControl.PropsSet.Length; i2++)
+							SkillLvDatas[skill + cnt * i].icon = Sprites[j];
+							SkillLvDatas[skill + cnt * i].upPropName = "技能进阶_等级_1";
+							for(k = 0; k < mainPropControl.PropsSet.Length; k++)
 							{
-								if (mainPropControl.PropsSet[i2].Name == SkillLvDatas[j2 + cnt * i].upPropName)
+								if (mainPropControl.PropsSet[k].Name == SkillLvDatas[skill + cnt * i].upPropName)
 								{
-						            SkillLvDatas[j2 + cnt * i].upPropID = i2;
-						            SkillLvDatas[j2 + cnt * i].num = mainPropControl.PropsSet[i2].MaxNum/4;
-						            SkillLvDatas[j2 + cnt * i].hasNum = mainPropControl.PropsSet[i2].Num;
+						            SkillLvDatas[skill + cnt * i].upPropID = k;
+						            SkillLvDatas[skill + cnt * i].num = mainPropControl.PropsSet[k].MaxNum/4;
+						            SkillLvDatas[skill + cnt * i].hasNum = mainPropControl.PropsSet[k].Num;
 								}
 							}
 						}
@@ -412,17 +402,17 @@ public class UI_SkillSet : MonoBehaviour
 				{
 					for(j = 0; j < cnt; j++)
 					{
-						if (SkillLvDatas[j2 + cnt * i].state == (string)SkillFileName[j])
+						if (SkillLvDatas[skill + cnt * i].state == (string)SkillFileName[j])
 						{
-							SkillLvDatas[j2 + cnt * i].icon = Sprites[j];
-							SkillLvDatas[j2 + cnt * i].upPropName = "技能进阶_等级_2";
-							for(i2 = 0; i2 < mainPropControl.PropsSet.Length; i2++)
+							SkillLvDatas[skill + cnt * i].icon = Sprites[j];
+							SkillLvDatas[skill + cnt * i].upPropName = "技能进阶_等级_2";
+							for(k = 0; k < mainPropControl.PropsSet.Length; k++)
 							{
-								if (mainPropControl.PropsSet[i2].Name == SkillLvDatas[j2 + cnt * i].upPropName)
+								if (mainPropControl.PropsSet[k].Name == SkillLvDatas[skill + cnt * i].upPropName)
 								{
-						            SkillLvDatas[j2 + cnt * i].upPropID = i2;
-						            SkillLvDatas[j2 + cnt * i].num = mainPropControl.PropsSet[i2].MaxNum/4;
-						            SkillLvDatas[j2 + cnt * i].hasNum = mainPropControl.PropsSet[i2].Num;
+						            SkillLvDatas[skill + cnt * i].upPropID = k;
+						            SkillLvDatas[skill + cnt * i].num = mainPropControl.PropsSet[k].MaxNum/4;
+						            SkillLvDatas[skill + cnt * i].hasNum = mainPropControl.PropsSet[k].Num;
 								}
 							}
 						}
@@ -432,49 +422,49 @@ public class UI_SkillSet : MonoBehaviour
 				{
 					for(j = 0; j < cnt; j++)
 					{
-						if (SkillLvDatas[j2 + cnt * i].state == (string)SkillFileName[j])
+						if (SkillLvDatas[skill + cnt * i].state == (string)SkillFileName[j])
 						{
-							SkillLvDatas[j2 + cnt * i].icon = Sprites[j];
-							SkillLvDatas[j2 + cnt * i].upPropName = "技能进阶_等级_3";
-							for(i2 = 0; i2 < mainPropControl.PropsSet.Length; i2++)
+							SkillLvDatas[skill + cnt * i].icon = Sprites[j];
+							SkillLvDatas[skill + cnt * i].upPropName = "技能进阶_等级_3";
+							for(k = 0; k < mainPropControl.PropsSet.Length; k++)
 							{
-								if (mainPropControl.PropsSet[i2].Name == SkillLvDatas[j2 + cnt * i].upPropName)
+								if (mainPropControl.PropsSet[k].Name == SkillLvDatas[skill + cnt * i].upPropName)
 								{
-						            SkillLvDatas[j2 + cnt * i].upPropID = i2;
-						            SkillLvDatas[j2 + cnt * i].num = mainPropControl.PropsSet[i2].MaxNum/4;
-						            SkillLvDatas[j2 + cnt * i].hasNum = mainPropControl.PropsSet[i2].Num;
+						            SkillLvDatas[skill + cnt * i].upPropID = k;
+						            SkillLvDatas[skill + cnt * i].num = mainPropControl.PropsSet[k].MaxNum/4;
+						            SkillLvDatas[skill + cnt * i].hasNum = mainPropControl.PropsSet[k].Num;
 								}
 							}
 						}
 					}
 				}
-				SkillLvDatas[j2 + cnt * i].upProp = Sprites_LV[i];
-				string a1 = Underworld.GetTextInfos(tA.text,"{","}",i);
-                SkillLvDatas[j2 + cnt * i].equipmentName = Underworld.GetTextInfos(a1,"@","#",j2);
-				string c1 = Underworld.GetTextInfos(tA.text,"[","]",i);
-                SkillLvDatas[j2 + cnt * i].UpdateMoney = int.Parse(Underworld.GetTextInfos(c1,"@","#",j2));
+				SkillLvDatas[skill + cnt * i].upProp = Sprites_LV[i];
+				string names = Underworld.GetTextInfos(tA.text,"{","}",i);
+                SkillLvDatas[skill + cnt * i].equipmentName = Underworld.GetTextInfos(names,"@","#",skill);
+				string updateCosts = Underworld.GetTextInfos(tA.text,"[","]",i);
+                SkillLvDatas[skill + cnt * i].UpdateMoney = int.Parse(Underworld.GetTextInfos(updateCosts,"@","#",skill));
 				if (i < 2)
 				{
-					string b1 = Underworld.GetTextInfos(tA.text,"《","》",i);
-	                SkillLvDatas[j2 + cnt * i].AdvancedMoney = int.Parse(Underworld.GetTextInfos(b1,"@","#",j2));
+					string advanceCosts = Underworld.GetTextInfos(tA.text,"《","》",i);
+	                SkillLvDatas[skill + cnt * i].AdvancedMoney = int.Parse(Underworld.GetTextInfos(advanceCosts,"@","#",skill));
 				}
-				SkillLvDatas[j2 + cnt * i].SkillPoint = int.Parse(Underworld.GetTextInfos(c1,">","#",j2));
+				SkillLvDatas[skill + cnt * i].SkillPoint = int.Parse(Underworld.GetTextInfos(updateCosts,">","#",skill));
 			}
 		}
 		for(i = 0; i < SkillDatas.Length; i++)
 		{
 			SkillDatas[i].EquipmentLvDatas = new EquipmentLvData[3];
-			for(j2 = 0; j2 < SkillDatas[i].EquipmentLvDatas.Length; j2++)
+			for(k = 0; k < SkillDatas[i].EquipmentLvDatas.Length; k++)
 			{
-				SkillDatas[i].EquipmentLvDatas[j2] = new EquipmentLvData();
+				SkillDatas[i].EquipmentLvDatas[k] = new EquipmentLvData();
 			}
-			int i1 = 1;
-			for(i2 = 0; i2 < SkillLvDatas.Length; i2++)
+			int nextLvState = 1;
+			for(k = 0; k < SkillLvDatas.Length; k++)
 			{
-				if (SkillDatas[i].name == Underworld.GetTextInfos(SkillLvDatas[i2].state,"_",string.Empty,0) && SkillLvDatas[i2].lvState == i1)
+				if (SkillDatas[i].name == Underworld.GetTextInfos(SkillLvDatas[k].state,"_",string.Empty,0) && SkillLvDatas[k].lvState == nextLvState)
 				{
-					SkillDatas[i].EquipmentLvDatas[i1-1] = SkillLvDatas[i2];
-					i1 = i1 + 1;
+					SkillDatas[i].EquipmentLvDatas[nextLvState-1] = SkillLvDatas[k];
+					nextLvState = nextLvState + 1;
 				}
 			}
 		}
@@ -482,10 +472,7 @@ public class UI_SkillSet : MonoBehaviour
 
 	public virtual float Mathf_SkillUpdate(int state,int lv)
 	{
-		float a;
-		a = 0;
-		a = float.Parse(SkillOriginValue[state-1].ToString()) + float.Parse(SkillAddValue[state-1].ToString()) * (lv-1);
-		return a;
+		return float.Parse(SkillOriginValue[state-1].ToString()) + float.Parse(SkillAddValue[state-1].ToString()) * (lv-1);
 	}
 
 	public virtual void ValueDataSet()
