@@ -90,14 +90,14 @@ public class SweepControl : MonoBehaviour
 	public virtual void RefreshTimerGet()
 	{
 		DateTime dateTime = DateTime.Now;
-		int num = 0;
+		int refreshCount = 0;
 		if (Underworld.TimeToOperator(SaveData_sweepMission.refreshTime, "<=", dateTime.ToString("yyyy-MM-dd HH:mm:ss")))
 		{
-			num = Underworld.RealTimeTimes(SaveData_sweepMission.refreshTime, dateTime.ToString("yyyy-MM-dd HH:mm:ss"), "秒", IntervalTime);
+			refreshCount = Underworld.RealTimeTimes(SaveData_sweepMission.refreshTime, dateTime.ToString("yyyy-MM-dd HH:mm:ss"), "秒", IntervalTime);
 			int remainingSeconds = IntervalTime - Underworld.RealTimeR(SaveData_sweepMission.refreshTime, dateTime.ToString("yyyy-MM-dd HH:mm:ss"), "秒", IntervalTime);
-			Debug.Log("更新了 <color=yellow>" + (num) + "</color>次 " + (remainingSeconds) + " 秒");
-			SaveData_sweepMission.refreshTimes = SaveData_sweepMission.refreshTimes + num;
-			SaveData_sweepMission.refreshTime = DateTime.Parse(SaveData_sweepMission.refreshTime).AddSeconds(num * IntervalTime).ToString("yyyy-MM-dd HH:mm:ss");
+			Debug.Log("更新了 <color=yellow>" + refreshCount + "</color>次 " + remainingSeconds + " 秒");
+			SaveData_sweepMission.refreshTimes = SaveData_sweepMission.refreshTimes + refreshCount;
+			SaveData_sweepMission.refreshTime = DateTime.Parse(SaveData_sweepMission.refreshTime).AddSeconds(refreshCount * IntervalTime).ToString("yyyy-MM-dd HH:mm:ss");
 			RefreshTimer = Underworld.SetSecondTimer("扫荡次数刷新时间", remainingSeconds, new UnityEngine.Events.UnityAction(AddRefreshTimes));
 		}
 	}
@@ -116,39 +116,39 @@ public class SweepControl : MonoBehaviour
 	}
 	public virtual void SaveData_sweepMissionSetData()
 	{
-		int num15 = 0;
-		while (num15 < SweepMissions.Length)
+		int i = 0;
+		while (i < SweepMissions.Length)
 		{
-			SaveData_sweepMission.states[num15] = SweepMissions[num15].state;
-			SaveData_sweepMission.characterIDs[num15] = string.Empty;
-			int num11 = 0;
-			while (num11 < SweepMissions[num15].CharacterIDs.Length)
+			SaveData_sweepMission.states[i] = SweepMissions[i].state;
+			SaveData_sweepMission.characterIDs[i] = string.Empty;
+			int k = 0;
+			while (k < SweepMissions[i].CharacterIDs.Length)
 			{
-				SaveData_sweepMission.characterIDs[num15] = SaveData_sweepMission.characterIDs[num15] + ("@" + (SweepMissions[num15].CharacterIDs[num11]) + "#");
-				num11++;
+				SaveData_sweepMission.characterIDs[i] = SaveData_sweepMission.characterIDs[i] + "@" + SweepMissions[i].CharacterIDs[k] + "#";
+				k++;
 			}
-			num15++;
+			i++;
 		}
 	}
 	public virtual void SaveData_sweepMissionGetData()
 	{
-		int num16 = 0;
-		while (num16 < SweepMissions.Length)
+		int i = 0;
+		while (i < SweepMissions.Length)
 		{
-			SweepMissions[num16].state = SaveData_sweepMission.states[num16];
-			int num12 = 0;
-			while (num12 < SweepMissions[num16].CharacterIDs.Length)
+			SweepMissions[i].state = SaveData_sweepMission.states[i];
+			int k = 0;
+			while (k < SweepMissions[i].CharacterIDs.Length)
 			{
-				SweepMissions[num16].CharacterIDs[num12] = int.Parse(Underworld.GetTextInfos(SaveData_sweepMission.characterIDs[num16], "@", "#", num12));
-				num12++;
+				SweepMissions[i].CharacterIDs[k] = int.Parse(Underworld.GetTextInfos(SaveData_sweepMission.characterIDs[i], "@", "#", k));
+				k++;
 			}
-			num16++;
+			i++;
 		}
 	}
 	public virtual void GetSweepMissions()
 	{
 		UnityEngine.Object[] gameTextFile = Resources.LoadAll("SweepMission", typeof(TextAsset));
-		TextAsset itemText = (gameTextFile[0] as TextAsset);
+		TextAsset itemText = gameTextFile[0] as TextAsset;
 		string GameString = itemText.text;
 		int missionNum = Underworld.GetTextLength(GameString, "{");
 		SweepMissions = new sweepMission[missionNum];
@@ -160,11 +160,11 @@ public class SweepControl : MonoBehaviour
 			SweepMissions[i].name = Underworld.GetTextInfos(GameObjectInfo, "@", "#", 0);
 			SweepMissions[i].id = i;
 			SweepMissions[i].level = int.Parse(Underworld.GetTextInfos(GameObjectInfo, "@", "#", 1));
-			int num = Underworld.GetTextLength(GameObjectInfo, ">");
-			SweepMissions[i].props = new string[num];
-			SweepMissions[i].propIcons = new Sprite[num];
+			int propCount = Underworld.GetTextLength(GameObjectInfo, ">");
+			SweepMissions[i].props = new string[propCount];
+			SweepMissions[i].propIcons = new Sprite[propCount];
 			int j = 0;
-			while (j < num)
+			while (j < propCount)
 			{
 				SweepMissions[i].props[j] = Underworld.GetTextInfos(GameObjectInfo, ">", "#", j);
 				int k = 0;

@@ -82,8 +82,8 @@ public class UI_SweepMode : MonoBehaviour
 			for(int i = 0; i < SweepMissionsObj.Count; i++)
 				SweepMissionsObj[i].SetActive(false);
 			
-			int num = Underworld.GetTextLength(sweepControl.SaveData_sweepMission.missionID,"@");
-			for(int i = 0; i < num; i++)
+			int shownCount = Underworld.GetTextLength(sweepControl.SaveData_sweepMission.missionID,"@");
+			for(int i = 0; i < shownCount; i++)
 			{
 				int id = int.Parse(Underworld.GetTextInfos(sweepControl.SaveData_sweepMission.missionID,"@","#",i));
 				SweepMissionsObj[id].SetActive(true);
@@ -233,10 +233,10 @@ public class UI_SweepMode : MonoBehaviour
 	//创建全部的扫荡任务(根据预置生成模板)
 	public void CreateAllMissions_Start ()
 	{
-		int num = sweepControl.SweepMissions.Length;
+		int missionCount = sweepControl.SweepMissions.Length;
 		SweepMissionsObj = new List<GameObject>();
 		
-		for(int i = 0 ; i < num ; i ++)
+		for(int i = 0 ; i < missionCount ; i ++)
 		{
 			SweepMissions.Add(sweepControl.SweepMissions[i]);//复制扫荡任务
 			
@@ -321,9 +321,9 @@ public class UI_SweepMode : MonoBehaviour
 		int i,k,id;
 		
 		List<int> Ids = new List<int>();
-		int num = SweepMissions.Count;
-		if(num > 4)	num = 4;
-		for(i = 0; i < num; i ++)
+		int shownCount = SweepMissions.Count;
+		if(shownCount > 4)	shownCount = 4;
+		for(i = 0; i < shownCount; i ++)
 		{
 			id = UnityEngine.Random.Range(0,SweepMissions.Count);//随机选择4个
 			
@@ -459,12 +459,12 @@ public class UI_SweepMode : MonoBehaviour
 	
 	public void CharacterSet_Start ()
 	{
-		int num = mainCharacterControl.CharactersSet.Length;
-		CharacterObjs = new GameObject[num];
-		CharacterDatas = new UI_Data[num];
-		CharacterDragUps = new UI_DragUp[num];
+		int characterCount = mainCharacterControl.CharactersSet.Length;
+		CharacterObjs = new GameObject[characterCount];
+		CharacterDatas = new UI_Data[characterCount];
+		CharacterDragUps = new UI_DragUp[characterCount];
 		
-		for(int i = 0; i < num; i ++)
+		for(int i = 0; i < characterCount; i ++)
 		{
 			CharacterObjs[i] = (GameObject)Instantiate(CharacterObj_Temp);
 			CharacterObjs[i].transform.SetParent(CharacterObj_Temp.transform.parent);
@@ -544,14 +544,14 @@ public class UI_SweepMode : MonoBehaviour
 	//创建
 	public void PerformMission_Start ()
 	{
-		int num = sweepControl.SweepMissions.Length;
-		PerformMissionObjs = new GameObject[num];
-		PerformMissionDatas = new UI_Data[num];
+		int missionCount = sweepControl.SweepMissions.Length;
+		PerformMissionObjs = new GameObject[missionCount];
+		PerformMissionDatas = new UI_Data[missionCount];
 		
 		
-		PerformMissionButtons = new UI_Button[num];		//任务完成按钮
+		PerformMissionButtons = new UI_Button[missionCount];		//任务完成按钮
 		
-		for(int i = 0; i < num; i ++)
+		for(int i = 0; i < missionCount; i ++)
 		{
 			GameObject MissionObj = (GameObject)Instantiate(PerformMissionObj_Temp);
 			PerformMissionObjs[i] = MissionObj;
