@@ -24,23 +24,23 @@ public class MainCharacterControl : MonoBehaviour {
 		characterLength = characters.Length;
 		
 		var characterIcon = Resources.LoadAll("UI_CharacterIDIcon",typeof(Sprite));
-		var characteposs = Resources.LoadAll("Dialog_Characters",typeof(Sprite));
+		var characterPoses = Resources.LoadAll("Dialog_Characters",typeof(Sprite));
 		
 		CharactersSet = new characterSet[characterLength];
 		for (var i=0; i<characterLength; i++) {
 			CharactersSet[i]=new characterSet();
 			CharactersSet[i].ID="Character_"+i;
-			GameObject temp_0=characters[i] as GameObject;
-			CharacterSummary temp_2=(CharacterSummary)temp_0.GetComponent(typeof(CharacterSummary));
-			CharactersSet[i].Name=temp_2.Name;
+			GameObject character=characters[i] as GameObject;
+			CharacterSummary summary=(CharacterSummary)character.GetComponent(typeof(CharacterSummary));
+			CharactersSet[i].Name=summary.Name;
 			CharactersSet[i].Unlock=true;
 			CharactersSet[i].Icon=characterIcon[i] as Sprite;
-			for (var j=0; j<characteposs.Length; j++) {
-				if (characteposs[j].name==temp_2.Name) {
-					CharactersSet[i].Poss=characteposs[j] as Sprite;
+			for (var j=0; j<characterPoses.Length; j++) {
+				if (characterPoses[j].name==summary.Name) {
+					CharactersSet[i].Poss=characterPoses[j] as Sprite;
 				}
 			}
-			CharactersSet[i].Obj=temp_0;
+			CharactersSet[i].Obj=character;
 			CharactersSet[i].Sweep="未编队";
 		}
 	}
@@ -70,34 +70,34 @@ public class MainCharacterControl : MonoBehaviour {
 	
 	public virtual void SetOriginSaveData ()
 	{
-		saveAndLoad=(SaveAndLoad)GameObject.FindObjectOfType(typeof(SaveAndLoad));
-		var Data=CharactersSet.Length;
+		saveAndLoad=(SaveAndLoad)FindObjectOfType(typeof(SaveAndLoad));
+		var characterCount=CharactersSet.Length;
 		if (!saveAndLoad.HasData) {
 			saveAndLoad.gameData.CharacterID=0;
            	 	
 			//给数据设置
-			saveAndLoad.gameData.CharactersUnlock=new bool[Data];
+			saveAndLoad.gameData.CharactersUnlock=new bool[characterCount];
 			saveAndLoad.gameData.CharactersUnlock[0]=true;
 			
 			//角色等级
-			saveAndLoad.gameData.CharactersLevel=new int[Data];
+			saveAndLoad.gameData.CharactersLevel=new int[characterCount];
 			
 			//设置角色现在是否编队
-			saveAndLoad.gameData.CharactersSweep=new string[Data];
+			saveAndLoad.gameData.CharactersSweep=new string[characterCount];
 			
-			for (var temp_0=0; temp_0<Data; temp_0++) {
-				saveAndLoad.gameData.CharactersLevel[temp_0]=1;
-				saveAndLoad.gameData.CharactersSweep[temp_0]="未编队";
+			for (var i=0; i<characterCount; i++) {
+				saveAndLoad.gameData.CharactersLevel[i]=1;
+				saveAndLoad.gameData.CharactersSweep[i]="未编队";
 			}
-		} else if (saveAndLoad.gameData.CharactersUnlock.Length<Data) {
+		} else if (saveAndLoad.gameData.CharactersUnlock.Length<characterCount) {
 			//存档里的角色比现在少:新角色未解锁、1级、未编队
 			var saved=saveAndLoad.gameData.CharactersUnlock.Length;
-			System.Array.Resize(ref saveAndLoad.gameData.CharactersUnlock,Data);
-			System.Array.Resize(ref saveAndLoad.gameData.CharactersLevel,Data);
-			System.Array.Resize(ref saveAndLoad.gameData.CharactersSweep,Data);
-			for (var temp_0=saved; temp_0<Data; temp_0++) {
-				saveAndLoad.gameData.CharactersLevel[temp_0]=1;
-				saveAndLoad.gameData.CharactersSweep[temp_0]="未编队";
+			System.Array.Resize(ref saveAndLoad.gameData.CharactersUnlock,characterCount);
+			System.Array.Resize(ref saveAndLoad.gameData.CharactersLevel,characterCount);
+			System.Array.Resize(ref saveAndLoad.gameData.CharactersSweep,characterCount);
+			for (var i=saved; i<characterCount; i++) {
+				saveAndLoad.gameData.CharactersLevel[i]=1;
+				saveAndLoad.gameData.CharactersSweep[i]="未编队";
 			}
 		}         
 		Debug.Log("给角色数据设置了原始数据");
@@ -106,11 +106,11 @@ public class MainCharacterControl : MonoBehaviour {
 	
 	public virtual void Load ()
 	{
-		var Characterslength=CharactersSet.Length;
-		for (var temp_0=0; temp_0<Characterslength; temp_0++) {
-			CharactersSet[temp_0].Unlock=saveAndLoad.gameData.CharactersUnlock[temp_0];
-			CharactersSet[temp_0].Level=saveAndLoad.gameData.CharactersLevel[temp_0];
-			CharactersSet[temp_0].Sweep=saveAndLoad.gameData.CharactersSweep[temp_0];
+		var characterCount=CharactersSet.Length;
+		for (var i=0; i<characterCount; i++) {
+			CharactersSet[i].Unlock=saveAndLoad.gameData.CharactersUnlock[i];
+			CharactersSet[i].Level=saveAndLoad.gameData.CharactersLevel[i];
+			CharactersSet[i].Sweep=saveAndLoad.gameData.CharactersSweep[i];
 		}
 	}
 }
