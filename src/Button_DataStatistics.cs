@@ -5,12 +5,12 @@ using UnityEngine.UI;
 [Serializable]
 public class Button_DataStatistics : MonoBehaviour {
 	DataStatistics dataStatistics;
-	[HeaderAttribute("属性")]
+	[Header("属性")]
 	public string Name = "统计的名称";
 	
 	public string Info;
 	
-	[HeaderAttribute("变量")]
+	[Header("变量")]
 	public int Times;
 
 	Button button;
@@ -22,9 +22,9 @@ public class Button_DataStatistics : MonoBehaviour {
 	}
 
 	public virtual void Start() {
-	button = ((Button)(GetComponent(typeof(Button))));
+	button = (Button)GetComponent(typeof(Button));
 	button.onClick.AddListener(click);
-	dataStatistics = ((DataStatistics)(FindObjectOfType(typeof(DataStatistics))));
+	dataStatistics = (DataStatistics)FindObjectOfType(typeof(DataStatistics));
 	if (dataStatistics) {
 	  for (int i = 0; i < dataStatistics.DataStatisticDatas.Count; i++) {
 	    if (Name == dataStatistics.DataStatisticDatas[i].name) {
@@ -46,6 +46,6 @@ public class Button_DataStatistics : MonoBehaviour {
 	  dataStatistics.DataStatisticDatas[id].times = Times;
 	  dataStatistics.Save_DataStatisticDatas();
 	}
-	Debug.Log(((("点击了" + Name) + "一次")));
+	Debug.Log("点击了" + Name + "一次");
 	}
 }

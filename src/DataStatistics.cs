@@ -6,7 +6,7 @@ using UnityEngine;
 public class DataStatistics : MonoBehaviour {
 	private SaveAndLoad saveAndLoad;
 
-	[HeaderAttribute("※Mission类")]
+	[Header("※Mission类")]
 	public int Mission_Logo;
 	public int Mission_MainMenu;
 
@@ -78,7 +78,7 @@ public class DataStatistics : MonoBehaviour {
 	}
 
 
-		saveAndLoad = ((SaveAndLoad)(FindObjectOfType(typeof(SaveAndLoad))));
+		saveAndLoad = (SaveAndLoad)FindObjectOfType(typeof(SaveAndLoad));
 		if (!saveAndLoad.HasData)
 		{
 			saveAndLoad.gameData.MissionNumStatistics = new int[count];

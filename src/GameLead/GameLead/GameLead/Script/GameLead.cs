@@ -23,15 +23,15 @@ public class GameLead : MonoBehaviour {
   leads = new UI_Lead[Step_Objs.Length];
   gameLeadEvent = new GameLeadEvent[Step_Objs.Length];
 	for (int i = 0; i < Step_Objs.Length; i++) {
-	  leads[i] = ((UI_Lead)(Step_Objs[i].GetComponent(typeof(UI_Lead))));
+	  leads[i] = (UI_Lead)Step_Objs[i].GetComponent(typeof(UI_Lead));
 	  if (leads[i])
 	    leads[i].gameLead = this;
   
-	  gameLeadEvent[i] = ((GameLeadEvent)(Step_Objs[i].GetComponent(typeof(GameLeadEvent))));
+	  gameLeadEvent[i] = (GameLeadEvent)Step_Objs[i].GetComponent(typeof(GameLeadEvent));
 	  Step_Objs[i].SetActive(false);
 	}
   
-	gameLeadSystem = ((GameLeadSystem)(FindObjectOfType(typeof(GameLeadSystem))));
+	gameLeadSystem = (GameLeadSystem)FindObjectOfType(typeof(GameLeadSystem));
 	if (!gameLeadSystem)
 	  gameObject.SetActive(false);
 	  else

@@ -9,8 +9,8 @@ public class GameLeadDataSet : MonoBehaviour {
 	private SaveAndLoad saveAndLoad;
 
 	public virtual void Start() {
-		underworldData = ((UnderworldData)(FindObjectOfType(typeof(UnderworldData))));
-	saveAndLoad = ((SaveAndLoad)(FindObjectOfType(typeof(SaveAndLoad))));
+		underworldData = (UnderworldData)FindObjectOfType(typeof(UnderworldData));
+	saveAndLoad = (SaveAndLoad)FindObjectOfType(typeof(SaveAndLoad));
 	
 	if (!underworldData)
 	  Debug.Log("未获取到UnderworldData组件");

@@ -16,8 +16,8 @@ public class GameLeadFind : MonoBehaviour {
 	public virtual void Refresh() {
 	finded = GameObject.Find(findName);
 	if (finded) {
-	  button = ((Button)(finded.GetComponent(typeof(Button))));
-	  toggle = ((Toggle)(finded.GetComponent(typeof(Toggle))));
+	  button = (Button)finded.GetComponent(typeof(Button));
+	  toggle = (Toggle)finded.GetComponent(typeof(Toggle));
 	}  else  {
 	  Debug.Log("未获得到" + findName + "物体");
 	}

@@ -10,7 +10,7 @@ public class GameLeadLvAndExperience : MonoBehaviour {
 	public int Experience;
 
 	public virtual void Start() {
-		gameLeadSystem = ((GameLeadSystem)(FindObjectOfType(typeof(GameLeadSystem))));
+		gameLeadSystem = (GameLeadSystem)FindObjectOfType(typeof(GameLeadSystem));
 	}
 
 	public virtual void SetLv() {

@@ -7,7 +7,7 @@ public class GameLeadSystem : MonoBehaviour {
 
 	public bool Enabled = true;
 
-	[HeaderAttribute("最高等级")]
+	[Header("最高等级")]
 	public int MaxLv = 200;
 
 	public int Lv;
@@ -16,7 +16,7 @@ public class GameLeadSystem : MonoBehaviour {
 	
 	public LvData[] LvDatas;
 
-	[HeaderAttribute("经验")]
+	[Header("经验")]
 	public int nowExperience;
 	
 	public int fullExperience;
@@ -40,7 +40,7 @@ public class GameLeadSystem : MonoBehaviour {
 	  nowExperience = lerpExperience;
 	  Debug.Log("升级到" + Lv);
 	}
-	fullExperience = ((int)(16 * (Mathf.Pow(Lv, 2)) + 240));
+	fullExperience = (int)(16 * Mathf.Pow(Lv, 2) + 240);
   
 	for (int i = 0; i < LvDatas.Length; i++)
 	  if (LvDatas[i].main)

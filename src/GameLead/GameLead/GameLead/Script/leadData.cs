@@ -10,30 +10,30 @@ public class leadData {
 	
 	public string info;
 
-	[HeaderAttribute("创建引导按钮")]
+	[Header("创建引导按钮")]
 	public bool createLeadButton = true;
 	public UI_Button mirrorButton;
 	public bool createLeadButtonBackground;
 	public GameObject LeadButtonBackgroundObj;
 
-	[HeaderAttribute("引导目标")]
+	[Header("引导目标")]
 	public Button targetButton;
 	
 	public Toggle targetToggle;
 	
 	public GameLeadFind targetFind;
 
-	[HeaderAttribute("镜像位置")]
+	[Header("镜像位置")]
 	public bool mirrorPos = true;
 	
 	public RectTransform mirrorPosObj;
 
-	[HeaderAttribute("强制引导")]
+	[Header("强制引导")]
 	public bool lockBackground = true;
 	
 	public GameObject backgroundObj;
 
-	[HeaderAttribute("附带属性")]
+	[Header("附带属性")]
 	public float yieldTime;
 	
 	public float yieldTimeToNext;

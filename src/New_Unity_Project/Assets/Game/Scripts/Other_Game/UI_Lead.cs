@@ -152,11 +152,9 @@ public class UI_Lead : MonoBehaviour
 		public virtual void  Awake (){
 				//UI_Root
 				UI_Root =  ((Canvas) FindObjectOfType(typeof(Canvas))).transform;
-				var Obj =   Resources.Load("GameLead_Button", typeof(GameObject)) ;
-				TempLeadButton=Obj as GameObject;
+				TempLeadButton=Resources.Load("GameLead_Button", typeof(GameObject)) as GameObject;
 				
-				Obj =   Resources.Load("GameLead_LockBackGround", typeof(GameObject)) ;
-				TempBackground=Obj as GameObject;
+				TempBackground=Resources.Load("GameLead_LockBackGround", typeof(GameObject)) as GameObject;
 		}
 		public virtual void  Update (){
 				for (int i=0; i<LeadDatas.Length; i++){
