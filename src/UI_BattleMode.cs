@@ -125,7 +125,7 @@ public class UI_BattleMode : MonoBehaviour
 		System.Object[] Maps_Texts = Resources.LoadAll("UI_Maps",typeof(TextAsset));          //读取介绍
 
 		
-		MapLength =((System.Array)Maps_Imgs).Length;    //文件个数
+		MapLength =Maps_Imgs.Length;    //文件个数
 		
 		Maps = new RectTransform[MapLength];            //地图列表对象
 		MapButtons = new UI_Button[MapLength];          //按钮列表对象
@@ -185,7 +185,7 @@ public class UI_BattleMode : MonoBehaviour
 	/// <param name="ifdrop">拖拽的状态</param>
 	public void UI_Drop(System.Boolean ifdrop)
 	{
-		EndDrop = (!ifdrop);
+		EndDrop = !ifdrop;
 	}
 	
 	public void Update()
@@ -212,7 +212,7 @@ public class UI_BattleMode : MonoBehaviour
 		#region //ScrollRect滚动条控制
 		float mapPos = (MapLength-3)*(1-MapScrollRect.verticalNormalizedPosition);                     //滚动条关系计算地图位置
 		MapID = (int)Mathf.Round (mapPos);                                                              //四舍五入
-		MapID = (int)Mathf.Clamp(MapID,0,MapLength-3);                                             //MapID数值范围
+		MapID = Mathf.Clamp(MapID,0,MapLength-3);                                             //MapID数值范围
 		#endregion
 		
 		#region //地图属性变换
@@ -371,7 +371,7 @@ public class UI_BattleMode : MonoBehaviour
 		weaponButtons = new UI_Button[weaponLength];                                                //武器按钮
 		weaponIcons = new Sprite[weaponLength];                                                     //武器图片
 		
-		int lvss =-1;
+		int weaponIndex =-1;
 		
 		for (int i = 0;i<mainPropControl.PropsSet.Length;i++)
 		if ( mainPropControl.PropsSet[i].Class =="Weapon")
@@ -379,13 +379,13 @@ public class UI_BattleMode : MonoBehaviour
 			GameObject obj = Instantiate(characterIcon_Temp)as GameObject;
 			obj.transform.SetParent (characterIcon_Temp.transform.parent);
 			Underworld.TransformReset(obj.transform);
-			lvss++;
+			weaponIndex++;
 			
-			weaponButtons[lvss] = obj.GetComponentInChildren (typeof(UI_Button))as UI_Button;
-			Image img = weaponButtons[lvss].gameObject.GetComponent (typeof(Image))as Image;            //获取图像组件
+			weaponButtons[weaponIndex] = obj.GetComponentInChildren (typeof(UI_Button))as UI_Button;
+			Image img = weaponButtons[weaponIndex].gameObject.GetComponent (typeof(Image))as Image;            //获取图像组件
 			
 			img.sprite =mainPropControl.PropsSet[i].Icon;                                                //设置武器头像
-			weaponIcons[lvss] = mainPropControl.PropsSet[i].Icon;
+			weaponIcons[weaponIndex] = mainPropControl.PropsSet[i].Icon;
 			obj.name =mainPropControl.PropsSet[i].Name;
 			
 		}

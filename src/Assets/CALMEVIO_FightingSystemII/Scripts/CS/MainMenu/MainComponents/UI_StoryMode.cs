@@ -319,7 +319,7 @@ public class UI_StoryMode : MonoBehaviour {
         }
         missionEffectTime = 1;
 
-        int num = 0;
+        int mapCount = 0;
 
         for (int i = 0; i < gameMainControl.StoryMissions[id]._missions.Length; i++)
         {
@@ -328,15 +328,15 @@ public class UI_StoryMode : MonoBehaviour {
             missionMapSet[i].Map.sprite = gameMainControl.StoryMissions[id]._missions[i].missionMap;
             missionMapSet[i].CharacterID = gameMainControl.StoryMissions[id]._missions[i].Enemy_01.characterID;
             if (missionMapSet[i].CharactersIcon.Length > 0) missionMapSet[i].CharacterIDIcon.sprite = missionMapSet[i].CharactersIcon[missionMapSet[i].CharacterID - 1];
-            num++;
+            mapCount++;
         }
 
-        float[] targetPos = new float[num];
-        float nums = cam.ScreenToWorldPoint(Vector3.up * (Screen.height / (num + 1))).y;
+        float[] targetPos = new float[mapCount];
+        float spacing = cam.ScreenToWorldPoint(Vector3.up * (Screen.height / (mapCount + 1))).y;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < mapCount; i++)
         {
-            targetPos[i] = nums * (num - i);
+            targetPos[i] = spacing * (mapCount - i);
             missionMapTargets[i].position = new Vector3(missionMapTargets[i].position.x, targetPos[i], missionMapTargets[i].position.z);
         }
     }
@@ -345,15 +345,15 @@ public class UI_StoryMode : MonoBehaviour {
     {
         gameMainControl.StoryMission_MissionID = id;
 
-        string _1 = gameMainControl.SaveData_storyMode[MissionID].SaveData_StoryModeDatas[id].MissionScore.score;
-        int _2 = gameMainControl.SaveData_storyMode[MissionID].SaveData_StoryModeDatas[id].MissionScore.time;
-        int _3 = gameMainControl.SaveData_storyMode[MissionID].SaveData_StoryModeDatas[id].MissionScore.combos;
-        int _4 = gameMainControl.SaveData_storyMode[MissionID].SaveData_StoryModeDatas[id].MissionScore.skillPoint;
+        string score = gameMainControl.SaveData_storyMode[MissionID].SaveData_StoryModeDatas[id].MissionScore.score;
+        int time = gameMainControl.SaveData_storyMode[MissionID].SaveData_StoryModeDatas[id].MissionScore.time;
+        int combos = gameMainControl.SaveData_storyMode[MissionID].SaveData_StoryModeDatas[id].MissionScore.combos;
+        int skillPoint = gameMainControl.SaveData_storyMode[MissionID].SaveData_StoryModeDatas[id].MissionScore.skillPoint;
 
-        missionData.UI_Text[0].text = "<color=yellow>" + "评级：" + "</color>" + (!(string.IsNullOrEmpty(_1)) ? _1 : "-");
-        missionData.UI_Text[1].text = "<color=yellow>" + "时间：" + "</color>" + ((_2 != 0) ? Underworld.SecToTime(_2) : "--：--");
-        missionData.UI_Text[2].text = "<color=yellow>" + "连击：" + "</color>" + ((_3 != 0) ? (object)_3 : "-");
-        missionData.UI_Text[3].text = "<color=yellow>" + "技能点：" + "</color>" + _4;
+        missionData.UI_Text[0].text = "<color=yellow>" + "评级：" + "</color>" + (!string.IsNullOrEmpty(score) ? score : "-");
+        missionData.UI_Text[1].text = "<color=yellow>" + "时间：" + "</color>" + (time != 0 ? Underworld.SecToTime(time) : "--：--");
+        missionData.UI_Text[2].text = "<color=yellow>" + "连击：" + "</color>" + (combos != 0 ? (object)combos : "-");
+        missionData.UI_Text[3].text = "<color=yellow>" + "技能点：" + "</color>" + skillPoint;
 
         missionMap.sprite = gameMainControl.StoryMissions[MissionID]._missions[id].missionMap;
         missionMapName.text = gameMainControl.StoryMissions[MissionID]._missions[id].missionName;
@@ -429,12 +429,12 @@ public class UI_StoryMode : MonoBehaviour {
     public virtual void PropSet_Start()
     {
         GameObject obj = null;
-        int num = mainPropControl.PropsSet.Length;
-        PropsData = new UI_Data[num];
-        PropButtons = new UI_Button[num];
-        propNums = new Text[num];
+        int propCount = mainPropControl.PropsSet.Length;
+        PropsData = new UI_Data[propCount];
+        PropButtons = new UI_Button[propCount];
+        propNums = new Text[propCount];
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < propCount; i++)
         {
             obj = (GameObject)Instantiate(propTemp);
             obj.transform.SetParent(propTemp.transform.parent);
@@ -514,8 +514,8 @@ public class UI_StoryMode : MonoBehaviour {
         }
         else if (carryProps[id].Icon.color.a == 1)
         {
-            int _id = mainPropControl.CarryProps[id].id;
-            mainPropControl.PropsSet[_id].Num += 1;
+            int propID = mainPropControl.CarryProps[id].id;
+            mainPropControl.PropsSet[propID].Num += 1;
             carryPropID = id;
             Color color = carryProps[id].Icon.color;
             color.a = 0;
