@@ -31,7 +31,7 @@ public class UI_Card : MonoBehaviour
     public int BackTime = 10;
     private GameTimer PhysicalValueTimer;
     private int mainTime;
-    private int loaclTime;
+    private int nextTime;
     private int lerpTime;
 
 
@@ -118,21 +118,21 @@ public class UI_Card : MonoBehaviour
     {
         if (PhysicalValueTimer)
         {
-            mainTime = Mathf.CeilToInt((float)PhysicalValueTimer.lerpSecond);
-            loaclTime = Mathf.CeilToInt((float)(PhysicalValueTimer.lerpSecond - BackTime * (PhysicalValueMax - PhysicalValue - 1)));
+            mainTime = Mathf.CeilToInt(PhysicalValueTimer.lerpSecond);
+            nextTime = Mathf.CeilToInt(PhysicalValueTimer.lerpSecond - BackTime * (PhysicalValueMax - PhysicalValue - 1));
             SendData();
         }
 
         if (BackPhysicalValue)
         {
-            if (loaclTime <= 0)
+            if (nextTime <= 0)
             {
                 PhysicalValue++;
                 PhysicalValueRefresh();
             }
             cardData.UI_Text[7].text = "全部恢复 " + Underworld.SecToTime(mainTime);
-            cardData.UI_Text[8].text = "下次恢复 " + Underworld.SecToTime(loaclTime);
-            if (PhysicalValueTimer == null) { mainTime = 0; loaclTime = 0; }
+            cardData.UI_Text[8].text = "下次恢复 " + Underworld.SecToTime(nextTime);
+            if (PhysicalValueTimer == null) { mainTime = 0; nextTime = 0; }
         }
 
         if (BackPhysicalValue == false && PhysicalValue < PhysicalValueMax)
@@ -197,7 +197,7 @@ public class UI_Card : MonoBehaviour
     //发送数据
     public void SendData()
     {
-        DateTime currentTime = System.DateTime.Now.AddSeconds((float)mainTime);
+        DateTime currentTime = System.DateTime.Now.AddSeconds(mainTime);
         saveAndLoad.gameData.PhysicalValue = PhysicalValue;
         saveAndLoad.gameData.PhysicalValueFullTime = currentTime.ToString("yyyy-MM-dd HH:mm:ss");
     }

@@ -125,9 +125,9 @@ public class UI_Weapon:MonoBehaviour{
 		
 		
 		//当碎片大于1个时候，可以兑换
-		bool i=weapon_Datas[SelectID].Value_int[0]>1?true:false;
-		MaterialExchange.GameObjects[0].SetActive(i);
-		MaterialExchange.GameObjects[1].SetActive(!i);
+		bool canExchange=weapon_Datas[SelectID].Value_int[0]>1;
+		MaterialExchange.GameObjects[0].SetActive(canExchange);
+		MaterialExchange.GameObjects[1].SetActive(!canExchange);
 		
 		//剩余个数的显示
 		int Num=weapon_Datas[SelectID].Value_int[0]-1;
@@ -226,11 +226,11 @@ public class UI_Weapon:MonoBehaviour{
 	
 	//初始化
 	public virtual void WeaponData_Start (){
-		int i=weapon_Data.GameObjects.Length;
+		int gewelCount=weapon_Data.GameObjects.Length;
 		
-		SetGewelButton=new UI_Button[i];
+		SetGewelButton=new UI_Button[gewelCount];
 
-			for (int j=0;j<i;j++){
+			for (int j=0;j<gewelCount;j++){
 				SetGewelButton[j]=(UI_Button)weapon_Data.GameObjects[j].GetComponentInParent(typeof(UI_Button));
 			}
 	}
@@ -274,8 +274,8 @@ public class UI_Weapon:MonoBehaviour{
 	public virtual void UI_WeaponUpdate (){
 		if(SelectID==-1) return;
 		
-		int p=WeaponLevelSet(2,mainPropControl.SaveData_PropDatas[weapon_Datas[SelectID].ID].lv)-mainPropControl.SaveData_PropDatas[weapon_Datas[SelectID].ID].lv;
-		mainPropControl.SaveData_PropDatas[weapon_Datas[SelectID].ID].lv+=p;
+		int lvToNext=WeaponLevelSet(2,mainPropControl.SaveData_PropDatas[weapon_Datas[SelectID].ID].lv)-mainPropControl.SaveData_PropDatas[weapon_Datas[SelectID].ID].lv;
+		mainPropControl.SaveData_PropDatas[weapon_Datas[SelectID].ID].lv+=lvToNext;
 		
 		WeaponData_Get();
 		mainPropControl.Save();
@@ -303,9 +303,7 @@ public class UI_Weapon:MonoBehaviour{
 	
 	
 	public virtual int WeaponAttackSet (int lv){
-		int attack=0;
-		
-		attack=lv*lv+5;
+		int attack=lv*lv+5;
 		
 		return attack;
 	}
@@ -346,23 +344,21 @@ public class UI_Weapon:MonoBehaviour{
 	
 	
 	public virtual float WeaponDurabilitySet (int lv){
-		float durabilit=0F;
-		
-		durabilit=4*lv*lv+1000;
-		durabilit/=210;
-		durabilit=Mathf.CeilToInt(durabilit);
-		return durabilit;
+		float durability=4*lv*lv+1000;
+		durability/=210;
+		durability=Mathf.CeilToInt(durability);
+		return durability;
 	}
 	
 	public virtual void  SetGewelToggles_Set(){
 		if(SelectID==-1) return;
 		
-		int j=0;
+		int setCount=0;
 		for (int i=0;i<weapon_Data.GameObjects.Length;i++){
-			if(weapon_Data.GameObjects[i].activeSelf) j++;
+			if(weapon_Data.GameObjects[i].activeSelf) setCount++;
 		}
 		
-		mainPropControl.SaveData_PropDatas[weapon_Datas[SelectID].ID].setGewel=j;
+		mainPropControl.SaveData_PropDatas[weapon_Datas[SelectID].ID].setGewel=setCount;
 	}
 	
 	

@@ -249,9 +249,9 @@ public class RegisterGame : MonoBehaviour
         {
             if (Time.frameCount%5==1)
             {
-                Vector3 temp = loading.localEulerAngles;
-                temp.z = loading.localEulerAngles.z - 30;
-                loading.localEulerAngles = temp;
+                Vector3 euler = loading.localEulerAngles;
+                euler.z = loading.localEulerAngles.z - 30;
+                loading.localEulerAngles = euler;
             }
             loadTime += Time.deltaTime;
             if (loadTime>=2)
@@ -286,11 +286,11 @@ public class RegisterGame : MonoBehaviour
 
     public virtual void  PlayerData_Start()
     {
-        int temp = mainCharacterControl.CharactersSet.Length;
-            playerObjs = new GameObject[temp];
-            playerIcons = new UI_Data[temp];
-            playerButtons = new UI_Button[temp];
-        for (int i=0;i< temp;i++)
+        int characterCount = mainCharacterControl.CharactersSet.Length;
+            playerObjs = new GameObject[characterCount];
+            playerIcons = new UI_Data[characterCount];
+            playerButtons = new UI_Button[characterCount];
+        for (int i=0;i< characterCount;i++)
         {
             playerObjs[i] =Object.Instantiate(playerIcon_Temp);
             playerObjs[i].transform.SetParent(playerIcon_Temp.transform.parent);
@@ -380,9 +380,9 @@ public class RegisterGame : MonoBehaviour
 
     public virtual void Start() 
     {
-        saveAndLoad = ((SaveAndLoad)(FindObjectOfType(typeof(SaveAndLoad))));
-        mainCharacterControl = ((MainCharacterControl)(FindObjectOfType(typeof(MainCharacterControl))));
-        loadScene = ((LoadScene)(FindObjectOfType(typeof(LoadScene))));
+        saveAndLoad = (SaveAndLoad)FindObjectOfType(typeof(SaveAndLoad));
+        mainCharacterControl = (MainCharacterControl)FindObjectOfType(typeof(MainCharacterControl));
+        loadScene = (LoadScene)FindObjectOfType(typeof(LoadScene));
         LoadData();
         Land_Start();
         Register_Start();
