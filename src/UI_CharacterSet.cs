@@ -19,7 +19,7 @@ public class UI_CharacterSet : MonoBehaviour
     public int CharacterID;
     public GameObject characterIcon_Temp;
     UI_Toggle[] characterToggles;
-    UI_Data[] characterdatass;
+    UI_Data[] characterDatas;
     public GameObject NewCharacterUnlock;
 
     //--------------------------------------------------------------------------------------载入角色模型
@@ -113,20 +113,20 @@ public class UI_CharacterSet : MonoBehaviour
     //从CharactersSet添加人物图标
     public void GetCharacterIcon()
     {
-        var charactersSet=mainCharacterControl.CharactersSet.Length;
-        characterToggles=new UI_Toggle[charactersSet];
-        characterdatass=new UI_Data[charactersSet];
-        for(int i=0;i<charactersSet;i++)
+        var characterCount=mainCharacterControl.CharactersSet.Length;
+        characterToggles=new UI_Toggle[characterCount];
+        characterDatas=new UI_Data[characterCount];
+        for(int i=0;i<characterCount;i++)
         {
             GameObject clone=Instantiate(characterIcon_Temp) as GameObject;
             clone.transform.SetParent(characterIcon_Temp.transform.parent);
             Underworld.TransformReset(clone.transform);
             clone.name="Character_"+i;
             characterToggles[i]=(UI_Toggle)clone.GetComponentInChildren(typeof(UI_Toggle));
-            characterdatass[i]=(UI_Data)characterToggles[i].GetComponent(typeof(UI_Data));
-            characterdatass[i].Name=mainCharacterControl.CharactersSet[i].Name;
-            characterdatass[i].ID=i;
-            characterdatass[i].UI_Image[0].sprite=mainCharacterControl.CharactersSet[i].Icon;
+            characterDatas[i]=(UI_Data)characterToggles[i].GetComponent(typeof(UI_Data));
+            characterDatas[i].Name=mainCharacterControl.CharactersSet[i].Name;
+            characterDatas[i].ID=i;
+            characterDatas[i].UI_Image[0].sprite=mainCharacterControl.CharactersSet[i].Icon;
         }
         Destroy(characterIcon_Temp);
         CharacterRefresh();
@@ -135,33 +135,33 @@ public class UI_CharacterSet : MonoBehaviour
 
     public void CharacterRefresh()
     {
-        var charactersSet=mainCharacterControl.CharactersSet.Length;
+        var characterCount=mainCharacterControl.CharactersSet.Length;
         NewCharacterUnlock.SetActive(false);
-        for(int i=0;i<charactersSet;i++)
+        for(int i=0;i<characterCount;i++)
         {
             for(int j=0;j<mainPropControl.PropsSet.Length;j++)
             {
-                if(mainPropControl.PropsSet[j].Name==characterdatass[i].Name)
+                if(mainPropControl.PropsSet[j].Name==characterDatas[i].Name)
                 {            
-                    characterdatass[i].Value_int[0]=mainPropControl.PropsSet[j].Num;
-                    characterdatass[i].Value_int[1]=mainPropControl.PropsSet[j].MaxNum;
+                    characterDatas[i].Value_int[0]=mainPropControl.PropsSet[j].Num;
+                    characterDatas[i].Value_int[1]=mainPropControl.PropsSet[j].MaxNum;
                 }
             }
 
-            characterdatass[i].UI_Text[0].text=characterdatass[i].Value_int[0]+"/<color=green>"+characterdatass[i].Value_int[1]+"</color>";
-            characterdatass[i].UI_Text[1].text=mainCharacterControl.CharactersSet[i].Sweep;
+            characterDatas[i].UI_Text[0].text=characterDatas[i].Value_int[0]+"/<color=green>"+characterDatas[i].Value_int[1]+"</color>";
+            characterDatas[i].UI_Text[1].text=mainCharacterControl.CharactersSet[i].Sweep;
             
-            characterdatass[i].GameObjects[0].SetActive(true);
-            characterdatass[i].GameObjects[1].SetActive(false);
-            characterdatass[i].UI_Text[0].gameObject.SetActive(true);
+            characterDatas[i].GameObjects[0].SetActive(true);
+            characterDatas[i].GameObjects[1].SetActive(false);
+            characterDatas[i].UI_Text[0].gameObject.SetActive(true);
 
-            if(characterdatass[i].Value_int[0]>=characterdatass[i].Value_int[1])
+            if(characterDatas[i].Value_int[0]>=characterDatas[i].Value_int[1])
             {
-                characterdatass[i].GameObjects[0].SetActive(false);
-                characterdatass[i].UI_Text[0].gameObject.SetActive(false);
+                characterDatas[i].GameObjects[0].SetActive(false);
+                characterDatas[i].UI_Text[0].gameObject.SetActive(false);
                 if(mainCharacterControl.CharactersSet[i].Unlock==false)
                 {
-                    characterdatass[i].GameObjects[1].SetActive(true);
+                    characterDatas[i].GameObjects[1].SetActive(true);
                     NewCharacterUnlock.SetActive(true);
                 }
             }
@@ -178,13 +178,13 @@ public class UI_CharacterSet : MonoBehaviour
         {
             for(int j=0;j<mainPropControl.PropsSet.Length;j++)
             {
-                if(mainPropControl.PropsSet[j].Name==characterdatass[i].Name)
+                if(mainPropControl.PropsSet[j].Name==characterDatas[i].Name)
                 {            
-                    characterdatass[i].Value_int[0]=mainPropControl.PropsSet[j].Num;
-                    characterdatass[i].Value_int[1]=mainPropControl.PropsSet[j].MaxNum;
+                    characterDatas[i].Value_int[0]=mainPropControl.PropsSet[j].Num;
+                    characterDatas[i].Value_int[1]=mainPropControl.PropsSet[j].MaxNum;
                 }
             }
-            if(characterdatass[i].Value_int[0]>=characterdatass[i].Value_int[1] && mainCharacterControl.CharactersSet[i].Unlock==false)
+            if(characterDatas[i].Value_int[0]>=characterDatas[i].Value_int[1] && mainCharacterControl.CharactersSet[i].Unlock==false)
                 NewCharacterUnlock.SetActive(true);
         }
     }
@@ -207,9 +207,8 @@ public class UI_CharacterSet : MonoBehaviour
             Characters[i].SetParent(UICharacters.transform);
             Characters[i].localPosition=Vector3.zero;
 
-            int ang=135;
             Vector3 euler=Characters[i].localEulerAngles;
-            euler.y=ang;
+            euler.y=135;
             Characters[i].localEulerAngles=euler;
 
             Characters[i].gameObject.SetActive(false);
@@ -258,19 +257,18 @@ public class UI_CharacterSet : MonoBehaviour
             Characters[i].gameObject.SetActive(false);
         }
         Character.gameObject.SetActive(true);
-        int ang=-10;
         Vector3 euler=Character.localEulerAngles;
-        euler.y=ang;
+        euler.y=-10;
         Character.localEulerAngles=euler;
         Character.animation.Play(Idle.name);
 
         //※※※--------------------------------------------当选择的人物被解锁时
-        if(mainCharacterControl.CharactersSet[CharacterID].Unlock==false && characterdatass[CharacterID].Value_int[0]>=characterdatass[CharacterID].Value_int[1])
+        if(mainCharacterControl.CharactersSet[CharacterID].Unlock==false && characterDatas[CharacterID].Value_int[0]>=characterDatas[CharacterID].Value_int[1])
         {
             mainCharacterControl.CharactersSet[CharacterID].Unlock=true;
             saveAndLoad.gameData.CharactersUnlock[CharacterID]=true;
-            characterdatass[CharacterID].GameObjects[1].SetActive(false);
-            Underworld.DebugText("角色<color=green>"+characterdatass[CharacterID].Name+"</color>解锁",3);
+            characterDatas[CharacterID].GameObjects[1].SetActive(false);
+            Underworld.DebugText("角色<color=green>"+characterDatas[CharacterID].Name+"</color>解锁",3);
         }
     }
 
@@ -284,7 +282,7 @@ public class UI_CharacterSet : MonoBehaviour
     public int CharacterLevelSet(int state,int lv)
     {
         int LvLast=0;
-        int LvJump=0+2;
+        int LvJump=2;
         int Loop=0;
         int current=0;
         for(int i=0;i<lv;i++)
@@ -378,14 +376,14 @@ public class UI_CharacterSet : MonoBehaviour
     //人物列表 "未编队"上色
     public void SweepSet()
     {
-        characterdatass[CharacterID].UI_Text[1].gameObject.SetActive(mainCharacterControl.CharactersSet[CharacterID].Unlock);
-        characterdatass[CharacterID].UI_Text[1].text=mainCharacterControl.CharactersSet[CharacterID].Sweep;
+        characterDatas[CharacterID].UI_Text[1].gameObject.SetActive(mainCharacterControl.CharactersSet[CharacterID].Unlock);
+        characterDatas[CharacterID].UI_Text[1].text=mainCharacterControl.CharactersSet[CharacterID].Sweep;
         if(mainCharacterControl.CharactersSet[CharacterID].Sweep=="未编队") 
-            characterdatass[CharacterID].UI_Text[1].color=Color.white;
+            characterDatas[CharacterID].UI_Text[1].color=Color.white;
         if(mainCharacterControl.CharactersSet[CharacterID].Sweep=="已编队") 
-            characterdatass[CharacterID].UI_Text[1].color=Color.green;
+            characterDatas[CharacterID].UI_Text[1].color=Color.green;
         if(mainCharacterControl.CharactersSet[CharacterID].Sweep=="已出征") 
-            characterdatass[CharacterID].UI_Text[1].color=Color.red;
+            characterDatas[CharacterID].UI_Text[1].color=Color.red;
     }
 
     public void ModeSet(int id)

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 [AddComponentMenu("CALMEVIO_FightingSystem/MainMenu/MainComponents/UI_EquipmentSet")]
@@ -45,8 +44,8 @@ public class UI_EquipmentSet : MonoBehaviour
 
 	public virtual void EquipmentModeSet()
 	{
-		this.Strengthen_Obj.SetActive(equipmentMode == 0 ? true : false);
-		this.Advanced_Obj.SetActive(equipmentMode == 1 ? true : false);
+		this.Strengthen_Obj.SetActive(equipmentMode == 0);
+		this.Advanced_Obj.SetActive(equipmentMode == 1);
 		if(this.equipmentMode == 0
 		   && this.EquipmentDatas[this.SelectEquipmentID].mainLv >= this.EquipmentDatas[this.SelectEquipmentID].EquipmentLvDatas.Length - 1){
 			this.FinalEquipmentState.gameObject.SetActive(false);
@@ -295,10 +294,10 @@ public class UI_EquipmentSet : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.mainPropControl = (MainPropControl)UnityEngine.Object.FindObjectOfType(typeof(MainPropControl));
-		this.underworldData = (UnderworldData)UnityEngine.Object.FindObjectOfType(typeof(UnderworldData));
+		this.mainPropControl = (MainPropControl)FindObjectOfType(typeof(MainPropControl));
+		this.underworldData = (UnderworldData)FindObjectOfType(typeof(UnderworldData));
 		this.ui_CharacterSet = (UI_CharacterSet)this.GetComponent(typeof(UI_CharacterSet));
-		this.saveAndLoad = (SaveAndLoad)UnityEngine.Object.FindObjectOfType(typeof(SaveAndLoad));
+		this.saveAndLoad = (SaveAndLoad)FindObjectOfType(typeof(SaveAndLoad));
 		this.Equipment_Start();
 		this.EquipmentLv_Start();
 		this.Equipment_Refresh();
@@ -324,7 +323,7 @@ public class UI_EquipmentSet : MonoBehaviour
 		for(int i = 0; i<this.EquipmentDatas.Length; i++){
 			this.EquipmentDatas[i] = new EquipmentData();
 			this.EquipmentDatas[i].name = this.EquipmentName[i].ToString();
-			this.EquipmentDatas[i].obj = (GameObject)GameObject.Instantiate(this.EquipmentData_GameObject_Temp);
+			this.EquipmentDatas[i].obj = (GameObject)Instantiate(this.EquipmentData_GameObject_Temp);
 			this.EquipmentDatas[i].obj.transform.SetParent(this.EquipmentData_GameObject_Temp.transform.parent);
 			this.EquipmentDatas[i].obj.name = this.EquipmentDatas[i].name;
 			Underworld.RectTransformReset(this.EquipmentDatas[i].obj.transform);
@@ -374,8 +373,7 @@ public class UI_EquipmentSet : MonoBehaviour
 		Sprite[] _lv_3_sprite = Resources.LoadAll<Sprite>("Equipment_Lv_3");
 		Sprite[] _updata_1_sprite = Resources.LoadAll<Sprite>("Equipment_Updata_1");
 		Sprite[] _updata_2_sprite = Resources.LoadAll<Sprite>("Equipment_Updata_2");
-		UnityEngine.Object _object = Resources.Load("EquipmentOriginData", typeof(TextAsset));
-		TextAsset _txt = _object as TextAsset;
+		TextAsset _txt = Resources.Load("EquipmentOriginData", typeof(TextAsset)) as TextAsset;
 		this.EquipmentLvDatas = new EquipmentLvData[_lv_1_sprite.Length + _lv_2_sprite.Length + _lv_3_sprite.Length];
 		for(int i = 0;i < this.EquipmentLvDatas.Length;i++){
 			this.EquipmentLvDatas[i] = new EquipmentLvData();
@@ -395,10 +393,10 @@ public class UI_EquipmentSet : MonoBehaviour
 						if(this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].state 
 						   == _lv_1_sprite[j].name)
 							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].icon 
-								= _lv_1_sprite[j] as Sprite;
+								= _lv_1_sprite[j];
 						if(this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].state
 						   == _updata_1_sprite[j].name){
-							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].upProp = _updata_1_sprite[j] as Sprite;
+							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].upProp = _updata_1_sprite[j];
 							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].upPropName = 
 								this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].upProp.name + "_卡牌1级";
 							for(int k = 0;k < this.mainPropControl.PropsSet.Length;k++){
@@ -419,10 +417,10 @@ public class UI_EquipmentSet : MonoBehaviour
 						if(this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].state 
 						   == _lv_2_sprite[j].name)
 							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].icon 
-								= _lv_2_sprite[j] as Sprite;
+								= _lv_2_sprite[j];
 						if(this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].state 
 						   == _updata_2_sprite[j].name){
-							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].upProp = _updata_2_sprite[j] as Sprite;
+							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].upProp = _updata_2_sprite[j];
 							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].upPropName = 
 								this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].upProp.name + "_卡牌2级";
 							for(int k = 0;k < this.mainPropControl.PropsSet.Length;k++){
@@ -443,7 +441,7 @@ public class UI_EquipmentSet : MonoBehaviour
 						if(this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].state 
 						   == _lv_3_sprite[j].name)
 							this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].icon 
-								= _lv_3_sprite[j] as Sprite;
+								= _lv_3_sprite[j];
 					}
 				}
 				string _equipmentNameOriginValue = 
@@ -453,12 +451,12 @@ public class UI_EquipmentSet : MonoBehaviour
 				string _equipmentUpdateMoney = 
 					Underworld.GetTextInfos(_txt.text,"[","]",lv);
 				this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].UpdateMoney = 
-					int.Parse(Underworld.GetTextInfos(_equipmentUpdateMoney,"@","#",i).ToString());
+					int.Parse(Underworld.GetTextInfos(_equipmentUpdateMoney,"@","#",i));
 				if(lv < 2){
 					string _equipmentAdvancedMoney =
 						Underworld.GetTextInfos(_txt.text,"《","》",lv);
 					this.EquipmentLvDatas[i + _lv_1_sprite.Length * lv].AdvancedMoney =
-						int.Parse(Underworld.GetTextInfos(_equipmentAdvancedMoney,"@","#",i).ToString());
+						int.Parse(Underworld.GetTextInfos(_equipmentAdvancedMoney,"@","#",i));
 				}
 			}
 		}
