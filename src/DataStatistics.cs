@@ -38,8 +38,8 @@ public class DataStatistics : MonoBehaviour {
 	{
 	  ChapterNums[i] = new chapterNum();
 	  string info = Underworld.GetTextInfos(MissionText.text, "{", "}", i);
-	  int _length = Underworld.GetTextLength(info, "<");
-	  ChapterNums[i].missionNum = new int[_length];
+	  int missionCount = Underworld.GetTextLength(info, "<");
+	  ChapterNums[i].missionNum = new int[missionCount];
 	}
 
 		LoadAll();

@@ -59,13 +59,13 @@ public class MainPropControl : MonoBehaviour{
 			PropsSet[i].ID = "Prop_"+i+"_"+PropTxt[i].name;
 			PropsSet[i].id = i;
 			PropsSet[i].Name = PropTxt[i].name;
-			TextAsset Ttxt = PropTxt[i] as TextAsset ;
-			PropsSet[i].PropName = Underworld.GetTextInfos(Ttxt.text,">","#",1);
-			PropsSet[i].Class = Underworld.GetTextInfos(Ttxt.text,">","#",2);
-			PropsSet[i].Info = Underworld.GetTextInfos(Ttxt.text,">","#",3);
-			PropsSet[i].MoneyClass = Underworld.GetTextInfos(Ttxt.text,">","#",0);
-			PropsSet[i].Money = int.Parse(Underworld.GetTextInfos(Ttxt.text,">","#",4));
-			PropsSet[i].MaxNum = int.Parse(Underworld.GetTextInfos(Ttxt.text,">","#",5));
+			TextAsset propText = PropTxt[i] as TextAsset ;
+			PropsSet[i].PropName = Underworld.GetTextInfos(propText.text,">","#",1);
+			PropsSet[i].Class = Underworld.GetTextInfos(propText.text,">","#",2);
+			PropsSet[i].Info = Underworld.GetTextInfos(propText.text,">","#",3);
+			PropsSet[i].MoneyClass = Underworld.GetTextInfos(propText.text,">","#",0);
+			PropsSet[i].Money = int.Parse(Underworld.GetTextInfos(propText.text,">","#",4));
+			PropsSet[i].MaxNum = int.Parse(Underworld.GetTextInfos(propText.text,">","#",5));
 			for (int k = 0 ;k < PropsIcon.Length ;k++) if (PropsIcon[k].name == PropsSet[i].Name) PropsSet[i].Icon = PropsIcon[k] as Sprite;
 			PropsSet[i].PropData = new propDatas();
 		}

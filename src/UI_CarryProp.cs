@@ -26,9 +26,9 @@ public class UI_CarryProp : MonoBehaviour
     public virtual void Start()
     {
         mainPropControl = (MainPropControl)FindObjectOfType(typeof(MainPropControl));
-        AllProps = new GameObject[(mainPropControl.PropsSet.Length)];
-        AllUI_Props = new UI_Data[(mainPropControl.PropsSet.Length)];
-        AllPropsSelect = new UI_Toggle[(mainPropControl.PropsSet.Length)];
+        AllProps = new GameObject[mainPropControl.PropsSet.Length];
+        AllUI_Props = new UI_Data[mainPropControl.PropsSet.Length];
+        AllPropsSelect = new UI_Toggle[mainPropControl.PropsSet.Length];
         var AllUse = new UnityScript.Lang.Array();
         var AllWeapon = new UnityScript.Lang.Array();
         var AllCharacter = new UnityScript.Lang.Array();

@@ -40,31 +40,31 @@ public class UI_ChartsListControl : MonoBehaviour
 
     public virtual string[] GetRandomName(int length)
     {
-        TextAsset _TextAsset = Resources.Load("RandomName", typeof(TextAsset)) as TextAsset;//文本
-        int Max = Underworld.GetTextLength(_TextAsset.text, " ");
-        int[] cs = new int[length];
+        TextAsset nameText = Resources.Load("RandomName", typeof(TextAsset)) as TextAsset;//文本
+        int nameCount = Underworld.GetTextLength(nameText.text, " ");
+        int[] nameIDs = new int[length];
         for (int i = 0; i < length; i++)
-            cs[i] = Random.Range(0, Max);
+            nameIDs[i] = Random.Range(0, nameCount);
         //去重随机数
         for (int i = 0; i < length; i++)
             for (int j = 0; j < i; j++)
-                if (cs[j] == cs[i])
+                if (nameIDs[j] == nameIDs[i])
                 {
-                    cs[j] = Random.Range(0, Max);
+                    nameIDs[j] = Random.Range(0, nameCount);
                     i = -1;
                 }
-        string[] oldname = new string[length];
+        string[] names = new string[length];
         for (int i = 0; i < length; i++)
-            oldname[i] = Underworld.GetTextInfos(_TextAsset.text, " ", " ", cs[i]);
-        return oldname;
+            names[i] = Underworld.GetTextInfos(nameText.text, " ", " ", nameIDs[i]);
+        return names;
     }
     public virtual ChartsListData[] ChartsListDatas_Set(ChartsListData[] chartsListDatas)
     {
-        string[] name = GetRandomName(20);
+        string[] names = GetRandomName(20);
         for (int i = 0; i < chartsListDatas.Length; i++)
         {
             chartsListDatas[i] = new ChartsListData();
-            chartsListDatas[i].name = name[i];
+            chartsListDatas[i].name = names[i];
             chartsListDatas[i].school = "等级榜";
             chartsListDatas[i].icon = mainCharacterControl.CharactersSet[Random.Range(0, mainCharacterControl.CharactersSet.Length)].Icon;
         }

@@ -29,21 +29,21 @@ public class UI_Dojo : MonoBehaviour
         object[] uis = GetComponentsInChildren(typeof(UI_Button));
         Buttons = new UI_Button[uis.Length];
         for (int i = 0; i < uis.Length; ++i)
-            Buttons[i] = (uis[i] as UI_Button);
+            Buttons[i] = uis[i] as UI_Button;
     }
     public dojoData[] dojoDatas;
     public virtual void Start()
     {
         InfoData = (UI_Data) InfoObj.GetComponent(typeof(UI_Data));
-        TextAsset _TextAsset = (Resources.Load("Dojo", typeof(TextAsset)) as TextAsset);//文本
-        int Max = Underworld.GetTextLength(_TextAsset.text, "{");
-        dojoDatas = new dojoData[Max];
-        for (int i = 0; i < Max; i++)
+        TextAsset dojoText = Resources.Load("Dojo", typeof(TextAsset)) as TextAsset;//文本
+        int dojoCount = Underworld.GetTextLength(dojoText.text, "{");
+        dojoDatas = new dojoData[dojoCount];
+        for (int i = 0; i < dojoCount; i++)
         {
             dojoDatas[i] = new dojoData();
-            string _Text = Underworld.GetTextInfos(_TextAsset.text, "{", "}", i);
-            dojoDatas[i].name = Underworld.GetTextInfos(_Text, "@", "#", 0);
-            dojoDatas[i].info = Underworld.GetTextInfos(_Text, "@", "#", 1);
+            string entry = Underworld.GetTextInfos(dojoText.text, "{", "}", i);
+            dojoDatas[i].name = Underworld.GetTextInfos(entry, "@", "#", 0);
+            dojoDatas[i].info = Underworld.GetTextInfos(entry, "@", "#", 1);
         }
         ButtonParentsBol = new bool[ButtonParents.Length];
     }

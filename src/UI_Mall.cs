@@ -41,7 +41,6 @@ public class UI_Mall : MonoBehaviour
 
         //生成商品
         object[] files = Resources.LoadAll("UI_MallProps", typeof(TextAsset));
-        TextAsset[] files1 = new TextAsset[files.Length];
         AllProps = new GameObject[files.Length];
         var AllUse = new UnityScript.Lang.Array();
         var AllWeapon = new UnityScript.Lang.Array();
@@ -54,7 +53,6 @@ public class UI_Mall : MonoBehaviour
         PropTemp.SetActive(true);
         for (int i = 0; i < files.Length; i++)
         {
-            files1[i] = files[i] as TextAsset;
             AllProps[i] = (GameObject)Instantiate(PropTemp);
             AllProps[i].transform.SetParent(PropsParent);
             Underworld.TransformReset(AllProps[i].transform);

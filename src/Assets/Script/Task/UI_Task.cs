@@ -47,9 +47,9 @@ public class UI_Task : MonoBehaviour
 
         int i = 0, j = 0, k = 0;
         var datas = Resources.Load("TaskDatas", typeof(TextAsset)) as TextAsset;
-        var l = Underworld.GetTextLength(datas.text, "{");
-        TaskDatas = new taskData[l];
-        for (i = 0; i < l; i++)
+        var taskCount = Underworld.GetTextLength(datas.text, "{");
+        TaskDatas = new taskData[taskCount];
+        for (i = 0; i < taskCount; i++)
         {
             TaskDatas[i] = new taskData();
             var data = Underworld.GetTextInfos(datas.text, "{", "}", i);
@@ -64,27 +64,27 @@ public class UI_Task : MonoBehaviour
 
             for (j = 0; j < mainPropControl.PropsSet.Length; j++)
             {
-                string n = null;
+                string reward = null;
                 for (k = 0; k < TaskDatas[i].rewards.Length; k++)
                 {
-                    n = Underworld.GetTextInfos(data, "@", "#", k + 5);
-                    if (n == "金币")
+                    reward = Underworld.GetTextInfos(data, "@", "#", k + 5);
+                    if (reward == "金币")
                     {
                         TaskDatas[i].rewards[k] = rmbIcon;
                         TaskDatas[i].rewardIDs[k] = -2;
                     }
-                    if (n == "银币")
+                    if (reward == "银币")
                     {
                         TaskDatas[i].rewards[k] = moneyIcon;
                         TaskDatas[i].rewardIDs[k] = -1;
                     }
-                    if (n == mainPropControl.PropsSet[j].Name)
+                    if (reward == mainPropControl.PropsSet[j].Name)
                     {
                         TaskDatas[i].rewards[k] = mainPropControl.PropsSet[j].Icon;
                         TaskDatas[i].rewardIDs[k] = j;
                     }
-                    n = Underworld.GetTextInfos(data, "(", ")", k);
-                    TaskDatas[i].rewardNums[k] = int.Parse(n);
+                    reward = Underworld.GetTextInfos(data, "(", ")", k);
+                    TaskDatas[i].rewardNums[k] = int.Parse(reward);
                 }
             }
 
@@ -122,11 +122,11 @@ public class UI_Task : MonoBehaviour
     /// </summary>
     public virtual void MainConditions_Start()
     {
-        int l = 0, j = 0, i = 0;
+        int missionCount = 0, j = 0, i = 0;
         for (i = 0; i < dataStatistics.ChapterNums.Length; i++)
-            for (j = 0; j < dataStatistics.ChapterNums[i].missionNum.Length; j++) l++; //建立空间==总任务数
+            for (j = 0; j < dataStatistics.ChapterNums[i].missionNum.Length; j++) missionCount++; //建立空间==总任务数
 
-        MainConditions = new string[l];
+        MainConditions = new string[missionCount];
     }//MainConditions_Start
 
     /// <summary>
@@ -135,13 +135,13 @@ public class UI_Task : MonoBehaviour
     /// </summary>
     public virtual void TaskCondition()
     {
-        int l = 0, i = 0, j = 0;
+        int missionIndex = 0, i = 0, j = 0;
         for (i = 0; i < dataStatistics.ChapterNums.Length; i++)
             for (j = 0; j < dataStatistics.ChapterNums[i].missionNum.Length; j++)    //遍历所有任务
             {
-                if (dataStatistics.ChapterNums[i].missionNum[j] > 0 && l < MainConditions.Length)    //完成量大于0
-                    MainConditions[l] = "主线任务" + (i + 1) + "-" + (j + 1) + "完成";  //给主线任务加上完成标签
-                l++;
+                if (dataStatistics.ChapterNums[i].missionNum[j] > 0 && missionIndex < MainConditions.Length)    //完成量大于0
+                    MainConditions[missionIndex] = "主线任务" + (i + 1) + "-" + (j + 1) + "完成";  //给主线任务加上完成标签
+                missionIndex++;
             }
         for (i = 0; i < MainConditions.Length; i++)
             for (j = 0; j < TaskDatas.Length; j++)    //将标签对应的任务完成度设置为100%

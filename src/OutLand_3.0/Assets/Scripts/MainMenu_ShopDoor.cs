@@ -24,7 +24,7 @@ public class MainMenu_ShopDoor:MonoBehaviour{
 		TargetPos=Target.position;
 		TargetPos.y=Door.position.y;
 		dis=(TargetPos - Door.position).sqrMagnitude;
-		DoorState=dis<7*7?true:false;
+		DoorState=dis<7*7;
 		Door.localPosition=new Vector3(Door.localPosition.x,Door.localPosition.y,Mathf.Lerp(Door.localPosition.z,DoorState?OpenHeight:CloseHeight,Time.deltaTime*2));
 	}
 

@@ -85,9 +85,9 @@ public class UI_StoryMode : MonoBehaviour {
         loadScene = (LoadScene)FindObjectOfType(typeof(LoadScene));
         ui_Card = (UI_Card)FindObjectOfType(typeof(UI_Card));
 
-        var Texts = Resources.LoadAll("UI_Missions_StoryMode", typeof(Sprite));
+        var chapterImages = Resources.LoadAll("UI_Missions_StoryMode", typeof(Sprite));
 
-        MissionLength = Texts.Length;
+        MissionLength = chapterImages.Length;
 
         Missions = new RectTransform[MissionLength];
         MissionButtons = new Button[MissionLength];
@@ -107,7 +107,7 @@ public class UI_StoryMode : MonoBehaviour {
             MissionButtons[i].gameObject.name = "Chapter_" + (i + 1);
 
             MissionSets[i] = (UI_MissionSet)Missions[i].GetComponent(typeof(UI_MissionSet));
-            MissionSets[i].BackGround.sprite = (Sprite)Texts[i];
+            MissionSets[i].BackGround.sprite = (Sprite)chapterImages[i];
             MissionSets[i].MissionID = i;
             MissionSets[i].StoryMode = this;
             MissionSets[i]._MissionID = (string)_MissionIDArray[i];
