@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Boo.Lang;
 using System.Text.RegularExpressions;
 using Object = UnityEngine.Object;
 
