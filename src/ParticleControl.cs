@@ -30,9 +30,8 @@ public class ParticleControl : MonoBehaviour {
 	public virtual void ParticleExit() {
 	Self.Stop();
 	SelfT.position = Vector3.zero;
-	int height = 500;
 	Vector3 position = SelfT.position;
-	position.y = ((float)(height));
+	position.y = 500;
 	SelfT.position = position;
 	Open = false;
 	}

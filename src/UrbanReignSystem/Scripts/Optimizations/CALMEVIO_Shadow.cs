@@ -64,14 +64,10 @@ public class CALMEVIO_Shadow : MonoBehaviour
 	{
 		//摄像机角度对阴影范围的影响
 		if (ShadowPlane && ShadowCamera) {
-			times = Mathf.Cos (0.017453292f * (90 - Angle));
-			float x = ShadowCamera.orthographicSize * 2 / times;
+			times = Mathf.Cos (Mathf.Deg2Rad * (90 - Angle));
 			Vector3 scale = ShadowPlane.localScale;
-			scale.x = x;
-			ShadowPlane.localScale = scale;
-			float y = ShadowCamera.orthographicSize * 2;
-			scale = ShadowPlane.localScale;
-			scale.y = y;
+			scale.x = ShadowCamera.orthographicSize * 2 / times;
+			scale.y = ShadowCamera.orthographicSize * 2;
 			ShadowPlane.localScale = scale;
 		}
 	}
