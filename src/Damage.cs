@@ -206,7 +206,7 @@ public class Damage : MonoBehaviour {
 	/// </summary>
 	public virtual void OnDrawGizmosSelected() {
     	Gizmos.color = Enabled ? Color.blue : Color.gray;
-		Color color = Gizmos.color;;
+		Color color = Gizmos.color;
 		color.a = 0.2f;
 		Gizmos.color = color;
 		Gizmos.matrix = transform.localToWorldMatrix;		// 将坐标转换为局部坐标，以便与轴向和中心对齐。

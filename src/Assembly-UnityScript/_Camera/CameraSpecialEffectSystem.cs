@@ -28,7 +28,7 @@ public class CameraSpecialEffectSystem : MonoBehaviour
 		var tmp = (CALMEVIO_CameraEffect[])FindObjectsOfType(typeof(CALMEVIO_CameraEffect));
 		CALMEVIO_CameraEffects = new CALMEVIO_CameraEffect[tmp.Length];		
 		for(int i = 0; i < CALMEVIO_CameraEffects.Length; i++)
-		   CALMEVIO_CameraEffects[i] = tmp[i]as CALMEVIO_CameraEffect;
+		   CALMEVIO_CameraEffects[i] = tmp[i];
 	}
 	
 	// LaterUpdate 确保运动在所有角色都计算过动画之后再执行

@@ -17,8 +17,8 @@ public class CombineMeshesSample : MonoBehaviour {
 	
 	public void  Awake (){
 		// Remember children
-		MeshFilter[]  filters = GetComponentsInChildren<MeshFilter>() as MeshFilter[];
-		MeshRenderer[]  renders = GetComponentsInChildren<MeshRenderer>() as MeshRenderer[];
+		MeshFilter[]  filters = GetComponentsInChildren<MeshFilter>();
+		MeshRenderer[]  renders = GetComponentsInChildren<MeshRenderer>();
 		
 		// DONT let us mess with its orientation during combine. Just keep orig.
 		Quaternion  tRot = transform.rotation;
@@ -59,7 +59,7 @@ public class CombineMeshesSample : MonoBehaviour {
 	
 		[ContextMenu("GetChildMaterial")]
 	public void GetChildMaterial (){
-		MeshRenderer[]  renders = GetComponentsInChildren<MeshRenderer>() as MeshRenderer[];
+		MeshRenderer[]  renders = GetComponentsInChildren<MeshRenderer>();
 		MeshRenderer m_ComponentMR=(MeshRenderer)(GetComponent( typeof(MeshRenderer)));
 		if(renders.Length>1){
 			 m_ComponentMR.material=renders[1].sharedMaterial;

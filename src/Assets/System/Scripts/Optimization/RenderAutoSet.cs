@@ -9,15 +9,15 @@ public class RenderAutoSet : MonoBehaviour
         render = this.gameObject.renderer;  
   } 
  public void OnBecameVisible() {  
-        for(var i=0;i<(Objs).Length;i++){
+        for(var i=0;i<Objs.Length;i++){
       	if(Objs[i])
-		(Objs[i] as CharacterLogic ).enabled=true;  
+		Objs[i].enabled=true;  
 		}
   }
     public void OnBecameInvisible() {  
-	for(var i=0;i<(Objs).Length;i++){
+	for(var i=0;i<Objs.Length;i++){
       	if(Objs[i])
-		(Objs[i] as CharacterLogic).enabled=false; 
+		Objs[i].enabled=false; 
 		}
    } 
 }

@@ -33,7 +33,7 @@ public class CameraControl_Screen_05 : MonoBehaviour
 		public virtual void  LateUpdate (){
 			if (Target){
 				if (!characterLogic)
-					characterLogic=	 (CharacterLogic)	((Component)Target.transform.root).GetComponent(typeof(CharacterLogic));
+					characterLogic=	 (CharacterLogic)	Target.transform.root.GetComponent(typeof(CharacterLogic));
 				
 				_MidPoint= (Target.Self.character.position+ Target.Target.character.position)*0.5f+ Vector3.up *(Target.Self.character.position.y *0.5f+TargetHeight );
 				
