@@ -50,8 +50,7 @@ public class RealTimeCloth : MonoBehaviour
 		HorizontalBonesLength = HorizontalBones.Length;
 		for (int i = 0; i < RootBones.Length; i++)
 		{
-			UnityEngine.Component[] c;
-			c = RootBones[i].gameObject.GetComponentsInChildren(typeof(Transform));
+			UnityEngine.Component[] c = RootBones[i].gameObject.GetComponentsInChildren(typeof(Transform));
 			HorizontalBones[i] = new VerticalBones();
 			HorizontalBones[i].clothBones = new ClothBone[c.Length];
 			HorizontalBones[i].clothBonesLength = HorizontalBones[i].clothBones.Length;
@@ -122,9 +121,7 @@ public class RealTimeCloth : MonoBehaviour
 			for (int v = 0; v < HorizontalBones[i].clothBonesLength; v++)
 				if (IfLimit)
 					if (v < HorizontalBones[i].clothBonesLength - 1)
-						if (HorizontalBones[i].clothBones[v + 1].UpData.Distance <= HorizontalBones[i].clothBones[v + 1].UpData.distance * LengthTimes)
-						{ }
-						else
+						if (!(HorizontalBones[i].clothBones[v + 1].UpData.Distance <= HorizontalBones[i].clothBones[v + 1].UpData.distance * LengthTimes))
 							HorizontalBones[i].clothBones[v + 1].BonePos = BoneLimit(HorizontalBones[i].clothBones[v].BonePos, HorizontalBones[i].clothBones[v + 1].BonePos, HorizontalBones[i].clothBones[v + 1].UpData.distance * LengthTimes);
 
 	}
@@ -338,9 +335,7 @@ public class RealTimeCloth : MonoBehaviour
 	#region BoneLimit
 	public Vector3 BoneLimit(Vector3 Target, Vector3 Self, float length)//长度限制主体
 	{
-		Vector3 tempVec3;
-		tempVec3 = ((Self - Target).normalized * length) + Target;
-		return tempVec3;
+		return ((Self - Target).normalized * length) + Target;
 	}
 	#endregion
 

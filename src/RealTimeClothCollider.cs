@@ -68,7 +68,6 @@ public class RealTimeClothCollider : MonoBehaviour
 
 		Vector3 Project = Vector3.Project(point - (objT.position + objT.TransformDirection(Center)), cdd) + (objT.position + objT.TransformDirection(Center));
 		Vector3 dir;
-		dir = new Vector3();
 		if (dis_up < radius && (Project - PointDown).magnitude >= height - radius * 2)
 		{
 			dir = point - PointUp;

@@ -73,11 +73,9 @@ public class CALMEVIO_CameraEffect : MonoBehaviour
 	
 	public virtual float[] SetShakeTimes (string t)
 	{
-		float[] times = null;
- 
 		var length = Underworld.GetTextLength(t, "@");
 
-		times = new float[length];
+		float[] times = new float[length];
 		for(i = 0; i < length; i ++)
 			times[i] = float.Parse(Underworld.GetTextInfos(t, "@", "#", i));
  

@@ -73,10 +73,7 @@ public class CharacterCamera : MonoBehaviour
 	 
 	public virtual Vector3 fixedLength (Vector3 Target, Vector3 Self, float length)
 	{
-		var Pos = Vector3.zero;
-		Pos = (new Vector3(Target.x, 0, Target.z) - new Vector3(Self.x, 0, Self.z)).normalized * length + Self;
-	 
-		return Pos;
+		return (new Vector3(Target.x, 0, Target.z) - new Vector3(Self.x, 0, Self.z)).normalized * length + Self;
 	}
 	
 	public virtual void OnDrawGizmosSelected ()

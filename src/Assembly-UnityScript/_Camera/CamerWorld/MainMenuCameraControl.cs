@@ -206,12 +206,9 @@ public class MainMenuCameraControl : MonoBehaviour
 	
 	public virtual Vector3 fixedLength (Vector3 _Target, Vector3 Self, float length, float height)
 	{
-		var Pos = Vector3.zero;
-		
 		_Target = new Vector3(_Target.x, height, _Target.z);
 		Self = new Vector3(Self.x, height, Self.z);
-		Pos = (Self - _Target).normalized * length + _Target;
-		return Pos;
+		return (Self - _Target).normalized * length + _Target;
 	}
 	
 	public virtual void OnDrawGizmos ()

@@ -68,9 +68,7 @@ public class CameraControl_Screen_02 : MonoBehaviour
 		}
 
 		public virtual Vector3 fixedLength (Vector3 _Target,Vector3 Self,float length){
-				Vector3 v3;
-				v3= (new Vector3(_Target.x, 0 ,_Target.z)- new Vector3(Self.x,0,Self.z)).normalized*length+Self;
-				return v3;
+				return (new Vector3(_Target.x, 0 ,_Target.z)- new Vector3(Self.x,0,Self.z)).normalized*length+Self;
 		}
 		
 		public virtual void  OnDrawGizmosSelected (){
