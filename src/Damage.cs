@@ -21,11 +21,11 @@ public class Damage : MonoBehaviour {
 	public GameObject GetCombineChildsParent;
 	public Renderer[] DamageRenders;
 	public MeshFilter[] DamageMeshFilters;
-	Vector3 p1;
-	Vector3 p2;
-	float L;
-	float H;
-    Vector3 D;
+	Vector3 characterPos;
+	Vector3 lastCharacterPos;
+	float moveSqrDistance;
+	float heightChange;
+    Vector3 pushDirection;
     
     [HideInInspector]
 	public BoxCollider Box;     // Box碰撞器
@@ -121,13 +121,13 @@ public class Damage : MonoBehaviour {
 	
 	public virtual void OnTriggerStay(Collider Hit) {
 		if (Enabled && Hit.collider.name == "Character") {
-			p1 = Hit.collider.transform.position;
-			if (p2 != Vector3.zero){
-				L = (p1-p2).sqrMagnitude;
-				H = Mathf.Abs(p1.y - p2.y);
+			characterPos = Hit.collider.transform.position;
+			if (lastCharacterPos != Vector3.zero){
+				moveSqrDistance = (characterPos-lastCharacterPos).sqrMagnitude;
+				heightChange = Mathf.Abs(characterPos.y - lastCharacterPos.y);
 			}
-			p2 = Hit.collider.transform.position;
-			if (L>2.5 || !(H<=0.1f)){
+			lastCharacterPos = Hit.collider.transform.position;
+			if (moveSqrDistance>2.5 || !(heightChange<=0.1f)){
 				time = 5;
 				ObjSet(1);
 				Anim.Play(AnimClip.name);
@@ -152,9 +152,9 @@ public class Damage : MonoBehaviour {
 		
 		if (Enabled && IfMove) if (Hit.collider.name == "NoWay" || Hit.collider.name == "Wall") return;
 		if (Enabled && Hit.collider.name == "Character" && IfMove) {
-			D = transform.position - Hit.collider.transform.position;
-			D.y = 0;
-			transform.Translate(D * Time.deltaTime * 5, Space.World);
+			pushDirection = transform.position - Hit.collider.transform.position;
+			pushDirection.y = 0;
+			transform.Translate(pushDirection * Time.deltaTime * 5, Space.World);
 		} 
 	}
     
@@ -263,11 +263,11 @@ public class Damage : MonoBehaviour {
 		Quaternion mRot = Child.transform.rotation;
 		Child.transform.position = transform.TransformPoint(Vector3.zero);
 		CombineInstance[] mCombineInstance =  new CombineInstance[DamageMeshFilters.Length];
-		Vector3[] Ps = new Vector3[DamageMeshFilters.Length];
+		Vector3[] childPositions = new Vector3[DamageMeshFilters.Length];
 		for (int i = 0; i < DamageMeshFilters.Length; i++) {
 			mCombineInstance[i].mesh = DamageMeshFilters[i].sharedMesh;
 			mCombineInstance[i].transform = DamageMeshFilters[i].transform.localToWorldMatrix;
-			Ps[i] = DamageMeshFilters[i].transform.position;
+			childPositions[i] = DamageMeshFilters[i].transform.position;
 			Destroy(DamageMeshFilters[i]);
 			Destroy(DamageRenders[i]);
 		}
@@ -276,7 +276,7 @@ public class Damage : MonoBehaviour {
 		Child.transform.position =	transform.InverseTransformPoint(Child.transform.position);
 		Child.transform.rotation =  mRot * Quaternion.Inverse(Child.transform.rotation);
 		for (int i = 0; i < DamageMeshFilters.Length; i++){
-			DamageMeshFilters[i].transform.position = Ps[i];
+			DamageMeshFilters[i].transform.position = childPositions[i];
 		}
 		Debug.Log("合并了Damage");
 	}

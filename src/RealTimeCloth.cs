@@ -50,21 +50,21 @@ public class RealTimeCloth : MonoBehaviour
 		HorizontalBonesLength = HorizontalBones.Length;
 		for (int i = 0; i < RootBones.Length; i++)
 		{
-			UnityEngine.Component[] c = RootBones[i].gameObject.GetComponentsInChildren(typeof(Transform));
+			UnityEngine.Component[] bones = RootBones[i].gameObject.GetComponentsInChildren(typeof(Transform));
 			HorizontalBones[i] = new VerticalBones();
-			HorizontalBones[i].clothBones = new ClothBone[c.Length];
+			HorizontalBones[i].clothBones = new ClothBone[bones.Length];
 			HorizontalBones[i].clothBonesLength = HorizontalBones[i].clothBones.Length;
-			for (int v = 0; v < c.Length; v++)
+			for (int v = 0; v < bones.Length; v++)
 			{
 				HorizontalBones[i].clothBones[v] = new ClothBone();
-				HorizontalBones[i].clothBones[v].Bone = c[v] as Transform;
+				HorizontalBones[i].clothBones[v].Bone = bones[v] as Transform;
 			}
-			for (int v = 0; v < c.Length; v++)//设置骨骼继承关系
+			for (int v = 0; v < bones.Length; v++)//设置骨骼继承关系
 			{
 				if (v > 0)
 					HorizontalBones[i].clothBones[v].Up = HorizontalBones[i].clothBones[v - 1].Bone;
 
-				if (v < c.Length - 1)
+				if (v < bones.Length - 1)
 					HorizontalBones[i].clothBones[v].Down = HorizontalBones[i].clothBones[v + 1].Bone;
 
 				if (i > 0 && v < HorizontalBones[i - 1].clothBones.Length)

@@ -60,13 +60,13 @@ public class RealTimeClothCollider : MonoBehaviour
 	#region Collection
 	public Vector3 Collection(Vector3 point, Transform objT)
 	{
-		Vector3 cdd = (center * (height * 0.5f - radius) * 2).normalized;
-		float dis = Vector3.Cross(point - (objT.position + objT.TransformDirection(Center)), cdd).magnitude;
+		Vector3 axis = (center * (height * 0.5f - radius) * 2).normalized;
+		float dis = Vector3.Cross(point - (objT.position + objT.TransformDirection(Center)), axis).magnitude;
 
 		float dis_up = (point - PointUp).magnitude;
 		float dis_down = (point - PointDown).magnitude;
 
-		Vector3 Project = Vector3.Project(point - (objT.position + objT.TransformDirection(Center)), cdd) + (objT.position + objT.TransformDirection(Center));
+		Vector3 Project = Vector3.Project(point - (objT.position + objT.TransformDirection(Center)), axis) + (objT.position + objT.TransformDirection(Center));
 		Vector3 dir;
 		if (dis_up < radius && (Project - PointDown).magnitude >= height - radius * 2)
 		{

@@ -25,10 +25,10 @@ public class CameraSpecialEffectSystem : MonoBehaviour
 	[ContextMenu("GetEffects")]
 	public virtual void GetEffects ()
 	{
-		var tmp = (CALMEVIO_CameraEffect[])FindObjectsOfType(typeof(CALMEVIO_CameraEffect));
-		CALMEVIO_CameraEffects = new CALMEVIO_CameraEffect[tmp.Length];		
+		var effects = (CALMEVIO_CameraEffect[])FindObjectsOfType(typeof(CALMEVIO_CameraEffect));
+		CALMEVIO_CameraEffects = new CALMEVIO_CameraEffect[effects.Length];		
 		for(int i = 0; i < CALMEVIO_CameraEffects.Length; i++)
-		   CALMEVIO_CameraEffects[i] = tmp[i];
+		   CALMEVIO_CameraEffects[i] = effects[i];
 	}
 	
 	// LaterUpdate 确保运动在所有角色都计算过动画之后再执行

@@ -6,11 +6,11 @@ public class AndroidSet : MonoBehaviour {
 	
 	private float times;
 	
-	private int screenWight;
+	private int screenWidth;
 	private int screenHeight;
 	
-	private int designWeight;
-	private int designheight;
+	private int designWidth;
+	private int designHeight;
 	
 	private float ratio;
 	
@@ -51,31 +51,31 @@ public class AndroidSet : MonoBehaviour {
 	
 	
 	public void ResolutionSet () {
-		screenWight = Screen.width;
+		screenWidth = Screen.width;
 		screenHeight = Screen.height;
 		graphicsMemorySize = SystemInfo.graphicsMemorySize;
 			if(graphicsMemorySize < 128)
 			{
-				designWeight = 800;
-				designheight = 480;
-				ratio = screenHeight * designWeight;
-				Screen.SetResolution(800,Mathf.FloorToInt(screenHeight * designWeight /screenWight),true);
+				designWidth = 800;
+				designHeight = 480;
+				ratio = screenHeight * designWidth;
+				Screen.SetResolution(800,Mathf.FloorToInt(screenHeight * designWidth /screenWidth),true);
 				info = "低配置";
 			}
 			if(graphicsMemorySize >= 128 && graphicsMemorySize < 512)
 			{
-				designWeight = 1280;
-				designheight = 720;
-				ratio = screenHeight * designWeight;
-				Screen.SetResolution(1280,Mathf.FloorToInt(screenHeight * designWeight /screenWight),true);
+				designWidth = 1280;
+				designHeight = 720;
+				ratio = screenHeight * designWidth;
+				Screen.SetResolution(1280,Mathf.FloorToInt(screenHeight * designWidth /screenWidth),true);
 				info = "中档配置";
 			}
 			if(graphicsMemorySize >= 512)
 			{
-				designWeight = 1920;
-				designheight = 1080;
-				ratio = screenHeight * designWeight;
-				Screen.SetResolution(1920,Mathf.FloorToInt(screenHeight * designWeight /screenWight),true);
+				designWidth = 1920;
+				designHeight = 1080;
+				ratio = screenHeight * designWidth;
+				Screen.SetResolution(1920,Mathf.FloorToInt(screenHeight * designWidth /screenWidth),true);
 				info = "高配置";
 			}
 		

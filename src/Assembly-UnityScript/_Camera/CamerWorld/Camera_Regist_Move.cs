@@ -21,9 +21,9 @@ public class Camera_Regist_Move : MonoBehaviour
 	
 	private float Distance;
 	
-	private float d;
+	private float startZDistance;
 	
-	private float _d;
+	private float zDistance;
 
 	public NewEvent Closed;
 	
@@ -40,8 +40,8 @@ public class Camera_Regist_Move : MonoBehaviour
 		Directions[2] = transform.position + new Vector3(1, -0.5f, 0);
 		Directions[3] = transform.position + new Vector3(-1, -0.5f, 0);
 		
-		d = transform.position.z - MoveTarget.position.z;
-		d = Mathf.Abs(d);
+		startZDistance = transform.position.z - MoveTarget.position.z;
+		startZDistance = Mathf.Abs(startZDistance);
 	}
 	
 	public virtual void Update ()
@@ -56,10 +56,10 @@ public class Camera_Regist_Move : MonoBehaviour
 		}
 		else
 		{
-			_d = transform.position.z - MoveTarget.position.z;
-			_d = Mathf.Abs(_d);
+			zDistance = transform.position.z - MoveTarget.position.z;
+			zDistance = Mathf.Abs(zDistance);
 			Distance = (MoveTarget.position - transform.position).magnitude;
-			Direction = Vector3.Lerp(new Vector3(-1.5f, 0, -0.3f), MoveTarget.position - transform.position, (d - _d) / d);
+			Direction = Vector3.Lerp(new Vector3(-1.5f, 0, -0.3f), MoveTarget.position - transform.position, (startZDistance - zDistance) / startZDistance);
 			if(Speed != 0) Speed = 2;
 
 			if(Speed == 2)

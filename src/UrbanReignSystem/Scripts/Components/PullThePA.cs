@@ -10,10 +10,10 @@ public class PullThePA : MonoBehaviour {
 	public Sprite[] icons;
 
 	//头像系数的总长度
-	int L;
+	int iconCount;
 
 	//窗口数组的长度
-	int l;
+	int windowCount;
 
 	//动画图标的数组
 	public UnityEngine.UI.Image[] windows;
@@ -47,32 +47,32 @@ public class PullThePA : MonoBehaviour {
 
 	public virtual void Start ()
 	{
-		Object[] icon1 = Resources.LoadAll ("PaIcon", typeof(Sprite));
-		Object[] icon2 = Resources.LoadAll ("PaResult", typeof(Sprite));
-		L = icon1.Length;
-		icons = new Sprite[L];
-		resultIcons = new Sprite[icon2.Length];
+		Object[] loadedIcons = Resources.LoadAll ("PaIcon", typeof(Sprite));
+		Object[] loadedResultIcons = Resources.LoadAll ("PaResult", typeof(Sprite));
+		iconCount = loadedIcons.Length;
+		icons = new Sprite[iconCount];
+		resultIcons = new Sprite[loadedResultIcons.Length];
 
 		int i;
-		for (i = 0; i < L; i++) {
-			icons [i] = icon1 [i] as Sprite;	
+		for (i = 0; i < iconCount; i++) {
+			icons [i] = loadedIcons [i] as Sprite;	
 		}
 		for (i = 0; i < resultIcons.Length; i++) {
-			resultIcons [i] = icon2 [i] as Sprite;
+			resultIcons [i] = loadedResultIcons [i] as Sprite;
 		}
 	
 
-		l = windows.Length;
+		windowCount = windows.Length;
 
-		for (i = 0; i < l; i++) {
+		for (i = 0; i < windowCount; i++) {
 			windows [i].sprite = icons [i];
 		}
 
-		ids = new int[l];
-		times = new float[l];
+		ids = new int[windowCount];
+		times = new float[windowCount];
 
 		Bejin.onClick.AddListener (() => UI_Open ());
-		System.Array.Resize (ref SetIDs, l);
+		System.Array.Resize (ref SetIDs, windowCount);
 	}
 
 	public virtual void Update ()
@@ -80,26 +80,26 @@ public class PullThePA : MonoBehaviour {
 		//如果还有窗口没有停稳，那么打开启动状态
 		Open = false;
 		int i;
-		for (i = 0; i < l; i++) {
+		for (i = 0; i < windowCount; i++) {
 			if (!(times [i] <= 0)) {
 				Open = true;
 			}
 		}
 
 		if (Open) {
-			for (i = 0; i < l; i++) {
+			for (i = 0; i < windowCount; i++) {
 				if (!(times [i] <= 0)) {
 					times [i] -= Time.deltaTime;
-					ids [i] = Animation2D (ids [i], 0.1f, L, i);
+					ids [i] = Animation2D (ids [i], 0.1f, iconCount, i);
 					if (!(times [i] > 0)) {
 
 						//外界是否有指定结果
 						if (resoultState == 0)
 							ids [i] = SetIDs [i];
 						if (resoultState == 1)
-							ids [i] = UnityEngine.Random.Range (0, L);
+							ids [i] = UnityEngine.Random.Range (0, iconCount);
 					}
-					if (!(times [l - 1] > 0)) {
+					if (!(times [windowCount - 1] > 0)) {
 						Result ();
 					}
 					windows [i].sprite = icons [ids [i]];
@@ -117,7 +117,7 @@ public class PullThePA : MonoBehaviour {
 			int i;
 
 			//每个窗口停止转动的时间
-			for (i = 0; i < l; i++) {
+			for (i = 0; i < windowCount; i++) {
 				times [i] = 4 + i;
 			}
 			result_Text.text = "游戏正在进行，请等待游戏结束";
@@ -146,7 +146,7 @@ public class PullThePA : MonoBehaviour {
 			result_Icon.color.b,
 			0);
 		
-		for (i = 1; i < l; i++) {
+		for (i = 1; i < windowCount; i++) {
 			if (ids [i] != ids [i - 1]) 
 				return;
 		}

@@ -8,7 +8,7 @@ public class CharacterEffectAndAudio :MonoBehaviour{//角色音效和特效控�
 	GentlyBeatenEffect,HeavyBeatenEffect,SpecialBeatenEffect;
 	
 	private CALMEVIO_Effect[] CALMEVIO_Effects;//动画特效，只有人型才有，0动作大的招式(主动)，1动作大的招式(被动)，2动作较大的招式(主动)，3动作较大的招式(被动)，4动作较平缓的招式(主动)，5动作较平缓的招式(被动)
-	private int CALMEVIO_EffectsLengfth;
+	private int CALMEVIO_EffectsLength;
 	
 	private CALMEVIO_Effect_Material[] CALMEVIO_Effect_Materials;
 	public SkinnedMeshRenderer characterMaterial;//角色皮肤材质
@@ -178,7 +178,7 @@ public class CharacterEffectAndAudio :MonoBehaviour{//角色音效和特效控�
 		for (i = 0 ; i < CALMEVIO_Effects.Length ; i++) {
 			CALMEVIO_Effects[i] = CALMEVIO_EffectArray[i] as CALMEVIO_Effect;
 		}
-		CALMEVIO_EffectsLengfth = CALMEVIO_Effects.Length;
+		CALMEVIO_EffectsLength = CALMEVIO_Effects.Length;
 		
 		Component[] CALMEVIO_Effect_MaterialArray = gameObject.GetComponentsInChildren(typeof(CALMEVIO_Effect_Material));
 		CALMEVIO_Effect_Materials = new CALMEVIO_Effect_Material[(CALMEVIO_Effect_MaterialArray.Length)];
@@ -245,7 +245,7 @@ public class CharacterEffectAndAudio :MonoBehaviour{//角色音效和特效控�
 			SpecialBeatenEffect.ParticleStay();
 		
 		int i;
-		for (i = 0 ; i < CALMEVIO_EffectsLengfth ; i++) {
+		for (i = 0 ; i < CALMEVIO_EffectsLength ; i++) {
 			CALMEVIO_Effects[i].CALMEVIOEffect();
 			if(CALMEVIO_Effects[i].EffectCreateMode == EffectCreateModes.Anim && CALMEVIO_Effects[i].Over == 1){//由于URSEffect不清楚人物的状态，所以不能放在该脚本中，只能在这里控制
 				EffectModes loadMode = CALMEVIO_Effects[i].EffectMode;
@@ -286,7 +286,7 @@ public class CharacterEffectAndAudio :MonoBehaviour{//角色音效和特效控�
 	
 	public virtual IEnumerator BeatenedEffectWait(){
 		yield return new WaitForSeconds (0.1f);
-		for (int i = 0 ; i < CALMEVIO_EffectsLengfth ; i++) {
+		for (int i = 0 ; i < CALMEVIO_EffectsLength ; i++) {
 			
 			if(CALMEVIO_Effects[i].EffectCreateMode == EffectCreateModes.Hand
 			&& CALMEVIO_Effects[i].AnimTime > 0){

@@ -19,9 +19,9 @@ public class LayerCullForCamera : MonoBehaviour
 		for(int i=0;i<LayerMaskDate.Length;i++)
 		{
 			distances[LayerMaskDate[i].LayerID]=LayerMaskDate[i].LayerDis;
-			for(int i1=0;i1<Cameras.Length;i1++)
+			for(int j=0;j<Cameras.Length;j++)
 			{
-				Cameras[i1].layerCullDistances=distances;
+				Cameras[j].layerCullDistances=distances;
 			}
 		}
 
