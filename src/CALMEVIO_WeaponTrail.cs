@@ -39,7 +39,7 @@ public class CALMEVIO_WeaponTrail:MonoBehaviour{
 	
 	bool Over;
 	
-	float ll;
+	float handleLength;
 	
 	Vector3 MainPos;
 	
@@ -82,8 +82,8 @@ public class CALMEVIO_WeaponTrail:MonoBehaviour{
 	Matrix4x4 localSpaceTransform;
 	
 	
-	int _I=-1;
-	int I;
+	int lastStep=-1;
+	int step;
 	
 	public virtual void  Start (){
 		
@@ -125,8 +125,8 @@ public class CALMEVIO_WeaponTrail:MonoBehaviour{
 		
 		
 		if(MainPos==Self.position){
-			I=PlayTex(I,  LifeTime,  10);
-			if(!Over&&!Open&&_I!=I){
+			step=PlayTex(step,  LifeTime,  10);
+			if(!Over&&!Open&&lastStep!=step){
 				LineMove(PosL);
 				LineMove(PosR);
 				LineMove(_PosL);
@@ -136,8 +136,8 @@ public class CALMEVIO_WeaponTrail:MonoBehaviour{
 		}
 		
 		
-		if(_I!=I)
-			_I=I;
+		if(lastStep!=step)
+			lastStep=step;
 		
 		if(MainPos!=Self.position)
 			PlaneMove();
@@ -178,7 +178,7 @@ public class CALMEVIO_WeaponTrail:MonoBehaviour{
 			for (int i=0;i<pos.Length;i++){
 
 				if(i>0)
-					ll=(pos[i]-pos[i-1]).magnitude*LineLength*Times;
+					handleLength=(pos[i]-pos[i-1]).magnitude*LineLength*Times;
 				
 				
 				posDatas[i].p0=pos[i];
@@ -189,9 +189,9 @@ public class CALMEVIO_WeaponTrail:MonoBehaviour{
 				if(i>0)
 					posDatas[i].p0=pos[i-1];
 				if(i>1)
-					posDatas[i].p1=-((pos[i-2]-pos[i-1]).normalized*ll+(pos[i-1]-pos[i]).normalized*ll)*0.5F;
+					posDatas[i].p1=-((pos[i-2]-pos[i-1]).normalized*handleLength+(pos[i-1]-pos[i]).normalized*handleLength)*0.5F;
 				if(i>0&&i<pos.Length-1){
-					posDatas[i].p2=-((pos[i+1]-pos[i]).normalized*ll+(pos[i]-pos[i-1]).normalized*ll)*0.5F;
+					posDatas[i].p2=-((pos[i+1]-pos[i]).normalized*handleLength+(pos[i]-pos[i-1]).normalized*handleLength)*0.5F;
 				
 				
 					posDatas[i].p3=pos[i];
