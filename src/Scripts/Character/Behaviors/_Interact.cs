@@ -44,15 +44,15 @@ public class _Interact : MonoBehaviour
     [ContextMenu("SetAnimName")]
     public virtual void SetAnimName()
     {
-        if ((bool)ReadyAnim)
+        if (ReadyAnim)
             ReadyAnim.gameObject.name = "Ready";
-        if ((bool)InitiativeAnims)
+        if (InitiativeAnims)
             InitiativeAnims.gameObject.name = "Initiative";
-        if ((bool)PassiveAnims)
+        if (PassiveAnims)
             PassiveAnims.gameObject.name = "Passive";
-        if ((bool)BreakOffAnims)
+        if (BreakOffAnims)
             BreakOffAnims.gameObject.name = "BreakOff";
-        if ((bool)WeaponsAnims)
+        if (WeaponsAnims)
             WeaponsAnims.gameObject.name = "Weapon";
     }
 
@@ -66,7 +66,7 @@ public class _Interact : MonoBehaviour
         characterCollider = (CALMEVIO_CharacterCollider)transform.root.gameObject.GetComponentInChildren(typeof(CALMEVIO_CharacterCollider));
         gameObject.layer = 10;
         var component = (SphereCollider)gameObject.GetComponent(typeof(SphereCollider));
-        if ((bool)component)
+        if (component)
             DestroyImmediate(component);
         TestingBound = (SphereCollider)gameObject.AddComponent(typeof(SphereCollider));
         TestingBound.radius = 1.5f;
@@ -123,10 +123,10 @@ public class _Interact : MonoBehaviour
 
     public virtual bool InteractWeaponEnter(int state)
     {
-        var flag = false;
-        if (PlayID == 5000 && !(bool)OtherInteract)
+        var entered = false;
+        if (PlayID == 5000 && !OtherInteract)
         {
-            flag = true;
+            entered = true;
             HasWeapon = true;
             if (state == 0)
                 InteractWeaponState = InteractWeaponStates.Get;
@@ -135,7 +135,7 @@ public class _Interact : MonoBehaviour
             Ready = true;
         }
 
-        return flag;
+        return entered;
     }
 
     public virtual void InteractWeaponOver(int state)
@@ -149,16 +149,16 @@ public class _Interact : MonoBehaviour
 
     public virtual bool InteractEnter(bool InteractButton, TargetDate target)
     {
-        var flag = false;
+        var entered = false;
         _Interact _Interact = null;
         if (!IfInteracting() && InteractState == InteractStates.None)
         {
-            if (InteractButton && !IfInteracting() && InteractState == InteractStates.None && (bool)target.bip && TestingBound.bounds.Contains(target.bip.position))
+            if (InteractButton && !IfInteracting() && InteractState == InteractStates.None && target.bip && TestingBound.bounds.Contains(target.bip.position))
                 _Interact = target.interact;
             if (InteractButton && !IfInteracting() && Character.position.y == GroundHeight && InteractState == InteractStates.None)
             {
                 if (InteractStart(_Interact))
-                    flag = true;
+                    entered = true;
                 else
                     return false;
             }
@@ -171,9 +171,9 @@ public class _Interact : MonoBehaviour
                 InteractState = InteractStates.Ready;
                 characterCollider.ResetUpForceWold();
                 characterCollider.AddUpForceWold(Character.position.y, 1.5f, 0.1f);
-                flag = true;
+                entered = true;
             }
-            return flag;
+            return entered;
         }
 
         return false;
@@ -181,29 +181,29 @@ public class _Interact : MonoBehaviour
 
     public virtual bool _Interacting(AnimationList animList)
     {
-        var flag = false;
+        var playing = false;
         for (var index = 0; index < animList.AllCALMEVIO_Anims.Length; ++index)
             if (animList.AllCALMEVIO_Anims[index].Anim.Anim.playing > 0)
-                flag = true;
-        return flag;
+                playing = true;
+        return playing;
     }
 
     public virtual bool IfInteracting()
     {
-        var flag = false;
+        var interacting = false;
         if (_Interacting(ReadyAnim) || _Interacting(InitiativeAnims) || (_Interacting(PassiveAnims) || _Interacting(BreakOffAnims)) || _Interacting(WeaponsAnims))
-            flag = true;
-        return flag;
+            interacting = true;
+        return interacting;
     }
 
     public virtual bool InteractStart(_Interact otherInteract)
     {
-        var flag = false;
-        if (Enabled && !(bool)OtherInteract)
+        var started = false;
+        if (Enabled && !OtherInteract)
         {
             InteractState = InteractStates.Initiative;
             OtherInteract = otherInteract;
-            if ((bool)OtherInteract && CharacterMainState != OtherInteract.CharacterMainState && !(Character.position.y <= GroundHeight))
+            if (OtherInteract && CharacterMainState != OtherInteract.CharacterMainState && !(Character.position.y <= GroundHeight))
             {
                 OtherInteract = null;
                 InteractState = InteractStates.None;
@@ -212,9 +212,9 @@ public class _Interact : MonoBehaviour
                 Idle_OverState = null;
             }
 
-            if ((bool)OtherInteract && !OtherInteract.Enabled)
+            if (OtherInteract && !OtherInteract.Enabled)
                 InteractReset();
-            if ((bool)OtherInteract)
+            if (OtherInteract)
             {
                 OtherInteract.OtherInteract = this;
                 OtherInteract.InteractState = InteractStates.Passive;
@@ -224,13 +224,13 @@ public class _Interact : MonoBehaviour
                 AnimPlaySet(OtherInteract.Character);
                 InitiativeAnims.Stop();
                 PassiveAnims.Stop();
-                if ((bool)OtherInteract)
-                    OtherInteract.Idle_OverState = (CALMEVIO_Idle_OverState)((Component)OtherInteract.PassiveAnims.AllCALMEVIO_Anims[_PlayID].Anim).gameObject.GetComponent(typeof(CALMEVIO_Idle_OverState));
-                flag = true;
+                if (OtherInteract)
+                    OtherInteract.Idle_OverState = (CALMEVIO_Idle_OverState)OtherInteract.PassiveAnims.AllCALMEVIO_Anims[_PlayID].Anim.gameObject.GetComponent(typeof(CALMEVIO_Idle_OverState));
+                started = true;
             }
         }
 
-        if (Enabled && !(bool)OtherInteract)
+        if (Enabled && !OtherInteract)
         {
             if (Character.position.y == GroundHeight)
                 PlayID = 5000;
@@ -242,10 +242,10 @@ public class _Interact : MonoBehaviour
                     PlayID = 5002;
             }
             InteractState = InteractStates.Ready;
-            flag = true;
+            started = true;
         }
 
-        return flag;
+        return started;
     }
 
     public virtual void AnimPlaySet(Transform other)
@@ -260,7 +260,7 @@ public class _Interact : MonoBehaviour
                     _PlayID = 18;
                 else
                     _PlayID = 19;
-                Debug.Log((object)CharacterFaceState);
+                Debug.Log(CharacterFaceState);
             }
             else
             {
@@ -341,7 +341,7 @@ public class _Interact : MonoBehaviour
             if (InteractClass == InteractClasses.classD)
                 _PlayID = 10;
         }
-        if ((bool)OtherInteract)
+        if (OtherInteract)
             OtherInteract._PlayID = _PlayID;
         DirectionInfo = CALMEVIO_Character.Driection(other, Character, CALMEVIO_Character.DriectionStates.Universal);
     }
@@ -356,7 +356,7 @@ public class _Interact : MonoBehaviour
 
     public virtual bool InteractStay(_Interact otherInteract, TargetDate target)
     {
-        var flag = false;
+        var finished = false;
         if (Ready)
         {
             if (!HasWeapon)
@@ -398,84 +398,84 @@ public class _Interact : MonoBehaviour
         if ((ReadyAnim.AllCALMEVIO_Anims[1].Anim.Anim.playState[0].state == 1 || ReadyAnim.AllCALMEVIO_Anims[2].Anim.Anim.playState[0].state == 1) && !FlyReady)
         {
             FlyReady = true;
-            if ((bool)target.bip && TestingBound.bounds.Contains(target.bip.position))
+            if (target.bip && TestingBound.bounds.Contains(target.bip.position))
                 InteractStart(otherInteract);
         }
         var flyReady = FlyReady;
-        if ((bool)ReadyAnim.PlayingAnim && CharacterCollider.layer == 0 && ReadyAnim.PlayingAnim.Anim.playing == 2)
+        if (ReadyAnim.PlayingAnim && CharacterCollider.layer == 0 && ReadyAnim.PlayingAnim.Anim.playing == 2)
         {
-            flag = true;
+            finished = true;
             InteractOver();
         }
         if (Interacting())
         {
-            flag = true;
+            finished = true;
             InteractOver();
         }
-        if ((bool)WeaponsAnims.PlayingAnim && WeaponsAnims.PlayingAnim.Anim.playing == 2)
+        if (WeaponsAnims.PlayingAnim && WeaponsAnims.PlayingAnim.Anim.playing == 2)
         {
-            flag = true;
+            finished = true;
             InteractOver();
             if (InteractWeaponState == InteractWeaponStates.Throw || InteractWeaponState == InteractWeaponStates.ThrowToTarget)
                 HasWeapon = false;
         }
-        if (flag)
+        if (finished)
         {
             characterData.Achievement.InteractTimes++;
             if (flyReady)
                 characterData.Achievement.SkyInteractTimes++;
         }
-        return flag;
+        return finished;
     }
 
     public virtual bool Interacting()
     {
-        var flag = false;
-        if ((bool)OtherInteract)
+        var finished = false;
+        if (OtherInteract)
         {
             switch (InteractState)
             {
                 case InteractStates.Initiative:
                     PlayID = _PlayID + 5100;
-                    if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 1)
+                    if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 1)
                         CharacterCollider.layer = 9;
-                    if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 2)
-                        flag = true;
+                    if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 2)
+                        finished = true;
                     RotToOther();
-                    if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state == 1)
+                    if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state == 1)
                         angle = Anim.Interactive(Anim.transform, Anim, true, OtherInteract.Anim, IfRot, angle, 5f, 10f);
-                    if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state > 1)
+                    if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state > 1)
                         InteractState = InteractStates.Over;
-                    if (OtherInteract.OtherInteract != this && (bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state == 1)
+                    if (OtherInteract.OtherInteract != this && InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state == 1)
                     {
                         OtherInteract = null;
-                        flag = true;
+                        finished = true;
                         Debug.Log("[Break]" + transform.root.name + "主动模式被打断了");
                     }
                     break;
                 case InteractStates.Passive:
                     PlayID = _PlayID + 5200;
-                    if ((bool)OtherInteract && (bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 1)
+                    if (OtherInteract && PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 1)
                         CharacterCollider.layer = 9;
-                    if ((bool)OtherInteract && (bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 2)
-                        flag = true;
-                    if ((bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playState[0].state == 1)
+                    if (OtherInteract && PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 2)
+                        finished = true;
+                    if (PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playState[0].state == 1)
                     {
                         angle = Anim.Interactive(Anim.transform, Anim, true, OtherInteract.Anim, true, angle, 2f, 2f);
                         if (OtherInteract.OtherInteract != this)
                         {
                             OtherInteract = null;
-                            if ((bool)Idle_OverState && RuntimeServices.EqualityOperator(Idle_OverState.OverState_CharacterMainState, (object)0))
+                            if (Idle_OverState && RuntimeServices.EqualityOperator(Idle_OverState.OverState_CharacterMainState, 0))
                                 InteractState = InteractStates.BreakOff;
                             else
                             {
                                 characterCollider.AddUpForceWold(Character.position.y, 1f, 0.2f);
-                                flag = true;
+                                finished = true;
                             }
                             Debug.Log("[Break]" + transform.root.name + "被动模式被打断了");
                         }
                     }
-                    if ((bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playState[0].state == 2)
+                    if (PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playState[0].state == 2)
                         InteractState = InteractStates.Over;
                     break;
             }
@@ -485,25 +485,25 @@ public class _Interact : MonoBehaviour
         {
             if (InteractState == InteractStates.Initiative)
             {
-                flag = true;
-                Debug.Log((object)"主动模式下打断了互动");
+                finished = true;
+                Debug.Log("主动模式下打断了互动");
             }
 
             if (InteractState == InteractStates.Passive)
-                flag = true;
+                finished = true;
             if (InteractState == InteractStates.BreakOff)
             {
                 PlayID = 5300;
-                if ((bool)BreakOffAnims.PlayingAnim && BreakOffAnims.PlayingAnim.Anim.playing == 1)
+                if (BreakOffAnims.PlayingAnim && BreakOffAnims.PlayingAnim.Anim.playing == 1)
                     CharacterCollider.layer = 0;
-                if ((bool)BreakOffAnims.PlayingAnim && BreakOffAnims.PlayingAnim.Anim.playing == 2)
-                    flag = true;
+                if (BreakOffAnims.PlayingAnim && BreakOffAnims.PlayingAnim.Anim.playing == 2)
+                    finished = true;
             }
         }
 
-        if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 2 || (bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 2 || (bool)BreakOffAnims.PlayingAnim && BreakOffAnims.PlayingAnim.Anim.playing == 2)
-            flag = true;
-        return flag;
+        if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 2 || PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 2 || BreakOffAnims.PlayingAnim && BreakOffAnims.PlayingAnim.Anim.playing == 2)
+            finished = true;
+        return finished;
     }
 
     public virtual void InteractOver()
@@ -573,48 +573,48 @@ public class _Interact : MonoBehaviour
 
     public virtual bool InteractStay()
     {
-        var flag = false;
+        var finished = false;
         if (QuickInteracting())
         {
-            flag = true;
+            finished = true;
             InteractOver();
         }
-        return flag;
+        return finished;
     }
 
     public virtual bool QuickInteracting()
     {
-        var flag = false;
+        var finished = false;
         switch (InteractState)
         {
             case InteractStates.Initiative:
                 PlayID = _PlayID + 5100;
-                if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 1)
+                if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 1)
                     CharacterCollider.layer = 9;
-                if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 2)
-                    flag = true;
+                if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 2)
+                    finished = true;
                 RotToOther();
-                if ((bool)OtherInteract && (bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state == 1)
+                if (OtherInteract && InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state == 1)
                     angle = Anim.Interactive(Anim.transform, Anim, true, OtherInteract.Anim, IfRot, angle, 5f, 10f);
-                if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state == 2)
+                if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playState[0].state == 2)
                     InteractState = InteractStates.Over;
                 break;
             case InteractStates.Passive:
                 PlayID = _PlayID + 5200;
-                if ((bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 1)
+                if (PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 1)
                     CharacterCollider.layer = 9;
-                if ((bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 2)
-                    flag = true;
-                if ((bool)OtherInteract && (bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playState[0].state == 1)
+                if (PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 2)
+                    finished = true;
+                if (OtherInteract && PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playState[0].state == 1)
                     angle = Anim.Interactive(Anim.transform, Anim, true, OtherInteract.Anim, true, angle, 2f, 2f);
-                if ((bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playState[0].state == 2)
+                if (PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playState[0].state == 2)
                     InteractState = InteractStates.Over;
                 break;
         }
 
-        if ((bool)InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 2 || (bool)PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 2)
-            flag = true;
-        return flag;
+        if (InitiativeAnims.PlayingAnim && InitiativeAnims.PlayingAnim.Anim.playing == 2 || PassiveAnims.PlayingAnim && PassiveAnims.PlayingAnim.Anim.playing == 2)
+            finished = true;
+        return finished;
     }
 
     public virtual void Main()
