@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -21,7 +20,7 @@ public class _Idle : MonoBehaviour
 
     public _Idle()
     {
-        this.Do = IdleStates.GroundStand;
+        Do = IdleStates.GroundStand;
     }
 
     public virtual void Reset()
@@ -32,10 +31,10 @@ public class _Idle : MonoBehaviour
     public virtual void Start()
     {
         character = transform.root;
-        var components1 = transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_Idle_OverState));
-        CALMEVIO_Idle_OverStates = new CALMEVIO_Idle_OverState[components1.Length];
+        var overStates = transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_Idle_OverState));
+        CALMEVIO_Idle_OverStates = new CALMEVIO_Idle_OverState[overStates.Length];
         for (var index = 0; index < CALMEVIO_Idle_OverStates.Length; ++index)
-            CALMEVIO_Idle_OverStates[index] = components1[index] as CALMEVIO_Idle_OverState;
+            CALMEVIO_Idle_OverStates[index] = overStates[index] as CALMEVIO_Idle_OverState;
     }
 
     public virtual void IdleStay()
@@ -45,110 +44,110 @@ public class _Idle : MonoBehaviour
 
     public virtual void IdleReset()
     {
-        this.DownBufferTime = 0.0f;
+        DownBufferTime = 0;
     }
 
     public virtual void IdleControl()
     {
-        h1 = this.character.position.y;
+        h1 = character.position.y;
         l = h1 - h2;
-        h2 = this.character.position.y;
-        if ((double)l > 0.0)
-            this.CharacterSpaceMoveState = "上升";
-        if ((double)l < 0.0)
-            this.CharacterSpaceMoveState = "下降";
+        h2 = character.position.y;
+        if (l > 0)
+            CharacterSpaceMoveState = "上升";
+        if (l < 0)
+            CharacterSpaceMoveState = "下降";
         switch (Do)
         {
             case IdleStates.GroundStand:
-                if ((double)this.DownBufferTime <= 0.0)
+                if (DownBufferTime <= 0)
                 {
-                    this.PlayID = 0;
-                    if (this.HasWeapon)
+                    PlayID = 0;
+                    if (HasWeapon)
                     {
                         switch (WeaponType)
                         {
                             case WeaponTypes.Short:
-                                this.PlayID = 12;
+                                PlayID = 12;
                                 break;
                             case WeaponTypes.Middle:
-                                this.PlayID = 13;
+                                PlayID = 13;
                                 break;
                             case WeaponTypes.Long:
-                                this.PlayID = 14;
+                                PlayID = 14;
                                 break;
                         }
                     }
                 }
                 else
                 {
-                    this.DownBufferTime -= Time.deltaTime;
-                    this.PlayID = 9;
+                    DownBufferTime -= Time.deltaTime;
+                    PlayID = 9;
                 }
 
                 break;
             case IdleStates.GroundLie:
-                if ((double)this.DownBufferTime <= 0.0)
+                if (DownBufferTime <= 0)
                 {
-                    this.PlayID = 1;
+                    PlayID = 1;
                 }
                 else
                 {
-                    this.DownBufferTime -= Time.deltaTime;
-                    this.PlayID = 10;
+                    DownBufferTime -= Time.deltaTime;
+                    PlayID = 10;
                 }
 
                 break;
             case IdleStates.GroundStomach:
-                if ((double)this.DownBufferTime <= 0.0)
+                if (DownBufferTime <= 0)
                 {
-                    this.PlayID = 2;
+                    PlayID = 2;
                 }
                 else
                 {
-                    this.DownBufferTime -= Time.deltaTime;
-                    this.PlayID = 11;
+                    DownBufferTime -= Time.deltaTime;
+                    PlayID = 11;
                 }
 
                 break;
             case IdleStates.SkyStand:
-                this.DownBufferTime = 0.2f;
-                if (this.CharacterSpaceMoveState == "上升")
-                    this.PlayID = 3;
-                if (this.CharacterSpaceMoveState == "下降")
+                DownBufferTime = 0.2f;
+                if (CharacterSpaceMoveState == "上升")
+                    PlayID = 3;
+                if (CharacterSpaceMoveState == "下降")
                 {
-                    this.PlayID = 4;
+                    PlayID = 4;
                     break;
                 }
 
                 break;
             case IdleStates.SkyLie:
-                this.DownBufferTime = 0.2f;
-                if (this.CharacterSpaceMoveState == "上升")
-                    this.PlayID = 5;
-                if (this.CharacterSpaceMoveState == "下降")
+                DownBufferTime = 0.2f;
+                if (CharacterSpaceMoveState == "上升")
+                    PlayID = 5;
+                if (CharacterSpaceMoveState == "下降")
                 {
-                    this.PlayID = 6;
+                    PlayID = 6;
                     break;
                 }
 
                 break;
             case IdleStates.SkyStomach:
-                this.DownBufferTime = 0.2f;
-                if (this.CharacterSpaceMoveState == "上升")
-                    this.PlayID = 7;
-                if (this.CharacterSpaceMoveState == "下降")
+                DownBufferTime = 0.2f;
+                if (CharacterSpaceMoveState == "上升")
+                    PlayID = 7;
+                if (CharacterSpaceMoveState == "下降")
                 {
-                    this.PlayID = 8;
+                    PlayID = 8;
                     break;
                 }
 
                 break;
         }
 
-        if (!this.Die)
+        if (!Die)
             return;
-        if (this.Do == IdleStates.GroundStand || this.Do == IdleStates.SkyStand)
-            this.PlayID = 15;
+        if (Do == IdleStates.GroundStand || Do == IdleStates.SkyStand)
+            PlayID = 15;
     }
 
     public virtual CharacterMainStates IdleUpdate(CharacterMainStates CharacterMainState)
