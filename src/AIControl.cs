@@ -9,7 +9,7 @@ public class AIControl : UnityEngine.MonoBehaviour {
     public _AI Enemy_E;
     public bool ifNav;
     public virtual AI_Levels StringToEnum(string s) {
-        var diff = default(AI_Levels);
+        var diff = AI_Levels.VeryEasy;
         if (s == "无") {
             diff = AI_Levels.VeryEasy;
         }
@@ -29,77 +29,77 @@ public class AIControl : UnityEngine.MonoBehaviour {
     }
     [UnityEngine.ContextMenu("SetAI")]
     public virtual void SetAI() {
-        var GameMode_ = ((GameMainControl)(UnityEngine.Object.FindObjectOfType(typeof(GameMainControl))));
-        var Tmp_ = ((TemporaryTask)(UnityEngine.Object.FindObjectOfType(typeof(TemporaryTask))));
-        if (!GameMode_) {
+        var gameMainControl = (GameMainControl)FindObjectOfType(typeof(GameMainControl));
+        var temporaryTask = (TemporaryTask)FindObjectOfType(typeof(TemporaryTask));
+        if (!gameMainControl) {
             AIMoveState(AIModes.Free);
         }
-        if (GameMode_ && (GameMode_.GameMode == "剧情模式")) {
+        if (gameMainControl && gameMainControl.GameMode == "剧情模式") {
             AIMoveState(AIModes.Free);
             if (SecondPlayer) {
-                SecondPlayer.AI_Level = StringToEnum(GameMode_.StoryMissions[GameMode_.StoryMission_ChapterID]._missions[GameMode_.StoryMission_MissionID].Player_02.AI);
+                SecondPlayer.AI_Level = StringToEnum(gameMainControl.StoryMissions[gameMainControl.StoryMission_ChapterID]._missions[gameMainControl.StoryMission_MissionID].Player_02.AI);
             }
             if (Enemy_A) {
-                Enemy_A.AI_Level = StringToEnum(GameMode_.StoryMissions[GameMode_.StoryMission_ChapterID]._missions[GameMode_.StoryMission_MissionID].Enemy_01.AI);
+                Enemy_A.AI_Level = StringToEnum(gameMainControl.StoryMissions[gameMainControl.StoryMission_ChapterID]._missions[gameMainControl.StoryMission_MissionID].Enemy_01.AI);
             }
             if (Enemy_B) {
-                Enemy_B.AI_Level = StringToEnum(GameMode_.StoryMissions[GameMode_.StoryMission_ChapterID]._missions[GameMode_.StoryMission_MissionID].Enemy_02.AI);
+                Enemy_B.AI_Level = StringToEnum(gameMainControl.StoryMissions[gameMainControl.StoryMission_ChapterID]._missions[gameMainControl.StoryMission_MissionID].Enemy_02.AI);
             }
             if (Enemy_C) {
-                Enemy_C.AI_Level = StringToEnum(GameMode_.StoryMissions[GameMode_.StoryMission_ChapterID]._missions[GameMode_.StoryMission_MissionID].Enemy_03.AI);
+                Enemy_C.AI_Level = StringToEnum(gameMainControl.StoryMissions[gameMainControl.StoryMission_ChapterID]._missions[gameMainControl.StoryMission_MissionID].Enemy_03.AI);
             }
             if (Enemy_D) {
-                Enemy_D.AI_Level = StringToEnum(GameMode_.StoryMissions[GameMode_.StoryMission_ChapterID]._missions[GameMode_.StoryMission_MissionID].Enemy_04.AI);
+                Enemy_D.AI_Level = StringToEnum(gameMainControl.StoryMissions[gameMainControl.StoryMission_ChapterID]._missions[gameMainControl.StoryMission_MissionID].Enemy_04.AI);
             }
             if (Enemy_E) {
-                Enemy_E.AI_Level = StringToEnum(GameMode_.StoryMissions[GameMode_.StoryMission_ChapterID]._missions[GameMode_.StoryMission_MissionID].Enemy_05.AI);
+                Enemy_E.AI_Level = StringToEnum(gameMainControl.StoryMissions[gameMainControl.StoryMission_ChapterID]._missions[gameMainControl.StoryMission_MissionID].Enemy_05.AI);
             }
         }
-        if (GameMode_ && (GameMode_.GameMode == "对战模式")) {
-            if (GameMode_.UseNetwork) {
+        if (gameMainControl && gameMainControl.GameMode == "对战模式") {
+            if (gameMainControl.UseNetwork) {
                 AIMoveState(AIModes.Disabled);
             }
             else {
                 AIMoveState(AIModes.Free);
             }
             if (SecondPlayer) {
-                SecondPlayer.AI_Level = StringToEnum(GameMode_.Difficulty);
+                SecondPlayer.AI_Level = StringToEnum(gameMainControl.Difficulty);
             }
             if (Enemy_A) {
-                Enemy_A.AI_Level = StringToEnum(GameMode_.Difficulty);
+                Enemy_A.AI_Level = StringToEnum(gameMainControl.Difficulty);
             }
             if (Enemy_B) {
-                Enemy_B.AI_Level = StringToEnum(GameMode_.Difficulty);
+                Enemy_B.AI_Level = StringToEnum(gameMainControl.Difficulty);
             }
             if (Enemy_C) {
-                Enemy_C.AI_Level = StringToEnum(GameMode_.Difficulty);
+                Enemy_C.AI_Level = StringToEnum(gameMainControl.Difficulty);
             }
             if (Enemy_D) {
-                Enemy_D.AI_Level = StringToEnum(GameMode_.Difficulty);
+                Enemy_D.AI_Level = StringToEnum(gameMainControl.Difficulty);
             }
             if (Enemy_E) {
-                Enemy_E.AI_Level = StringToEnum(GameMode_.Difficulty);
+                Enemy_E.AI_Level = StringToEnum(gameMainControl.Difficulty);
             }
         }
-        if (Tmp_ && Tmp_.Enabled) {
+        if (temporaryTask && temporaryTask.Enabled) {
             AIMoveState(AIModes.Free);
             if (SecondPlayer) {
-                SecondPlayer.AI_Level = StringToEnum(Tmp_.Missions[Tmp_.id].Player_02.AI);
+                SecondPlayer.AI_Level = StringToEnum(temporaryTask.Missions[temporaryTask.id].Player_02.AI);
             }
             if (Enemy_A) {
-                Enemy_A.AI_Level = StringToEnum(Tmp_.Missions[Tmp_.id].Enemy_01.AI);
+                Enemy_A.AI_Level = StringToEnum(temporaryTask.Missions[temporaryTask.id].Enemy_01.AI);
             }
             if (Enemy_B) {
-                Enemy_B.AI_Level = StringToEnum(Tmp_.Missions[Tmp_.id].Enemy_02.AI);
+                Enemy_B.AI_Level = StringToEnum(temporaryTask.Missions[temporaryTask.id].Enemy_02.AI);
             }
             if (Enemy_C) {
-                Enemy_C.AI_Level = StringToEnum(Tmp_.Missions[Tmp_.id].Enemy_03.AI);
+                Enemy_C.AI_Level = StringToEnum(temporaryTask.Missions[temporaryTask.id].Enemy_03.AI);
             }
             if (Enemy_D) {
-                Enemy_D.AI_Level = StringToEnum(Tmp_.Missions[Tmp_.id].Enemy_04.AI);
+                Enemy_D.AI_Level = StringToEnum(temporaryTask.Missions[temporaryTask.id].Enemy_04.AI);
             }
             if (Enemy_E) {
-                Enemy_E.AI_Level = StringToEnum(Tmp_.Missions[Tmp_.id].Enemy_05.AI);
+                Enemy_E.AI_Level = StringToEnum(temporaryTask.Missions[temporaryTask.id].Enemy_05.AI);
             }
         }
     }
