@@ -36,42 +36,41 @@ public class CALMEVIO_Attack_Message : MonoBehaviour {
 
 	public virtual Vector3 CALMEVIOAttackMessage(Transform character, Transform Head, Transform Hand_LT, Transform Fore_LT, Transform Upper_LT, Transform Hand_RT, Transform Fore_RT, Transform Upper_RT, Transform Foot_LT, Transform Calf_LT, Transform Thigh_LT, Transform Foot_RT, Transform Calf_RT, Transform Thigh_RT, Vector3 Weapon_P) {
 		Vector3 AttackPoint = Vector3.up * 500;
-		Bones boneType = Bone;
-		if (boneType == Bones.Head) {
+		if (Bone == Bones.Head) {
 			AttackPoint = Head.position;
-		} else if (boneType == Bones.Fore_L) {
+		} else if (Bone == Bones.Fore_L) {
 			if (BoneMessageSet(character, Fore_LT, Upper_LT)) {
 				AttackPoint = Fore_LT.position;
 			}
-		} else if (boneType == Bones.Hand_L) {
+		} else if (Bone == Bones.Hand_L) {
 			if (BoneMessageSet(character, Hand_LT, Upper_LT)) {
 				AttackPoint = Hand_LT.position;
 			}
-		} else if (boneType == Bones.Fore_R) {
+		} else if (Bone == Bones.Fore_R) {
 			if (BoneMessageSet(character, Fore_RT, Upper_RT)) {
 				AttackPoint = Fore_RT.position;
 			}
-		} else if (boneType == Bones.Hand_R) {
+		} else if (Bone == Bones.Hand_R) {
 			if (BoneMessageSet(character, Hand_RT, Upper_RT)) {
 				AttackPoint = Hand_RT.position;
 			}
-		} else if (boneType == Bones.Calf_L) {
+		} else if (Bone == Bones.Calf_L) {
 			if (BoneMessageSet(character, Calf_LT, Thigh_LT)) {
 				AttackPoint = Calf_LT.position;
 			}
-		} else if (boneType == Bones.Foot_L) {
+		} else if (Bone == Bones.Foot_L) {
 			if (BoneMessageSet(character, Foot_LT, Thigh_LT)) {
 				AttackPoint = Foot_LT.position;
 			}
-		} else if (boneType == Bones.Calf_R) {
+		} else if (Bone == Bones.Calf_R) {
 			if (BoneMessageSet(character, Calf_RT, Thigh_RT)) {
 				AttackPoint = Calf_RT.position;
 			}
-		} else if (boneType == Bones.Foot_R) {
+		} else if (Bone == Bones.Foot_R) {
 			if (BoneMessageSet(character, Foot_RT, Thigh_RT)) {
 				AttackPoint = Foot_RT.position;
 			}
-		} else if (boneType == Bones.Weapon) {
+		} else if (Bone == Bones.Weapon) {
 			if (BoneMessageSet(character, Hand_RT, Upper_RT)) {
 				AttackPoint = Weapon_P;
 			}
@@ -80,36 +79,34 @@ public class CALMEVIO_Attack_Message : MonoBehaviour {
 	}
 
 	public virtual bool BoneMessageSet(Transform character, Transform bone, Transform targetBone) {
-		bool CALMEVIOAttackState;
-		CALMEVIOAttackState = default(bool);
+		bool CALMEVIOAttackState = false;
 		if (Automatic) {
-			AttackMessageModes mode = AttackMessageMode;
-			if (mode == AttackMessageModes.Forward) {
+			if (AttackMessageMode == AttackMessageModes.Forward) {
 				Direction = character.forward;
 				if (basic(Direction, character, bone, targetBone)) {
 					CALMEVIOAttackState = true;
 				}
-			} else if (mode == AttackMessageModes.Back) {
+			} else if (AttackMessageMode == AttackMessageModes.Back) {
 				Direction = -character.forward;
 				if (basic(Direction, character, bone, targetBone)) {
 					CALMEVIOAttackState = true;
 				}
-			} else if (mode == AttackMessageModes.Left) {
+			} else if (AttackMessageMode == AttackMessageModes.Left) {
 				Direction = -character.right;
 				if (basic(Direction, character, bone, targetBone)) {
 					CALMEVIOAttackState = true;
 				}
-			} else if (mode == AttackMessageModes.Right) {
+			} else if (AttackMessageMode == AttackMessageModes.Right) {
 				Direction = character.right;
 				if (basic(Direction, character, bone, targetBone)) {
 					CALMEVIOAttackState = true;
 				}
-			} else if (mode == AttackMessageModes.Up) {
+			} else if (AttackMessageMode == AttackMessageModes.Up) {
 				Direction = character.up;
 				if (basic(Direction, character, bone, targetBone)) {
 					CALMEVIOAttackState = true;
 				}
-			} else if (mode == AttackMessageModes.Down) {
+			} else if (AttackMessageMode == AttackMessageModes.Down) {
 				Direction = -character.up;
 				if (basic(Direction, character, bone, targetBone)) {
 					CALMEVIOAttackState = true;
@@ -123,15 +120,13 @@ public class CALMEVIO_Attack_Message : MonoBehaviour {
 	}
 
 	public virtual bool basic(Vector3 dir, Transform character, Transform bone, Transform targetBone) {
-		Vector3 transform = Vector3.Project(bone.position - targetBone.position, dir);
-		float transform_sqrLength = transform.sqrMagnitude;
-		float l = Distance;
-		float s = l * l;
-		bool bs;
-		bs = default(bool);
-		if (!(transform_sqrLength <= s) && !(Vector3.Dot(transform, dir) <= 0)) {
-			bs = true;
+		Vector3 projection = Vector3.Project(bone.position - targetBone.position, dir);
+		float sqrLength = projection.sqrMagnitude;
+		float sqrDistance = Distance * Distance;
+		bool extended = false;
+		if (!(sqrLength <= sqrDistance) && !(Vector3.Dot(projection, dir) <= 0)) {
+			extended = true;
 		}
-		return bs;
+		return extended;
 	}
 }

@@ -37,7 +37,7 @@ public class CALMEVIO_Audio : MonoBehaviour {
 	}
 
 	public virtual void PlayAudioStart() {
-		if (((UnityEngine.Object)(object)audioClip) != null) {
+		if (audioClip != null) {
 			audioSourceObj = new GameObject("AudioSource");
 			audioSourceObj.transform.parent = this.transform;
 			audioSourceObj.transform.localPosition = Vector3.zero;
@@ -48,7 +48,7 @@ public class CALMEVIO_Audio : MonoBehaviour {
 			audioSource.maxDistance = 50;
 			audioSource.rolloffMode = AudioRolloffMode.Linear;
 		}
-		if (((UnityEngine.Object)(object)beatenAudioClip) != null) {
+		if (beatenAudioClip != null) {
 			beaten = (_Beaten)this.transform.root.GetComponentInChildren(typeof(_Beaten));
 			_audioClip = audioClip;
 		}
@@ -56,8 +56,7 @@ public class CALMEVIO_Audio : MonoBehaviour {
 
 	public virtual void Start() {
 		PlayAudioStart();
-		AudioSets audioSet = AudioSet;
-		if (audioSet == AudioSets.GetMessage) {
+		if (AudioSet == AudioSets.GetMessage) {
 			Component[] components = this.gameObject.GetComponents(typeof(CALMEVIO_Attack_Message));
 			messages = new CALMEVIO_Attack_Message[components.Length];
 			for (int i = 0; i < components.Length; i += 1) {
@@ -70,8 +69,7 @@ public class CALMEVIO_Audio : MonoBehaviour {
 	}
 
 	public virtual void CALMEVIO_AudioSet() {
-		AudioSets audioSet = AudioSet;
-		if (audioSet == AudioSets.GetMessage) {
+		if (AudioSet == AudioSets.GetMessage) {
 			for (int i = 0; i < messages.Length; i += 1) {
 				CALMEVIO_Attack_Message message = messages[i];
 				if (message.MessageLimit.state == 0 || message.MessageLimit.state == 2) {
@@ -85,7 +83,7 @@ public class CALMEVIO_Audio : MonoBehaviour {
 					openStates[i] = 2;
 				}
 			}
-		} else if (audioSet == AudioSets.Man) {
+		} else if (AudioSet == AudioSets.Man) {
 			AnimTime = Mathf.Abs(Anim.Anim.norTime);
 			if (Mathf.Abs(Anim.Anim.norTime) == 0) {
 				Over = 0;
@@ -94,7 +92,7 @@ public class CALMEVIO_Audio : MonoBehaviour {
 				Over = 1;
 			}
 			if (Over == 1) {
-				if (((UnityEngine.Object)(object)beatenAudioClip) != null) {
+				if (beatenAudioClip != null) {
 					audioClip = beatenAudioClip;
 					if (beaten.BeatenedState == "NormalHit" || beaten.BeatenedState == "SpecialHit") {
 						audioClip = _audioClip;

@@ -30,7 +30,7 @@ public class CALMEVIO_CharacterData : MonoBehaviour {
 	public virtual void Reset() {
 		Anim = (CALMEVIO_Anim)GetComponent(typeof(CALMEVIO_Anim));
 		CALMEVIO_Audio characterAudio = (CALMEVIO_Audio)GetComponent(typeof(CALMEVIO_Audio));
-		if (((UnityEngine.Object)characterAudio) != null) {
+		if (characterAudio != null) {
 			AudioAnimTime = characterAudio.AudioAnimTime;
 		}
 	}
@@ -38,13 +38,13 @@ public class CALMEVIO_CharacterData : MonoBehaviour {
 	[ContextMenu("GetAudioTime")]
 	public virtual void GetAudioTime() {
 		CALMEVIO_Audio characterAudio = (CALMEVIO_Audio)GetComponent(typeof(CALMEVIO_Audio));
-		if (((UnityEngine.Object)characterAudio) != null) {
+		if (characterAudio != null) {
 			AudioAnimTime = characterAudio.AudioAnimTime;
 		}
 	}
 
 	public virtual void Start() {
-		if (((UnityEngine.Object)Anim) == null) {
+		if (Anim == null) {
 			Anim = (CALMEVIO_Anim)GetComponent(typeof(CALMEVIO_Anim));
 		}
 		_LocalHealthy = LocalHealthy;

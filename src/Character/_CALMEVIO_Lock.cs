@@ -24,14 +24,13 @@ public class CALMEVIO_Lock : MonoBehaviour {
 	}
 
 	public virtual void Start() {
-		if (((UnityEngine.Object)Anim) == null) {
+		if (Anim == null) {
 			Anim = (CALMEVIO_Anim)GetComponent(typeof(CALMEVIO_Anim));
 		}
 	}
 
 	public virtual int CALMEVIOLock() {
-		int AnimState;
-		AnimState = default(int);
+		int AnimState = 0;
 		if (!(Mathf.Abs(Anim.Anim.norTime) <= LockMin) && !(Mathf.Abs(Anim.Anim.norTime) > LockMax)) {
 			AnimState = 1;
 		}

@@ -22,14 +22,13 @@ public class CALMEVIO_Move : MonoBehaviour {
 	}
 
 	public virtual void Start() {
-		if (((UnityEngine.Object)Anim) == null) {
+		if (Anim == null) {
 			Anim = (CALMEVIO_Anim)GetComponent(typeof(CALMEVIO_Anim));
 		}
 	}
 
 	public virtual int CALMEVIOMove() {
-		int AnimState;
-		AnimState = default(int);
+		int AnimState = 0;
 		if (!(Mathf.Abs(Anim.Anim.norTime) <= MoveMin) && !(Mathf.Abs(Anim.Anim.norTime) > MoveMax)) {
 			AnimState = 1;
 		}

@@ -22,7 +22,7 @@ public class CALMEVIO_QuickInteract : MonoBehaviour {
 	}
 
 	public virtual void QuickInteract(TargetDate target) {
-		if (((UnityEngine.Object)characterLogic) != null && ((UnityEngine.Object)Message) != null && Message.MessageLimit.state == 1) {
+		if (characterLogic != null && Message != null && Message.MessageLimit.state == 1) {
 			characterLogic.QuickInteract(PlayID, target);
 		}
 	}
@@ -33,7 +33,7 @@ public class CALMEVIO_QuickInteract : MonoBehaviour {
 
 	public virtual IEnumerator QuickInteract(float t, TargetDate target) {
 		yield return new WaitForSeconds(t);
-		if (((UnityEngine.Object)characterLogic) != null && ((UnityEngine.Object)Message) != null && Message.MessageLimit.state == 1) {
+		if (characterLogic != null && Message != null && Message.MessageLimit.state == 1) {
 			characterLogic.QuickInteract(PlayID, target);
 		}
 	}
