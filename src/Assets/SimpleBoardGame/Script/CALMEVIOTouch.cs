@@ -17,8 +17,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid;
-        pointMid = (pointC + pointA) * 0.5f;
+        Vector4 pointMid = (pointC + pointA) * 0.5f;
 
         if (show)
         {
@@ -53,8 +52,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid  ;
-        pointMid = new Vector4();
+        Vector4 pointMid = new Vector4();
 
         switch(URSGUIPosStates)
         {
@@ -108,9 +106,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid;
-        pointMid = new Vector4();
-        pointMid = (pointC + pointA) * 0.5f;
+        Vector4 pointMid = (pointC + pointA) * 0.5f;
 
         if (show)
         {
@@ -145,8 +141,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid;
-        pointMid = (pointC + pointA) * 0.5f;
+        Vector4 pointMid = (pointC + pointA) * 0.5f;
 
         if (show)
         {
@@ -175,8 +170,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid;
-        pointMid = (pointC + pointA) * 0.5f;
+        Vector4 pointMid = (pointC + pointA) * 0.5f;
 
         if (show)
         {
@@ -205,9 +199,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid;
-        pointMid = new Vector4();
-        pointMid = (pointC + pointA) * 0.5f;
+        Vector4 pointMid = (pointC + pointA) * 0.5f;
 
         if (show)
         {
@@ -242,9 +234,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid;
-        pointMid = new Vector4();
-        pointMid = (pointC + pointA) * 0.5f;
+        Vector4 pointMid = (pointC + pointA) * 0.5f;
 
         if (show)
         {
@@ -279,9 +269,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid;
-        pointMid = new Vector4();
-        pointMid = (pointC + pointA) * 0.5f;
+        Vector4 pointMid = (pointC + pointA) * 0.5f;
 
         if (show)
         {
@@ -310,8 +298,7 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector4 pointMid;
-        pointMid = (pointC + pointA) * 0.5f;
+        Vector4 pointMid = (pointC + pointA) * 0.5f;
 
         if (show)
         {
@@ -373,12 +360,9 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector2 Move;
-        Move = new Vector2();
-        Vector4 pointMid;
-        pointMid = new Vector4();
-        Vector2 Sorts;
-        Sorts = new Vector2();
+        Vector2 Move = new Vector2();
+        Vector4 pointMid = new Vector4();
+        Vector2 Sorts = new Vector2();
 
         if (show)
         {
@@ -415,12 +399,9 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector2 Move;
-        Move = new Vector2();
-        Vector4 pointMid;
-        pointMid = new Vector4();
-        Vector2 Sorts;
-        Sorts = new Vector2();
+        Vector2 Move = new Vector2();
+        Vector4 pointMid = new Vector4();
+        Vector2 Sorts = new Vector2();
 
         if (show)
         {
@@ -452,12 +433,9 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector2 Move;
-        Move = new Vector2();
-        Vector4 pointMid;
-        pointMid = new Vector4();
-        Vector2 Sorts;
-        Sorts = new Vector2();
+        Vector2 Move = new Vector2();
+        Vector4 pointMid = new Vector4();
+        Vector2 Sorts = new Vector2();
 
         if (show)
         {
@@ -494,12 +472,9 @@ public static class CALMEVIOTouch
         Vector3 pointC = new Vector3(Bound.width + Bound.x, Bound.height + Bound.y, deep);
         Vector3 pointD = new Vector3(Bound.width + Bound.x, Bound.y, deep);
 
-        Vector2 Move;
-        Move = new Vector2();
-        Vector4 pointMid;
-        pointMid = new Vector4();
-        Vector2 Sorts;
-        Sorts = new Vector2();
+        Vector2 Move = new Vector2();
+        Vector4 pointMid = new Vector4();
+        Vector2 Sorts = new Vector2();
 
         if (show)
         {
@@ -526,8 +501,7 @@ public static class CALMEVIOTouch
     }
     public static Vector2 MoveValue(Vector2 MovePos, float Deviation)
     {
-        Vector2 offsets;
-        offsets = new Vector2();
+        Vector2 offsets = new Vector2();
         if (MovePos.y >= Deviation)
         {
             offsets.x = (MovePos.y - Deviation) * 0.02f;
@@ -570,9 +544,7 @@ public static class CALMEVIOTouch
     }
     public static Vector3 UIToScreen(Vector3 pos, Camera Cameras, float deep)
     {
-        Vector3 result;
-        result = new Vector3();
-        result = (Cameras.ScreenToWorldPoint(new Vector3(pos.x,pos.y ,deep )));
+        Vector3 result = Cameras.ScreenToWorldPoint(new Vector3(pos.x,pos.y ,deep ));
         return result;
     }
 }
