@@ -135,8 +135,8 @@ public static class CALMEVIO_Character {
 		}
 
 		if(LockVertical){
-			self.rotation = self.rotation = new Quaternion(self.rotation.x,self.rotation.y,0,self.rotation.w);
-			self.rotation = self.rotation = new Quaternion(0,self.rotation.y,self.rotation.z,self.rotation.w);;
+			self.rotation = new Quaternion(self.rotation.x,self.rotation.y,0,self.rotation.w);
+			self.rotation = new Quaternion(0,self.rotation.y,self.rotation.z,self.rotation.w);
 		}
 	}
 

@@ -67,16 +67,15 @@ public class CALMEVIO_WeaponCollider : MonoBehaviour
 		childRot =  WeaponChild.localRotation;
         if (!WeaponEffect) WeaponEffect = GetComponentInChildren(typeof(CALMEVIO_WeaponTrail)) as CALMEVIO_WeaponTrail;
         #region  克隆武器图标
-        Object[] finds = Resources.LoadAll("Game_UI", typeof(Transform)) as Object[];
+        Object[] finds = Resources.LoadAll("Game_UI", typeof(Transform));
         WeaponBillboard = finds[0] as Transform;
         WeaponBillboard = (Instantiate(WeaponBillboard.gameObject) as GameObject).transform;
         #endregion
     }
     public virtual void Update (){
         //在天上时
-        int int_height = 500;
         Vector3 W_pos = WeaponBillboard.position;
-        W_pos.y = int_height;
+        W_pos.y = 500;
         WeaponBillboard.position = W_pos;
 
         //武器外观开关
@@ -282,8 +281,7 @@ public class CALMEVIO_WeaponCollider : MonoBehaviour
 				
 				_Target Target =  Attacker.gameObject.GetComponentInChildren(typeof(_Target)) as _Target;
 				
-				Vector3 kill_point; kill_point = default(Vector3);
-				 kill_point = Target.Target.bip.position - Weapon.position;
+				Vector3 kill_point = Target.Target.bip.position - Weapon.position;
 				ForceDirection = kill_point;
 				if(Target.Target.head.position.y >=Weapon.position.y)ForceDirection.y = 0;
 				ForceDirection = ForceDirection.normalized;

@@ -20,7 +20,7 @@ public class HandleControl : MonoBehaviour {
 	public virtual void Update ()
 	{
 		if (controller) {
-			axle=Vector2.zero; axle.x=0; axle.y=0;
+			axle=Vector2.zero;
 			if(Input.GetKey(KeyCode.W)){axle.y=1;}
 			if(Input.GetKey(KeyCode.S)){axle.y=-1;}
 			if(Input.GetKey(KeyCode.A)){axle.x=-1;}

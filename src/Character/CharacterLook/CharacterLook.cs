@@ -85,8 +85,7 @@ public class CharacterLook : MonoBehaviour {
 	public virtual Transform GetBones(string boneName) {
 		Transform bone = null;
 		Component[] components = transform.root.gameObject.GetComponentsInChildren<Transform>();
-		Transform[] bones = null;
-		bones = new Transform[components.Length];
+		Transform[] bones = new Transform[components.Length];
 		for (int i = 0; i < bones.Length; i += 1) {
 			bones[i] = components[i] as Transform;
 			if (bones[i].name == boneName) {

@@ -142,15 +142,13 @@ public class _Attack:MonoBehaviour
     MessageSend=MessageSendObject.transform;
     MessageSend.parent=AttackMode.transform;
     MessageSend.localPosition=Vector3.zero;
-    (MessageSend).transform.localRotation=Quaternion.identity;
-    SphereCollider SphereCollider;
-    int MessageSendHeight=500;
+    MessageSend.localRotation=Quaternion.identity;
     Vector3 MessageSendPos=MessageSend.position;
-    MessageSendPos.y=MessageSendHeight;
+    MessageSendPos.y=500;
     MessageSend.position=MessageSendPos;
-    SphereCollider=(SphereCollider)(MessageSend).gameObject.AddComponent(typeof(SphereCollider));
-    SphereCollider.radius=0.2f;
-    SphereCollider.isTrigger=true;
+    SphereCollider sphereCollider=(SphereCollider)MessageSend.gameObject.AddComponent(typeof(SphereCollider));
+    sphereCollider.radius=0.2f;
+    sphereCollider.isTrigger=true;
    }
   }
   #endregion
@@ -183,7 +181,7 @@ public class _Attack:MonoBehaviour
   [ContextMenu("GetWeaponAnimList")]
   public virtual void GetWeaponAnimList()
   {
-   Weapon=((_Weapon)(this.transform.root).GetComponentInChildren(typeof(_Weapon))).gameObject;
+   Weapon=((_Weapon)this.transform.root.GetComponentInChildren(typeof(_Weapon))).gameObject;
    Component[] AnimLists=Weapon.GetComponentsInChildren(typeof(AnimationList));
    for(int i=0,AnimListsLength=AnimLists.Length;i<AnimListsLength;i++)
    {
@@ -207,7 +205,7 @@ public class _Attack:MonoBehaviour
   #region Start
   public virtual void Start()
   {
-   characterCollider=(CALMEVIO_CharacterCollider)(this.transform.root).gameObject.GetComponentInChildren(typeof(CALMEVIO_CharacterCollider));
+   characterCollider=(CALMEVIO_CharacterCollider)this.transform.root.gameObject.GetComponentInChildren(typeof(CALMEVIO_CharacterCollider));
    characterData=(CharacterData)GetComponentInParent(typeof(CharacterData));
 
    AttackAnimStart(NormalAttack);
@@ -235,12 +233,12 @@ public class _Attack:MonoBehaviour
      attackMode=taTransform[i].gameObject;
    }
 
-   Component[] CALMEVIO_Attack_MessagesA=(this.transform.root).gameObject.GetComponentsInChildren(typeof(CALMEVIO_Attack_Message));
+   Component[] CALMEVIO_Attack_MessagesA=this.transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_Attack_Message));
    CALMEVIO_Attack_Messages=new CALMEVIO_Attack_Message[CALMEVIO_Attack_MessagesA.Length];
    for(int i=0;i<CALMEVIO_Attack_MessagesA.Length;i++)
     CALMEVIO_Attack_Messages[i]=CALMEVIO_Attack_MessagesA[i] as CALMEVIO_Attack_Message;
 
-   Component[] CALMEVIO_QuickInteractsA=(this.transform.root).gameObject.GetComponentsInChildren(typeof(CALMEVIO_QuickInteract));
+   Component[] CALMEVIO_QuickInteractsA=this.transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_QuickInteract));
    CALMEVIO_QuickInteracts=new CALMEVIO_QuickInteract[CALMEVIO_QuickInteractsA.Length];
    for(int i=0;i<CALMEVIO_QuickInteractsA.Length;i++)
    {

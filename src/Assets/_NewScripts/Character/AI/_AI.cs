@@ -431,13 +431,13 @@ public class _AI : MonoBehaviour {
 	}
 	
 	public virtual bool LimitBool (int i, int min, int max) {
-		bool b = new bool();
+		bool b = false;
 		if (i >= min && i < max) b = true;
 		return b;
 	}
 	
 	public virtual bool LimitBool (float f, float min, float max) {
-		bool b = new bool();
+		bool b = false;
 		if (f >= min && f < max) b = true;
 		return b;
 	}

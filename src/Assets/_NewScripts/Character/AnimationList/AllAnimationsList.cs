@@ -34,7 +34,7 @@ public class AllAnimationsList : MonoBehaviour {
 			AnimListData[i] = new AnimListDatas();
 				AnimListData[i].AnimListMode = (AnimListModes)Enum.GetValues(typeof(AnimListModes)).GetValue(i);
 				AnimListData[i].Name = AnimListData[i].AnimListMode.ToString();
-				AnimListData[i].Behaviour = CALMEVIO_Character.GetBones(this.transform, AnimScriptName[i].ToString());
+				AnimListData[i].Behaviour = CALMEVIO_Character.GetBones(this.transform, AnimScriptName[i]);
 				AnimListData[i].AnimLists = AnimationListSet (AnimListData[i].Behaviour.gameObject, AnimListData[i].AnimLists);
 			}  
 	}
@@ -66,12 +66,9 @@ public class AllAnimationsList : MonoBehaviour {
 	
 	public virtual CALMEVIO_Anim[] CALMEVIO_AnimsSet(GameObject parent, CALMEVIO_Anim[] CALMEVIO_Anims) {
 		Component[] comps = parent.GetComponentsInChildren(typeof(CALMEVIO_Anim));
-		CALMEVIO_Anim[] allCALMEVIO_Anims = null;
+		CALMEVIO_Anim[] allCALMEVIO_Anims = new CALMEVIO_Anim[comps.Length];
 		int IDlength = 0;
-		CALMEVIO_Anim[] MainID_CALMEVIO_Anims = null;
-		
-		allCALMEVIO_Anims = new CALMEVIO_Anim[comps.Length];
-		MainID_CALMEVIO_Anims = new CALMEVIO_Anim[comps.Length];
+		CALMEVIO_Anim[] MainID_CALMEVIO_Anims = new CALMEVIO_Anim[comps.Length];
 		for (int i = 0; i < allCALMEVIO_Anims.Length; i++) {
 			allCALMEVIO_Anims[i] = comps[i] as CALMEVIO_Anim;
 			if (allCALMEVIO_Anims[i].Anim.MainBip) {
