@@ -155,13 +155,13 @@ public class CALMEVIO_CharacterCollider: MonoBehaviour {//URS脚本
     }
 
 	//触发碰撞处理
-	public virtual void OnTriggerEnter(Collider Obj)  {//角色触发碰撞enter
-		if (Obj.name == transform.name)HitCharacter.Invoke(Obj.transform);
+	public virtual void OnTriggerEnter(Collider other)  {//角色触发碰撞enter
+		if (other.name == transform.name)HitCharacter.Invoke(other.transform);
 	}
 
-	public virtual void OnTriggerStay(Collider Obj)  {//角色触发碰撞stay
-		OnCollision(Obj);
-		if(CharacterBounceEnabled)CharacterBounce(Obj); //角色碰撞
+	public virtual void OnTriggerStay(Collider other)  {//角色触发碰撞stay
+		OnCollision(other);
+		if(CharacterBounceEnabled)CharacterBounce(other); //角色碰撞
 	}
 
 

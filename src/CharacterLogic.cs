@@ -1083,9 +1083,9 @@ public class CharacterLogic : MonoBehaviour
 			if (Move)
 				if (Move.Enabled_UpWall)
 					if (Move.Do == MainMoveStates.Sprint) {
-						string str = CALMEVIO_Character.Driection (hit.point, transform, CALMEVIO_Character.DriectionStates.ForwardAndBack);
+						string direction = CALMEVIO_Character.Driection (hit.point, transform, CALMEVIO_Character.DriectionStates.ForwardAndBack);
 						if (hit.gameObject.name == "Wall")
-							if (str == "Forward") {
+							if (direction == "Forward") {
 								HitWall = true;
 								HitPoint = hit.point;
 							}

@@ -118,13 +118,13 @@ public partial class EasyAttack : MonoBehaviour
 		if (id >= attackInfo [MainState].Length)
 			id = 0;
 		
-		string w = attackInfo [MainState] [id].ToString ();
+		string button = attackInfo [MainState] [id].ToString ();
 		
 		if (id >= attackInfo [MainState].Length - 1) {
 			id = 0;
 			MainState = UnityEngine.Random.Range (0, attackInfo.Length);
 		}
-		return int.Parse (w);
+		return int.Parse (button);
 	}
 
 	public virtual void AIStart (Transform character)

@@ -225,12 +225,12 @@ public class _Attack:MonoBehaviour
     MessageSend.position=Vector3.up*500;
 
    Component[] Transforms=this.gameObject.GetComponentsInChildren(typeof(Transform));
-   Transform[] taTransform=new Transform[Transforms.Length];
+   Transform[] childTransforms=new Transform[Transforms.Length];
    for(int i=0;i<Transforms.Length;i++)
    {
-    taTransform[i]=Transforms[i] as Transform;
-    if(taTransform[i].name=="AttackMode")
-     attackMode=taTransform[i].gameObject;
+    childTransforms[i]=Transforms[i] as Transform;
+    if(childTransforms[i].name=="AttackMode")
+     attackMode=childTransforms[i].gameObject;
    }
 
    Component[] CALMEVIO_Attack_MessagesA=this.transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_Attack_Message));

@@ -76,9 +76,9 @@ public class _Move : MonoBehaviour
 		MoveLength=AnimList.AllCALMEVIO_Anims.Length;
 		characterCollider=(CALMEVIO_CharacterCollider)transform.root.gameObject.GetComponentInChildren(typeof(CALMEVIO_CharacterCollider));
 		
-		CharacterSummary CS=(CharacterSummary)transform.root.GetComponent(typeof(CharacterSummary));
-		if(CS.GetWeight()=="标准") Enabled_UpWall=true;
-		if(CS.GetWeight()=="强壮") Enabled_UpWall=false;
+		CharacterSummary characterSummary=(CharacterSummary)transform.root.GetComponent(typeof(CharacterSummary));
+		if(characterSummary.GetWeight()=="标准") Enabled_UpWall=true;
+		if(characterSummary.GetWeight()=="强壮") Enabled_UpWall=false;
 	}
 	public virtual bool MoveEnter(Vector2 MoveKey,bool SprintButton)
 	{

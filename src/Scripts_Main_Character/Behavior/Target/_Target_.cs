@@ -47,20 +47,20 @@ public class _Target : MonoBehaviour
 	{
 		TargetDataSet();
 
-		Component[]A=(_Target[])UnityEngine.Object.FindObjectsOfType(typeof(_Target));
-		_Target[]B=new _Target[A.Length];UnityScript.Lang.Array C=new UnityScript.Lang.Array();
-		for (int i=0;i<A.Length;i++){
-			B[i]=A[i] as _Target;
-			if(B[i].gameObject.name!=gameObject.name)C.push(B[i]);}
+		Component[]targetObjects=(_Target[])UnityEngine.Object.FindObjectsOfType(typeof(_Target));
+		_Target[]allTargets=new _Target[targetObjects.Length];UnityScript.Lang.Array others=new UnityScript.Lang.Array();
+		for (int i=0;i<targetObjects.Length;i++){
+			allTargets[i]=targetObjects[i] as _Target;
+			if(allTargets[i].gameObject.name!=gameObject.name)others.push(allTargets[i]);}
 		
-		Targets=new _Target[C.length];
+		Targets=new _Target[others.length];
 		for (int i=0;i<Targets.Length;i++)
-			Targets[i]=C[i] as _Target;
+			Targets[i]=others[i] as _Target;
 		if(Targets.Length>0)	
 			Target=Targets[0].Self;
-		Component[]A1=transform.root.gameObject.GetComponentsInChildren (typeof(CALMEVIO_Lock));
-		CALMEVIO_Locks=new CALMEVIO_Lock[A1.Length];
-		for (int i = 0; i < CALMEVIO_Locks.Length; i++) CALMEVIO_Locks[i] =A1[i] as CALMEVIO_Lock;
+		Component[]locks=transform.root.gameObject.GetComponentsInChildren (typeof(CALMEVIO_Lock));
+		CALMEVIO_Locks=new CALMEVIO_Lock[locks.Length];
+		for (int i = 0; i < CALMEVIO_Locks.Length; i++) CALMEVIO_Locks[i] =locks[i] as CALMEVIO_Lock;
 	}
 	
 	public virtual void TargetUpdate(bool button)

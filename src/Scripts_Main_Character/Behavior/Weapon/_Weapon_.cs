@@ -76,9 +76,9 @@ public class _Weapon : MonoBehaviour {
 		attack.HasWeapon=HasWeapon;
 		attack.WeaponType=WeaponType;
 		interact.HasWeapon=HasWeapon;
-		Component[]A=transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_Weapon_Effect));
-		CALMEVIO_WeaponEffects=new CALMEVIO_Weapon_Effect[A.Length];
-		for (int i = 0; i < CALMEVIO_WeaponEffects.Length; i++) CALMEVIO_WeaponEffects[i] =A[i] as CALMEVIO_Weapon_Effect;
+		Component[]effects=transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_Weapon_Effect));
+		CALMEVIO_WeaponEffects=new CALMEVIO_Weapon_Effect[effects.Length];
+		for (int i = 0; i < CALMEVIO_WeaponEffects.Length; i++) CALMEVIO_WeaponEffects[i] =effects[i] as CALMEVIO_Weapon_Effect;
 	}
 	//=================================武器拾取与投掷========================================
 	public virtual void WeaponEnter(bool ifMove,bool withAnim)

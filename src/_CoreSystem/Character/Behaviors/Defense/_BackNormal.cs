@@ -36,12 +36,12 @@ public class _BackNormal : MonoBehaviour
             if (((AnimationList)components[t_c]).name == "Special_List") SpecialAnimList = (AnimationList)components[t_c];
         }
 
-        Component[] anim = transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        Transform[] Mnim = new Transform[anim.Length];
-        for (int t_c = 0; t_c < anim.Length; t_c++)
+        Component[] children = transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
+        Transform[] childTransforms = new Transform[children.Length];
+        for (int t_c = 0; t_c < children.Length; t_c++)
         {
-            Mnim[t_c] = anim[t_c] as Transform;
-            if (Mnim[t_c].name == "AttackMode") attackMode = Mnim[t_c].gameObject;
+            childTransforms[t_c] = children[t_c] as Transform;
+            if (childTransforms[t_c].name == "AttackMode") attackMode = childTransforms[t_c].gameObject;
         }
 
         CharacterSummary characterSummary = (CharacterSummary)transform.root.GetComponent(typeof(CharacterSummary));

@@ -55,16 +55,16 @@ public class _Beaten : MonoBehaviour
     }
 	#endregion
     #region Main
-    public virtual void OnTriggerEnter(Collider Obj)
+    public virtual void OnTriggerEnter(Collider other)
     {
-        if (Enabled && Obj.tag == OtherSideTag && Obj.name != "Beatened" && Obj.name != "MessageSend" && Obj.name != "Weapon" && Obj.name != "Miss")
+        if (Enabled && other.tag == OtherSideTag && other.name != "Beatened" && other.name != "MessageSend" && other.name != "Weapon" && other.name != "Miss")
         {
-            Beatened(int.Parse(Obj.gameObject.name), Obj.transform.position, Obj.transform.root, Obj.transform.parent.name);
-            if (!IfDefense) Obj.name = "Beatened";
+            Beatened(int.Parse(other.gameObject.name), other.transform.position, other.transform.root, other.transform.parent.name);
+            if (!IfDefense) other.name = "Beatened";
             
             if (IfDefense)
             {
-                Obj.name = "Miss";
+                other.name = "Miss";
                 BeatenMissEvent.Invoke();
             }
         }

@@ -41,22 +41,22 @@ public class CALMEVIO_Animation : MonoBehaviour
         Character = (CharacterController)gameObject.GetComponent(typeof(CharacterController));
         Component[] tempAnims = gameObject.GetComponentsInChildren(typeof(CALMEVIO_Anim));
         CALMEVIO_Anim[] tempAnim = new CALMEVIO_Anim[tempAnims.Length];
-        int n = 0;
-        CALMEVIO_Anim[] ec = new CALMEVIO_Anim[tempAnims.Length];
+        int bipAnimCount = 0;
+        CALMEVIO_Anim[] bipAnims = new CALMEVIO_Anim[tempAnims.Length];
         for (int i = 0; i < tempAnim.Length; i++)
         {
             tempAnim[i] = tempAnims[i] as CALMEVIO_Anim;
             if (tempAnim[i].Anim.MainBip)
             {
-                ec[n] = tempAnim[i];
-                n++;
+                bipAnims[bipAnimCount] = tempAnim[i];
+                bipAnimCount++;
             }
         }
 
-        CALMEVIO_Anims = new CALMEVIO_Anim[n];
+        CALMEVIO_Anims = new CALMEVIO_Anim[bipAnimCount];
         for (int i = 0; i < CALMEVIO_Anims.Length; i++)
         {
-            CALMEVIO_Anims[i] = ec[i];
+            CALMEVIO_Anims[i] = bipAnims[i];
             AnimMoveStart(CALMEVIO_Anims[i].Anim);
         }
 
