@@ -160,17 +160,17 @@ public class _Attack:MonoBehaviour
    Component[] AnimLists=this.gameObject.GetComponentsInChildren(typeof(AnimationList));
    for(int i=0,AnimListsLength=AnimLists.Length;i<AnimListsLength;i++)
    {
-    if(((AnimationList)AnimLists[i]).name=="Normal_Attack_List")
+    if(AnimLists[i].name=="Normal_Attack_List")
      NormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Add_Attack_List")
+    if(AnimLists[i].name=="Add_Attack_List")
      AddNormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Up_Attack_List")
+    if(AnimLists[i].name=="Up_Attack_List")
      AddUpAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Down_Attack_List")
+    if(AnimLists[i].name=="Down_Attack_List")
      AddDownAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Sprint_Attack_List")
+    if(AnimLists[i].name=="Sprint_Attack_List")
      SprintAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="UpWall_Attack_List")
+    if(AnimLists[i].name=="UpWall_Attack_List")
      UpWallAttack.AnimList=(AnimationList)AnimLists[i];
    }
    Debug.Log("获取动画列表完毕");
@@ -185,17 +185,17 @@ public class _Attack:MonoBehaviour
    Component[] AnimLists=Weapon.GetComponentsInChildren(typeof(AnimationList));
    for(int i=0,AnimListsLength=AnimLists.Length;i<AnimListsLength;i++)
    {
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Long_NormalAttack")
+    if(AnimLists[i].name=="Weapon_Long_NormalAttack")
      Weapon_Long_NormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Middle_NormalAttack")
+    if(AnimLists[i].name=="Weapon_Middle_NormalAttack")
      Weapon_Middle_NormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Short_NormalAttack")
+    if(AnimLists[i].name=="Weapon_Short_NormalAttack")
      Weapon_Short_NormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Long_AddAttack")
+    if(AnimLists[i].name=="Weapon_Long_AddAttack")
      Weapon_Long_AddAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Middle_AddAttack")
+    if(AnimLists[i].name=="Weapon_Middle_AddAttack")
      Weapon_Middle_AddAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Short_AddAttack")
+    if(AnimLists[i].name=="Weapon_Short_AddAttack")
      Weapon_Short_AddAttack.AnimList=(AnimationList)AnimLists[i];
    }
    Debug.Log("获取武器动画列表完毕");

@@ -541,7 +541,7 @@ public class _Interact : MonoBehaviour
         AnimPlaySet(OtherInteract.Character);
         _PlayID = 12;
         OtherInteract._PlayID = 12;
-        if (!(DirectionInfo == "Back"))
+        if (DirectionInfo != "Back")
             return;
         _PlayID = 13;
         OtherInteract._PlayID = 13;

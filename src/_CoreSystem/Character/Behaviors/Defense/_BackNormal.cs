@@ -32,8 +32,8 @@ public class _BackNormal : MonoBehaviour
         Component[] components = gameObject.GetComponentsInChildren(typeof(AnimationList));
         for (int t_c = 0, t_cc = components.Length; t_c < t_cc; t_c++)
         {
-            if (((AnimationList)components[t_c]).name == "BackNormal_List") BackNormalAnimList = (AnimationList)components[t_c];
-            if (((AnimationList)components[t_c]).name == "Special_List") SpecialAnimList = (AnimationList)components[t_c];
+            if (components[t_c].name == "BackNormal_List") BackNormalAnimList = (AnimationList)components[t_c];
+            if (components[t_c].name == "Special_List") SpecialAnimList = (AnimationList)components[t_c];
         }
 
         Component[] children = transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));

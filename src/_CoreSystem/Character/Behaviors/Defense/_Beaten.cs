@@ -43,7 +43,7 @@ public class _Beaten : MonoBehaviour
 		Component[] components = gameObject.GetComponentsInChildren(typeof(AnimationList));
 		for (int t_c = 0, t_cc = components.Length; t_c < t_cc; t_c++)
 		{
-			if (!AnimList_Sky) if (((AnimationList)components[t_c]).name == "Beaten_Sky_List") AnimList_Sky = (AnimationList)components[t_c];
+			if (!AnimList_Sky) if (components[t_c].name == "Beaten_Sky_List") AnimList_Sky = (AnimationList)components[t_c];
 		}
 	}
     public virtual void Start()
