@@ -1,9 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Serialization;
 
 [Serializable]
 public enum AIModes {

@@ -17,8 +17,7 @@ public class CALMEVIO_Gravity : MonoBehaviour
     }
     public virtual CALMEVIO_M_M_B[] GravityLimitSet(CALMEVIO_M_M_B[] limit)
     {
-        int i;
-        for (i = 0; i < limit.Length; i++)
+        for (int i = 0; i < limit.Length; i++)
         {
             limit[i].state = 0;
             if (!(Mathf.Abs(Anim.Anim.norTime) <= limit[i].min) && !(Mathf.Abs(Anim.Anim.norTime) > limit[i].max)) limit[i].state = 1;

@@ -14,7 +14,6 @@ public class CALMEVIO_Idle_OverState : MonoBehaviour
     public CALMEVIO_Anim Anim;
     public CALMEVIO_IdleCharacterMainState OverState_CharacterMainState;
     public CALMEVIO_IdleCharacterFaceState OverState_CharacterFaceState;
-    public CALMEVIO_Idle_OverState() { }
     public virtual void Reset() { Anim = this.GetComponent<CALMEVIO_Anim>(); }
     public virtual void CALMEVIOIdleState() { OverState_CharacterMainState.OverStateSet(Anim); OverState_CharacterFaceState.OverStateSet(Anim); }
     public virtual void Main() { }

@@ -8,7 +8,6 @@ public class CALMEVIO_Weapon_Effect : MonoBehaviour
     CALMEVIO_Anim Anim;
     CALMEVIO_Attack_Message message;
     public CALMEVIO_M_M_B WeaponEffectLimit;
-    public CALMEVIO_Weapon_Effect() { }
     public virtual void Start() { Anim = this.GetComponent<CALMEVIO_Anim>(); message = this.GetComponent<CALMEVIO_Attack_Message>(); WeaponEffectLimit.min = message.MessageLimit.min; WeaponEffectLimit.max = message.MessageLimit.max; }
     public virtual void CALMEVIOWeaponEffect() { WeaponEffectLimit = WeaponEffectLimitSet(WeaponEffectLimit); }
     public virtual CALMEVIO_M_M_B WeaponEffectLimitSet(CALMEVIO_M_M_B limit)
