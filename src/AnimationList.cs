@@ -88,15 +88,15 @@ public class AnimationList : MonoBehaviour
 	public virtual void GetCALMEVIO_AnimsList ()
 	{
 		
-		Object[] objects = Resources.LoadAll(folderName, typeof(PublicAnimationList));
-		Object[] objects2 = Resources.LoadAll(folderName, typeof(GameObject));
-		GameObject[] objects3 = new GameObject[objects2.Length];
+		Object[] lists = Resources.LoadAll(folderName, typeof(PublicAnimationList));
+		Object[] prefabs = Resources.LoadAll(folderName, typeof(GameObject));
+		GameObject[] listObjects = new GameObject[prefabs.Length];
 		
-		for (var i = 0; i < objects.Length; i++) 
+		for (var i = 0; i < lists.Length; i++) 
 		{
-			objects3[i] = (objects[i] as PublicAnimationList).gameObject;
-			if(objects3[i].name == gameObject.name){
-				this.publicAnimationList = objects[i] as PublicAnimationList;
+			listObjects[i] = (lists[i] as PublicAnimationList).gameObject;
+			if(listObjects[i].name == gameObject.name){
+				this.publicAnimationList = lists[i] as PublicAnimationList;
 			}
 		}
 		if(this.publicAnimationList)

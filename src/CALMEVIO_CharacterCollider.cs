@@ -236,9 +236,9 @@ public class CALMEVIO_CharacterCollider: MonoBehaviour {//URS脚本
 	//限制最高高度
 		if(character.position.y > 2.5f){
 			float maxHeight = 2.5f;
-			Vector3 character2position =	character.position;
-			character2position.y = maxHeight;
-			character.position = character2position;
+			Vector3 position =	character.position;
+			position.y = maxHeight;
+			character.position = position;
 		}
 	}
 //控制力量的类

@@ -10,8 +10,6 @@ public partial class EasyAttack : MonoBehaviour
 	private TouchControl touchControl;
 	private HandleControl handleControl;
 	
-	public EasyAttack (){}
-	
 	public Controller controller;
 	private CharacterLogic characterLogic;
 	private CharacterData characterData;
