@@ -53,31 +53,25 @@ public class CharacterLook : MonoBehaviour {
 		angleHorizontal = Vector3.Angle(left, toOther);
 		angleVertical = Vector3.Angle(up, toOther);
 		if (Head) {
-			float angle = (90 - angleHorizontal) / HeadWeight;
 			Vector3 euler = Head.localEulerAngles;
-			euler.x = angle;
+			euler.x = (90 - angleHorizontal) / HeadWeight;
 			Head.localEulerAngles = euler;
-			angle = (90 - angleHorizontal) / (5 * HeadWeight);
 			euler = Head.localEulerAngles;
-			euler.y = angle;
+			euler.y = (90 - angleHorizontal) / (5 * HeadWeight);
 			Head.localEulerAngles = euler;
-			angle = (90 - angleVertical + EyeHeight) / HeadWeight;
 			euler = Head.localEulerAngles;
-			euler.z = angle;
+			euler.z = (90 - angleVertical + EyeHeight) / HeadWeight;
 			Head.localEulerAngles = euler;
 		}
 		if (Spine) {
-			float angle = (90 - angleHorizontal) / SpineWeight;
 			Vector3 euler = Spine.localEulerAngles;
-			euler.x = angle;
+			euler.x = (90 - angleHorizontal) / SpineWeight;
 			Spine.localEulerAngles = euler;
-			angle = (90 - angleHorizontal) / (5 * SpineWeight);
 			euler = Spine.localEulerAngles;
-			euler.y = angle;
+			euler.y = (90 - angleHorizontal) / (5 * SpineWeight);
 			Spine.localEulerAngles = euler;
-			angle = (90 - angleVertical) / SpineWeight;
 			euler = Spine.localEulerAngles;
-			euler.z = angle;
+			euler.z = (90 - angleVertical) / SpineWeight;
 			Spine.localEulerAngles = euler;
 		}
 	}
