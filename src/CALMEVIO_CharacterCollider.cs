@@ -155,13 +155,13 @@ public class CALMEVIO_CharacterCollider: MonoBehaviour {//URS脚本
     }
 
 	//触发碰撞处理
-	public virtual void OnTriggerEnter(Collider Obj)  {//角色触发碰撞enter
-		if (Obj.name == transform.name)HitCharacter.Invoke(Obj.transform);
+	public virtual void OnTriggerEnter(Collider other)  {//角色触发碰撞enter
+		if (other.name == transform.name)HitCharacter.Invoke(other.transform);
 	}
 
-	public virtual void OnTriggerStay(Collider Obj)  {//角色触发碰撞stay
-		OnCollision(Obj);
-		if(CharacterBounceEnabled)CharacterBounce(Obj); //角色碰撞
+	public virtual void OnTriggerStay(Collider other)  {//角色触发碰撞stay
+		OnCollision(other);
+		if(CharacterBounceEnabled)CharacterBounce(other); //角色碰撞
 	}
 
 
@@ -236,9 +236,9 @@ public class CALMEVIO_CharacterCollider: MonoBehaviour {//URS脚本
 	//限制最高高度
 		if(character.position.y > 2.5f){
 			float maxHeight = 2.5f;
-			Vector3 character2position =	character.position;
-			character2position.y = maxHeight;
-			character.position = character2position;
+			Vector3 position =	character.position;
+			position.y = maxHeight;
+			character.position = position;
 		}
 	}
 //控制力量的类

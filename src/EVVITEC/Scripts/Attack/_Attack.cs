@@ -142,15 +142,13 @@ public class _Attack:MonoBehaviour
     MessageSend=MessageSendObject.transform;
     MessageSend.parent=AttackMode.transform;
     MessageSend.localPosition=Vector3.zero;
-    (MessageSend).transform.localRotation=Quaternion.identity;
-    SphereCollider SphereCollider;
-    int MessageSendHeight=500;
+    MessageSend.localRotation=Quaternion.identity;
     Vector3 MessageSendPos=MessageSend.position;
-    MessageSendPos.y=MessageSendHeight;
+    MessageSendPos.y=500;
     MessageSend.position=MessageSendPos;
-    SphereCollider=(SphereCollider)(MessageSend).gameObject.AddComponent(typeof(SphereCollider));
-    SphereCollider.radius=0.2f;
-    SphereCollider.isTrigger=true;
+    SphereCollider sphereCollider=(SphereCollider)MessageSend.gameObject.AddComponent(typeof(SphereCollider));
+    sphereCollider.radius=0.2f;
+    sphereCollider.isTrigger=true;
    }
   }
   #endregion
@@ -162,17 +160,17 @@ public class _Attack:MonoBehaviour
    Component[] AnimLists=this.gameObject.GetComponentsInChildren(typeof(AnimationList));
    for(int i=0,AnimListsLength=AnimLists.Length;i<AnimListsLength;i++)
    {
-    if(((AnimationList)AnimLists[i]).name=="Normal_Attack_List")
+    if(AnimLists[i].name=="Normal_Attack_List")
      NormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Add_Attack_List")
+    if(AnimLists[i].name=="Add_Attack_List")
      AddNormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Up_Attack_List")
+    if(AnimLists[i].name=="Up_Attack_List")
      AddUpAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Down_Attack_List")
+    if(AnimLists[i].name=="Down_Attack_List")
      AddDownAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Sprint_Attack_List")
+    if(AnimLists[i].name=="Sprint_Attack_List")
      SprintAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="UpWall_Attack_List")
+    if(AnimLists[i].name=="UpWall_Attack_List")
      UpWallAttack.AnimList=(AnimationList)AnimLists[i];
    }
    Debug.Log("获取动画列表完毕");
@@ -183,21 +181,21 @@ public class _Attack:MonoBehaviour
   [ContextMenu("GetWeaponAnimList")]
   public virtual void GetWeaponAnimList()
   {
-   Weapon=((_Weapon)(this.transform.root).GetComponentInChildren(typeof(_Weapon))).gameObject;
+   Weapon=((_Weapon)this.transform.root.GetComponentInChildren(typeof(_Weapon))).gameObject;
    Component[] AnimLists=Weapon.GetComponentsInChildren(typeof(AnimationList));
    for(int i=0,AnimListsLength=AnimLists.Length;i<AnimListsLength;i++)
    {
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Long_NormalAttack")
+    if(AnimLists[i].name=="Weapon_Long_NormalAttack")
      Weapon_Long_NormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Middle_NormalAttack")
+    if(AnimLists[i].name=="Weapon_Middle_NormalAttack")
      Weapon_Middle_NormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Short_NormalAttack")
+    if(AnimLists[i].name=="Weapon_Short_NormalAttack")
      Weapon_Short_NormalAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Long_AddAttack")
+    if(AnimLists[i].name=="Weapon_Long_AddAttack")
      Weapon_Long_AddAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Middle_AddAttack")
+    if(AnimLists[i].name=="Weapon_Middle_AddAttack")
      Weapon_Middle_AddAttack.AnimList=(AnimationList)AnimLists[i];
-    if(((AnimationList)AnimLists[i]).name=="Weapon_Short_AddAttack")
+    if(AnimLists[i].name=="Weapon_Short_AddAttack")
      Weapon_Short_AddAttack.AnimList=(AnimationList)AnimLists[i];
    }
    Debug.Log("获取武器动画列表完毕");
@@ -207,7 +205,7 @@ public class _Attack:MonoBehaviour
   #region Start
   public virtual void Start()
   {
-   characterCollider=(CALMEVIO_CharacterCollider)(this.transform.root).gameObject.GetComponentInChildren(typeof(CALMEVIO_CharacterCollider));
+   characterCollider=(CALMEVIO_CharacterCollider)this.transform.root.gameObject.GetComponentInChildren(typeof(CALMEVIO_CharacterCollider));
    characterData=(CharacterData)GetComponentInParent(typeof(CharacterData));
 
    AttackAnimStart(NormalAttack);
@@ -227,20 +225,20 @@ public class _Attack:MonoBehaviour
     MessageSend.position=Vector3.up*500;
 
    Component[] Transforms=this.gameObject.GetComponentsInChildren(typeof(Transform));
-   Transform[] taTransform=new Transform[Transforms.Length];
+   Transform[] childTransforms=new Transform[Transforms.Length];
    for(int i=0;i<Transforms.Length;i++)
    {
-    taTransform[i]=Transforms[i] as Transform;
-    if(taTransform[i].name=="AttackMode")
-     attackMode=taTransform[i].gameObject;
+    childTransforms[i]=Transforms[i] as Transform;
+    if(childTransforms[i].name=="AttackMode")
+     attackMode=childTransforms[i].gameObject;
    }
 
-   Component[] CALMEVIO_Attack_MessagesA=(this.transform.root).gameObject.GetComponentsInChildren(typeof(CALMEVIO_Attack_Message));
+   Component[] CALMEVIO_Attack_MessagesA=this.transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_Attack_Message));
    CALMEVIO_Attack_Messages=new CALMEVIO_Attack_Message[CALMEVIO_Attack_MessagesA.Length];
    for(int i=0;i<CALMEVIO_Attack_MessagesA.Length;i++)
     CALMEVIO_Attack_Messages[i]=CALMEVIO_Attack_MessagesA[i] as CALMEVIO_Attack_Message;
 
-   Component[] CALMEVIO_QuickInteractsA=(this.transform.root).gameObject.GetComponentsInChildren(typeof(CALMEVIO_QuickInteract));
+   Component[] CALMEVIO_QuickInteractsA=this.transform.root.gameObject.GetComponentsInChildren(typeof(CALMEVIO_QuickInteract));
    CALMEVIO_QuickInteracts=new CALMEVIO_QuickInteract[CALMEVIO_QuickInteractsA.Length];
    for(int i=0;i<CALMEVIO_QuickInteractsA.Length;i++)
    {

@@ -43,7 +43,7 @@ public class _Beaten : MonoBehaviour
 		Component[] components = gameObject.GetComponentsInChildren(typeof(AnimationList));
 		for (int t_c = 0, t_cc = components.Length; t_c < t_cc; t_c++)
 		{
-			if (!AnimList_Sky) if (((AnimationList)components[t_c]).name == "Beaten_Sky_List") AnimList_Sky = (AnimationList)components[t_c];
+			if (!AnimList_Sky) if (components[t_c].name == "Beaten_Sky_List") AnimList_Sky = (AnimationList)components[t_c];
 		}
 	}
     public virtual void Start()
@@ -55,16 +55,16 @@ public class _Beaten : MonoBehaviour
     }
 	#endregion
     #region Main
-    public virtual void OnTriggerEnter(Collider Obj)
+    public virtual void OnTriggerEnter(Collider other)
     {
-        if (Enabled && Obj.tag == OtherSideTag && Obj.name != "Beatened" && Obj.name != "MessageSend" && Obj.name != "Weapon" && Obj.name != "Miss")
+        if (Enabled && other.tag == OtherSideTag && other.name != "Beatened" && other.name != "MessageSend" && other.name != "Weapon" && other.name != "Miss")
         {
-            Beatened(int.Parse(Obj.gameObject.name), Obj.transform.position, Obj.transform.root, Obj.transform.parent.name);
-            if (!IfDefense) Obj.name = "Beatened";
+            Beatened(int.Parse(other.gameObject.name), other.transform.position, other.transform.root, other.transform.parent.name);
+            if (!IfDefense) other.name = "Beatened";
             
             if (IfDefense)
             {
-                Obj.name = "Miss";
+                other.name = "Miss";
                 BeatenMissEvent.Invoke();
             }
         }
