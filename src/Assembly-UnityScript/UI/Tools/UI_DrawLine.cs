@@ -30,11 +30,10 @@ public class UI_DrawLine : MonoBehaviour
 
     public virtual void Start()
     {
-        self = (((Component)this).transform as RectTransform);
-        int num = 0;
+        self = transform as RectTransform;
         Vector2 pivot = self.pivot;
-        float num2 = pivot.x = num;
-        Vector2 pivot2 = self.pivot = pivot;
+        pivot.x = 0;
+        self.pivot = pivot;
     }
 
     public virtual void Update()
@@ -43,19 +42,16 @@ public class UI_DrawLine : MonoBehaviour
         ep1 = endPoint.position;
         if (sp1 != sp2 || ep1 != ep2)
         {
-            ((Transform)self).position = startPoint.position;
-            float num = Vector3.Distance(endPoint.anchoredPosition3D, ((Component)endPoint).transform.parent.InverseTransformPoint(startPoint.position));
+            self.position = startPoint.position;
+            float length = Vector3.Distance(endPoint.anchoredPosition3D, endPoint.transform.parent.InverseTransformPoint(startPoint.position));
             Vector2 sizeDelta = self.sizeDelta;
-            float num2 = sizeDelta.x = num;
-            Vector2 sizeDelta2 = self.sizeDelta = sizeDelta;
-            float num3 = Thickness;
-            Vector2 sizeDelta3 = self.sizeDelta;
-            float num4 = sizeDelta3.y = num3;
-            Vector2 sizeDelta4 = self.sizeDelta = sizeDelta3;
+            sizeDelta.x = length;
+            sizeDelta.y = Thickness;
+            self.sizeDelta = sizeDelta;
             line = endPoint.position - startPoint.position;
             if (line != Vector3.zero)
             {
-                ((Transform)self).rotation = Quaternion.LookRotation(line) * new Quaternion(0f, 1f, 0f, -1f);
+                self.rotation = Quaternion.LookRotation(line) * new Quaternion(0f, 1f, 0f, -1f);
             }
         }
         sp2 = startPoint.position;
