@@ -29,7 +29,7 @@ public class UI_ColorPingpong : MonoBehaviour
 
     public virtual void Reset()
     {
-        graphic = (Graphic)((Component)this).GetComponent(typeof(Graphic));
+        graphic = (Graphic)GetComponent(typeof(Graphic));
     }
 
     public virtual void Start()
@@ -61,12 +61,11 @@ public class UI_ColorPingpong : MonoBehaviour
                 }
             }
             time = Mathf.Clamp01(time);
-            if ((bool)graphic)
+            if (graphic)
             {
-                float num = time;
                 Color color = graphic.color;
-                float num2 = color.a = num;
-                Color color2 = graphic.color = color;
+                color.a = time;
+                graphic.color = color;
             }
         }
     }
@@ -75,17 +74,13 @@ public class UI_ColorPingpong : MonoBehaviour
     public virtual void Play()
     {
         play = true;
-        UI_ColorPingpong target = this;
-        int num;
         if (In)
         {
-            num = 0;
+            time = 0;
         }
         else
         {
-            int num2 = 1;
-            num = num2;
+            time = 1;
         }
-        float num3 = target.time = num;
     }
 }

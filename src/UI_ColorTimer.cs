@@ -55,19 +55,17 @@ public class UI_ColorTimer : MonoBehaviour
                 }
             }
             time = Mathf.Clamp01(time);
-            if ((bool)image)
+            if (image)
             {
-                float num = time;
                 Color color = image.color;
-                float num2 = color.a = num;
-                Color color2 = image.color = color;
+                color.a = time;
+                image.color = color;
             }
-            if ((bool)text)
+            if (text)
             {
-                float num3 = time;
                 Color color3 = text.color;
-                float num4 = color3.a = num3;
-                Color color4 = text.color = color3;
+                color3.a = time;
+                text.color = color3;
             }
         }
     }
@@ -76,17 +74,13 @@ public class UI_ColorTimer : MonoBehaviour
     public virtual void Play()
     {
         play = true;
-        UI_ColorTimer target = this;
-        int num;
         if (FadeIn)
         {
-            num = 0;
+            time = 0;
         }
         else
         {
-            int num2 = 1;
-            num = num2;
+            time = 1;
         }
-        float num3 = target.time = num;
     }
 }

@@ -37,7 +37,7 @@ public class UI_Debug : MonoBehaviour
 
     public virtual void Awake()
     {
-        self = (((Component)this).transform as RectTransform);
+        self = transform as RectTransform;
     }
 
     public virtual void Update()
@@ -61,25 +61,22 @@ public class UI_Debug : MonoBehaviour
                 }
             }
             time = Mathf.Clamp01(time);
-            if ((bool)image)
+            if (image)
             {
-                float num = time;
                 Color color = image.color;
-                float num2 = color.a = num;
-                Color color2 = image.color = color;
+                color.a = time;
+                image.color = color;
             }
-            if ((bool)text)
+            if (text)
             {
-                float num3 = time;
                 Color color3 = text.color;
-                float num4 = color3.a = num3;
-                Color color4 = text.color = color3;
+                color3.a = time;
+                text.color = color3;
             }
         }
-        float num5 = self.anchoredPosition.y + Time.deltaTime * Speed;
         Vector2 vector = self.anchoredPosition;
-        float num6 = vector.y = num5;
-        Vector2 vector2 = self.anchoredPosition = vector;
+        vector.y += Time.deltaTime * Speed;
+        self.anchoredPosition = vector;
         timer += Time.deltaTime;
         if (!(timer < Timer - 1f) && !colorPlay && !colorPlayed)
         {
@@ -88,7 +85,7 @@ public class UI_Debug : MonoBehaviour
         }
         if (!(timer < Timer))
         {
-            UnityEngine.Object.Destroy(((Component)this).gameObject);
+            Destroy(gameObject);
         }
     }
 
@@ -96,17 +93,13 @@ public class UI_Debug : MonoBehaviour
     public virtual void ColorPlay()
     {
         colorPlay = true;
-        UI_Debug target = this;
-        int num;
         if (FadeIn)
         {
-            num = 0;
+            time = 0;
         }
         else
         {
-            int num2 = 1;
-            num = num2;
+            time = 1;
         }
-        float num3 = target.time = num;
     }
 }
