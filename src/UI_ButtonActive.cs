@@ -14,10 +14,6 @@ public class UI_ButtonActive : MonoBehaviour
     [HideInInspector]
     public Button button;
 
-    public UI_ButtonActive()
-    {
-    }
-
     public virtual void Reset()
     {
         Awake();
@@ -25,17 +21,17 @@ public class UI_ButtonActive : MonoBehaviour
 
     public virtual void Awake()
     {
-        Component[] componentsInChildren = ((Component)this).gameObject.GetComponentsInChildren(typeof(Text));
+        Component[] componentsInChildren = gameObject.GetComponentsInChildren(typeof(Text));
         texts = new Text[componentsInChildren.Length];
         colors = new Color[componentsInChildren.Length];
-        for (int num = default(int); num < componentsInChildren.Length; num++)
+        for (int i = 0; i < componentsInChildren.Length; i++)
         {
-            texts[num] = (Text)componentsInChildren[num];
-            colors[num] = texts[num].color;
+            texts[i] = (Text)componentsInChildren[i];
+            colors[i] = texts[i].color;
         }
         if (!button)
         {
-            button = (Button)((Component)this).GetComponent(typeof(Button));
+            button = (Button)GetComponent(typeof(Button));
         }
         if (!button)
         {
@@ -49,10 +45,10 @@ public class UI_ButtonActive : MonoBehaviour
 
     public virtual void SetActive(bool e)
     {
-        if ((bool)button)
+        if (button)
         {
             button.interactable = e;
-            for (int i = default(int); i < texts.Length; i++)
+            for (int i = 0; i < texts.Length; i++)
             {
                 texts[i].color = ((!e) ? button.colors.disabledColor : colors[i]);
             }

@@ -30,14 +30,14 @@ public class UI_ButtonTimer : MonoBehaviour
 
     public virtual void Awake()
     {
-        button = (Button)((Component)this).GetComponent(typeof(Button));
+        button = (Button)GetComponent(typeof(Button));
         button.onClick.AddListener(Timer);
     }
 
     public virtual void OnDisable()
     {
         _time = 0f;
-        if ((bool)image)
+        if (image)
         {
             image.fillAmount = 0f;
         }
@@ -53,7 +53,7 @@ public class UI_ButtonTimer : MonoBehaviour
         if (!(_time <= 0f))
         {
             _time -= Time.deltaTime;
-            if ((bool)image)
+            if (image)
             {
                 image.fillAmount = 1f - _time / time;
             }
@@ -70,9 +70,9 @@ public class UI_ButtonTimer : MonoBehaviour
 
     public virtual IEnumerator Clicked(float t)
     {
-        yield return (object)new WaitForSeconds(t);
+        yield return new WaitForSeconds(t);
         OnClick.Invoke();
-        if ((bool)image)
+        if (image)
         {
             image.fillAmount = ((!Clamp) ? 0f : 1f);
         }

@@ -13,13 +13,9 @@ public class UI_Button : MonoBehaviour
     [HideInInspector]
     public Button button;
 
-    public UI_Button()
-    {
-    }
-
     public virtual void Reset()
     {
-        button = (Button)((Component)this).GetComponent(typeof(Button));
+        button = (Button)GetComponent(typeof(Button));
         if (!button)
         {
             Debug.LogError("没有获取到Button");
@@ -30,7 +26,7 @@ public class UI_Button : MonoBehaviour
     {
         if (!button)
         {
-            button = (Button)((Component)this).GetComponent(typeof(Button));
+            button = (Button)GetComponent(typeof(Button));
         }
         button.onClick.AddListener(Click);
     }

@@ -69,10 +69,10 @@ public class UI_Dialog : MonoBehaviour
 
     public virtual void DialogOver()
     {
-        ((Component)this).gameObject.SetActive(false);
-        if ((bool)gameReady)
+        gameObject.SetActive(false);
+        if (gameReady)
         {
-            ((Component)gameReady).gameObject.SetActive(true);
+            gameReady.gameObject.SetActive(true);
         }
         DialogOvered.Invoke();
     }
