@@ -87,15 +87,14 @@ public partial class UIGameObject : MonoBehaviour {
 		}
 		
 		//ID 
-		UIGameObject tempUIGameObj= null;
+		UIGameObject root= null;
 		for(var i = 0; i < ts.Length;i++)
 		{
-			if(!ts[i].parent) tempUIGameObj = ts[i];
+			if(!ts[i].parent) root = ts[i];
 		}
-		var p = tempUIGameObj.GetComponentsInChildren (typeof(UIGameObject));
+		var p = root.GetComponentsInChildren (typeof(UIGameObject));
 		
-		var temp = 0;
-		var temp2 = 0;
+		var id = 0;
 		var p2 = new UIGameObject[p.Length];
 		for(var i = 0; i < p.Length;i++) p2[i] = p[i] as UIGameObject;
 		
@@ -103,10 +102,9 @@ public partial class UIGameObject : MonoBehaviour {
 		{
 			if(p2[i].Layer <= p2[i -1].Layer) 
 			{
-				temp2+= 1;
-				temp+= 1;
+				id+= 1;
 			}
-			p2[i].ID = temp2;
+			p2[i].ID = id;
 		}
 		
 		//path
