@@ -13,7 +13,7 @@ public class UI_TextLerp : MonoBehaviour
     private string text;
     private bool play;
     private int Length;
-    private int l = -1;
+    private int shownID = -1;
     private float time;
 
     public UnityEvent Over;
@@ -21,7 +21,7 @@ public class UI_TextLerp : MonoBehaviour
     [Header("字体出现特效")]
     public bool TextEffect = true;
     public UnityScript.Lang.Array TextTemp = new UnityScript.Lang.Array(new object[] { "丨", "亅", "丿", "乛", "一", "乙", "丶", "八", "勹", "匕", "冫", "卜", "厂", "刀", "刂", "儿", "二", "匚", "丷", "几", "卩", "冂", "力", "冖", "凵", "人", "亻", "入", "十", "厶", "亠", "讠", "廴", "又" });
-    int i;
+    int effectID;
     string NewT;
 
     public virtual void Awake()
@@ -31,7 +31,7 @@ public class UI_TextLerp : MonoBehaviour
         Length = text.Length;
         UIText.text = string.Empty;
         if (PlayAutomatically) Play();
-        i = Random.Range(0, TextTemp.length);
+        effectID = Random.Range(0, TextTemp.length);
     }
 
     public virtual void OnEnable()
@@ -53,28 +53,28 @@ public class UI_TextLerp : MonoBehaviour
 
     public virtual void Update()
     {
-        if (play && l < Length - 1)
+        if (play && shownID < Length - 1)
         {
             time += Time.deltaTime * Smooth;
             if (time % 0.4f < 0.2f)
             {
-                if (i < TextTemp.length - 1)
-                    i++;
+                if (effectID < TextTemp.length - 1)
+                    effectID++;
                 else
-                    i = 0;
+                    effectID = 0;
 
                 if (UIText.text.Length > 0)
-                    UIText.text = Replace(UIText.text, l, TextTemp[i].ToString());
+                    UIText.text = Replace(UIText.text, shownID, TextTemp[effectID].ToString());
             }
 
             if (time > 1)
             {
                 UIText.text = NewT;
-                l++;
-                UIText.text += text[l];
+                shownID++;
+                UIText.text += text[shownID];
                 NewT = UIText.text;
                 time = 0f;
-                if (l == Length - 1)
+                if (shownID == Length - 1)
                     Over.Invoke ();
             }
         }
@@ -88,7 +88,7 @@ public class UI_TextLerp : MonoBehaviour
         play = true;
         UIText.text = string.Empty;
         NewT = string.Empty;
-        l = -1;
+        shownID = -1;
         time = 0f;
     }
 
@@ -102,7 +102,7 @@ public class UI_TextLerp : MonoBehaviour
         play = true;
         UIText.text = string.Empty;
         NewT = string.Empty;
-        l = -1;
+        shownID = -1;
         time = 0f;
     }
 }
