@@ -43,14 +43,14 @@ public class UI_ButtonActive : MonoBehaviour
         }
     }
 
-    public virtual void SetActive(bool e)
+    public virtual void SetActive(bool interactable)
     {
         if (button)
         {
-            button.interactable = e;
+            button.interactable = interactable;
             for (int i = 0; i < texts.Length; i++)
             {
-                texts[i].color = ((!e) ? button.colors.disabledColor : colors[i]);
+                texts[i].color = ((!interactable) ? button.colors.disabledColor : colors[i]);
             }
         }
     }

@@ -46,10 +46,10 @@ public class UI_Fade : MonoBehaviour
 	{
 		for(var cnt1=0;cnt1<graphics.Length;cnt1++)
 		{
-			var tempa= Mathf.Lerp(0,originColorAlpha[cnt1],colorFade);
-			var tempGragh=graphics[cnt1].color;
-			tempGragh.a=tempa;
-			graphics[cnt1].color=tempGragh;
+			var alpha= Mathf.Lerp(0,originColorAlpha[cnt1],colorFade);
+			var color=graphics[cnt1].color;
+			color.a=alpha;
+			graphics[cnt1].color=color;
 		}
 	}
 }

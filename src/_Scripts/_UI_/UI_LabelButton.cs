@@ -15,15 +15,15 @@ public class UI_LabelButton :MonoBehaviour
 	//关掉可能会出现问题的组件
 	public void Reset()
 	{
-		var temp=GetComponent(typeof (ContentSizeFitter))as ContentSizeFitter;
-		if(temp)
+		var fitter=GetComponent(typeof (ContentSizeFitter))as ContentSizeFitter;
+		if(fitter)
 		{
-			temp.enabled=false;
+			fitter.enabled=false;
 		}
-		var temp2=GetComponent(typeof (GridLayoutGroup))as GridLayoutGroup;
-		if(temp2)
+		var grid=GetComponent(typeof (GridLayoutGroup))as GridLayoutGroup;
+		if(grid)
 		{
-			temp2.enabled=false;
+			grid.enabled=false;
 		}
 	}
 
@@ -68,17 +68,17 @@ public class UI_LabelButton :MonoBehaviour
 
 	public void Awake()
 	{
-		var temp=GetComponent(typeof (ContentSizeFitter))as ContentSizeFitter;
-		if(temp&&temp.enabled)
+		var fitter=GetComponent(typeof (ContentSizeFitter))as ContentSizeFitter;
+		if(fitter&&fitter.enabled)
 		{
 			Debug.Log("未关闭ContentSizeFitter");
-			temp.enabled=false;
+			fitter.enabled=false;
 		}
-		var temp2=GetComponent(typeof (GridLayoutGroup))as GridLayoutGroup;
-		if(temp2&&temp2.enabled)
+		var grid=GetComponent(typeof (GridLayoutGroup))as GridLayoutGroup;
+		if(grid&&grid.enabled)
 		{
 			Debug.Log("未关闭GridLayoutGroup");
-			temp2.enabled=false;
+			grid.enabled=false;
 		}
 		GetToggles();
 		GetButtons();
