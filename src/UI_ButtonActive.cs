@@ -50,7 +50,7 @@ public class UI_ButtonActive : MonoBehaviour
             button.interactable = interactable;
             for (int i = 0; i < texts.Length; i++)
             {
-                texts[i].color = ((!interactable) ? button.colors.disabledColor : colors[i]);
+                texts[i].color = (interactable ? colors[i] : button.colors.disabledColor);
             }
         }
     }

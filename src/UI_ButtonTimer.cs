@@ -50,14 +50,14 @@ public class UI_ButtonTimer : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!(_time <= 0f))
+        if (_time > 0f)
         {
             _time -= Time.deltaTime;
             if (image)
             {
                 image.fillAmount = 1f - _time / time;
             }
-            if (!(_time > 0f))
+            if (_time <= 0f)
             {
                 StartCoroutine(Clicked(delay));
             }
@@ -74,7 +74,7 @@ public class UI_ButtonTimer : MonoBehaviour
         OnClick.Invoke();
         if (image)
         {
-            image.fillAmount = ((!Clamp) ? 0f : 1f);
+            image.fillAmount = (Clamp ? 1f : 0f);
         }
     }
 }

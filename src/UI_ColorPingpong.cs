@@ -44,18 +44,18 @@ public class UI_ColorPingpong : MonoBehaviour
     {
         if (play && Fade)
         {
-            if (In && !(time >= 1f))
+            if (In && time < 1f)
             {
                 time += Time.deltaTime * Smooth;
-                if (!(time < 1f))
+                if (time >= 1f)
                 {
                     In = false;
                 }
             }
-            if (!In && !(time <= 0f))
+            if (!In && time > 0f)
             {
                 time -= Time.deltaTime * Smooth;
-                if (!(time > 0f))
+                if (time <= 0f)
                 {
                     In = true;
                 }

@@ -38,18 +38,18 @@ public class UI_ColorTimer : MonoBehaviour
     {
         if (play)
         {
-            if (FadeIn && !(time >= 1f))
+            if (FadeIn && time < 1f)
             {
                 time += Time.deltaTime * Smooth;
-                if (!(time < 1f))
+                if (time >= 1f)
                 {
                     play = false;
                 }
             }
-            if (!FadeIn && !(time <= 0f))
+            if (!FadeIn && time > 0f)
             {
                 time -= Time.deltaTime * Smooth;
-                if (!(time > 0f))
+                if (time <= 0f)
                 {
                     play = false;
                 }

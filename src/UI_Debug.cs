@@ -44,18 +44,18 @@ public class UI_Debug : MonoBehaviour
     {
         if (colorPlay)
         {
-            if (FadeIn && !(time >= 1f))
+            if (FadeIn && time < 1f)
             {
                 time += Time.deltaTime * Smooth;
-                if (!(time < 1f))
+                if (time >= 1f)
                 {
                     colorPlay = false;
                 }
             }
-            if (!FadeIn && !(time <= 0f))
+            if (!FadeIn && time > 0f)
             {
                 time -= Time.deltaTime * Smooth;
-                if (!(time > 0f))
+                if (time <= 0f)
                 {
                     colorPlay = false;
                 }
@@ -78,12 +78,12 @@ public class UI_Debug : MonoBehaviour
         vector.y += Time.deltaTime * Speed;
         self.anchoredPosition = vector;
         timer += Time.deltaTime;
-        if (!(timer < Timer - 1f) && !colorPlay && !colorPlayed)
+        if (timer >= Timer - 1f && !colorPlay && !colorPlayed)
         {
             colorPlayed = true;
             ColorPlay();
         }
-        if (!(timer < Timer))
+        if (timer >= Timer)
         {
             Destroy(gameObject);
         }
