@@ -63,9 +63,9 @@ public class UI_ColorTimer : MonoBehaviour
             }
             if (text)
             {
-                Color color3 = text.color;
-                color3.a = time;
-                text.color = color3;
+                Color color = text.color;
+                color.a = time;
+                text.color = color;
             }
         }
     }

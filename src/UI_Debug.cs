@@ -69,9 +69,9 @@ public class UI_Debug : MonoBehaviour
             }
             if (text)
             {
-                Color color3 = text.color;
-                color3.a = time;
-                text.color = color3;
+                Color color = text.color;
+                color.a = time;
+                text.color = color;
             }
         }
         Vector2 vector = self.anchoredPosition;
