@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -20,15 +19,14 @@ public class characterUIDatas
 
     public virtual void HealthyAndPowerSet(int h, int pNum)
     {
-        healthy.fillAmount = (float)h * 0.01f;
-        for (int i = default(int); i < powers.Length; i++)
+        healthy.fillAmount = h * 0.01f;
+        for (int i = 0; i < powers.Length; i++)
         {
             powers[i].SetActive(false);
         }
-        int num = 0;
-        for (; num < pNum; num++)
+        for (int i = 0; i < pNum; i++)
         {
-            powers[num].SetActive(true);
+            powers[i].SetActive(true);
         }
     }
 }
@@ -87,14 +85,14 @@ public class Game_UI_Control : MonoBehaviour
         gameMainControl = (GameMainControl)UnityEngine.Object.FindObjectOfType(typeof(GameMainControl));
         loadScene = (LoadScene)UnityEngine.Object.FindObjectOfType(typeof(LoadScene));
         dataStatistics = (DataStatistics)UnityEngine.Object.FindObjectOfType(typeof(DataStatistics));
-        if ((bool)gameMainControl && gameMainControl.GameMode == "剧情模式")
+        if (gameMainControl && gameMainControl.GameMode == "剧情模式")
         {
             UI_UISet("剧情");
             UI_Dialog ui_Dialog = (UI_Dialog)Dialog.GetComponent(typeof(UI_Dialog));
             ui_Dialog.SceneID = gameMainControl.StoryMissionSceneInfo;
             gameMainControl.BuildCharacter();
         }
-        if ((bool)gameMainControl && gameMainControl.GameMode == "对战模式")
+        if (gameMainControl && gameMainControl.GameMode == "对战模式")
         {
             UI_UISet("对战");
             gameMainControl.BuildCharacter();
@@ -126,18 +124,14 @@ public class Game_UI_Control : MonoBehaviour
 
     public virtual void SetCharacterIcon()
     {
-        object[] array = Resources.LoadAll("UI_CharacterIDIcon", typeof(Sprite));
+        object[] icons = Resources.LoadAll("UI_CharacterIDIcon", typeof(Sprite));
         MainControl mainControl = (MainControl)UnityEngine.Object.FindObjectOfType(typeof(MainControl));
-        Image playerIcon = CharacterIcon;
-        object obj = array[mainControl.Player_01Data.ID];
-        playerIcon.sprite = (Sprite)(obj is Sprite ? obj : RuntimeServices.Coerce(obj, typeof(Sprite)));
+        CharacterIcon.sprite = (Sprite)icons[mainControl.Player_01Data.ID];
         UI_GameOver uiGameOver = (UI_GameOver)UnityEngine.Object.FindObjectOfType(typeof(UI_GameOver));
         uiGameOver.CharacterIcon = CharacterIcon.sprite;
         if (mainControl.Player_02Data != null)
         {
-            Image secondPlayerIcon = Player_02_Icon;
-            object obj2 = array[mainControl.Player_02Data.ID];
-            secondPlayerIcon.sprite = (Sprite)(obj2 is Sprite ? obj2 : RuntimeServices.Coerce(obj2, typeof(Sprite)));
+            Player_02_Icon.sprite = (Sprite)icons[mainControl.Player_02Data.ID];
         }
     }
 
@@ -186,13 +180,13 @@ public class Game_UI_Control : MonoBehaviour
 
     public virtual void GameOver_Continue()
     {
-        if (!(ButtonState != "胜利返回主菜单"))
+        if (ButtonState == "胜利返回主菜单")
         {
-            if ((bool)loadScene && (bool)gameMainControl)
+            if (loadScene && gameMainControl)
             {
                 if (gameMainControl.GameMode == "剧情模式")
                 {
-                    if ((bool)dataStatistics)
+                    if (dataStatistics)
                     {
                         dataStatistics.ChapterNums[gameMainControl.StoryMission_ChapterID].missionNum[gameMainControl.StoryMission_MissionID]++;
                         dataStatistics.SaveAll();
@@ -237,10 +231,10 @@ public class Game_UI_Control : MonoBehaviour
 
     public virtual void GameOver_Restart()
     {
-        if (!(ButtonState != "重新本关卡") && ((bool)loadScene))
+        if (ButtonState == "重新本关卡" && loadScene)
         {
             loadScene.SceneDataLoad();
-            if ((bool)gameMainControl)
+            if (gameMainControl)
             {
                 gameMainControl.StoryModeSaveData();
             }
@@ -249,11 +243,11 @@ public class Game_UI_Control : MonoBehaviour
 
     public virtual void GameOver_BackMenu()
     {
-        if (!(ButtonState != "返回主菜单") && ((bool)loadScene))
+        if (ButtonState == "返回主菜单" && loadScene)
         {
             loadScene.LevelName = "MainMenu";
             loadScene.SceneDataSave();
-            if ((bool)gameMainControl)
+            if (gameMainControl)
             {
                 gameMainControl.StoryModeSaveData();
             }

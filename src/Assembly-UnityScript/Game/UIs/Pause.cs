@@ -43,7 +43,7 @@ public class Pause : MonoBehaviour
         loadScene = (LoadScene)UnityEngine.Object.FindObjectOfType(typeof(LoadScene));
         touchControl = (TouchControl)UnityEngine.Object.FindObjectOfType(typeof(TouchControl));
         handleControl = (HandleControl)UnityEngine.Object.FindObjectOfType(typeof(HandleControl));
-        if ((bool)gameMainControl && gameMainControl.GameMode == "剧情模式")
+        if (gameMainControl && gameMainControl.GameMode == "剧情模式")
         {
             TaskSet();
         }
@@ -81,10 +81,10 @@ public class Pause : MonoBehaviour
 
     public virtual void UI_Restart()
     {
-        if (!(ButtonState != "重新本关卡"))
+        if (ButtonState == "重新本关卡")
         {
             Time.timeScale = 1f;
-            if ((bool)loadScene)
+            if (loadScene)
             {
                 loadScene.LevelName = Application.loadedLevelName;
                 loadScene.SceneDataSave();
@@ -94,10 +94,10 @@ public class Pause : MonoBehaviour
 
     public virtual void UI_BackMenu()
     {
-        if (!(ButtonState != "返回主菜单"))
+        if (ButtonState == "返回主菜单")
         {
             Time.timeScale = 1f;
-            if ((bool)loadScene)
+            if (loadScene)
             {
                 loadScene.LevelName = "MainMenu";
                 loadScene.SceneDataSave();
@@ -107,7 +107,7 @@ public class Pause : MonoBehaviour
 
     public virtual void TaskSet()
     {
-        for (int i = default(int); i < 3; i++)
+        for (int i = 0; i < 3; i++)
         {
             Tasks[i].text = gameMainControl.StoryMissions[gameMainControl.StoryMission_ChapterID]._missions[gameMainControl.StoryMission_MissionID].AchievementData[i].achievementName;
         }
@@ -116,8 +116,8 @@ public class Pause : MonoBehaviour
     public virtual void UI_Handle()
     {
         ifHandleControl = !ifHandleControl;
-        ((Component)touchControl).gameObject.SetActive(!ifHandleControl);
-        ((Component)handleControl).gameObject.SetActive(ifHandleControl);
+        touchControl.gameObject.SetActive(!ifHandleControl);
+        handleControl.gameObject.SetActive(ifHandleControl);
         handleControl.controller = touchControl.controller;
     }
 }
