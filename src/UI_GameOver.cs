@@ -107,9 +107,8 @@ public class UI_GameOver : MonoBehaviour
     public virtual void OnGameOver(int time, int healthy, int maxCombo)
     {
         Effect_Motor1.Play();
-        float a = 0.9f;
         Color c = CameraEffect.color;
-        c.a = a;
+        c.a = 0.9f;
         CameraEffect.color = c;
         EffectTime = 5;
         GameTime = time;
@@ -145,19 +144,17 @@ public class UI_GameOver : MonoBehaviour
 
     public virtual void GameOverEffect_Reset()
     {
-        int a = 1;
         Color c = Effect_Image1.color;
-        c.a = a;
+        c.a = 1;
         Effect_Image1.color = c;
         Effect_Motor1.Stop();
         Color c2 = Effect_Image2.color;
-        c2.a = a;
+        c2.a = 1;
         Effect_Image2.color = c2;
         Effect_Motor2.Stop();
 
-        int b = 1;
         Color c3 = GameOverTag.color;
-        c3.a = b;
+        c3.a = 1;
         GameOverTag.color = c3;
         GameOverTag.transform.localScale = Vector3.zero;
     }
@@ -169,9 +166,8 @@ public class UI_GameOver : MonoBehaviour
             EffectTime -= Time.deltaTime;
             if (EffectTime >= 4)
             {
-                float a = EffectTime - 4.1f;
                 Color c = CameraEffect.color;
-                c.a = a;
+                c.a = EffectTime - 4.1f;
                 CameraEffect.color = c;
             }
             if (EffectTime <= 4.8f && EffectTime >= 4)
@@ -180,19 +176,16 @@ public class UI_GameOver : MonoBehaviour
             }
             if (EffectTime <= 1)
             {
-                float a = EffectTime;
                 Color c = Effect_Image1.color;
-                c.a = a;
+                c.a = EffectTime;
                 Effect_Image1.color = c;
 
-                a = EffectTime;
                 Color c2 = Effect_Image2.color;
-                c2.a = a;
+                c2.a = EffectTime;
                 Effect_Image2.color = c2;
 
-                a = EffectTime;
                 Color c3 = GameOverTag.color;
-                c3.a = a;
+                c3.a = EffectTime;
                 GameOverTag.color = c3;
             }
             if (EffectTime <= 0)
@@ -279,7 +272,7 @@ public class UI_GameOver : MonoBehaviour
     public virtual IEnumerator GameOverDataSet(Sprite icon, int pNum, int eNum, int time, int healthy, int maxCombo)
     {
         string t = null;
-        int m = new int(); int s = new int();
+        int m = 0; int s = 0;
         s = time;
         if (time >= 60)
         {
@@ -349,36 +342,35 @@ public class UI_GameOver : MonoBehaviour
         Point = 0;
         if (gameMainControl && gameMainControl.GameMode == "剧情模式")
         {
-            missionScore missionScore1 = new missionScore();
-            missionScore1 = gameMainControl.SaveData_storyMode[gameMainControl.StoryMission_ChapterID].SaveData_StoryModeDatas[gameMainControl.StoryMission_MissionID].MissionScore;
-            missionScore1.score = S;
-            if (missionScore1.time == 0 || missionScore1.time > time)
-                missionScore1.time = time;
-            if (missionScore1.combos < maxCombo)
-                missionScore1.combos = maxCombo;
-            if (missionScore1.healthy < healthy)
-                missionScore1.healthy = healthy;
-            if (!missionScore1.tasks[0])
+            missionScore savedScore = gameMainControl.SaveData_storyMode[gameMainControl.StoryMission_ChapterID].SaveData_StoryModeDatas[gameMainControl.StoryMission_MissionID].MissionScore;
+            savedScore.score = S;
+            if (savedScore.time == 0 || savedScore.time > time)
+                savedScore.time = time;
+            if (savedScore.combos < maxCombo)
+                savedScore.combos = maxCombo;
+            if (savedScore.healthy < healthy)
+                savedScore.healthy = healthy;
+            if (!savedScore.tasks[0])
             {
-                missionScore1.tasks[0] = GameOver_Task[0].Get;
+                savedScore.tasks[0] = GameOver_Task[0].Get;
                 if (GameOver_Task[0].Get)
                     Point += 1;
             }
-            if (!missionScore1.tasks[1])
+            if (!savedScore.tasks[1])
             {
-                missionScore1.tasks[1] = GameOver_Task[1].Get;
+                savedScore.tasks[1] = GameOver_Task[1].Get;
                 if (GameOver_Task[1].Get)
                     Point += 1;
             }
-            if (!missionScore1.tasks[2])
+            if (!savedScore.tasks[2])
             {
-                missionScore1.tasks[2] = GameOver_Task[2].Get;
+                savedScore.tasks[2] = GameOver_Task[2].Get;
                 if (GameOver_Task[2].Get)
                     Point += 1;
             }
-            missionScore1.skillPoint += Point;
+            savedScore.skillPoint += Point;
             gameMainControl.SaveData_storyMode[gameMainControl.StoryMission_ChapterID].SaveData_StoryModeDatas[gameMainControl.StoryMission_MissionID].SkillPoint -= Point;
-            gameMainControl.SaveData_storyMode[gameMainControl.StoryMission_ChapterID].SaveData_StoryModeDatas[gameMainControl.StoryMission_MissionID].MissionScore = missionScore1;
+            gameMainControl.SaveData_storyMode[gameMainControl.StoryMission_ChapterID].SaveData_StoryModeDatas[gameMainControl.StoryMission_MissionID].MissionScore = savedScore;
             mainCharacterControl.CharactersSet[gameMainControl.MainCharacterID].Level++;
             Debug.Log("第" + gameMainControl.MainCharacterID + "个角色的等级增加了");
         }
