@@ -125,11 +125,7 @@ public class NetworkControl:MonoBehaviour{
 		var character = characterData[_characterID].characterControl.Character;
 		Vector3 position = character.position;
 		position.x = _PosX;
-		character.position = position;
-		position = character.position;
 		position.y = _PosY;
-		character.position = position;
-		position = character.position;
 		position.z = _PosZ;
 		character.position = position;
 		Quaternion rotation = character.rotation;

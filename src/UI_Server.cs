@@ -266,11 +266,11 @@ public class UI_Server : MonoBehaviour
                         clientRoomsData[x].RoomName.text = Underworld.GetTextInfos(hostData[x].comment, "@", "#", 2);
                         //对战人数与个数
                         //轮次制
-                        int vs1 = int.Parse(Underworld.GetTextInfos(hostData[x].comment, "@", "#", 3));
-                        int vs2 = int.Parse(Underworld.GetTextInfos(hostData[x].comment, "@", "#", 4));
-                        int vs3 = int.Parse(Underworld.GetTextInfos(hostData[x].comment, "@", "#", 5));
-                        clientRoomsData[x].RoomInfo.text = vs1 + "Vs" + vs2 + "\n" + vs3 + "/" + (vs1 + vs2);
-                        clientRoomsData[x].PlayerVsEnemy = new Vector2(vs1, vs2);
+                        int players = int.Parse(Underworld.GetTextInfos(hostData[x].comment, "@", "#", 3));
+                        int enemies = int.Parse(Underworld.GetTextInfos(hostData[x].comment, "@", "#", 4));
+                        int joined = int.Parse(Underworld.GetTextInfos(hostData[x].comment, "@", "#", 5));
+                        clientRoomsData[x].RoomInfo.text = players + "Vs" + enemies + "\n" + joined + "/" + (players + enemies);
+                        clientRoomsData[x].PlayerVsEnemy = new Vector2(players, enemies);
                         //等待
                         clientRoomsData[x].RoomState.text = Underworld.GetTextInfos(hostData[x].comment, "@", "#", 6);
                         //加入的情况
@@ -310,13 +310,13 @@ public class UI_Server : MonoBehaviour
         JoinedNum--;
 
         //redjoinedID
-        int joindIDs = -1;
-        for (int i = 0; i < ClientData.Length; i++) if (ClientData[i].networkPlayer == player) joindIDs = i;
+        int leftSlot = -1;
+        for (int i = 0; i < ClientData.Length; i++) if (ClientData[i].networkPlayer == player) leftSlot = i;
 
-        if (joindIDs == 0) { JoinedID.x = 0; PlayerArray[0] = 0; BattleMode.PlayerArray[0] = 0; }
-        if (joindIDs == 1) { JoinedID.y = 0; PlayerArray[1] = 0; BattleMode.PlayerArray[1] = 0; }
-        if (joindIDs == 2) { JoinedID.z = 0; EnemyArray[0] = 0; BattleMode.EnemyArray[0] = 0; }
-        if (joindIDs == 3) { JoinedID.w = 0; EnemyArray[1] = 0; BattleMode.EnemyArray[1] = 0; }
+        if (leftSlot == 0) { JoinedID.x = 0; PlayerArray[0] = 0; BattleMode.PlayerArray[0] = 0; }
+        if (leftSlot == 1) { JoinedID.y = 0; PlayerArray[1] = 0; BattleMode.PlayerArray[1] = 0; }
+        if (leftSlot == 2) { JoinedID.z = 0; EnemyArray[0] = 0; BattleMode.EnemyArray[0] = 0; }
+        if (leftSlot == 3) { JoinedID.w = 0; EnemyArray[1] = 0; BattleMode.EnemyArray[1] = 0; }
 
         SendRoomMessage();
     }
