@@ -78,8 +78,8 @@ public class CharactersDataControl : MonoBehaviour
 				easyAttack.EasyAttackSet ();
 			}
 
-			TouchControl _UI_PlayerControl = (TouchControl)FindObjectOfType (typeof(TouchControl)); 
-			_UI_PlayerControl.characterData = Player_01CharacterData;
+			TouchControl touchControl = (TouchControl)FindObjectOfType (typeof(TouchControl)); 
+			touchControl.characterData = Player_01CharacterData;
 
 			game_UI_Control.SetCharacterIcon ();
 			game_Prop.characterData = Player_01CharacterData;
@@ -87,9 +87,9 @@ public class CharactersDataControl : MonoBehaviour
 			calmevio_Shadow.Target = Player_01CharacterData.transform;
 		}
 
-		CameraSpecialEffectSystem _CameraSpecialEffectSystem = (CameraSpecialEffectSystem)FindObjectOfType (typeof(CameraSpecialEffectSystem));
-		if (_CameraSpecialEffectSystem)
-			_CameraSpecialEffectSystem.GetEffects ();
+		CameraSpecialEffectSystem cameraSpecialEffectSystem = (CameraSpecialEffectSystem)FindObjectOfType (typeof(CameraSpecialEffectSystem));
+		if (cameraSpecialEffectSystem)
+			cameraSpecialEffectSystem.GetEffects ();
 
 
 		UnityEngine.Debug.Log ("设置了数据");

@@ -308,9 +308,9 @@ public class GameMainControl : MonoBehaviour {
 	
 	public virtual void StoryModeSet ()
 	{
-		object[] temp_0 = Resources.LoadAll ("StoryMission", typeof(TextAsset));                
-		object[] temp_1 = Resources.LoadAll ("UI_Missions_StoryModeMaps", typeof(Sprite));                
-		StoryMission = temp_0 [0] as TextAsset;        
+		object[] storyTexts = Resources.LoadAll ("StoryMission", typeof(TextAsset));                
+		object[] missionMaps = Resources.LoadAll ("UI_Missions_StoryModeMaps", typeof(Sprite));                
+		StoryMission = storyTexts [0] as TextAsset;        
 		var gettxt = StoryMission.text;
 		var chapterlength = Underworld.GetTextLength (gettxt, "@");
 		Debug.Log("获取到了" + chapterlength + "个章节的故事模式");     
@@ -318,11 +318,11 @@ public class GameMainControl : MonoBehaviour {
 		var sum = -1;
 		
 		//获取成就数值和文本
-		Object[] temp_2=Resources.LoadAll("Achievement",typeof(TextAsset));
+		Object[] achievementTexts=Resources.LoadAll("Achievement",typeof(TextAsset));
 		TextAsset achievementTxt=null;
-		for (var txtli=0; txtli<temp_2.Length; txtli++) {
-			if (temp_2[txtli].name=="Achievement_StoryMission") {
-				achievementTxt=temp_2 [txtli] as TextAsset;
+		for (var txtli=0; txtli<achievementTexts.Length; txtli++) {
+			if (achievementTexts[txtli].name=="Achievement_StoryMission") {
+				achievementTxt=achievementTexts [txtli] as TextAsset;
 			}
 		}
 
@@ -339,15 +339,15 @@ public class GameMainControl : MonoBehaviour {
 			StoryMissions [i]._missions = new mission_Datas[missionlength];
 			
 			//处理char和weapon
-			var achievementtNumbrt=Underworld.GetTextInfos(achievementTxt.text,"《","》",i);
+			var chapterAchievements=Underworld.GetTextInfos(achievementTxt.text,"《","》",i);
 
 			// mission		
 			for (var j=0; j<missionlength; j++) {
 				sum++;
 				StoryMissions [i]._missions [j] = new mission_Datas ();
 				
-				if (sum < temp_1.Length) {
-					StoryMissions [i]._missions [j].missionMap = temp_1 [sum] as Sprite;
+				if (sum < missionMaps.Length) {
+					StoryMissions [i]._missions [j].missionMap = missionMaps [sum] as Sprite;
 				}
 				StoryMissions [i]._missions [j].missionName = Underworld.GetTextInfos (mission, "-", "#", j);
 				var PvEvs =int.Parse( Underworld.GetTextInfos (mission, "<", "V", j));
@@ -395,15 +395,15 @@ public class GameMainControl : MonoBehaviour {
 				//获取成就数据
 				//成就
 				if (achievementTxt) {
-					var Achievement=Underworld.GetTextInfos(achievementtNumbrt, "{", "}", j);
+					var Achievement=Underworld.GetTextInfos(chapterAchievements, "{", "}", j);
 
 					StoryMissions [i]._missions [j].AchievementData=new achievementDatas[3];
-					for (var temp_a = 0; temp_a<3; temp_a++) {
-						StoryMissions[i]._missions[j].AchievementData[temp_a]=new achievementDatas();
-						StoryMissions[i]._missions[j].AchievementData[temp_a].achievementName=Underworld.GetTextInfos(Achievement,"“","”",temp_a);
-						StoryMissions[i]._missions[j].AchievementData[temp_a].@operator=Underworld.GetTextInfos(Achievement,"(",")",temp_a);
-						StoryMissions[i]._missions[j].AchievementData[temp_a].valueName=Underworld.GetTextInfos(Achievement,"[","]",temp_a);
-						StoryMissions[i]._missions[j].AchievementData[temp_a].value=Underworld.GetTextInfos(Achievement,")","#",temp_a);
+					for (var a = 0; a<3; a++) {
+						StoryMissions[i]._missions[j].AchievementData[a]=new achievementDatas();
+						StoryMissions[i]._missions[j].AchievementData[a].achievementName=Underworld.GetTextInfos(Achievement,"“","”",a);
+						StoryMissions[i]._missions[j].AchievementData[a].@operator=Underworld.GetTextInfos(Achievement,"(",")",a);
+						StoryMissions[i]._missions[j].AchievementData[a].valueName=Underworld.GetTextInfos(Achievement,"[","]",a);
+						StoryMissions[i]._missions[j].AchievementData[a].value=Underworld.GetTextInfos(Achievement,")","#",a);
 					}
 				}
 

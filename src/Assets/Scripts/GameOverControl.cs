@@ -12,8 +12,8 @@ public class GameOverControl : MonoBehaviour {
 		if (loadScene) {
 			loadScene.LevelName="MainMenu";
 		}
-		var temp_0=Resources.Load("Developers",typeof(TextAsset))as TextAsset;
-		info.text=temp_0.text;
+		var developers=Resources.Load("Developers",typeof(TextAsset))as TextAsset;
+		info.text=developers.text;
 	}
 	
 	public virtual void UI_BackMenu ()

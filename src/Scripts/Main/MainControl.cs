@@ -794,21 +794,21 @@ public class MainControl:MonoBehaviour{
 	//设置AI
 	public virtual void AIControlSet(){
 		
-		var ccontrol = GetComponent<AIControl>();
+		var aiControl = GetComponent<AIControl>();
 		
-		if(Player_01)ccontrol.MainPlayer = Player_01Data.ai;
+		if(Player_01)aiControl.MainPlayer = Player_01Data.ai;
 		
-		if(Player_02)ccontrol.SecondPlayer = Player_02Data.ai;
+		if(Player_02)aiControl.SecondPlayer = Player_02Data.ai;
 		
-		if(Enemy_01)ccontrol.Enemy_A = Enemy_01Data.ai;
+		if(Enemy_01)aiControl.Enemy_A = Enemy_01Data.ai;
 		
-		if(Enemy_02)ccontrol.Enemy_B = Enemy_02Data.ai;
+		if(Enemy_02)aiControl.Enemy_B = Enemy_02Data.ai;
 		
-		if(Enemy_03)ccontrol.Enemy_C = Enemy_03Data.ai;
+		if(Enemy_03)aiControl.Enemy_C = Enemy_03Data.ai;
 		
-		if(Enemy_04)ccontrol.Enemy_D = Enemy_04Data.ai;
+		if(Enemy_04)aiControl.Enemy_D = Enemy_04Data.ai;
 
-		if(Enemy_05)ccontrol.Enemy_E = Enemy_05Data.ai;
+		if(Enemy_05)aiControl.Enemy_E = Enemy_05Data.ai;
 
 	}
 

@@ -14,7 +14,7 @@ public class Loading : MonoBehaviour {
 	
 	[Range (0,100)]
 	public float times = 0;
-	private float L;
+	private float barWidth;
 	public RectTransform loadTimes;
 	public Text loadLabel;
 	private float time;
@@ -35,13 +35,13 @@ public class Loading : MonoBehaviour {
 		
 		Map.sprite = AllMaps[Random.Range(0,ts.Length)];
 		
-		var TextAssets = Resources.Load("LoadingPS",typeof(TextAsset)) as TextAsset;
+		var tips = Resources.Load("LoadingPS",typeof(TextAsset)) as TextAsset;
 		
-		var textLength = Underworld.GetTextLength(TextAssets.text,"@");
+		var textLength = Underworld.GetTextLength(tips.text,"@");
 		
 		PSs = new string[textLength];
 		
-		for(var i = 0 ; i < textLength; i++) PSs[i] = Underworld.GetTextInfos(TextAssets.text,"@","#",i);
+		for(var i = 0 ; i < textLength; i++) PSs[i] = Underworld.GetTextInfos(tips.text,"@","#",i);
 		
 		
 		PS.text = PSs[Random.Range(0,textLength)];
@@ -64,7 +64,7 @@ public class Loading : MonoBehaviour {
 		
 		times = 0;
 		
-		L = loadTimes.rect.width;
+		barWidth = loadTimes.rect.width;
 	}
 	
 	  
@@ -83,7 +83,7 @@ public class Loading : MonoBehaviour {
 		if(loadScene) times = loadScene.progress;
 		
 		loadLabel.text = Mathf.CeilToInt(times) + "%";
-		var t = L * times / 100 - L;
+		var t = barWidth * times / 100 - barWidth;
 		var size = loadTimes.sizeDelta;
 		size.x = t;
 		loadTimes.sizeDelta = size;

@@ -19,10 +19,10 @@ public class SceneProp : MonoBehaviour {
 	 
 	public void Update () {
 	
-		var tt = Mathf.PingPong(Time.time * 0.2f, 0.5f) + 0.3f;
+		var height = Mathf.PingPong(Time.time * 0.2f, 0.5f) + 0.3f;
 		
 		var pos = transform.position;
-		pos.y = tt;
+		pos.y = height;
 		transform.position = pos;
 	}
 	
