@@ -73,7 +73,7 @@ public class UI_GameOver : MonoBehaviour
     public UIGameObject GameOverControl;
     public UI_MotorCurve GameOverMotor;
 
-    new public void Start()
+    public void Start()
     {
         gameMainControl = FindObjectOfType(typeof(GameMainControl)) as GameMainControl;
         mainCharacterControl = FindObjectOfType(typeof(MainCharacterControl)) as MainCharacterControl;
@@ -159,7 +159,7 @@ public class UI_GameOver : MonoBehaviour
         GameOverTag.transform.localScale = Vector3.zero;
     }
 
-    new public void Update()
+    public void Update()
     {
         if (EffectTime > 0)
         {

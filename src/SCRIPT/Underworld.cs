@@ -125,9 +125,9 @@ public static class Underworld
 		if(gTXT){
 			gTXT.transform.SetParent( (Object.FindObjectOfType(typeof(Canvas)) as Canvas).transform);
 			TransformReset(gTXT.transform);
-			RectTransform gg = gTXT.transform as RectTransform;
-			gg.anchoredPosition = Vector2.zero - (Vector2.up*Screen.height*0.5f);
-			gg.sizeDelta = new Vector2(-Screen.width*0.3f,gg.sizeDelta.y);
+			RectTransform rect = gTXT.transform as RectTransform;
+			rect.anchoredPosition = Vector2.zero - (Vector2.up*Screen.height*0.5f);
+			rect.sizeDelta = new Vector2(-Screen.width*0.3f,rect.sizeDelta.y);
 			ui.Timer = t;
 		}
 		return ui;
