@@ -14,7 +14,7 @@ public class AiCameraTests : HostTest
 		return FightScene.Main;
 	}
 
-	// J30: the enemy's AI, set from the menu's difficulty, walks up to the idle player and beats them (within 30 s of
+	// The enemy's AI, set from the menu's difficulty, walks up to the idle player and beats them (within 30 s of
 	// its random choices); CloseAI stops it.
 	[Fact]
 	public void EnemyAiBeatsTheIdlePlayerUntilClosed()
@@ -86,7 +86,7 @@ public class AiCameraTests : HostTest
 
 	static Button Touch(string name) { return GameObject.Find("Canvas/TouchControl/" + name).GetComponent<Button>(); }
 
-	// J26: the stick moves the player; Attack picks the plain, add, up or down attack by the stick's angle; Lock, Sprint,
+	// The stick moves the player; Attack picks the plain, add, up or down attack by the stick's angle; Lock, Sprint,
 	// Defense and Interact reach the player's controller.
 	[Fact]
 	public void TouchStickAndButtonsDriveThePlayer()
@@ -161,7 +161,7 @@ public class AiCameraTests : HostTest
 		Assert.True((expected - actual).magnitude < 0.2f, expected + " != " + actual);
 	}
 
-	// J31: MainControl hands MainPlayer to every rig; after the player runs back and stops, the followers sit at their
+	// MainControl hands MainPlayer to every rig; after the player runs back and stops, the followers sit at their
 	// offsets (where no clamp holds them) and the framing rigs look at the middle of the player and the enemy.
 	[Fact]
 	public void CameraRigsFollowAndFrameThePlayer()

@@ -16,7 +16,7 @@ public class CombatTests : HostTest
 		press(enemy.controller, false);
 	}
 
-	// J27: the punch's window puts the message sphere on the fist; the enemy takes the hit by UnderworldData's formula
+	// The punch's window puts the message sphere on the fist; the enemy takes the hit by UnderworldData's formula
 	// (1 + attack 300 x 0.01 - defence x 0.01), gains power, the attacker gains power and a combo.
 	[Fact]
 	public void PunchHurtsTheEnemyInReach()
@@ -71,7 +71,7 @@ public class CombatTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J27 props: the punch's sphere breaks a crate (Damage: hidden, pieces shown, merged once its clip ends) and shakes a sign (HitEffect).
+	// Props: the punch's sphere breaks a crate (Damage: hidden, pieces shown, merged once its clip ends) and shakes a sign (HitEffect).
 	[Fact]
 	public void PunchBreaksACrateAndShakesASign()
 	{
@@ -91,7 +91,7 @@ public class CombatTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J27: the crate's GetAnimation takes its pieces' object as the broken part (hidden until it breaks); StartDamage
+	// The crate's GetAnimation takes its pieces' object as the broken part (hidden until it breaks); StartDamage
 	// from code breaks it as a blow does: off, pieces shown, merged once its clip ends.
 	[Fact]
 	public void CrateFindsItsPiecesAndBreaksFromCode()
@@ -107,7 +107,7 @@ public class CombatTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J28: Q defends; a blocked blow takes no health and gives 5 + 7 power; the fifth block in a row counters (5112 / 5212) in a moment of slow time.
+	// Q defends; a blocked blow takes no health and gives 5 + 7 power; the fifth block in a row counters (5112 / 5212) in a moment of slow time.
 	[Fact]
 	public void FiveBlocksCounter()
 	{
@@ -181,7 +181,7 @@ public class CombatTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J29: P with the enemy inside the grab bound: both play their paired clips (5100 / 5200) and the thrown one loses 10.
+	// P with the enemy inside the grab bound: both play their paired clips (5100 / 5200) and the thrown one loses 10.
 	[Fact]
 	public void GrabAndThrow()
 	{
@@ -198,7 +198,7 @@ public class CombatTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J29 weapons: P beside an axe on the ground picks it up (5401) into the weapon hand; the arrows then swing it (7000);
+	// Weapons: P beside an axe on the ground picks it up (5401) into the weapon hand; the arrows then swing it (7000);
 	// P again throws it (5402) back onto the ground's weapon list, flying.
 	[Fact]
 	public void PickUpSwingAndThrowAWeapon()
@@ -233,7 +233,7 @@ public class CombatTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J35: a landed punch opens the attack effect at the fist (CALMEVIO_Effect on the clip) and the enemy's hit effect;
+	// A landed punch opens the attack effect at the fist (CALMEVIO_Effect on the clip) and the enemy's hit effect;
 	// the clip's CALMEVIO_Audio sounds as its message window opens; the voices come from the folders of each fighter's
 	// sex and age (李龙 28: Man_25~30, 王凤 22: Woman_20~25), played on four chances in ten.
 	[Fact]

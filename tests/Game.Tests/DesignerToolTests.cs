@@ -4,7 +4,7 @@ using Xunit;
 
 public class DesignerToolTests : HostTest
 {
-	// J37: GetBone builds the grid from the root bones; free bones fall and swing while the top row stays; a collider pushes points out;
+	// GetBone builds the grid from the root bones; free bones fall and swing while the top row stays; a collider pushes points out;
 	// moved while out of view, the cloth comes back where its owner is, not flung.
 	[Fact]
 	public void ClothBonesFallSwingAndKeepOutOfColliders()
@@ -50,7 +50,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J37: root bones whose chains differ in length make one cloth that hangs; turned while out of view, its pinned bones
+	// Root bones whose chains differ in length make one cloth that hangs; turned while out of view, its pinned bones
 	// stay on their anchors.
 	[Fact]
 	public void UnevenClothChainsHangAndStayPinnedWhenTurnedOutOfView()
@@ -82,7 +82,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J38: the trail strip gets its mesh; swinging while open spreads it, closed and still it collapses onto the blade.
+	// The trail strip gets its mesh; swinging while open spreads it, closed and still it collapses onto the blade.
 	[Fact]
 	public void WeaponTrailSpreadsWhileSwungAndCollapsesWhenClosed()
 	{
@@ -106,7 +106,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J39: the pool places its objects in turn; the children's meshes are combined; the camera gets the cull distances;
+	// The pool places its objects in turn; the children's meshes are combined; the camera gets the cull distances;
 	// CharacterLogic follows visibility; each renderer gets its own material.
 	[Fact]
 	public void OptimisationToolsPoolCombineCullAndCopyMaterials()
@@ -191,7 +191,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J40: Glow blurs into its own 256 texture and blends with its material; the shadow plane is sized and follows its target.
+	// Glow blurs into its own 256 texture and blends with its material; the shadow plane is sized and follows its target.
 	[Fact]
 	public void GlowBlitsThroughItsMaterialAndShadowFollowsItsTarget()
 	{
@@ -227,7 +227,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J40: Glow turned off and on again blurs into a live texture.
+	// Glow turned off and on again blurs into a live texture.
 	[Fact]
 	public void GlowTurnedOffAndOnAgainStillBlurs()
 	{
@@ -259,7 +259,7 @@ public class DesignerToolTests : HostTest
 		return pa;
 	}
 
-	// J41: the start button spins the three reels; they stop in turn; three equal icons win the prize, others lose.
+	// The start button spins the three reels; they stop in turn; three equal icons win the prize, others lose.
 	[Fact]
 	public void SlotMachineSpinsStopsInTurnAndShowsTheResult()
 	{
@@ -285,7 +285,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J41: result IDs set in the inspector are where the reels stop.
+	// Result IDs set in the inspector are where the reels stop.
 	[Fact]
 	public void SlotMachineStopsOnTheInspectorsResultIds()
 	{
@@ -298,7 +298,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J42: Sample_GetC reads Sample_C's fields by name, writes its Note and calls its methods by name.
+	// Sample_GetC reads Sample_C's fields by name, writes its Note and calls its methods by name.
 	[Fact]
 	public void ReflectionHelperReadsWritesAndCallsAnotherScript()
 	{
@@ -321,7 +321,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J43: a touch inside a bound is reported at the bound's middle; the stick offset follows the finger, past a dead zone.
+	// A touch inside a bound is reported at the bound's middle; the stick offset follows the finger, past a dead zone.
 	[Fact]
 	public void TouchInsideABoundIsReportedAndTheStickFollowsTheFinger()
 	{
@@ -342,7 +342,7 @@ public class DesignerToolTests : HostTest
 		Assert.Equal(new Vector4(1, 0, 1, 1), CALMEVIOTouch.TouchBound(pad, CALMEVIOTouch.TouchFig(new Vector3[2]), 0, false, new Vector2(100, 100), 20));
 	}
 
-	// J44: the UI tweens: a filling icon, fades, a ping-pong, typed-in text, a text that pops when it changes, a rising debug line.
+	// The UI tweens: a filling icon, fades, a ping-pong, typed-in text, a text that pops when it changes, a rising debug line.
 	[Fact]
 	public void UiTweensFillFadeTypeAndPop()
 	{
@@ -406,7 +406,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J44: the UI widgets: a hold-to-fire button, a disabled button's greyed label, label tabs, a line between two points,
+	// The UI widgets: a hold-to-fire button, a disabled button's greyed label, label tabs, a line between two points,
 	// a grid cell fitted to its panel, and tags that know each other.
 	[Fact]
 	public void UiWidgetsTimeGreyTabsDrawAndFit()
@@ -468,7 +468,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J44: a dragged item highlights the slot it passes over; the drop copies its sprite, fires HasGet and greys the item,
+	// A dragged item highlights the slot it passes over; the drop copies its sprite, fires HasGet and greys the item,
 	// which can't be dragged again until the slot is cleared.
 	[Fact]
 	public void DraggedItemDropsIntoItsSlotOnce()
@@ -505,7 +505,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J45: the fan turns while seen; the train comes down, waits and leaves, then comes again; the shop door opens within 7 m.
+	// The fan turns while seen; the train comes down, waits and leaves, then comes again; the shop door opens within 7 m.
 	[Fact]
 	public void SceneryMotorsTurnArriveLeaveAndOpen()
 	{
@@ -543,7 +543,7 @@ public class DesignerToolTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J46: number keys play the list's clips, a held W plays them one after another, the second example plays the list by
+	// Number keys play the list's clips, a held W plays them one after another, the second example plays the list by
 	// itself clip after clip; the viewer and info find their clip; the avatar puts its bones back to their lengths after the animation moved them.
 	[Fact]
 	public void AnimationExamplesPlayTheListAndTheAvatarKeepsBoneLengths()

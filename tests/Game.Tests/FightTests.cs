@@ -4,7 +4,7 @@ using Xunit;
 
 public class FightTests : HostTest
 {
-	// J24: battle mode 1Vs1 from the menu's GameMainControl: Mission1 builds both fighters at their start points, teamed,
+	// Battle mode 1Vs1 from the menu's GameMainControl: Mission1 builds both fighters at their start points, teamed,
 	// armed (李龙 is fighter 0, the id the unused slots hold), AI at the chosen difficulty and data on.
 	[Fact]
 	public void BattleModeBuildsTheFightersAndStartsTheRound()
@@ -63,7 +63,7 @@ public class FightTests : HostTest
 		return fighter.characterLogic.allAnimationsList.PlayID;
 	}
 
-	// J25: W/A/S/D run, arrows attack (3000/3100/3200/3300), E locks on the enemy, LeftShift sprints, Q defends.
+	// W/A/S/D run, arrows attack (3000/3100/3200/3300), E locks on the enemy, LeftShift sprints, Q defends.
 	[Fact]
 	public void KeyboardDrivesThePlayer()
 	{
@@ -105,7 +105,7 @@ public class FightTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J36: PlayID 3000 plays the Attack list's first clip; its windows and "over" follow the clip time, its timed event
+	// PlayID 3000 plays the Attack list's first clip; its windows and "over" follow the clip time, its timed event
 	// fires once per play, and its PosZ curve moves the fighter through CharacterController.Move.
 	[Fact]
 	public void AttackClipPlaysItsWindowsEventAndRootMotion()
@@ -273,7 +273,7 @@ public class FightTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J36: a clip that turns the root (R_Rot), playing alone, turns the body bone (Bip001) by its rotation curves.
+	// A clip that turns the root (R_Rot), playing alone, turns the body bone (Bip001) by its rotation curves.
 	[Fact]
 	public void RootTurningClipTurnsTheBody()
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J32 fight HUD and items, J33 pause / restart / back to menu, J34 game over.
+// Fight HUD and items, pause / restart / back to menu, game over.
 public class FightUiTests : HostTest
 {
 	// A network battle (no AI moves the enemy): 李龙 against 王凤, with `carried` in the item slots.
@@ -33,7 +33,7 @@ public class FightUiTests : HostTest
 
 	static UI_GameOver Over { get { return Object.FindObjectOfType<UI_GameOver>(); } }
 
-	// J32: the battle UI shows the fighter's icon; items from the slots heal and charge the bar, then the slot is
+	// The battle UI shows the fighter's icon; items from the slots heal and charge the bar, then the slot is
 	// empty; the combo shows while it lasts; a pickup on the floor charges the fighter who walks into it.
 	[Fact]
 	public void HudShowsTheFighterAndItemsFillTheBar()
@@ -90,7 +90,7 @@ public class FightUiTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J33: pause stops time, continue restarts it; restart (confirmed) replays Mission1, back to menu loads MainMenu.
+	// Pause stops time, continue restarts it; restart (confirmed) replays Mission1, back to menu loads MainMenu.
 	[Fact]
 	public void PauseRestartAndBackToMenu()
 	{
@@ -137,7 +137,7 @@ public class FightUiTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J34: a won story mission shows time, max combo, tasks and rank, saves the score and tasks, unlocks the next
+	// A won story mission shows time, max combo, tasks and rank, saves the score and tasks, unlocks the next
 	// mission, counts the play, pays the reward and goes on to the menu.
 	[Fact]
 	public void StoryWinShowsTheResultSavesAndPays()
@@ -196,7 +196,7 @@ public class FightUiTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J34: a loss offers the revive; the billing stand-in answers unpaid, so the fighter stays down; closing the
+	// A loss offers the revive; the billing stand-in answers unpaid, so the fighter stays down; closing the
 	// offer opens the defeat panel with the credits (GameOverControl), which leads back to the menu.
 	[Fact]
 	public void UnpaidReviveEndsInDefeatAndTheMenu()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class GrowthTests : HostTest
 {
-	// J8: on a fresh save every part is at level 1; pick 手套, strengthen it for gold, then advance it with its cards;
+	// On a fresh save every part is at level 1; pick 手套, strengthen it for gold, then advance it with its cards;
 	// a new start from the save shows it as it was left, its cards spent.
 	[Fact]
 	public void StrengthenAndAdvanceAPart()
@@ -86,7 +86,7 @@ public class GrowthTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J9: points from a story mission's score and diamonds level 防反 up; skill books advance it; a new start from the
+	// Points from a story mission's score and diamonds level 防反 up; skill books advance it; a new start from the
 	// save shows it as it was left, its books spent.
 	[Fact]
 	public void LevelAndAdvanceASkill()
@@ -142,7 +142,7 @@ public class GrowthTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J10: open the roster, pick 赵虎 whose fragments are all collected (unlocks him), level him up, put him on the sweep team and off.
+	// Open the roster, pick 赵虎 whose fragments are all collected (unlocks him), level him up, put him on the sweep team and off.
 	[Fact]
 	public void UnlockLevelAndTeamAFighter()
 	{

@@ -14,7 +14,7 @@ public class MenuExtrasTests : HostTest
 		return Object.FindObjectOfType<MainPropControl>().PropsSet.First(p => p.Name == name).id;
 	}
 
-	// J12: once 1-1 has been won, its task can be claimed once; the task of a mission not played can't.
+	// Once 1-1 has been won, its task can be claimed once; the task of a mission not played can't.
 	[Fact]
 	public void TaskOfAPlayedMissionIsClaimedOnce()
 	{
@@ -44,7 +44,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J15: each leaderboard tab lists 20 different names from RandomName.
+	// Each leaderboard tab lists 20 different names from RandomName.
 	[Fact]
 	public void EachLeaderboardTabListsTwentyDistinctNames()
 	{
@@ -65,7 +65,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J16: each dojo button shows that dojo's name and info; back brings the buttons again.
+	// Each dojo button shows that dojo's name and info; back brings the buttons again.
 	[Fact]
 	public void EachDojoButtonShowsItsDojo()
 	{
@@ -87,7 +87,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J18: the sweep panel opens on the roster's sweep team (J10); its fighters dragged onto every slot of a shown
+	// The sweep panel opens on the roster's sweep team; its fighters dragged onto every slot of a shown
 	// mission set out; after its time it completes and the reward (props, Money) is claimed once and saved.
 	[Fact]
 	public void SweepMissionPaysItsRewardAfterItsTime()
@@ -135,7 +135,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J18: the free refresh shows four missions again; with none left the player is told how long to wait.
+	// The free refresh shows four missions again; with none left the player is told how long to wait.
 	[Fact]
 	public void SweepRefreshSpendsTheFreeRefreshThenAsksToWait()
 	{
@@ -157,7 +157,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J18: every mission set out earlier this session and back by now (the menu built again): the list is empty, yet
+	// Every mission set out earlier this session and back by now (the menu built again): the list is empty, yet
 	// a finished mission's details stay quiet and its reward is claimed.
 	[Fact]
 	public void RewardIsClaimedWithEveryMissionOut()
@@ -185,7 +185,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J18: free refreshes earned while the game was closed (2.5 intervals of 3 hours) are added once, however often
+	// Free refreshes earned while the game was closed (2.5 intervals of 3 hours) are added once, however often
 	// it starts again.
 	[Fact]
 	public void RefreshesEarnedWhileClosedAreAddedOnce()
@@ -209,7 +209,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J20: experience past a level carries on: 600 at level 1 is 256 to level 2 and 304 to level 3, 40 left over.
+	// Experience past a level carries on: 600 at level 1 is 256 to level 2 and 304 to level 3, 40 left over.
 	[Fact]
 	public void ExperiencePastALevelCarriesOn()
 	{
@@ -228,7 +228,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J20: each step's mirror button lies over its target and clicks it; the lead's experience raises the level,
+	// Each step's mirror button lies over its target and clicks it; the lead's experience raises the level,
 	// gd.Lv and UnderworldData follow, and level 2's lead begins.
 	[Fact]
 	public void TutorialStepsClickTheirTargetsAndItsExperienceRaisesTheLevel()
@@ -259,7 +259,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J18: taking a fighter off a slot (a click on the slot) leaves the mission short and stops the start; a click on a
+	// Taking a fighter off a slot (a click on the slot) leaves the mission short and stops the start; a click on a
 	// slot still empty takes no one off.
 	[Fact]
 	public void SweepCantStartOnceAFighterIsTakenOffASlot()
@@ -287,7 +287,7 @@ public class MenuExtrasTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J20: a profile saved at level 20: the system takes the saved level, level 1's lead stays off and
+	// A profile saved at level 20: the system takes the saved level, level 1's lead stays off and
 	// UnderworldData uses its formula for levels above 15.
 	[Fact]
 	public void SavedLevelAboveFifteenSkipsTheFirstLeadAndSetsTheValues()

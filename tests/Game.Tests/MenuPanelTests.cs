@@ -4,7 +4,7 @@ using Xunit;
 
 public class MenuPanelTests : HostTest
 {
-	// J23: a UIButtonOpen click opens its panel through UIGameObject, a UIButtonClose click closes it.
+	// A UIButtonOpen click opens its panel through UIGameObject, a UIButtonClose click closes it.
 	[Fact]
 	public void OpenAndCloseButtonsShowAndHideTheirPanel()
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J13 settings, J14 statistics (MainMenu of play/), J22 logo, J23 dialogs and timers.
+// Settings, statistics (MainMenu of play/), logo, dialogs and timers.
 public class MenuToolsTests : HostTest
 {
 	SaveAndLoad save;
@@ -32,7 +32,7 @@ public class MenuToolsTests : HostTest
 		Assert.Equal("MainMenu", UnityHost.LoadedScene);
 	}
 
-	// J13: the toggles write gd.Music / gd.Audio and save; Music/AudioSetting mute from gd; help pages and forum.
+	// The toggles write gd.Music / gd.Audio and save; Music/AudioSetting mute from gd; help pages and forum.
 	[Fact]
 	public void SettingsSaveSoundAndShowHelp()
 	{
@@ -60,7 +60,7 @@ public class MenuToolsTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J14: clicks are counted per button in gd, kept when the player quits and starts again, and listed in the settings.
+	// Clicks are counted per button in gd, kept when the player quits and starts again, and listed in the settings.
 	[Fact]
 	public void ButtonClicksAreCountedAcrossAQuitAndANewStart()
 	{
@@ -91,7 +91,7 @@ public class MenuToolsTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J14: a menu with more counted buttons than story missions (16) counts the last one's clicks too.
+	// A menu with more counted buttons than story missions (16) counts the last one's clicks too.
 	[Fact]
 	public void MoreCountedButtonsThanMissionsAreCounted()
 	{
@@ -111,7 +111,7 @@ public class MenuToolsTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J22: the frames come from a Resources folder, one each PlaySpeed seconds (OnGUI's too, though it runs for
+	// The frames come from a Resources folder, one each PlaySpeed seconds (OnGUI's too, though it runs for
 	// several events a frame); Animation2DOver fires once at the end.
 	[Fact]
 	public void LogoPlaysItsFramesOnce()
@@ -145,7 +145,7 @@ public class MenuToolsTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J23: Cancel closes a dialog without its call; EasyTimer and GameTimer call back once and go.
+	// Cancel closes a dialog without its call; EasyTimer and GameTimer call back once and go.
 	[Fact]
 	public void CancelAndTimersCallBack()
 	{

@@ -9,7 +9,7 @@ public class ModesTests : HostTest
 		return System.Array.FindIndex(props.PropsSet, p => p.Name == name);
 	}
 
-	// J3: chapter 1, mission 1, fighter 王凤 carrying the 太刀: stamina is spent and the chapter's scene loads.
+	// Chapter 1, mission 1, fighter 王凤 carrying the 太刀: stamina is spent and the chapter's scene loads.
 	[Fact]
 	public void StoryModeStartsTheChosenMissionWithFighterAndWeapon()
 	{
@@ -130,7 +130,7 @@ public class ModesTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J4: at level 30 the battle mode opens; map 2, 赵虎 with the 太刀 against 陈雪, difficulty 困难: "Mission2" loads.
+	// At level 30 the battle mode opens; map 2, 赵虎 with the 太刀 against 陈雪, difficulty 困难: "Mission2" loads.
 	[Fact]
 	public void BattleModeOpensAtLevel30AndStartsTheChosenMatch()
 	{
@@ -169,7 +169,7 @@ public class ModesTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J4: the map list dragged to between maps 2 and 3, nearer map 2: map 2 (看守所) is the one picked.
+	// The map list dragged to between maps 2 and 3, nearer map 2: map 2 (看守所) is the one picked.
 	[Fact]
 	public void BattleMapListPicksTheNearerMap()
 	{
@@ -182,7 +182,7 @@ public class ModesTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J17: the designer starts emergency task 2 from its context menu: its scene loads, the task (kept across the
+	// The designer starts emergency task 2 from its context menu: its scene loads, the task (kept across the
 	// load, Enabled) holds the fighters and weapons MainControl will build.
 	[Fact]
 	public void EmergencyTaskStartsItsMissionScene()

@@ -7,7 +7,7 @@ using Xunit;
 
 public class ShopTests : HostTest
 {
-	// J6: pick a prop in the mall, buy two and confirm: the count goes up, the price is taken, the save written.
+	// Pick a prop in the mall, buy two and confirm: the count goes up, the price is taken, the save written.
 	[Fact]
 	public void MallBuysPropsForGold()
 	{
@@ -27,7 +27,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J6 short of gold: the diamond offer buys at 1 diamond per 100 gold; short of diamonds too, recharge opens.
+	// Short of gold: the diamond offer buys at 1 diamond per 100 gold; short of diamonds too, recharge opens.
 	[Fact]
 	public void MallOffersDiamondsThenRecharge()
 	{
@@ -49,7 +49,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J7: an offer's click asks the billing stand-in for its price; it answers unpaid and nothing is added.
+	// An offer's click asks the billing stand-in for its price; it answers unpaid and nothing is added.
 	[Fact]
 	public void RechargeUnpaidAddsNothing()
 	{
@@ -67,7 +67,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J7 paid (only a test's own call): diamonds and bonus go into the save, and the card shows them.
+	// Paid (only a test's own call): diamonds and bonus go into the save, and the card shows them.
 	[Fact]
 	public void RechargePaidAddsDiamondsAndBonus()
 	{
@@ -84,7 +84,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J11: a weapon just bought in the mall shows in the bag, with the money left, and in the weapons list (J19); the bag
+	// A weapon just bought in the mall shows in the bag, with the money left, and in the weapons list; the bag
 	// lists the props by class; picking an owned one shows its info, an unowned one closes it.
 	[Fact]
 	public void BagShowsOwnedPropsByClass()
@@ -118,7 +118,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J19: pick an owned weapon, upgrade it, socket a gem, repair 10% for 200 gold; all saved.
+	// Pick an owned weapon, upgrade it, socket a gem, repair 10% for 200 gold; all saved.
 	[Fact]
 	public void WeaponUpgradeGemAndRepair()
 	{
@@ -152,7 +152,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J19 refusals: no gem to socket; no repair at full durability; none with less than 200 gold.
+	// Refusals: no gem to socket; no repair at full durability; none with less than 200 gold.
 	[Fact]
 	public void WeaponRefusesWithoutGemsOrGold()
 	{
@@ -184,7 +184,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J2: the card shows the saved name, level and money, hands the money on, and shows stamina refilled since the save.
+	// The card shows the saved name, level and money, hands the money on, and shows stamina refilled since the save.
 	[Fact]
 	public void CardShowsPlayerAndStamina()
 	{
@@ -205,7 +205,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J2 in real time: the missing stamina point comes back once its interval (BackTime, set in the inspector) has passed.
+	// In real time: the missing stamina point comes back once its interval (BackTime, set in the inspector) has passed.
 	// The full-stamina time goes into the loaded save as the menu is built: the card reads whole seconds, which leave
 	// half a second of slack, and the loading before the menu (slow in a new process) must not use it up.
 	[Fact]
@@ -223,7 +223,7 @@ public class ShopTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J2 in real time: a point just spent comes back after one interval, not two.
+	// In real time: a point just spent comes back after one interval, not two.
 	[Fact]
 	public void SpentStaminaComesBackAfterOneInterval()
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J1 log-in, J21 loading screen, J23 dialogs: the game's first scene "Register" as play/ starts it.
+// Log-in, loading screen, dialogs: the game's first scene "Register" as play/ starts it.
 public class StartTests : HostTest
 {
 	RegisterGame game;
@@ -24,7 +24,7 @@ public class StartTests : HostTest
 		return Object.FindObjectsOfType(typeof(T)).Select(d => ((Component)d).GetComponent<Text>().text).ToArray();
 	}
 
-	// J1: sign up, pick an icon and a name, start: gd is saved and "MainMenu" loads through LoadScene.
+	// Sign up, pick an icon and a name, start: gd is saved and "MainMenu" loads through LoadScene.
 	[Fact]
 	public void NewPlayerIsSavedAndReachesTheMainMenu()
 	{
@@ -44,7 +44,7 @@ public class StartTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J1: the account just signed up logs in in the same session (the first panel opened again, as a back button does).
+	// The account just signed up logs in in the same session (the first panel opened again, as a back button does).
 	[Fact]
 	public void AccountSignedUpLogsInAtOnce()
 	{
@@ -137,7 +137,7 @@ public class StartTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J23: an unknown account: DebugIfSure asks to retry, DebugText tells why and the form comes back (Back);
+	// An unknown account: DebugIfSure asks to retry, DebugText tells why and the form comes back (Back);
 	// Enter runs ReLand (Next(1)) and the dialog closes.
 	[Fact]
 	public void UnknownAccountAsksToRetry()
@@ -166,7 +166,7 @@ public class StartTests : HostTest
 		NoScriptErrors();
 	}
 
-	// J21: the loading scene shows a map and a tip, counts the progress and lands in LevelName; SceneDataLoad replays it.
+	// The loading scene shows a map and a tip, counts the progress and lands in LevelName; SceneDataLoad replays it.
 	[Fact]
 	public void LoadingScreenShowsATipAndProgressThenLands()
 	{
